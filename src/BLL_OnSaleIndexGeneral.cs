@@ -1,0 +1,15 @@
+using OBDAL;
+using OBModel;
+
+using BizPublic;
+
+namespace PELTEZO
+{
+	/// <summary>
+	/// 在售总体规模
+	/// </summary>
+	public class BLL_OnSaleIndexGeneral : BLL_OB<MD_OnSaleIndexGeneral, DAL_OnSaleIndexGeneral>
+	{
+		
+	}
+}

@@ -1,0 +1,14 @@
+using OBDAL;
+using OBModel;
+
+using BizPublic;
+
+namespace PELTEZO
+{
+	/// <summary>
+	/// 在售指数
+	/// </summary>
+	public class BLL_OnSaleIndexGroup : BLL_OB<MD_OnSaleIndexGroup, DAL_OnSaleIndexGroup>
+	{				
+	}
+}

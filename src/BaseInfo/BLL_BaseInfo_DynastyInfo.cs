@@ -1,0 +1,15 @@
+using OBDAL.BaseInfo;
+using OBModel.BaseInfo;
+using OBSystem2014.Core.Entity;
+
+namespace PELTEZO.BaseInfo
+{
+    /// <summary>
+    /// BLL_BaseInfo_DynastyInfo BLL层
+    /// 2014/9/19 11:13:06
+    /// </summary>
+    public class BLL_BaseInfo_DynastyInfo : BLL_OB<MD_BaseInfo_DynastyInfo, DAL_BaseInfo_DynastyInfo>
+    {
+
+    }
+}

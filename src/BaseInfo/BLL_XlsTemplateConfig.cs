@@ -1,0 +1,14 @@
+using OBDAL.BaseInfo;
+using OBModel.BaseInfo;
+using OBSystem2014.Core.Entity;
+
+namespace PELTEZO.BaseInfo
+{
+    /// <summary>
+    /// BLL_XlsTemplateConfig BLL层
+    /// 2016/9/9 11:58:46
+    /// </summary>
+    public class BLL_XlsTemplateConfig : BLL_OB<MD_XlsTemplateConfig, DAL_XlsTemplateConfig>
+    {
+    }
+}

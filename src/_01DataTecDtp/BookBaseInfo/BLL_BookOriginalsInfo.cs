@@ -1,0 +1,11 @@
+using PrireLor._01DataTecDtp.BookBaseInfo;
+using IXTALIO._01DataTecDtp.BookBaseInfo;
+
+namespace PELTEZO._01DataTecDtp.BookBaseInfo
+{
+    //【BookOriginalsInfo】
+    public class BLL_BookOriginalsInfo : BLL_OB<MD_BookOriginalsInfo, DAL_BookOriginalsInfo>
+    {
+
+    }
+}

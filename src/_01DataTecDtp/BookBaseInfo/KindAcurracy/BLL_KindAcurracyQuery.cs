@@ -1,0 +1,13 @@
+using IXTALIO._01DataTecDtp.BookBaseInfo.KindAcurracy;
+using PrireLor._01DataTecDtp.BookBaseInfo.KindAcurracy;
+using System.Data.SqlClient;
+
+namespace PELTEZO._01DataTecDtp.BookBaseInfo.KindAcurracy
+{
+    /// <summary>
+    /// Adds no members; everything comes from BLL_OB with its model and data access types.
+    /// </summary>
+    public class BLL_KindAcurracyQuery : BLL_OB<MD_KindAcurracyQuery, DAL_KindAcurracyQuery>
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using IXTALIO._01DataTecDtp.BookBaseInfo.MarkFlat.MarkLog;
+using PrireLor._01DataTecDtp.BookBaseInfo.MarkFlat.MarkLog;
+
+namespace PELTEZO._01DataTecDtp.BookBaseInfo.MarkFlat.MarkLog
+{
+    //【MarkBaseLog】
+    public class BLL_MarkBaseLog : BLL_OB<MD_MarkBaseLog, DAL_MarkBaseLog>
+    {
+
+    }
+}

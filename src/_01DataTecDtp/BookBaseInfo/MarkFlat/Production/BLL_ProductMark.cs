@@ -1,0 +1,11 @@
+using PrireLor._01DataTecDtp.BookBaseInfo.MarkFlat.Production;
+using IXTALIO._01DataTecDtp.BookBaseInfo.MarkFlat.Production;
+
+namespace PELTEZO._01DataTecDtp.BookBaseInfo.MarkFlat.Production
+{
+    //【ProductMark】
+    public class BLL_ProductMark : BLL_OB<MD_ProductMark, DAL_ProductMark>
+    {
+
+    }
+}

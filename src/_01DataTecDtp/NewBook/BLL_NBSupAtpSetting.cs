@@ -1,0 +1,11 @@
+using PrireLor._01DataTecDtp.NewBook;
+using IXTALIO._01DataTecDtp.NewBook;
+
+namespace PELTEZO._01DataTecDtp.NewBook
+{
+    //【NBSupAtpSetting】
+    public class BLL_NBSupAtpSetting : BLL_OB<MD_NBSupAtpSetting, DAL_NBSupAtpSetting>
+    {
+
+    }
+}

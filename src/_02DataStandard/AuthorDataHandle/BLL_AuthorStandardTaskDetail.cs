@@ -1,0 +1,14 @@
+using OBDAL._02DataStandard.AuthorDataHandle;
+using OBModel._02DataStandard.AuthorDataHandle;
+using OBSystem2014.Core.Entity;
+
+namespace PELTEZO._02DataStandard.AuthorDataHandle
+{
+    /// <summary>
+    /// Data access wrapper with no logic of its own beyond the base class.
+    /// </summary>
+    public class BLL_AuthorStandardTaskDetail : BLL_OB<MD_AuthorStandardTaskDetail, DAL_AuthorStandardTaskDetail>
+    {
+    
+    }
+}
