@@ -17,25 +17,58 @@ namespace PELTEZO
         where D : DAL_OB<T>, new()
     {
         public T MD = new T();
+        protected D d = new D();
         public virtual int Insert()
         {
-            return d.Insert(MD);
+            return Insert(MD);
+        }
+        public virtual int Insert(T t)
+        {
+            return d.Insert(t);
         }
         public virtual int UpDate()
         {
-            return d.Update(MD);
+            return UpDate(MD);
+        }
+        public virtual int UpDate(T t)
+        {
+            return d.Update(t);
         }
         public virtual int Delete()
         {
-            return d.Delete(MD);
+            return Delete(MD);
+        }
+        public virtual int Delete(T t)
+        {
+            return d.Delete(t);
         }
         public virtual System.Data.DataTable GetDataTable()
         {
-            return d.GetDataTable(MD);
+            return GetDataTable(MD);
+        }
+        public virtual System.Data.DataTable GetDataTable(T t)
+        {
+            return d.GetDataTable(t);
+        }
+        public virtual System.Data.DataTable GetDataTable(T t, bool modify)
+        {
+            return d.GetDataTable(t);
+        }
+        public virtual DataSet GetDataSet()
+        {
+            return GetDataSet(MD);
+        }
+        public virtual DataSet GetDataSet(T t)
+        {
+            return d.GetDataSet(t);
         }
         public virtual object Scalar()
         {
-            return d.Scalar(MD);
+            return Scalar(MD);
+        }
+        public virtual object Scalar(T t)
+        {
+            return d.Scalar(t);
         }
         public virtual void InitResource()
         {

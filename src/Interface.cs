@@ -3,10 +3,10 @@ using System.Collections.Generic;
 namespace PELTEZO
 {
     /// <summary>
-    /// Values after All are numbered implicitly from 1 in declaration order. Reordering them
+    /// Values after AllFile are numbered implicitly from 1 in declaration order. Reordering them
     /// changes any stored values.
     /// </summary>
-    public enum SFType { All = 0, BookID, SysIdASerNo, ISBNAPrice };
+    public enum SFType { AllFile = 0, BookID, SysIdASerNo, ISBNAPrice };
 
     public delegate void HandlerBookDealerImportProgress(int curvalue, int maxvalue);
 

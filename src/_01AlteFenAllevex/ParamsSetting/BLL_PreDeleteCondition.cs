@@ -1,4 +1,4 @@
-namespace PELTEZO._01AlteFenAllevex.ParamsSetting
+namespace PELTEZO._01DataTecDtp.ParamsSetting
 {
     /// <summary>
     /// Data access for delete conditions, inherited unchanged from BLL_OB.

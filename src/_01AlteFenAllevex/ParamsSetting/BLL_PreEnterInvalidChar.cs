@@ -1,7 +1,7 @@
 using OBModel._01AlteFenAllevex.ParamsSetting;
 using OBDAL._01AlteFenAllevex.ParamsSetting;
 
-namespace PELTEZO._01AlteFenAllevex.ParamsSetting
+namespace PELTEZO._01DataTecDtp.ParamsSetting
 {
     public class BLL_PreEnterInvalidChar : BLL_OB<MD_PreEnterInvalidChar, DAL_PreEnterInvalidChar>
     {

@@ -1,5 +1,5 @@
-using PrireLor._01DataTecDtp.BookBaseInfo;
-using IXTALIO._01DataTecDtp.BookBaseInfo;
+using OBModel._01DataTecDtp.BookBaseInfo;
+using OBDAL._01DataTecDtp.BookBaseInfo;
 
 namespace PELTEZO._01DataTecDtp.BookBaseInfo
 {

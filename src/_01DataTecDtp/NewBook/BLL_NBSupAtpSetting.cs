@@ -1,5 +1,5 @@
-using PrireLor._01DataTecDtp.NewBook;
-using IXTALIO._01DataTecDtp.NewBook;
+using OBModel._01DataTecDtp.NewBook;
+using OBDAL._01DataTecDtp.NewBook;
 
 namespace PELTEZO._01DataTecDtp.NewBook
 {

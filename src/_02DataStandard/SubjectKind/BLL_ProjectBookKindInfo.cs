@@ -1,5 +1,5 @@
-using IXTALIO._02DataStandard.SubjectKind;
-using PrireLor._02DataStandard.SubjectKind;
+using OBDAL._02DataStandard.SubjectKind;
+using OBModel._02DataStandard.SubjectKind;
 using System;
 using System.Data;
 using System.Linq;

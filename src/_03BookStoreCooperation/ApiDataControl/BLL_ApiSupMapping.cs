@@ -1,5 +1,5 @@
-using IXTALIO._03BookStoreCooperation.ApiDataControl;
-using PrireLor._03BookStoreCooperation.ApiDataControl;
+using OBDAL._03BookStoreCooperation.ApiDataControl;
+using OBModel._03BookStoreCooperation.ApiDataControl;
 
 namespace PELTEZO._03BookStoreCooperation.ApiDataControl
 {

@@ -1,5 +1,5 @@
-using IXTALIO;
-using PrireLor;
+using OBDAL;
+using OBModel;
 
 namespace PELTEZO._03BookStoreCooperation.BookStoreBasicInfo
 {

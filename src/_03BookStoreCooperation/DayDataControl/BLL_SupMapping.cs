@@ -1,5 +1,5 @@
-using IXTALIO._03BookStoreCooperation.DayDataControl;
-using PrireLor._03BookStoreCooperation.DayDataControl;
+using OBDAL._03BookStoreCooperation.DayDataControl;
+using OBModel._03BookStoreCooperation.DayDataControl;
 
 namespace PELTEZO._03BookStoreCooperation.DayDataControl
 {

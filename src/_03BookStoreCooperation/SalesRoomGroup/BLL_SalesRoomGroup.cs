@@ -1,5 +1,5 @@
-using IXTALIO._03BookStoreCooperation.SalesRoomGroup;
-using PrireLor._03BookStoreCooperation.SalesRoomGroup;
+using OBDAL._03BookStoreCooperation.SalesRoomGroup;
+using OBModel._03BookStoreCooperation.SalesRoomGroup;
 
 namespace PELTEZO._03BookStoreCooperation.SalesRoomGroup
 {

@@ -1,5 +1,5 @@
-using IXTALIO._03BookStoreCooperation.SelectBookStroe;
-using PrireLor._03BookStoreCooperation.SelectBookStroe;
+using OBDAL._03BookStoreCooperation.SelectBookStroe;
+using OBModel._03BookStoreCooperation.SelectBookStroe;
 
 namespace PELTEZO._03BookStoreCooperation.SelectBookStroe
 {

@@ -1,5 +1,5 @@
-using IXTALIO._04BookQry_Maint.BookInfoLogQry;
-using PrireLor._04BookQry_Maint.BookInfoLogQry;
+using OBDAL._04BookQry_Maint.BookInfoLogQry;
+using OBModel._04BookQry_Maint.BookInfoLogQry;
 
 namespace PELTEZO._04BookQry_Maint.BookInfoLogQry
 {

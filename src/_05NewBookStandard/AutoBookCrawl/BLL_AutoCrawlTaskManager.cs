@@ -1,5 +1,5 @@
-using IXTALIO._05NewBookStandard.AutoBooKCrawl;
-using PrireLor._05NewBookStandard.AutoBookCrawl;
+using OBDAL._05NewBookStandard.AutoBooKCrawl;
+using OBModel._05NewBookStandard.AutoBookCrawl;
 using System;
 using System.Collections.Generic;
 using System.Data;

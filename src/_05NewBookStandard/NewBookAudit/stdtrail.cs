@@ -1,5 +1,5 @@
 using System;
-using IXTALIO;
+using OBDAL;
 
 namespace PELTEZO._05NewBookStandard.NewBookAudit
 {
@@ -16,12 +16,12 @@ namespace PELTEZO._05NewBookStandard.NewBookAudit
         /// </summary>
         public bool CanEanleTrailRB(int stdaudit)
         {
-            return stdaudit == (int)PrireLor.EStdAudit.seInit || stdaudit == (int)PrireLor.EStdAudit.seReturn;
+            return stdaudit == (int)OBModel.EStdAudit.seInit || stdaudit == (int)OBModel.EStdAudit.seReturn;
         }
 
         public bool CanEanbleModify(int stdaudit, int kindaudit)
         {
-            return stdaudit == (int)PrireLor.EStdAudit.seReturn;
+            return stdaudit == (int)OBModel.EStdAudit.seReturn;
         }
 
         public bool CanAdd2Grid(string filename)
@@ -90,7 +90,7 @@ namespace PELTEZO._05NewBookStandard.NewBookAudit
         /// </summary>
         public bool IsCanNext(int stdaudit)
         {
-            return stdaudit == (int)PrireLor.EStdAudit.seInit;
+            return stdaudit == (int)OBModel.EStdAudit.seInit;
         }
 
         public string SetRetFieldV(string retfields, int oldstdaudit, int stdaudit)
@@ -103,7 +103,7 @@ namespace PELTEZO._05NewBookStandard.NewBookAudit
         /// </summary>
         public int BatStdAuditValue()
         {
-            return (int)PrireLor.EStdAudit.seInit;
+            return (int)OBModel.EStdAudit.seInit;
         }
 
         public bool CanExtract()
@@ -131,13 +131,13 @@ namespace PELTEZO._05NewBookStandard.NewBookAudit
         /// </summary>
         public bool CanEanleTrailRB(int stdaudit)
         {
-            return stdaudit == (int)PrireLor.EStdAudit.seWrongValue || stdaudit == (int)PrireLor.EStdAudit.seWaitValue ||
-                stdaudit == (int)PrireLor.EStdAudit.seOKValue;
+            return stdaudit == (int)OBModel.EStdAudit.seWrongValue || stdaudit == (int)OBModel.EStdAudit.seWaitValue ||
+                stdaudit == (int)OBModel.EStdAudit.seOKValue;
         }
 
         public bool CanEanbleModify(int stdaudit, int kindaudit)
         {
-            return stdaudit == (int)PrireLor.EStdAudit.seInit || stdaudit == (int)PrireLor.EStdAudit.seOKValue;
+            return stdaudit == (int)OBModel.EStdAudit.seInit || stdaudit == (int)OBModel.EStdAudit.seOKValue;
         }
 
         public bool CanAdd2Grid(string filename)
@@ -155,8 +155,8 @@ namespace PELTEZO._05NewBookStandard.NewBookAudit
         /// </summary>
         public bool CanEanleETrailRB(int stdaudit)
         {
-            return stdaudit == (int)PrireLor.EStdAudit.seInit || 
-                stdaudit == (int)PrireLor.EStdAudit.seOKValue;
+            return stdaudit == (int)OBModel.EStdAudit.seInit || 
+                stdaudit == (int)OBModel.EStdAudit.seOKValue;
         }
 
         public bool CanEanbleWaitBTrailRB(int stdaudit)
@@ -171,7 +171,7 @@ namespace PELTEZO._05NewBookStandard.NewBookAudit
 
         public bool CanLblClick(int stdaudit)
         {
-            return stdaudit == (int)PrireLor.EStdAudit.seInit || stdaudit == (int)PrireLor.EStdAudit.seWrongValue;
+            return stdaudit == (int)OBModel.EStdAudit.seInit || stdaudit == (int)OBModel.EStdAudit.seWrongValue;
         }
 
         /// <summary>
@@ -181,7 +181,7 @@ namespace PELTEZO._05NewBookStandard.NewBookAudit
         public string SetRetFieldV(string retfields, int oldstdaudit, int stdaudit)
         {
             //如果往下处理，那么什么原因都不返回
-            if (stdaudit == (int)PrireLor.EStdAudit.seWaitValue || stdaudit == (int)PrireLor.EStdAudit.seOKValue)
+            if (stdaudit == (int)OBModel.EStdAudit.seWaitValue || stdaudit == (int)OBModel.EStdAudit.seOKValue)
                 return "";
 
             return retfields;
@@ -189,13 +189,13 @@ namespace PELTEZO._05NewBookStandard.NewBookAudit
 
         public bool IsReturn(int stdaudit)
         {
-            return stdaudit == (int)PrireLor.EStdAudit.seWrongValue;
+            return stdaudit == (int)OBModel.EStdAudit.seWrongValue;
         }
 
         public bool IsCanNext(int stdaudit)
         {
-            return stdaudit == (int)PrireLor.EStdAudit.seOKValue
-                || stdaudit == (int)PrireLor.EStdAudit.seWaitValue;
+            return stdaudit == (int)OBModel.EStdAudit.seOKValue
+                || stdaudit == (int)OBModel.EStdAudit.seWaitValue;
         }
 
         /// <summary>
@@ -225,7 +225,7 @@ namespace PELTEZO._05NewBookStandard.NewBookAudit
         /// </summary>
         public int BatStdAuditValue()
         {
-            return (int)PrireLor.EStdAudit.seOKValue;
+            return (int)OBModel.EStdAudit.seOKValue;
         }
 
         public bool CanExtract()

@@ -1,5 +1,5 @@
-using IXTALIO._01DataTecDtp.BookBaseInfo.DealerAutomation;
-using PrireLor._01DataTecDtp.BookBaseInfo.DealerAutomation;
+using OBDAL._01DataTecDtp.BookBaseInfo.DealerAutomation;
+using OBModel._01DataTecDtp.BookBaseInfo.DealerAutomation;
 using System.Data.SqlClient;
 
 namespace PELTEZO._01DataTecDtp.BookBaseInfo.DealerAutomation

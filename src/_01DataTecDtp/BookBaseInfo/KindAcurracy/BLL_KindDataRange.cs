@@ -1,5 +1,5 @@
-using IXTALIO._01DataTecDtp.BookBaseInfo.KindAcurracy;
-using PrireLor._01DataTecDtp.BookBaseInfo.KindAcurracy;
+using OBDAL._01DataTecDtp.BookBaseInfo.KindAcurracy;
+using OBModel._01DataTecDtp.BookBaseInfo.KindAcurracy;
 using System.Data.SqlClient;
 
 namespace PELTEZO._01DataTecDtp.BookBaseInfo.KindAcurracy

@@ -1,6 +1,6 @@
 using CommonLib;
-using PrireLor._01DataTecDtp.BookBaseInfo.KindAutomaiton;
-using IXTALIO._01DataTecDtp.BookBaseInfo.KindAutomation;
+using OBModel._01DataTecDtp.BookBaseInfo.KindAutomaiton;
+using OBDAL._01DataTecDtp.BookBaseInfo.KindAutomation;
 using System;
 using System.Collections.Generic;
 using System.Data;

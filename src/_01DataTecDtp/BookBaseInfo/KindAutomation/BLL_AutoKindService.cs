@@ -4,7 +4,7 @@ using System.Data;
 using System.Runtime.Serialization;
 namespace PELTEZO._01DataTecDtp.BookBaseInfo.KindAutomation
 {
-    public class BLL_AutoKindService : BLL_OB<PrireLor._01DataTecDtp.BookBaseInfo.KindAutomaiton.MD_KindAutomation, IXTALIO._01DataTecDtp.BookBaseInfo.KindAutomation.DAL_KindAutomation>
+    public class BLL_AutoKindService : BLL_OB<OBModel._01DataTecDtp.BookBaseInfo.KindAutomaiton.MD_KindAutomation, OBDAL._01DataTecDtp.BookBaseInfo.KindAutomation.DAL_KindAutomation>
     {
         /// <summary>
         /// Loads the stored detail for book.BookID into the same object and returns it. With no

@@ -1,5 +1,5 @@
-using IXTALIO._01DataTecDtp.BookBaseInfo.KindAutomation;
-using PrireLor._01DataTecDtp.BookBaseInfo.KindAutomaiton;
+using OBDAL._01DataTecDtp.BookBaseInfo.KindAutomation;
+using OBModel._01DataTecDtp.BookBaseInfo.KindAutomaiton;
 
 namespace PELTEZO._01DataTecDtp.BookBaseInfo.KindAutomation
 {

@@ -1,5 +1,5 @@
-using PrireLor._01DataTecDtp.BookBaseInfo.KindDetect;
-using IXTALIO._01DataTecDtp.BookBaseInfo.KindDetect;
+using OBModel._01DataTecDtp.BookBaseInfo.KindDetect;
+using OBDAL._01DataTecDtp.BookBaseInfo.KindDetect;
 
 namespace PELTEZO._01DataTecDtp.BookBaseInfo.KindDetect
 {

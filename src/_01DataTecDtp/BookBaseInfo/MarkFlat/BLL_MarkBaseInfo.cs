@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
-using PrireLor._01DataTecDtp.BookBaseInfo.MarkFlat;
-using IXTALIO._01DataTecDtp.BookBaseInfo.MarkFlat;
+using OBModel._01DataTecDtp.BookBaseInfo.MarkFlat;
+using OBDAL._01DataTecDtp.BookBaseInfo.MarkFlat;
 using System.Data;
 
 namespace PELTEZO._01DataTecDtp.BookBaseInfo.MarkFlat

@@ -1,5 +1,5 @@
-using PrireLor._01DataTecDtp.BookBaseInfo.MarkFlat;
-using IXTALIO._01DataTecDtp.BookBaseInfo.MarkFlat;
+using OBModel._01DataTecDtp.BookBaseInfo.MarkFlat;
+using OBDAL._01DataTecDtp.BookBaseInfo.MarkFlat;
 using CommonLib;
 
 namespace PELTEZO._01DataTecDtp.BookBaseInfo.MarkFlat

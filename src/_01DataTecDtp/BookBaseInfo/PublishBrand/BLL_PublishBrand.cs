@@ -1,12 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using PrireLor._01DataTecDtp.BookBaseInfo.PublishBrand;
-using IXTALIO._01DataTecDtp.BookBaseInfo.PublishBrand;
+using OBModel._01DataTecDtp.BookBaseInfo.PublishBrand;
+using OBDAL._01DataTecDtp.BookBaseInfo.PublishBrand;
 using CommonLib.StructuredDataFileParser.SELECTOR;
 using System.Data;
 using CommonLib;
-using ElsaNia.GridCore;
+using OBSystem2014.GridCore;
 
 namespace PELTEZO._01DataTecDtp.BookBaseInfo.PublishBrand
 {

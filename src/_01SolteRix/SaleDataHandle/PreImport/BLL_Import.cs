@@ -4,19 +4,19 @@ using PELTEZO.Common;
 using CommonLib.BookAuthorRoleParser;
 using CommonLib.DbDao.Sql;
 using System.Collections.Generic;
-using ElsaNia.Core.Entity;
+using OBSystem2014.Core.Entity;
 using CommonLib.Extension;
 using System;
 using System.Text.RegularExpressions;
-using PrireLor._01SolteRix.SaleDataHandle;
+using OBModel._01SolteRix.SaleDataHandle;
 
-namespace PELTEZO._01SolteRix.SaleDataHandle.PreImport
+namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport
 {
     /// <summary>
     /// Moves one store's staged rows for one sale date into the main store, one row per update with
     /// CmdType 9, then writes totals and the task status.
     /// </summary>
-    public class BLL_Import : BLL_OB<MD_Import, IXTALIO._01SolteRix.SaleDataHandle.DAL_Import>
+    public class BLL_Import : BLL_OB<MD_Import, OBDAL._01SolteRix.SaleDataHandle.DAL_Import>
     {
         private BLL_AuthorRoleStandard bll_Ar = null;
 
@@ -63,7 +63,7 @@ namespace PELTEZO._01SolteRix.SaleDataHandle.PreImport
             {
                 return;
             }
-            BLL_GlbVar.GlbLog.LogInfo(string.Format("开始转入[{2}][{0}][{1}]", strSaleDate, strSalesRoomID, MD.SysDataType==PrireLor.ESysDataType.销售数据?"销售":"在架"));
+            BLL_GlbVar.GlbLog.LogInfo(string.Format("开始转入[{2}][{0}][{1}]", strSaleDate, strSalesRoomID, MD.SysDataType==OBModel.ESysDataType.销售数据?"销售":"在架"));
 
             MD.Bgn_Time = System.DateTime.Now;
             MD.CmdType = 3;
@@ -109,7 +109,7 @@ namespace PELTEZO._01SolteRix.SaleDataHandle.PreImport
                     MD.CIP = dr["CIP"].ToString();
                     MD.SalesRoomBookID = dr["SalesRoomBookID"].ToString();
 
-                    if (MD.SysDataType == PrireLor.ESysDataType.销售数据)
+                    if (MD.SysDataType == OBModel.ESysDataType.销售数据)
                     {
                         MD.SaleNum = System.Convert.ToInt32(dr["SaleNum"]);
                         MD.SaleNumList = System.Convert.ToDouble(dr["SaleNumList"]);
@@ -194,7 +194,7 @@ namespace PELTEZO._01SolteRix.SaleDataHandle.PreImport
             MD.CmdType = 12;
             UpDate(MD);
 
-            if (MD.SysDataType == PrireLor.ESysDataType.销售数据)
+            if (MD.SysDataType == OBModel.ESysDataType.销售数据)
             {
                 BLL_GlbVar.GlbLog.LogInfo("计算最大动销品种...");
                 MD.CmdType = 13;
@@ -206,7 +206,7 @@ namespace PELTEZO._01SolteRix.SaleDataHandle.PreImport
             MD.CmdType = 14;
             UpDate(MD);
 
-            BLL_GlbVar.GlbLog.LogInfo(string.Format("结束转入[{2}][{0}][{1}]", strSaleDate, strSalesRoomID, MD.SysDataType == PrireLor.ESysDataType.销售数据 ? "销售" : "在架"));
+            BLL_GlbVar.GlbLog.LogInfo(string.Format("结束转入[{2}][{0}][{1}]", strSaleDate, strSalesRoomID, MD.SysDataType == OBModel.ESysDataType.销售数据 ? "销售" : "在架"));
         }
 
         /// <summary>

@@ -6,12 +6,12 @@ using CommonLib.StructuredDataFileParser.CORE;
 using CommonLib.StructuredDataFileParser.SELECTOR;
 using CommonLib.DbDao;
 using CommonLib.DbDao.Sql;
-using ElsaNia.Core.Entity;
-using IXTALIO._01SolteRix.SaleDataHandle;
-using PrireLor;
-using PrireLor._01SolteRix.SaleDataHandle;
+using OBSystem2014.Core.Entity;
+using OBDAL._01SolteRix.SaleDataHandle;
+using OBModel;
+using OBModel._01SolteRix.SaleDataHandle;
 
-namespace PELTEZO._01SolteRix.SaleDataHandle.PreImport
+namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport
 {
     /// <summary>
     /// One check result; ErrorType 正常 means no problem was found.
@@ -29,7 +29,7 @@ namespace PELTEZO._01SolteRix.SaleDataHandle.PreImport
         public string ErrorMessage { get; set; }
     }
 
-    public class BLL_PreCheckFile : BLL_OB<PrireLor._01SolteRix.SaleDataHandle.MD_PreCheckFile, DAL_PreCheckFile>
+    public class BLL_PreCheckFile : BLL_OB<OBModel._01SolteRix.SaleDataHandle.MD_PreCheckFile, DAL_PreCheckFile>
     {
         Dictionary<string, List<string>> File_Fields = new Dictionary<string, List<string>>();
 

@@ -1,15 +1,15 @@
-using PrireLor;
-using IXTALIO;
+using OBModel;
+using OBDAL;
 using CommonLib.DbDao.Sql;
-using ElsaNia.Core.Entity;
-using PrireLor._01SolteRix.SaleDataHandle;
+using OBSystem2014.Core.Entity;
+using OBModel._01SolteRix.SaleDataHandle;
 
-namespace PELTEZO._01SolteRix.SaleDataHandle.PreImport
+namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport
 {
     /// <summary>
     /// Uses only the inherited BLL_OB behaviour for MD_UC_PreFieldSet.
     /// </summary>
-    public class BLL_UC_PreFieldSet : BLL_OB<MD_UC_PreFieldSet, IXTALIO._01SolteRix.SaleDataHandle.DAL_UC_PreFieldSet>
+    public class BLL_UC_PreFieldSet : BLL_OB<MD_UC_PreFieldSet, OBDAL._01SolteRix.SaleDataHandle.DAL_UC_PreFieldSet>
     {
     }
 }

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using PELTEZO._01SolteRix.SaleDataHandle.PreImport.Core;
+using PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Core;
 using PELTEZO.SaleDataHandle.PreImport.Core;
 using System.IO;
 using System.Text.RegularExpressions;
@@ -9,9 +9,9 @@ using CommonLib.DbDao;
 using CommonLib.DbDao.Sql;
 using CommonLib.DbOleDao;
 using CommonLib.StructuredDataFileParser.CORE;
-using PrireLor._01SolteRix.SaleDataHandle;
+using OBModel._01SolteRix.SaleDataHandle;
 
-namespace PELTEZO._01SolteRix.SaleDataHandle.PreImport
+namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport
 {
     /// <summary>
     /// Reads each valid file into staging through a reader picked by extension, then runs the

@@ -1,5 +1,5 @@
-using IXTALIO._03BookStoreCooperation.DataReceiveControl.DataUrgeQry;
-using PrireLor._03BookStoreCooperation.DataReceiveControl.DataUrgeQry;
+using OBDAL._03BookStoreCooperation.DataReceiveControl.DataUrgeQry;
+using OBModel._03BookStoreCooperation.DataReceiveControl.DataUrgeQry;
 
 namespace PELTEZO._03BookStoreCooperation.DataReceiveControl.DataUrgeQry
 {

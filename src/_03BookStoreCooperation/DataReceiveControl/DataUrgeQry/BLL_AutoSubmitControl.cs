@@ -1,5 +1,5 @@
-using IXTALIO._03BookStoreCooperation.DataReceiveControl.DataUrgeQry;
-using PrireLor._03BookStoreCooperation.DataReceiveControl.DataUrgeQry;
+using OBDAL._03BookStoreCooperation.DataReceiveControl.DataUrgeQry;
+using OBModel._03BookStoreCooperation.DataReceiveControl.DataUrgeQry;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -35,7 +35,7 @@ namespace PELTEZO._03BookStoreCooperation.DataReceiveControl.DataUrgeQry
                 string pathMatch = saleDate + "_" + groupID + ".*";
                 // The source folder is "SalesRoomData" plus SysFlag, with "S" appended when the
                 // data type is not Local.
-                string datasrc = "SalesRoomData" + MD.SysFlag + (MD.SysDataType == PrireLor.ESysDataType.Local ? "" : "S");
+                string datasrc = "SalesRoomData" + MD.SysFlag + (MD.SysDataType == OBModel.ESysDataType.Local ? "" : "S");
                 List<string> files = Directory.GetFiles(T8_DownloadDir + @"\" + datasrc, pathMatch).ToList();
                 if (files.Count <= 0)
                 {
@@ -78,7 +78,7 @@ namespace PELTEZO._03BookStoreCooperation.DataReceiveControl.DataUrgeQry
         /// </summary>
         /// <param name="md"></param>
         /// <returns></returns>
-        public bool StopCheckScanData(PrireLor._03BookStoreCooperation.DataReceiveControl.DataUrgeQry.MD_AutoSubmitControl md)
+        public bool StopCheckScanData(OBModel._03BookStoreCooperation.DataReceiveControl.DataUrgeQry.MD_AutoSubmitControl md)
         {
             // Returns true when command 8 yields a value other than "0", and false when it yields
             // null or "0".
@@ -100,7 +100,7 @@ namespace PELTEZO._03BookStoreCooperation.DataReceiveControl.DataUrgeQry
         /// </summary>
         /// <param name="md"></param>
         /// <returns></returns>
-        public bool CheckIsHasStopScan(PrireLor._03BookStoreCooperation.DataReceiveControl.DataUrgeQry.MD_AutoSubmitControl md)
+        public bool CheckIsHasStopScan(OBModel._03BookStoreCooperation.DataReceiveControl.DataUrgeQry.MD_AutoSubmitControl md)
         {
             // Uses the same rule as StopCheckScanData, with command 9.
             md.CmdType = 9;

@@ -1,6 +1,6 @@
 using System;
 
-namespace PELTEZO._01AlteFenAllevex.SaleDataHandle.PreImport.Core
+namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Core
 {
     /// <summary>
     /// Result holder: Code 0 is success and values above 2 are errors; each SetMessage raises

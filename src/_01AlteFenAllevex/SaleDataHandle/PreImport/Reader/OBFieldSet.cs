@@ -1,4 +1,4 @@
-namespace PELTEZO._01AlteFenAllevex.SaleDataHandle.PreImport.Reader
+namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader
 {
     /// <summary>
     /// Maps one file column to a system field; SortID is the index into FieldsValue.

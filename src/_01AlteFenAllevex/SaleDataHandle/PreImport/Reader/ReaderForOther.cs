@@ -4,7 +4,7 @@ using System.Data;
 using System.Linq;
 using System.Text;
 
-namespace PELTEZO._01AlteFenAllevex.SaleDataHandle.PreImport.Reader
+namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader
 {
     //导入文件读取器
     public class ReaderForOther : ReaderSkeleton

@@ -5,9 +5,9 @@ using System.Linq;
 using CommonLib;
 using PELTEZO.SaleDataHandle.PreImport.Core;
 using OBModel._01AlteFenAllevex.SaleDataHandle;
-using EDataProcessType = PELTEZO._01AlteFenAllevex.SaleDataHandle.PreImport.Core.EDataProcessType;
+using EDataProcessType = PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Core.EDataProcessType;
 
-namespace PELTEZO._01AlteFenAllevex.SaleDataHandle.PreImport.Reader
+namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader
 {
     //导入读取器框架
     public abstract class ReaderSkeleton : IDataSourceReder

@@ -5,7 +5,7 @@ using System.Data.SQLite;
 using System.Text;
 using CommonLib;
 
-namespace PELTEZO._01AlteFenDtp.SaleDataHandle.PreImport.Reader
+namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader
 {
     /// <summary>
     /// SQLite文件读取

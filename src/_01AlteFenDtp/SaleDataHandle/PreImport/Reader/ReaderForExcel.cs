@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using System.Data;
 using CommonLib;
 using Net.SourceForge.Koogra.Excel;
-using PELTEZO._01AlteFenDtp.SaleDataHandle.PreImport.Core;
+using PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Core;
 
-namespace PELTEZO._01AlteFenDtp.SaleDataHandle.PreImport.Reader
+namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader
 {
     /// <summary>
     /// Excel文件读取

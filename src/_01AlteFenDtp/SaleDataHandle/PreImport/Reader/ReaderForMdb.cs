@@ -4,7 +4,7 @@ using System.Data;
 using System.Data.OleDb;
 using CommonLib;
 
-namespace PELTEZO._01AlteFenDtp.SaleDataHandle.PreImport.Reader
+namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader
 {
     /// <summary>
     /// Access文件读取

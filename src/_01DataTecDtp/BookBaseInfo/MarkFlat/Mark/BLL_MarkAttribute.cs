@@ -1,5 +1,5 @@
-using PrireLor._01DataTecDtp.BookBaseInfo.MarkFlat.Mark;
-using IXTALIO._01DataTecDtp.BookBaseInfo.MarkFlat.Mark;
+using OBModel._01DataTecDtp.BookBaseInfo.MarkFlat.Mark;
+using OBDAL._01DataTecDtp.BookBaseInfo.MarkFlat.Mark;
 
 namespace PELTEZO._01DataTecDtp.BookBaseInfo.MarkFlat.Mark
 {

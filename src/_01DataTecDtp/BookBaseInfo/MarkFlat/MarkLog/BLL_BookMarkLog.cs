@@ -1,5 +1,5 @@
-using IXTALIO._01DataTecDtp.BookBaseInfo.MarkFlat.MarkLog;
-using PrireLor._01DataTecDtp.BookBaseInfo.MarkFlat.MarkLog;
+using OBDAL._01DataTecDtp.BookBaseInfo.MarkFlat.MarkLog;
+using OBModel._01DataTecDtp.BookBaseInfo.MarkFlat.MarkLog;
 
 namespace PELTEZO._01DataTecDtp.BookBaseInfo.MarkFlat.MarkLog
 {

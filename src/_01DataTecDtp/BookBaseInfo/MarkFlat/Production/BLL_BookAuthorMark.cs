@@ -1,8 +1,8 @@
 using System;
 using System.Data;
 using System.Linq;
-using IXTALIO._01DataTecDtp.BookBaseInfo.MarkFlat.Production;
-using PrireLor._01DataTecDtp.BookBaseInfo.MarkFlat.Production;
+using OBDAL._01DataTecDtp.BookBaseInfo.MarkFlat.Production;
+using OBModel._01DataTecDtp.BookBaseInfo.MarkFlat.Production;
 
 namespace PELTEZO._01DataTecDtp.BookBaseInfo.MarkFlat.Production
 {

@@ -1,5 +1,5 @@
-using PrireLor._01DataTecDtp.BookBaseInfo.MarkFlat.Production;
-using IXTALIO._01DataTecDtp.BookBaseInfo.MarkFlat.Production;
+using OBModel._01DataTecDtp.BookBaseInfo.MarkFlat.Production;
+using OBDAL._01DataTecDtp.BookBaseInfo.MarkFlat.Production;
 
 namespace PELTEZO._01DataTecDtp.BookBaseInfo.MarkFlat.Production
 {

@@ -1,5 +1,5 @@
 using System.Data.SqlClient;
-using PrireLor._01DataTecDtp.SaleDataHandle;
+using OBModel._01DataTecDtp.SaleDataHandle;
 
 namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader
 {

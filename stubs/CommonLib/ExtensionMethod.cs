@@ -1,0 +1,13 @@
+// Stand-in for the maker's CommonLib.ExtensionMethod: conversions the BLL calls.
+namespace CommonLib
+{
+    public static class ExtensionMethod
+    {
+        /// <summary>The number in the text, or 0 where it is none.</summary>
+        public static int ToInt32(this string value)
+        {
+            int result;
+            return int.TryParse(value, out result) ? result : 0;
+        }
+    }
+}

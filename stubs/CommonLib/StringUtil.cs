@@ -1,0 +1,22 @@
+// Stand-in for the maker's CommonLib.StringUtil: the string helpers the BLL calls.
+using System.Globalization;
+using System.Text;
+
+namespace CommonLib
+{
+    public static class StringUtil
+    {
+        /// <summary>Drops control, format and other invisible characters (zero-width spaces, BOM, …).</summary>
+        public static string RemoveSpecialUnvisibleChar(string value)
+        {
+            StringBuilder sb = new StringBuilder();
+            foreach (char c in value)
+            {
+                UnicodeCategory cat = char.GetUnicodeCategory(c);
+                if (cat != UnicodeCategory.Control && cat != UnicodeCategory.Format && cat != UnicodeCategory.OtherNotAssigned)
+                    sb.Append(c);
+            }
+            return sb.ToString();
+        }
+    }
+}
