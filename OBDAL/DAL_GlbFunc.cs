@@ -63,9 +63,11 @@ namespace OBDAL
             FinalDB();
         }
 
+        /// <summary>Attaches &lt;DataSource&gt;/&lt;key&gt;.db under the name key, where it is not attached yet.</summary>
         public static void AddDb(string key)
         {
-            DAL_GlbVar.ExecuteNonQuery("ATTACH DATABASE @file AS [" + key + "]", new { file = DbFile(key) });
+            if (DAL_GlbVar.GetDataTable("PRAGMA database_list", null).Select("name = '" + key.Replace("'", "''") + "'").Length == 0)
+                DAL_GlbVar.ExecuteNonQuery("ATTACH DATABASE @file AS [" + key + "]", new { file = DbFile(key) });
         }
 
         public static void RemoveDb(string key)

@@ -60,7 +60,11 @@ namespace OBDAL
         internal static DataTable GetDataTable(string sql, object args)
         {
             DataSet ds = GetDataSet(sql, args);
-            return ds.Tables.Count > 0 ? ds.Tables[0] : new DataTable();
+            if (ds.Tables.Count == 0)
+                return new DataTable();
+            DataTable table = ds.Tables[0];
+            ds.Tables.Remove(table);
+            return table;
         }
 
         /// <summary>One table for each statement of the SQL that returns rows.</summary>

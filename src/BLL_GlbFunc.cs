@@ -338,7 +338,8 @@ namespace PELTEZO
                 {
                     AppID = AppID + ";";
                 }
-                mAttachDbInfo[DbKey] = mAttachDbInfo[DbKey].Replace(AppID, "");
+                int index = (";" + mAttachDbInfo[DbKey]).IndexOf(";" + AppID);
+                mAttachDbInfo[DbKey] = index < 0 ? mAttachDbInfo[DbKey] : mAttachDbInfo[DbKey].Remove(index, AppID.Length);
                 if (string.IsNullOrEmpty(mAttachDbInfo[DbKey]))
                 {
                     DAL_GlbFunc.RemoveDb(DbKey);
@@ -442,7 +443,7 @@ namespace PELTEZO
         public static System.DateTime getMondayDay()
         {
             DateTime datetime = System.DateTime.Now;
-            return datetime;
+            return datetime.Date.AddDays(-(((int)datetime.DayOfWeek + 6) % 7));
         }
 
         public static int GetBookID_NB(int bookid)
@@ -729,7 +730,7 @@ namespace PELTEZO
                 int i = 0; //统计已取得的随机数个数
                 while (i < cnt)
                 {
-                    int v = new Random().Next(0, totalCount - 1);
+                    int v = new Random().Next(0, totalCount);
                     if (!ht.ContainsKey(v))         //如source内已经包含此数值，则跳过
                     {
                         if (dtSrc.Rows[v][field] != System.DBNull.Value)
@@ -1139,7 +1140,7 @@ namespace PELTEZO
             bool result = false;
             try
             {
-                string url = string.Format("http://ftp.example:8088/Ftp/CheckFolder?ftpType={0}&folderName={1}", ft.ToString(), fn);
+                string url = string.Format(CommonLib.GlbFuncIntf.ReadCfgAsString("FtpApiUrl", "http://ftp.example:8088") + "/Ftp/CheckFolder?ftpType={0}&folderName={1}", ft.ToString(), fn);
                 dynamic dobj = CommonLib.JsonUtil.JsonToDynamic(new HttpHelper().Get(url, "", Encoding.UTF8));
                 if (dobj.Code == 1)
                 {

@@ -248,9 +248,7 @@ namespace PELTEZO.Common
             directory = ftpUrl.Replace(mt.Groups[0].Value, "");
             if (!string.IsNullOrEmpty(filename))
             {
-                // Replace removes every occurrence of the file-name text in the remaining path,
-                // not only the final segment.
-                directory = directory.Replace(filename, "");
+                directory = directory.Substring(0, directory.Length - filename.Length);
             }
             directory = directory.TrimEnd(new char[] { '/' });
         }

@@ -34,10 +34,10 @@ namespace CommonApi.Net
 
     public static class NetApi
     {
-        /// <summary>0 where the remote folder exists, else 67 (the network name cannot be found).</summary>
+        /// <summary>0 where the remote folder (a UNC path, read as a local one) exists, else 67 (the network name cannot be found).</summary>
         public static uint NetAddConntection(string remoteDir, string localDrive, string user, string password)
         {
-            return Directory.Exists(remoteDir) ? 0u : 67u;
+            return Directory.Exists(remoteDir.Replace('\\', '/')) ? 0u : 67u;
         }
 
         public static bool NetDisConnection(string localDrive)

@@ -20,9 +20,13 @@ namespace CommonLib
             return dt.ToString("yyyy-MM-dd");
         }
 
+        /// <summary>The settings written by this process, which it reads back before the config file's.</summary>
+        private static readonly System.Collections.Generic.Dictionary<string, string> mWritten = new System.Collections.Generic.Dictionary<string, string>();
+
         public static object ReadCfgAsObj(string key)
         {
-            return ConfigurationManager.AppSettings[key];
+            lock (mWritten)
+                return mWritten.ContainsKey(key) ? mWritten[key] : ConfigurationManager.AppSettings[key];
         }
 
         public static string ReadCfgAsString(string key)
@@ -32,7 +36,7 @@ namespace CommonLib
 
         public static string ReadCfgAsString(string key, string defaultValue)
         {
-            return ConfigurationManager.AppSettings[key] ?? defaultValue;
+            return (string)ReadCfgAsObj(key) ?? defaultValue;
         }
 
         public static void WriteCfgByString(string key, string value)
@@ -42,7 +46,8 @@ namespace CommonLib
             cfg.AppSettings.Settings.Remove(key);
             cfg.AppSettings.Settings.Add(key, value);
             cfg.Save(ConfigurationSaveMode.Modified);
-            ConfigurationManager.RefreshSection("appSettings");
+            lock (mWritten)
+                mWritten[key] = value;
         }
 
         public static string ReadLocalCfgAsString(string key, string defaultValue)

@@ -1,0 +1,77 @@
+// Stand-in for the remote HTTP services the BLL calls (FTP-account service, and those the later
+// services add): one HttpListener on 127.0.0.1 serving their paths. Where the work is plain it is
+// done for real on this machine; each path's handler is registered in Routes.
+using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Threading;
+using Newtonsoft.Json;
+
+namespace HttpStandIn
+{
+    public partial class Server : IDisposable
+    {
+        private readonly HttpListener mListener = new HttpListener();
+        /// <summary>The folder the tests' FTP server serves.</summary>
+        public string FtpRoot { get; private set; }
+        public string Url { get; private set; }
+
+        /// <summary>A handler gets the query and the body and gives the answer, serialised as JSON.</summary>
+        private readonly Dictionary<string, Func<NameValueCollection, string, object>> Routes =
+            new Dictionary<string, Func<NameValueCollection, string, object>>(StringComparer.OrdinalIgnoreCase);
+
+        public Server(int port, string ftpRoot)
+        {
+            FtpRoot = ftpRoot;
+            Url = "http://127.0.0.1:" + port;
+            Routes["/Ftp/CheckFolder"] = (q, body) => new { Code = Directory.Exists(Path.Combine(FtpRoot, q["folderName"] ?? "")) ? 1 : 0 };
+            mListener.Prefixes.Add(Url + "/");
+            mListener.Start();
+            new Thread(Serve) { IsBackground = true }.Start();
+        }
+
+        private void Serve()
+        {
+            while (mListener.IsListening)
+            {
+                HttpListenerContext ctx;
+                try { ctx = mListener.GetContext(); }
+                catch (HttpListenerException) { return; }
+                catch (ObjectDisposedException) { return; }
+                string body = new StreamReader(ctx.Request.InputStream, Encoding.UTF8).ReadToEnd();
+                Func<NameValueCollection, string, object> handler;
+                byte[] answer;
+                if (Routes.TryGetValue(ctx.Request.Url.AbsolutePath.TrimEnd('/'), out handler))
+                {
+                    object result = handler(ctx.Request.QueryString, body);
+                    answer = result as byte[] ?? Encoding.UTF8.GetBytes(result as string ?? JsonConvert.SerializeObject(result));
+                }
+                else
+                {
+                    ctx.Response.StatusCode = 404;
+                    answer = new byte[0];
+                }
+                ctx.Response.OutputStream.Write(answer, 0, answer.Length);
+                ctx.Response.Close();
+            }
+        }
+
+        public void Dispose()
+        {
+            mListener.Close();
+        }
+
+        /// <summary>Runs the stand-in: HttpStandIn.exe &lt;port&gt; &lt;ftp root folder&gt;.</summary>
+        public static void Main(string[] args)
+        {
+            using (new Server(int.Parse(args[0]), args[1]))
+            {
+                Console.WriteLine("listening on 127.0.0.1:" + args[0]);
+                Thread.Sleep(Timeout.Infinite);
+            }
+        }
+    }
+}
