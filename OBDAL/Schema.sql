@@ -20,7 +20,17 @@ CREATE TABLE IF NOT EXISTS Sys_TemplateType (TemplateTypeID INT PRIMARY KEY, Tem
 CREATE TABLE IF NOT EXISTS Sys_AutoBookMarkBuffer (BookID TEXT, InputTime TEXT);
 
 -- books
-CREATE TABLE IF NOT EXISTS OB_BookInfo (BookID INTEGER PRIMARY KEY, ISBN TEXT, Price REAL, CorrectFlag INT, BookID_NB INT);
+CREATE TABLE IF NOT EXISTS OB_BookInfo (BookID INTEGER PRIMARY KEY, ISBN TEXT, Price REAL, CorrectFlag INT, BookID_NB INT, AuthorRoleFlag INT);
 CREATE TABLE IF NOT EXISTS OB_BookOnSale (BookID INTEGER PRIMARY KEY, ISBN TEXT, Price REAL, CorrectFlag INT);
 CREATE TABLE IF NOT EXISTS OB_BookCover (BookID INT PRIMARY KEY, InputDate TEXT, FileName TEXT, CoverFlag INT);
 CREATE TABLE IF NOT EXISTS OB_BookInfoLog (ID INTEGER PRIMARY KEY, TableName TEXT, FieldName TEXT, PrimaryKey TEXT, OldValue TEXT, NewValue TEXT, UserID TEXT, LogTime TEXT);
+
+-- issue 5: author roles
+-- the rules of the author-credit parser (AuthorRoleID/RoleID: the values of CommonLib.BookAuthorRoleParser.AuthorRole)
+CREATE TABLE IF NOT EXISTS BaseInfo_AuthorRoleKeywordMap (AuthorRoleID INT, KeywordName TEXT);
+CREATE TABLE IF NOT EXISTS BaseInfo_AuthorKeywordRoleMap (AuthorRoleID INT, KeywordName TEXT);
+CREATE TABLE IF NOT EXISTS BaseInfo_AuthorKeyword (KeywordName TEXT);
+CREATE TABLE IF NOT EXISTS BaseInfo_Country (CountryName TEXT, ChangeToText TEXT);
+CREATE TABLE IF NOT EXISTS BaseInfo_DynastyInfo (Dynasty TEXT, ChangeToText TEXT);
+CREATE TABLE IF NOT EXISTS KeywordToReplace (ToReplace TEXT, Replacement TEXT);
+CREATE TABLE IF NOT EXISTS BaseInfo_BookTitleRoleMap (RoleID INT, ContainKeyword TEXT, ExcludeKeyword TEXT);

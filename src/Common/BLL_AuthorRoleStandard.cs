@@ -137,7 +137,7 @@ namespace PELTEZO.Common
                 // Any failure here is logged and swallowed: network errors, bad JSON, or a missing
                 // member on the dynamic object. Because the fields are assigned one by one, a
                 // failure part way through returns a mix of service values and the defaults above.
-                jo = JsonUtil.JsonToDynamic((string)new HttpHelper().HttpPost("http://192.168.0.123:8087/Author/TryParseAuthor/TryParse", JsonUtil.DynamicToJson(request)));
+                jo = JsonUtil.JsonToDynamic((string)new HttpHelper().HttpPost(GlbFuncIntf.ReadCfgAsString("AuthorApiUrl", "http://192.168.0.123:8087") + "/Author/TryParseAuthor/TryParse", JsonUtil.DynamicToJson(request)));
                 ContainRoleKeyWord = jo.ContainRoleKeyWord;
                 result[AuthorRole.unkown] = jo.OriAuthor;
                 result[AuthorRole.Writer] = jo.Writer;
@@ -173,7 +173,7 @@ namespace PELTEZO.Common
             {
                 // On failure src keeps its original value, so the caller gets the unformatted text
                 // back.
-                src = JsonUtil.JsonToObject<string>(new HttpHelper().HttpPost("http://192.168.0.123:8087/Author/TryParseAuthor/Format", JsonUtil.ObjectToJson(src)));
+                src = JsonUtil.JsonToObject<string>(new HttpHelper().HttpPost(GlbFuncIntf.ReadCfgAsString("AuthorApiUrl", "http://192.168.0.123:8087") + "/Author/TryParseAuthor/Format", JsonUtil.ObjectToJson(src)));
             }
             catch (Exception ex)
             {

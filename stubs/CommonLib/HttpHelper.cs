@@ -20,5 +20,22 @@ namespace CommonLib
                 return reader.ReadToEnd();
             }
         }
+
+        /// <summary>POST of a JSON body (UTF-8); the answer's body.</summary>
+        public string HttpPost(string url, string data)
+        {
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
+            request.Method = "POST";
+            request.ContentType = "application/json; charset=utf-8";
+            byte[] body = Encoding.UTF8.GetBytes(data ?? "");
+            request.ContentLength = body.Length;
+            using (Stream stream = request.GetRequestStream())
+                stream.Write(body, 0, body.Length);
+            using (WebResponse response = request.GetResponse())
+            using (StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
+            {
+                return reader.ReadToEnd();
+            }
+        }
     }
 }
