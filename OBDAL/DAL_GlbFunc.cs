@@ -233,7 +233,7 @@ namespace OBDAL
         /// <summary>The cover's file name, its folder and flag; empty where the book has no cover.</summary>
         public static string GetBookCoverFileName(int bookid, out string imgDir, out int coverFlag)
         {
-            DataTable table = DAL_GlbVar.GetDataTable("SELECT InputDate, FileName, CoverFlag FROM OB_BookCover WHERE BookID = @bookid", new { bookid });
+            DataTable table = DAL_GlbVar.GetDataTable("SELECT InputDate, FileName, CoverFlag FROM OB_BookCoverImage WHERE BookID = @bookid", new { bookid });
             imgDir = "";
             coverFlag = 0;
             if (table.Rows.Count == 0)

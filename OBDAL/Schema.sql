@@ -22,7 +22,7 @@ CREATE TABLE IF NOT EXISTS Sys_AutoBookMarkBuffer (BookID TEXT, InputTime TEXT);
 -- books
 CREATE TABLE IF NOT EXISTS OB_BookInfo (BookID INTEGER PRIMARY KEY, ISBN TEXT, Price REAL, CorrectFlag INT, BookID_NB INT, AuthorRoleFlag INT);
 CREATE TABLE IF NOT EXISTS OB_BookOnSale (BookID INTEGER PRIMARY KEY, ISBN TEXT, Price REAL, CorrectFlag INT);
-CREATE TABLE IF NOT EXISTS OB_BookCover (BookID INT PRIMARY KEY, InputDate TEXT, FileName TEXT, CoverFlag INT);
+CREATE TABLE IF NOT EXISTS OB_BookCoverImage (BookID INT PRIMARY KEY, InputDate TEXT, FileName TEXT, CoverFlag INT);
 CREATE TABLE IF NOT EXISTS OB_BookInfoLog (ID INTEGER PRIMARY KEY, TableName TEXT, FieldName TEXT, PrimaryKey TEXT, OldValue TEXT, NewValue TEXT, UserID TEXT, LogTime TEXT);
 
 -- issue 5: author roles
