@@ -22,5 +22,18 @@ CREATE TABLE IF NOT EXISTS Sys_AutoBookMarkBuffer (BookID TEXT, InputTime TEXT);
 -- books
 CREATE TABLE IF NOT EXISTS OB_BookInfo (BookID INTEGER PRIMARY KEY, ISBN TEXT, Price REAL, CorrectFlag INT, BookID_NB INT);
 CREATE TABLE IF NOT EXISTS OB_BookOnSale (BookID INTEGER PRIMARY KEY, ISBN TEXT, Price REAL, CorrectFlag INT);
-CREATE TABLE IF NOT EXISTS OB_BookCover (BookID INT PRIMARY KEY, InputDate TEXT, FileName TEXT, CoverFlag INT);
+CREATE TABLE IF NOT EXISTS OB_BookCover (BookID INT PRIMARY KEY, InputDate TEXT, FileName TEXT, CoverFlag INT, OneBookID INT, SaleDate TEXT, BookCover REAL);
 CREATE TABLE IF NOT EXISTS OB_BookInfoLog (ID INTEGER PRIMARY KEY, TableName TEXT, FieldName TEXT, PrimaryKey TEXT, OldValue TEXT, NewValue TEXT, UserID TEXT, LogTime TEXT);
+
+-- issue 18: internal query
+CREATE TABLE IF NOT EXISTS InsideQry_Main (TaskID INT PRIMARY KEY, TaskName TEXT, UserID TEXT, AddTable TEXT, CallCount INT);
+CREATE TABLE IF NOT EXISTS InsideQry_Condition (TaskID INT, FieldName TEXT, Condition TEXT, SortNo INT);
+CREATE TABLE IF NOT EXISTS InsideQry_Field (FieldName TEXT PRIMARY KEY, IsShow INT, IsReadOnly INT, SortNo INT);
+CREATE TABLE IF NOT EXISTS InsideQry_Dealer (DealerID INT PRIMARY KEY, DealerName TEXT, DealerType INT);
+CREATE TABLE IF NOT EXISTS InsideQry_Kind (KindID INT PRIMARY KEY, KindName TEXT, KindLevel INT);
+CREATE TABLE IF NOT EXISTS InsideQry_Zone (ZoneID INT PRIMARY KEY, ZoneName TEXT, ZoneLevel INT);
+CREATE TABLE IF NOT EXISTS InsideQry_Version (VersionIndex INT, VersionName TEXT);
+CREATE TABLE IF NOT EXISTS InsideQry_Series (SeriesIndex INT, SeriesName TEXT);
+CREATE TABLE IF NOT EXISTS InsideQry_HistoryFilter (FilterNo INT, ItemID INT, ItemName TEXT);
+CREATE TABLE IF NOT EXISTS InsideQry_ColOrder (ColOrderID INTEGER PRIMARY KEY, ColOrderName TEXT, ColOrder TEXT);
+CREATE TABLE IF NOT EXISTS SYS_MarketMark (SaleDate TEXT, MarkName TEXT);

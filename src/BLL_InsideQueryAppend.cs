@@ -104,6 +104,7 @@ namespace PELTEZO
 
 			// Convert.ToInt32 throws on a non-numeric task ID, so nothing is written in that case.
 			MD.TaskID = Convert.ToInt32(strTaskID);
+			MD_InsideQryCommon.TaskID = MD.TaskID;
 
 			MD.strTable = strTableName;
 

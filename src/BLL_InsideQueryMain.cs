@@ -3,7 +3,6 @@ using System.Data;
 
 using OBModel;
 using OBDAL;
-using BizPublic;
 
 namespace PELTEZO
 {

@@ -25,6 +25,7 @@ namespace PELTEZO
             {
                 user.Dept_ID = deptId;
             }
+            user.UserID_09 = user.userID;
             if (user == null)
             {
                 return 1;

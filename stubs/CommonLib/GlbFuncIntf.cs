@@ -32,13 +32,20 @@ namespace CommonLib
 
         public static string ReadCfgAsString(string key, string defaultValue)
         {
-            return ConfigurationManager.AppSettings[key] ?? defaultValue;
+            // Read from the file: under Mono, RefreshSection does not renew AppSettings once it has been read.
+            KeyValueConfigurationElement setting = OpenCfg().AppSettings.Settings[key];
+            return setting == null ? defaultValue : setting.Value;
+        }
+
+        private static Configuration OpenCfg()
+        {
+            var map = new ExeConfigurationFileMap { ExeConfigFilename = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile };
+            return ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None);
         }
 
         public static void WriteCfgByString(string key, string value)
         {
-            var map = new ExeConfigurationFileMap { ExeConfigFilename = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile };
-            Configuration cfg = ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None);
+            Configuration cfg = OpenCfg();
             cfg.AppSettings.Settings.Remove(key);
             cfg.AppSettings.Settings.Add(key, value);
             cfg.Save(ConfigurationSaveMode.Modified);
