@@ -34,3 +34,18 @@ CREATE TABLE IF NOT EXISTS BaseInfo_Country (CountryName TEXT, ChangeToText TEXT
 CREATE TABLE IF NOT EXISTS BaseInfo_DynastyInfo (Dynasty TEXT, ChangeToText TEXT);
 CREATE TABLE IF NOT EXISTS KeywordToReplace (ToReplace TEXT, Replacement TEXT);
 CREATE TABLE IF NOT EXISTS BaseInfo_BookTitleRoleMap (RoleID INT, ContainKeyword TEXT, ExcludeKeyword TEXT);
+
+-- issue 18: internal query
+-- the bookstore coverage of a book on a sale date
+CREATE TABLE IF NOT EXISTS OB_BookCover (OneBookID INT, SaleDate TEXT, BookCover REAL);
+CREATE TABLE IF NOT EXISTS InsideQry_Main (TaskID INT PRIMARY KEY, TaskName TEXT, UserID TEXT, AddTable TEXT, CallCount INT);
+CREATE TABLE IF NOT EXISTS InsideQry_Condition (TaskID INT, FieldName TEXT, Condition TEXT, SortNo INT);
+CREATE TABLE IF NOT EXISTS InsideQry_Field (FieldName TEXT PRIMARY KEY, IsShow INT, IsReadOnly INT, SortNo INT);
+CREATE TABLE IF NOT EXISTS InsideQry_Dealer (DealerID INT PRIMARY KEY, DealerName TEXT, DealerType INT);
+CREATE TABLE IF NOT EXISTS InsideQry_Kind (KindID INT PRIMARY KEY, KindName TEXT, KindLevel INT);
+CREATE TABLE IF NOT EXISTS InsideQry_Zone (ZoneID INT PRIMARY KEY, ZoneName TEXT, ZoneLevel INT);
+CREATE TABLE IF NOT EXISTS InsideQry_Version (VersionIndex INT, VersionName TEXT);
+CREATE TABLE IF NOT EXISTS InsideQry_Series (SeriesIndex INT, SeriesName TEXT);
+CREATE TABLE IF NOT EXISTS InsideQry_HistoryFilter (FilterNo INT, ItemID INT, ItemName TEXT);
+CREATE TABLE IF NOT EXISTS InsideQry_ColOrder (ColOrderID INTEGER PRIMARY KEY, ColOrderName TEXT, ColOrder TEXT);
+CREATE TABLE IF NOT EXISTS SYS_MarketMark (SaleDate TEXT, MarkName TEXT);
