@@ -1,6 +1,5 @@
 using OBDAL;
 using OBModel;
-using BizPublic;
 
 namespace PELTEZO
 {

@@ -1,7 +1,6 @@
 using OBDAL;
 using OBModel;
 
-using BizPublic;
 
 namespace PELTEZO
 {

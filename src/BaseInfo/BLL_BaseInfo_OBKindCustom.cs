@@ -1,6 +1,5 @@
 using OBDAL.BaseInfo;
 using OBModel.BaseInfo;
-using OBSystem2014.Core.Entity;
 
 namespace PELTEZO.BaseInfo
 {

@@ -1,6 +1,5 @@
 using OBDAL._07ReportProduct;
 using OBModel._07ReportProduct;
-using OBSystem2014.Core.Entity;
 using OBModel.BaseInfo;
 
 namespace PELTEZO._07ReportProduct

@@ -1,6 +1,5 @@
 using OBDAL._02DataStandard.AuthorDataHandle;
 using OBModel._02DataStandard.AuthorDataHandle;
-using OBSystem2014.Core.Entity;
 
 namespace PELTEZO._02DataStandard.AuthorDataHandle
 {

@@ -1,6 +1,5 @@
 using OBDAL._07ReportProduct.AutoProduct;
 using OBModel._07ReportProduct.AutoProduct;
-using OBSystem2014.Core.Entity;
 
 namespace PELTEZO._07ReportProduct.AutoProduct
 {

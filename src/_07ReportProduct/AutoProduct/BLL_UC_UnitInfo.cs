@@ -1,7 +1,6 @@
 using PELTEZO.BaseInfo;
 using OBDAL._07ReportProduct.AutoProduct;
 using OBModel._07ReportProduct.AutoProduct;
-using OBSystem2014.Core.Entity;
 
 namespace PELTEZO._07ReportProduct.AutoProduct
 {

@@ -1,6 +1,5 @@
 using OBDAL._09AdvancedBook.Collect;
 using OBModel._09AdvancedBook.Collect;
-using OBSystem2014.Core.Entity;
 
 namespace PELTEZO._09AdvancedBook.Collect
 {

@@ -1,7 +1,5 @@
 using OBModel;
 using OBDAL;
-using CommonLib.DbDao.Sql;
-using OBSystem2014.Core.Entity;
 using OBModel._01SolteRix.SaleDataHandle;
 
 namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport

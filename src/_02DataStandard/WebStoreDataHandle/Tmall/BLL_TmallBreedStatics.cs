@@ -1,6 +1,5 @@
 using OBModel._02DataStandard.WebStoreDataHandle.Tmall;
 using OBDAL._02DataStandard.WebStoreDataHandle.Tmall;
-using OBSystem2014.Core.Entity;
 
 namespace PELTEZO._02DataStandard.WebStoreDataHandle.Tmall
 {

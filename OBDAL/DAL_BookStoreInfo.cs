@@ -1,0 +1,8 @@
+using OBModel;
+
+namespace OBDAL
+{
+    public class DAL_BookStoreInfo : DAL_OB<MD_BookStoreInfo>
+    {
+    }
+}

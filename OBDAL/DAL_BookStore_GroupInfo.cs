@@ -1,0 +1,8 @@
+using OBModel;
+
+namespace OBDAL
+{
+    public class DAL_BookStore_GroupInfo : DAL_OB<MD_BookStroe_GroupInfo>
+    {
+    }
+}

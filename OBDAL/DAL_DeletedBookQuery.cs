@@ -1,0 +1,8 @@
+using OBModel;
+
+namespace OBDAL
+{
+    public class DAL_DeletedBookQuery : DAL_OB<MD_DeletedBookQuery>
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using OBModel;
+
+namespace OBDAL
+{
+    public class DAL_GroupRelationship : DAL_OB<MD_GroupRelationship>
+    {
+    }
+}

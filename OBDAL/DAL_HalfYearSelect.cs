@@ -1,0 +1,8 @@
+using OBModel;
+
+namespace OBDAL
+{
+    public class DAL_HalfYearSelect : DAL_OB<MD_HalfYearSelect>
+    {
+    }
+}

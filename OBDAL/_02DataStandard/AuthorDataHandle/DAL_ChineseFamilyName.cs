@@ -1,0 +1,8 @@
+using OBModel._02DataStandard.AuthorDataHandle;
+
+namespace OBDAL._02DataStandard.AuthorDataHandle
+{
+    public class DAL_ChineseFamilyName : DAL_OB<MD_ChineseFamilyName>
+    {
+    }
+}

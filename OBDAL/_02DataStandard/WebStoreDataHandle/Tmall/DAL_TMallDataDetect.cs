@@ -1,0 +1,8 @@
+using OBModel._02DataStandard.WebStoreDataHandle.Tmall;
+
+namespace OBDAL._02DataStandard.WebStoreDataHandle.Tmall
+{
+    public class DAL_TMallDataDetect : DAL_OB<MD_TMallDataDetect>
+    {
+    }
+}

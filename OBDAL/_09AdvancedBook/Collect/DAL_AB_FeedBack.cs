@@ -1,0 +1,8 @@
+using OBModel._09AdvancedBook.Collect;
+
+namespace OBDAL._09AdvancedBook.Collect
+{
+    public class DAL_AB_FeedBack : DAL_OB<MD_AB_FeedBack>
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace OBModel.Common
+{
+    public class MD_SetAuthorCondition : MD_OB
+    {
+    }
+}

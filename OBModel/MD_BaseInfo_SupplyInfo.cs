@@ -1,0 +1,6 @@
+namespace OBModel
+{
+    public class MD_BaseInfo_SupplyInfo : MD_OB
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace OBModel
+{
+    public class MD_BookLogQry_Del : MD_OB
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace OBModel
+{
+    public class MD_BookLogQry_TrueID : MD_OB
+    {
+    }
+}

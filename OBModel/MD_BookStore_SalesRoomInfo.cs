@@ -1,0 +1,6 @@
+namespace OBModel
+{
+    public class MD_BookStore_SalesRoomInfo : MD_OB
+    {
+    }
+}

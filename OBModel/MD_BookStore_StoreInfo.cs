@@ -1,0 +1,6 @@
+namespace OBModel
+{
+    public class MD_BookStore_StoreInfo : MD_OB
+    {
+    }
+}

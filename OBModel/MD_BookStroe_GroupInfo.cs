@@ -1,0 +1,6 @@
+namespace OBModel
+{
+    public class MD_BookStroe_GroupInfo : MD_OB
+    {
+    }
+}

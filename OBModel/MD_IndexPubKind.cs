@@ -1,0 +1,6 @@
+namespace OBModel
+{
+    public class MD_IndexPubKind : MD_OB
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace OBModel
+{
+    public class MD_MonthSelectResult : MD_OB
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace OBModel
+{
+    public class MD_StatResultQuery : MD_OB
+    {
+    }
+}

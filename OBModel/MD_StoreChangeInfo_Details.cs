@@ -1,0 +1,6 @@
+namespace OBModel
+{
+    public class MD_StoreChangeInfo_Details : MD_OB
+    {
+    }
+}

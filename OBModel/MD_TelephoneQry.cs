@@ -1,0 +1,6 @@
+namespace OBModel
+{
+    public class MD_TelephoneQry : MD_OB
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace OBModel
+{
+    public class MD_UC_GroupInfo : MD_OB
+    {
+    }
+}

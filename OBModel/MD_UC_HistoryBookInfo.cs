@@ -1,0 +1,6 @@
+namespace OBModel
+{
+    public class MD_UC_HistoryBookInfo : MD_OB
+    {
+    }
+}

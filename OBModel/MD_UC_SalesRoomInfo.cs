@@ -1,0 +1,6 @@
+namespace OBModel
+{
+    public class MD_UC_SalesRoomInfo : MD_OB
+    {
+    }
+}

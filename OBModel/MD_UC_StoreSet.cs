@@ -1,0 +1,6 @@
+namespace OBModel
+{
+    public class MD_UC_StoreSet : MD_OB
+    {
+    }
+}

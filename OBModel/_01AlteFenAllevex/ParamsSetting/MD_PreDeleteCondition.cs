@@ -1,0 +1,6 @@
+namespace OBModel._01AlteFenAllevex.ParamsSetting
+{
+    public class MD_PreDeleteCondition : MD_OB
+    {
+    }
+}

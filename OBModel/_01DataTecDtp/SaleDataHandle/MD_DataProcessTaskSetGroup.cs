@@ -1,0 +1,6 @@
+namespace OBModel._01DataTecDtp.SaleDataHandle
+{
+    public class MD_DataProcessTaskSetGroup : MD_OB
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace OBModel._02DataStandard.AuthorDataHandle.AuthorInfoLog
+{
+    public class MD_BookAuthorInfoLog : MD_OB
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace OBModel._02DataStandard.ErrorFeedback
+{
+    public class MD_ErrorFeedback : MD_OB
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace OBModel._02DataStandard
+{
+    public class MD_AuthorFieldCount : MD_OB
+    {
+    }
+}

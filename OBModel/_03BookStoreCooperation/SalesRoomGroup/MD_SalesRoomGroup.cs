@@ -1,0 +1,6 @@
+namespace OBModel._03BookStoreCooperation.SalesRoomGroup
+{
+    public class MD_SalesRoomGroup : MD_OB
+    {
+    }
+}

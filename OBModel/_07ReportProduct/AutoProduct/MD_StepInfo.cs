@@ -1,0 +1,6 @@
+namespace OBModel._07ReportProduct.AutoProduct
+{
+    public class MD_StepInfo : MD_OB
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace OBModel._07ReportProduct
+{
+    public class MD_AssigBookImport : MD_OB
+    {
+    }
+}

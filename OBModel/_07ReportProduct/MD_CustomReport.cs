@@ -1,0 +1,6 @@
+namespace OBModel._07ReportProduct
+{
+    public class MD_CustomReport : MD_OB
+    {
+    }
+}
