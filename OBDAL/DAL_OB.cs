@@ -84,7 +84,9 @@ namespace OBDAL
         public virtual DataSet GetDataSet(T md)
         {
             DataSet ds = new DataSet();
-            ds.Tables.Add(GetDataTable(md));
+            DataTable dt = GetDataTable(md);
+            dt.DataSet?.Tables.Remove(dt);
+            ds.Tables.Add(dt);
             return ds;
         }
 

@@ -1,6 +1,7 @@
 // Stand-in for the maker's CommonLib.GlbFuncIntf: settings from the program's appSettings and a local
 // user settings file, plus the small helpers the BLL calls. Written from its callers.
 using System;
+using System.Collections.Generic;
 using System.Configuration;
 using System.IO;
 using System.Xml;
@@ -15,6 +16,9 @@ namespace CommonLib
             get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LocalCfg.xml"); }
         }
 
+        /// <summary>Settings written in this run: under Mono, RefreshSection does not show them to AppSettings.</summary>
+        private static readonly Dictionary<string, string> written = new Dictionary<string, string>();
+
         public static string GetDateFmt(DateTime dt)
         {
             return dt.ToString("yyyy-MM-dd");
@@ -22,7 +26,7 @@ namespace CommonLib
 
         public static object ReadCfgAsObj(string key)
         {
-            return ConfigurationManager.AppSettings[key];
+            return written.ContainsKey(key) ? written[key] : ConfigurationManager.AppSettings[key];
         }
 
         public static string ReadCfgAsString(string key)
@@ -32,7 +36,7 @@ namespace CommonLib
 
         public static string ReadCfgAsString(string key, string defaultValue)
         {
-            return ConfigurationManager.AppSettings[key] ?? defaultValue;
+            return written.ContainsKey(key) ? written[key] : ConfigurationManager.AppSettings[key] ?? defaultValue;
         }
 
         public static void WriteCfgByString(string key, string value)
@@ -43,6 +47,7 @@ namespace CommonLib
             cfg.AppSettings.Settings.Add(key, value);
             cfg.Save(ConfigurationSaveMode.Modified);
             ConfigurationManager.RefreshSection("appSettings");
+            written[key] = value;
         }
 
         public static string ReadLocalCfgAsString(string key, string defaultValue)
