@@ -9,13 +9,13 @@ namespace PELTEZO.Tests
     {
         public AuthorRoleTests()
         {
-            BLL_GlbFunc.ExecuteNonQuery(@"INSERT INTO BaseInfo_AuthorRoleKeywordMap VALUES (1, '著'), (2, '编'), (3, '主编'), (9, '译');
-                INSERT INTO BaseInfo_AuthorKeywordRoleMap VALUES (5, '摄影');
-                INSERT INTO BaseInfo_AuthorKeyword VALUES ('等');
-                INSERT INTO BaseInfo_Country VALUES ('英国', '英');
-                INSERT INTO BaseInfo_DynastyInfo VALUES ('清代', '清');
-                INSERT INTO KeywordToReplace VALUES ('原著', '著');
-                INSERT INTO BaseInfo_BookTitleRoleMap VALUES (10, '画集', '评论');");
+            BLL_GlbFunc.ExecuteNonQuery(@"INSERT INTO BaseInfo_AuthorRoleKeywordMap (AuthorRoleID, KeywordName) VALUES (1, '著'), (2, '编'), (3, '主编'), (9, '译');
+                INSERT INTO BaseInfo_AuthorKeywordRoleMap (AuthorRoleID, KeywordName) VALUES (5, '摄影');
+                INSERT INTO BaseInfo_AuthorKeyword (KeywordName) VALUES ('等');
+                INSERT INTO BaseInfo_Country (CountryName, ChangeToText) VALUES ('英国', '英');
+                INSERT INTO BaseInfo_DynastyInfo (Dynasty, ChangeToText) VALUES ('清代', '清');
+                INSERT INTO KeywordToReplace (ToReplace, Replacement) VALUES ('原著', '著');
+                INSERT INTO BaseInfo_BookTitleRoleMap (RoleID, ContainKeyword, ExcludeKeyword) VALUES (10, '画集', '评论');");
         }
 
         [Fact]
