@@ -71,6 +71,16 @@ namespace CommonLib
             doc.Save(LocalCfgFile);
         }
 
+        private static JiebaNet.Segmenter.JiebaSegmenter mSegmenter;
+
+        /// <summary>The text cut into words by jieba.NET (its dictionary in Resources/ beside the program), joined by spaces.</summary>
+        public static string JiebaSegmenter(string text)
+        {
+            if (mSegmenter == null)
+                mSegmenter = new JiebaNet.Segmenter.JiebaSegmenter();
+            return string.Join(" ", mSegmenter.Cut(text ?? ""));
+        }
+
         private static XmlDocument LoadLocalCfg()
         {
             XmlDocument doc = new XmlDocument();

@@ -37,5 +37,24 @@ namespace CommonLib
                 return reader.ReadToEnd();
             }
         }
+
+        /// <summary>POST of the data, with an optional cookie header, as JSON or as a form; the answer's body decoded with the encoding.</summary>
+        public string Post(string url, string data, string cookie, Encoding encoding, bool isForm)
+        {
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
+            request.Method = "POST";
+            request.ContentType = (isForm ? "application/x-www-form-urlencoded" : "application/json") + "; charset=" + encoding.WebName;
+            if (!string.IsNullOrEmpty(cookie))
+                request.Headers[HttpRequestHeader.Cookie] = cookie;
+            byte[] body = encoding.GetBytes(data ?? "");
+            request.ContentLength = body.Length;
+            using (Stream stream = request.GetRequestStream())
+                stream.Write(body, 0, body.Length);
+            using (WebResponse response = request.GetResponse())
+            using (StreamReader reader = new StreamReader(response.GetResponseStream(), encoding))
+            {
+                return reader.ReadToEnd();
+            }
+        }
     }
 }

@@ -1,4 +1,5 @@
 using CommonLib;
+using OBModel._01DataTecDtp.BookBaseInfo;
 using OBModel._01DataTecDtp.BookBaseInfo.KindAutomaiton;
 using OBDAL._01DataTecDtp.BookBaseInfo.KindAutomation;
 using System;

@@ -164,7 +164,7 @@ namespace PELTEZO._01DataTecDtp.BookBaseInfo.KindAutomation
             CommonLib.HttpHelper hp = new CommonLib.HttpHelper();
             // The post sits outside the try block, so an exception thrown by Post reaches the
             // caller instead of being swallowed.
-            string postResult = hp.Post("http://203.0.113.69:8089/bookclassify/kindpredicted/book", strJson, "", Encoding.UTF8, false);
+            string postResult = hp.Post(CommonLib.GlbFuncIntf.ReadCfgAsString("KindPredictedUrl", "http://203.0.113.69:8089/bookclassify/kindpredicted/book"), strJson, "", Encoding.UTF8, false);
             try
             {
                 ServiceKindResult Svr = CommonLib.JsonUtil.JsonToObject<ServiceKindResult>(postResult);
@@ -197,7 +197,7 @@ namespace PELTEZO._01DataTecDtp.BookBaseInfo.KindAutomation
             CommonLib.HttpHelper hp = new CommonLib.HttpHelper();
             try
             {
-                string postResult = hp.HttpPost("http://203.0.113.123:8087/KindApi/BookKind/TryKind", strJson);
+                string postResult = hp.HttpPost(CommonLib.GlbFuncIntf.ReadCfgAsString("TryKindUrl", "http://203.0.113.123:8087/KindApi/BookKind/TryKind"), strJson);
                 ServiceKindResult Svr = CommonLib.JsonUtil.JsonToObject<ServiceKindResult>(postResult);
                 result.Kind2 = Svr.data;     //不管是否推荐，推荐结果是什么，都要返回到界面
                 if (Svr.code == 1)         

@@ -72,7 +72,8 @@ namespace PELTEZO._01DataTecDtp.BookBaseInfo.KindAutomation
             {
                 return CheckSingleCondition(book, node.Formula);
             }
-            if (node.IsAnd)
+            // Each child carries in IsAnd the operator that joins it to its siblings.
+            if (lstNodes.Any(item => item.ParentNodeID == node.NodeID && !item.IsAnd))
             {
                 foreach (ConditionNode item in lstNodes)
                 {
@@ -123,10 +124,10 @@ namespace PELTEZO._01DataTecDtp.BookBaseInfo.KindAutomation
         /// <returns></returns>
         public static List<string> SplitFormula(string formula, out bool blnAnd)
         {
-            // The outer pair is removed only when the formula both starts with "{" and ends with
-            // "}". The length in the second Substring is taken from the untrimmed string, so
+            // The outer pair is removed only when the "{" that starts the formula closes at its
+            // end. The length in the second Substring is taken from the untrimmed string, so
             // exactly one character is dropped at each end.
-            if (formula.StartsWith("{") && formula.EndsWith("}"))
+            if (formula.StartsWith("{") && formula.EndsWith("}") && IsOuterPair(formula))
             {
                 formula = formula.Substring(1).Substring(0, formula.Length - 2);
             }
@@ -180,6 +181,18 @@ namespace PELTEZO._01DataTecDtp.BookBaseInfo.KindAutomation
             }
 
             return lstResult;
+        }
+
+        private static bool IsOuterPair(string formula)
+        {
+            int depth = 0;
+            for (int i = 0; i < formula.Length; i++)
+            {
+                depth += formula[i] == '{' ? 1 : formula[i] == '}' ? -1 : 0;
+                if (depth == 0)
+                    return i == formula.Length - 1;
+            }
+            return false;
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using OBModel._01DataTecDtp.BookBaseInfo;
 using OBModel._01DataTecDtp.BookBaseInfo.MarkFlat;
 using OBDAL._01DataTecDtp.BookBaseInfo.MarkFlat;
 using System.Data;

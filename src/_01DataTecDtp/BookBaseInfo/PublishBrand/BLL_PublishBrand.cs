@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using OBModel._01DataTecDtp.BookBaseInfo;
 using OBModel._01DataTecDtp.BookBaseInfo.PublishBrand;
 using OBDAL._01DataTecDtp.BookBaseInfo.PublishBrand;
 using CommonLib.StructuredDataFileParser.SELECTOR;

@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Linq;
 using OBDAL._01DataTecDtp.BookBaseInfo.MarkFlat.Production;
+using OBModel._01DataTecDtp.BookBaseInfo;
 using OBModel._01DataTecDtp.BookBaseInfo.MarkFlat.Production;
 
 namespace PELTEZO._01DataTecDtp.BookBaseInfo.MarkFlat.Production
