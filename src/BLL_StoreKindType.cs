@@ -9,8 +9,7 @@ namespace PELTEZO
     public class BLL_StoreKindType : BLL_OB<MD_StoreKindType, DAL_StoreKindType>
     {
         /// <summary>
-        /// The scalar is unboxed as int; a null result, such as for a type with no kinds yet,
-        /// throws InvalidCastException.
+        /// The scalar is unboxed as int; a type with no kinds yet gives 0.
         /// </summary>
         public int MaxStoreKindID(string storeKindTypeID)
         {

@@ -4,7 +4,6 @@ using OBDAL.BaseInfo;
 using OBModel.BaseInfo;
 using OBSystem2014.Core.Entity;
 using Newtonsoft.Json;
-using OBSystem2014.GridCore.Model;
 
 namespace PELTEZO.BaseInfo
 {

@@ -1,6 +1,4 @@
 using OBModel.BookQry;
-using OBModel.ClientLogin;
-using OBModel.Enum;
 
 namespace PELTEZO.BookQry
 {

@@ -1,0 +1,8 @@
+using OBModel.Standard;
+
+namespace OBDAL.Standard
+{
+    public class DAL_StdMap : DAL_OB<MD_StdMap>
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using OBModel._02DataStandard.WebStoreDataHandle.UC;
+
+namespace OBDAL._02DataStandard.WebStoreDataHandle.UC
+{
+    public class DAL_UC_TMallQryBookInfo : DAL_OB<MD_UC_TMallQryBookInfo>
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace OBModel.BookQry
+{
+    public class MD_BookGeneralOutputFile : MD_OB
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace OBModel.BookQry
+{
+    public class MD_BookLogQry : MD_OB
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace OBModel.BookQry
+{
+    public class MD_BookSendState : MD_OB
+    {
+    }
+}

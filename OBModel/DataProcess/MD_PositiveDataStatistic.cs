@@ -1,0 +1,6 @@
+namespace OBModel.DataProcess
+{
+    public class MD_PositiveDataStatistic : MD_OB
+    {
+    }
+}

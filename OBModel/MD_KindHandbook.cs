@@ -1,0 +1,6 @@
+namespace OBModel
+{
+    public class MD_KindHandbook : MD_OB
+    {
+    }
+}

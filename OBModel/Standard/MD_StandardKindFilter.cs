@@ -1,0 +1,6 @@
+namespace OBModel.Standard
+{
+    public class MD_StandardKindFilter : MD_OB
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace OBModel._01AlteFenAllevex.ParamsSetting
+{
+    public class MD_PreEnterInvalidChar : MD_OB
+    {
+        public int id { get; set; }
+        public string name { get; set; }
+        public string value { get; set; }
+    }
+}
