@@ -64,7 +64,7 @@ namespace PELTEZO.Tests
             Assert.True(except.ExistsExceptName("负向"));
             Assert.False(positive.ExistsPositiveExceptName("负向"));
 
-            BLL_GlbFunc.ExecuteNonQuery("INSERT INTO AuthorExcept VALUES ('A01', '佚名')");
+            BLL_GlbFunc.ExecuteNonQuery("INSERT INTO AuthorExcept (ExceptNum, ExceptName) VALUES ('A01', '佚名')");
             BLL_AuthorExcept author = new BLL_AuthorExcept();
             Assert.True(author.ExistsExceptNum("A01"));
             Assert.False(author.ExistsExceptNum("佚名"));
@@ -89,14 +89,14 @@ namespace PELTEZO.Tests
             BLL_StoreKindType kinds = new BLL_StoreKindType();
             Assert.Equal(0, kinds.MaxStoreKindID("A"));
             foreach (string id in new[] { "2", "10", "9" })
-                BLL_GlbFunc.ExecuteNonQuery("INSERT INTO StoreKindType VALUES ('A', '" + id + "')");
-            BLL_GlbFunc.ExecuteNonQuery("INSERT INTO StoreKindType VALUES ('B', '50')");
+                BLL_GlbFunc.ExecuteNonQuery("INSERT INTO StoreKindType (StoreKindTypeID, StoreKindID) VALUES ('A', '" + id + "')");
+            BLL_GlbFunc.ExecuteNonQuery("INSERT INTO StoreKindType (StoreKindTypeID, StoreKindID) VALUES ('B', '50')");
             Assert.Equal(10, kinds.MaxStoreKindID("A"));
             Assert.True(kinds.ExistsKindID("A", "9"));
             Assert.False(kinds.ExistsKindID("B", "9"));
 
             Assert.Equal(0, new BLL_StoreKindType_N().MaxStoreKindID("A"));
-            BLL_GlbFunc.ExecuteNonQuery("INSERT INTO StoreKindWeb VALUES ('T', '7')");
+            BLL_GlbFunc.ExecuteNonQuery("INSERT INTO StoreKindWeb (KindTypeID, KindID) VALUES ('T', '7')");
             BLL_StoreKindWeb web = new BLL_StoreKindWeb();
             Assert.Equal(7, web.MaxStoreKindID("T"));
             Assert.True(web.ExistsKindID("T", "7"));
@@ -106,7 +106,7 @@ namespace PELTEZO.Tests
         [Fact]
         public void CheckKindExistGivesLevelAndParentOfTheOneMatch()
         {
-            BLL_GlbFunc.ExecuteNonQuery("INSERT INTO BaseInfo_OBKindInfo VALUES ('I24', '小说', 2, 'I'), ('I25', '小说', 2, 'I'), ('I25', '小说', 2, 'I')");
+            BLL_GlbFunc.ExecuteNonQuery("INSERT INTO BaseInfo_OBKindInfo (Kind, KindVoidName, kindlevel, superior) VALUES ('I24', '小说', 2, 'I'), ('I25', '小说', 2, 'I'), ('I25', '小说', 2, 'I')");
             BLL_BaseInfo_OBKindInfo kind = new BLL_BaseInfo_OBKindInfo();
             int level;
             string superior;
@@ -124,7 +124,7 @@ namespace PELTEZO.Tests
         [Fact]
         public void GetStoreKindNameGivesTheKindsOfThatId()
         {
-            BLL_GlbFunc.ExecuteNonQuery("INSERT INTO UC_StoreSetKind VALUES (1, '童书'), (2, '文学')");
+            BLL_GlbFunc.ExecuteNonQuery("INSERT INTO UC_StoreSetKind (StoreSetKindID, StoreKindName) VALUES (1, '童书'), (2, '文学')");
             BLL_UC_StoreSetKind set = new BLL_UC_StoreSetKind();
             Assert.Equal("文学", set.GetStoreKindName(2).Rows[0]["StoreKindName"]);
             Assert.Equal(1, set.GetStoreKindName(2).Rows.Count);
@@ -136,14 +136,14 @@ namespace PELTEZO.Tests
         {
             BLL_KindHandbook handbook = new BLL_KindHandbook();
             Assert.Equal("", handbook.GetKindHandbook());
-            BLL_GlbFunc.ExecuteNonQuery("INSERT INTO KindHandbook VALUES ('中图法第五版')");
+            BLL_GlbFunc.ExecuteNonQuery("INSERT INTO KindHandbook (Handbook) VALUES ('中图法第五版')");
             Assert.Equal("中图法第五版", handbook.GetKindHandbook());
         }
 
         [Fact]
         public void ExistBookIdFindsOnlyBooksWithADealerRow()
         {
-            BLL_GlbFunc.ExecuteNonQuery("INSERT INTO BookDealerView VALUES (5)");
+            BLL_GlbFunc.ExecuteNonQuery("INSERT INTO BookDealerView (BookID) VALUES (5)");
             BLL_BookDealerView view = new BLL_BookDealerView();
             Assert.True(view.ExistBookID(5));
             Assert.False(view.ExistBookID(6));
