@@ -21,15 +21,17 @@ CREATE TABLE IF NOT EXISTS Sys_AutoBookMarkBuffer (BookID TEXT, InputTime TEXT);
 
 -- books
 CREATE TABLE IF NOT EXISTS OB_BookInfo (BookID INTEGER PRIMARY KEY, ISBN TEXT, Price REAL, CorrectFlag INT, BookID_NB INT, AuthorRoleFlag INT,
-    Title TEXT, SeriesTitle TEXT, ThemeWord TEXT, Abstract TEXT, PublishName TEXT, Recommendation TEXT, KindSale TEXT, Catalogue TEXT,
-    BookEditor TEXT, Writer TEXT, ReaderGroup TEXT, Kind TEXT, BrandID INT);
+    Title TEXT, SeriesTitle TEXT, ThemeWord TEXT, Abstract TEXT, PublishName TEXT, Recommendation TEXT,
+    KindSale TEXT, Catalogue TEXT, BookEditor TEXT, Writer TEXT, ReaderGroup TEXT, Kind TEXT, BrandID INT,
+    PublishID INT, SeriesID INT, PublishKindID INT, WestKindID TEXT, PublishMain TEXT, PaperID INT,
+    ExceptID INT);
 CREATE TABLE IF NOT EXISTS OB_BookOnSale (BookID INTEGER PRIMARY KEY, ISBN TEXT, Price REAL, CorrectFlag INT);
 CREATE TABLE IF NOT EXISTS OB_BookCoverImage (BookID INT PRIMARY KEY, InputDate TEXT, FileName TEXT, CoverFlag INT);
 CREATE TABLE IF NOT EXISTS OB_BookInfoLog (ID INTEGER PRIMARY KEY, TableName TEXT, FieldName TEXT, PrimaryKey TEXT, OldValue TEXT, NewValue TEXT, UserID TEXT, LogTime TEXT);
 
 -- issue 5: author roles
 -- the rules of the author-credit parser (AuthorRoleID/RoleID: the values of CommonLib.BookAuthorRoleParser.AuthorRole)
-CREATE TABLE IF NOT EXISTS BaseInfo_AuthorRoleKeywordMap (AuthorRoleID INT, KeywordName TEXT);
+CREATE TABLE IF NOT EXISTS BaseInfo_AuthorRoleKeywordMap (ID INTEGER PRIMARY KEY, AuthorRoleID INT, KeywordName TEXT);
 CREATE TABLE IF NOT EXISTS BaseInfo_AuthorKeywordRoleMap (ID INTEGER PRIMARY KEY, AuthorRoleID INT, KeywordName TEXT);
 CREATE TABLE IF NOT EXISTS BaseInfo_AuthorKeyword (ID INTEGER PRIMARY KEY, KeywordName TEXT);
 CREATE TABLE IF NOT EXISTS BaseInfo_Country (ID INTEGER PRIMARY KEY, CountryName TEXT, ChangeToText TEXT);
@@ -54,7 +56,7 @@ CREATE TABLE IF NOT EXISTS SYS_MarketMark (SaleDate TEXT, MarkName TEXT);
 -- issue 3: plain classes
 CREATE TABLE IF NOT EXISTS AbstractRankList (ID INTEGER PRIMARY KEY);
 CREATE TABLE IF NOT EXISTS AutoKindType (ID INTEGER PRIMARY KEY);
-CREATE TABLE IF NOT EXISTS BaseInfo_Dealer (ID INTEGER PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS BaseInfo_Dealer (ID INTEGER PRIMARY KEY, dealerType INT, dealerLabel INT);
 CREATE TABLE IF NOT EXISTS BaseInfo_KindInfo (ID INTEGER PRIMARY KEY);
 CREATE TABLE IF NOT EXISTS BaseInfo_MarcField (ID INTEGER PRIMARY KEY);
 CREATE TABLE IF NOT EXISTS BaseInfo_OptionInfo (ID INTEGER PRIMARY KEY);
@@ -260,3 +262,54 @@ CREATE TABLE IF NOT EXISTS OB_ProductionMark (ProductionID INT, MarkID INT, PRIM
 -- bad (duplicate) book IDs and their true IDs; publish brands
 CREATE TABLE IF NOT EXISTS OB_BookBadID (BadID INT PRIMARY KEY, TrueID INT);
 CREATE TABLE IF NOT EXISTS OB_PublishBrand (BrandID INT PRIMARY KEY, BrandName TEXT);
+-- issue 4: dictionaries
+CREATE TABLE IF NOT EXISTS BaseInfo_Publish (publishID INT PRIMARY KEY, publishName TEXT, publishGroupID INT);
+CREATE TABLE IF NOT EXISTS BaseInfo_PublishGroup (publishGroupID INT PRIMARY KEY, publishGroupName TEXT);
+CREATE TABLE IF NOT EXISTS BaseInfo_PublishKindInfo (publishkindID INT PRIMARY KEY, publishkindName TEXT);
+CREATE TABLE IF NOT EXISTS BaseInfo_PublishMain (publishMain TEXT PRIMARY KEY, publishMainName TEXT, zonelevelID INT);
+CREATE TABLE IF NOT EXISTS BaseInfo_ZoneLevelInfo (zonelevelID INT PRIMARY KEY, zonelevel TEXT);
+CREATE TABLE IF NOT EXISTS BaseInfo_Series (SeriesID INT PRIMARY KEY, SeriesName TEXT);
+CREATE TABLE IF NOT EXISTS BaseInfo_WestKindInfo (kindID TEXT PRIMARY KEY, kindName TEXT);
+CREATE TABLE IF NOT EXISTS BaseInfo_PublishISBN (isbn TEXT);
+CREATE TABLE IF NOT EXISTS BaseInfo_Paper (paperID INT PRIMARY KEY, paperName TEXT);
+CREATE TABLE IF NOT EXISTS BaseInfo_BookSize (bookSizeID INT PRIMARY KEY, bookSize TEXT);
+CREATE TABLE IF NOT EXISTS BaseInfo_Language (languageName TEXT);
+CREATE TABLE IF NOT EXISTS BaseInfo_Meta (fieldName TEXT, fvalue TEXT);
+CREATE TABLE IF NOT EXISTS BaseInfo_Except (exceptID INT PRIMARY KEY, exceptName TEXT);
+CREATE TABLE IF NOT EXISTS BaseInfo_PositiveExcept (positiveExceptNum INT PRIMARY KEY, positiveExceptName TEXT);
+CREATE TABLE IF NOT EXISTS BaseInfo_OneISBNMuchPriceKind (kindID INT PRIMARY KEY, kindName TEXT);
+CREATE TABLE IF NOT EXISTS BaseInfo_DealerType (dealerType INT PRIMARY KEY, dealerTypeName TEXT);
+CREATE TABLE IF NOT EXISTS BaseInfo_DealerLabel (dealerLabel INT PRIMARY KEY, dealerLabelName TEXT);
+CREATE TABLE IF NOT EXISTS BaseInfo_NewOBDealer (DealerID INT PRIMARY KEY, DealerName TEXT);
+CREATE TABLE IF NOT EXISTS BaseInfo_OBKindInfo (Kind TEXT, KindVoidName TEXT, kindlevel INT, superior TEXT);
+CREATE TABLE IF NOT EXISTS PreEnterInvalidChar (id INTEGER PRIMARY KEY, name TEXT, value TEXT);
+CREATE TABLE IF NOT EXISTS AuthorExcept (ExceptNum TEXT PRIMARY KEY, ExceptName TEXT);
+-- mappings and keywords: the columns the caller's condition names are not in src/
+CREATE TABLE IF NOT EXISTS BaseInfo_BookSizeMap (ID INTEGER PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS BaseInfo_BookTitleKeyword (ID INTEGER PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS BaseInfo_LanguageMap (ID INTEGER PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS BaseInfo_PaperMap (ID INTEGER PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS StdMap (ID INTEGER PRIMARY KEY);
+-- store kinds and small lookups
+CREATE TABLE IF NOT EXISTS StoreKindType (StoreKindTypeID TEXT, StoreKindID TEXT, PRIMARY KEY (StoreKindTypeID, StoreKindID));
+CREATE TABLE IF NOT EXISTS StoreKindType_N (StoreKindTypeID TEXT, StoreKindID TEXT, PRIMARY KEY (StoreKindTypeID, StoreKindID));
+CREATE TABLE IF NOT EXISTS StoreKindWeb (KindTypeID TEXT, KindID TEXT, PRIMARY KEY (KindTypeID, KindID));
+CREATE TABLE IF NOT EXISTS UC_StoreSetKind (StoreSetKindID INT, StoreKindName TEXT);
+CREATE TABLE IF NOT EXISTS KindHandbook (Handbook TEXT);
+CREATE TABLE IF NOT EXISTS BookDealerView (BookID INT);
+-- record access through the base only
+CREATE TABLE IF NOT EXISTS StandardKindFilter (ID INTEGER PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS QryTaskDetail (ID INTEGER PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS StdKind_Log (ID INTEGER PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS StdPlotCpy (ID INTEGER PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS StdTask (ID INTEGER PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS BookGeneralOutputFile (ID INTEGER PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS BookLogQry (ID INTEGER PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS BookSendState (ID INTEGER PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS PositiveDataStatistic (ID INTEGER PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS TargetBaseInfo (ID INTEGER PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS WebStoreImpStats (ID INTEGER PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS TMallTSATargetList (ID INTEGER PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS UC_TMallQryBookID (ID INTEGER PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS UC_TMallQrySameGoods (ID INTEGER PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS UC_TMallQryBookInfo (ID INTEGER PRIMARY KEY);
