@@ -22,5 +22,12 @@ CREATE TABLE IF NOT EXISTS Sys_AutoBookMarkBuffer (BookID TEXT, InputTime TEXT);
 -- books
 CREATE TABLE IF NOT EXISTS OB_BookInfo (BookID INTEGER PRIMARY KEY, ISBN TEXT, Price REAL, CorrectFlag INT, BookID_NB INT);
 CREATE TABLE IF NOT EXISTS OB_BookOnSale (BookID INTEGER PRIMARY KEY, ISBN TEXT, Price REAL, CorrectFlag INT);
-CREATE TABLE IF NOT EXISTS OB_BookCover (BookID INT PRIMARY KEY, InputDate TEXT, FileName TEXT, CoverFlag INT);
+CREATE TABLE IF NOT EXISTS OB_BookCover (BookID INT PRIMARY KEY, InputDate TEXT, FileName TEXT, CoverFlag INT, ImageKind INT);
 CREATE TABLE IF NOT EXISTS OB_BookInfoLog (ID INTEGER PRIMARY KEY, TableName TEXT, FieldName TEXT, PrimaryKey TEXT, OldValue TEXT, NewValue TEXT, UserID TEXT, LogTime TEXT);
+
+-- issue 6: book images
+-- the image folders: CoverToProcess, CoverToShow, ImageToProcess, ImageToShow, CopyrightToProcess, CopyrightToShow (ftp:// to process, http:// ending in / to show) and WaitToEnterCover
+CREATE TABLE IF NOT EXISTS OB_BookImagePath (PathName TEXT PRIMARY KEY, PathValue TEXT);
+-- gallery images (ImageType 1) and illustrations (2), stored as <ImageID>.jpg in the yyyyMMdd Folder
+CREATE TABLE IF NOT EXISTS OB_BookImage (ImageID INTEGER PRIMARY KEY, BookID INT, ImageType INT, Folder TEXT, ImageFlag INT, ImageKind INT);
+CREATE TABLE IF NOT EXISTS OB_BookCopyright (BookID INT PRIMARY KEY, Folder TEXT, ImageName TEXT, ImageFlag INT);

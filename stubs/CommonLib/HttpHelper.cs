@@ -1,4 +1,5 @@
 // Stand-in for the maker's CommonLib.HttpHelper, over HttpWebRequest.
+using System.Drawing;
 using System.IO;
 using System.Net;
 using System.Text;
@@ -19,6 +20,34 @@ namespace CommonLib
             {
                 return reader.ReadToEnd();
             }
+        }
+
+        /// <summary>POST of a JSON body (UTF-8); the answer's body.</summary>
+        public string HttpPost(string url, string body)
+        {
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
+            request.Method = "POST";
+            request.ContentType = "application/json; charset=utf-8";
+            byte[] data = Encoding.UTF8.GetBytes(body);
+            using (Stream s = request.GetRequestStream())
+                s.Write(data, 0, data.Length);
+            using (WebResponse response = request.GetResponse())
+            using (StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
+                return reader.ReadToEnd();
+        }
+
+        /// <summary>The image at the URL.</summary>
+        public Image DownloadImage(string url)
+        {
+            using (WebClient client = new WebClient())
+                return Image.FromStream(new MemoryStream(client.DownloadData(url)));
+        }
+
+        /// <summary>Saves the image at the URL to the file.</summary>
+        public void DownloadImage(string url, string fileName)
+        {
+            using (WebClient client = new WebClient())
+                client.DownloadFile(url, fileName);
         }
     }
 }

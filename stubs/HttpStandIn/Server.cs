@@ -1,14 +1,17 @@
-// Stand-in for the remote HTTP services the BLL calls (FTP-account service, and those the later
-// services add): one HttpListener on 127.0.0.1 serving their paths. Where the work is plain it is
-// done for real on this machine; each path's handler is registered in Routes.
+// Stand-in for the remote HTTP services the BLL calls (FTP-account service, image classification, the
+// image servers' show addresses, and those the later services add): one HttpListener on 127.0.0.1 serving
+// their paths. Where the work is plain it is done for real on this machine; each path's handler is
+// registered in Routes, and a path of none is read as a file under the FTP root.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Text;
 using System.Threading;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace HttpStandIn
 {
@@ -28,6 +31,9 @@ namespace HttpStandIn
             FtpRoot = ftpRoot;
             Url = "http://127.0.0.1:" + port;
             Routes["/Ftp/CheckFolder"] = (q, body) => new { Code = Directory.Exists(Path.Combine(FtpRoot, q["folderName"] ?? "")) ? 1 : 0 };
+            // the image-classification service: its model cannot be rebuilt, so every image gets the plain kind code 0
+            Routes["/bookimage-analyse"] = (q, body) =>
+                new { code = 1, message = "", data = string.Join(",", ((string)JObject.Parse(body)["imageString"]).Split(',').Select(x => "0")) };
             mListener.Prefixes.Add(Url + "/");
             mListener.Start();
             new Thread(Serve) { IsBackground = true }.Start();
@@ -48,6 +54,11 @@ namespace HttpStandIn
                 {
                     object result = handler(ctx.Request.QueryString, body);
                     answer = result as byte[] ?? Encoding.UTF8.GetBytes(result as string ?? JsonConvert.SerializeObject(result));
+                }
+                else if (File.Exists(Path.Combine(FtpRoot, ctx.Request.Url.LocalPath.TrimStart('/'))))
+                {
+                    // the image servers' show addresses: plain reads of the files under the FTP root
+                    answer = File.ReadAllBytes(Path.Combine(FtpRoot, ctx.Request.Url.LocalPath.TrimStart('/')));
                 }
                 else
                 {

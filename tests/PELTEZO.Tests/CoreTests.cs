@@ -144,7 +144,7 @@ namespace PELTEZO.Tests
                 INSERT INTO Sys_ControlInfo VALUES (1, 1, '/files/book'), (1, 3, '/files/onsale'), (101, 1, 'ftp://h/book'), (101, 4, 'ftp://h/onsale');
                 INSERT INTO OB_BookInfo VALUES (10, '9787020002207', 25.5, 0, 77);
                 INSERT INTO OB_BookOnSale VALUES (10, '9787020002207', 25.5, 3);
-                INSERT INTO OB_BookCover VALUES (10, '20261214', '10.jpg', 2)");
+                INSERT INTO OB_BookCover (BookID, InputDate, FileName, CoverFlag) VALUES (10, '20261214', '10.jpg', 2)");
             DataTable fields = BLL_GlbFunc.GetTable(new MD_OB { CmdType = 1, sqlCondition = " AND IsShow = 1 AND IsOption & 1 = 1 AND FieldStyle like '%0%' order by Field_Sort" });
             Assert.Equal("ISBN", ((DataRow)Assert.Single(fields.Rows))["FieldName_En"]);
             Assert.Equal("ftp://h/book", BLL_GlbFunc.ExecuteScalar(new MD_OB { CmdType = 1 }));

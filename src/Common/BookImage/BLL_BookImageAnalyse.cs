@@ -130,7 +130,7 @@ namespace PELTEZO.Common.BookImage
                 param.imageType = imageType == BookImageType.Cover ? 1 : 2;
                 param.imageString = data;
 
-                string response = new HttpHelper().HttpPost("http://203.0.113.10:1030/bookimage-analyse", JsonUtil.DynamicToJson(param));
+                string response = new HttpHelper().HttpPost(GlbFuncIntf.ReadCfgAsString("BookImageAnalyseUrl", "http://203.0.113.10:1030/bookimage-analyse"), JsonUtil.DynamicToJson(param));
                 // A body missing any of the three keys is treated as a failure before parsing,
                 // leaving all results as 未知.
                 if (!response.Contains("code") || !response.Contains("data") || !response.Contains("message"))
