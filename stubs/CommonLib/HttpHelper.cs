@@ -1,4 +1,5 @@
 // Stand-in for the maker's CommonLib.HttpHelper, over HttpWebRequest.
+using System.Drawing;
 using System.IO;
 using System.Net;
 using System.Text;
@@ -24,18 +25,7 @@ namespace CommonLib
         /// <summary>POST of a JSON body (UTF-8); the answer's body.</summary>
         public string HttpPost(string url, string data)
         {
-            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
-            request.Method = "POST";
-            request.ContentType = "application/json; charset=utf-8";
-            byte[] body = Encoding.UTF8.GetBytes(data ?? "");
-            request.ContentLength = body.Length;
-            using (Stream stream = request.GetRequestStream())
-                stream.Write(body, 0, body.Length);
-            using (WebResponse response = request.GetResponse())
-            using (StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
-            {
-                return reader.ReadToEnd();
-            }
+            return Post(url, data, null, Encoding.UTF8, false);
         }
 
         /// <summary>POST of the data, with an optional cookie header, as JSON or as a form; the answer's body decoded with the encoding.</summary>
@@ -55,6 +45,20 @@ namespace CommonLib
             {
                 return reader.ReadToEnd();
             }
+        }
+
+        /// <summary>The image at the URL.</summary>
+        public Image DownloadImage(string url)
+        {
+            using (WebClient client = new WebClient())
+                return Image.FromStream(new MemoryStream(client.DownloadData(url)));
+        }
+
+        /// <summary>Saves the image at the URL to the file.</summary>
+        public void DownloadImage(string url, string fileName)
+        {
+            using (WebClient client = new WebClient())
+                client.DownloadFile(url, fileName);
         }
     }
 }
