@@ -39,7 +39,7 @@ namespace PELTEZO.Common
             return rslt;
         }
 
-        public static bool DownloadFile(string serverFileFullName, string targetFileFullName, int ftpType)
+        public static bool DownloadFile(string serverFileFullName, string targetFileFullName, int ftpType = 2)
         {
             bool rslt = false;
             try
@@ -177,12 +177,12 @@ namespace PELTEZO.Common
             return GetDirectoryList(targetDirectory, ftpType).Contains(subDirectory);
         }
 
-        public static List<string> GetFileList(string targetDirectory, int ftpType)
+        public static List<string> GetFileList(string targetDirectory, int ftpType = 2)
         {
             return GetList(targetDirectory, ftpType, 2);
         }
 
-        public static List<string> GetDirectoryList(string targetDirectory, int ftpType)
+        public static List<string> GetDirectoryList(string targetDirectory, int ftpType = 2)
         {
             return GetList(targetDirectory, ftpType, 1);
         }

@@ -79,7 +79,7 @@ namespace PELTEZO.Common
                 tcb.CrawlerIDs = CrawlerID;
                 // Posts the ToCrawlBook as JSON to the crawler service and deserializes the
                 // response body as a Book.
-                return JsonUtil.JsonToObject<Book>(httpHelper.HttpPost("http://192.168.0.123:8087/BookCrawler/CrawlTest", JsonUtil.ObjectToJson(tcb)));               
+                return JsonUtil.JsonToObject<Book>(httpHelper.HttpPost(GlbFuncIntf.ReadCfgAsString("OBServiceUrl", "http://192.168.0.123:8087") + "/BookCrawler/CrawlTest", JsonUtil.ObjectToJson(tcb)));               
             }
             catch (Exception ex)
             {

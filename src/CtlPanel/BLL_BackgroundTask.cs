@@ -5,12 +5,10 @@ using OBModel.CtlPanel;
 using OBDAL.CtlPanel;
 using System.Data;
 using OBModel.DataEnter;
-using OBDAL.DataEnter;
 using CommonLib;
 using PELTEZO.Common;
 using OBModel;
 using System.Threading;
-using CommonApi.API.Model;
 namespace PELTEZO.CtlPanel
 {
     public class BLL_BackgroundTask : BLL_OB<MD_BackgroundTask, DAL_BackgroundTask>
@@ -36,17 +34,18 @@ namespace PELTEZO.CtlPanel
 
             if (checkRun && !CheckToRun(TaskID)) return;
 
-            MD.Sender = Sender;
-            MD.BackgroundTaskID = TaskID;
-            MD.UserName = BLL_GlbFunc.UserInfo.userName;
-            MD.ProcedureParams = TaskParams;
-            MD.CmdType = (int)MD_Cmd.Update;
+            MD_BackgroundTask md = new MD_BackgroundTask();
+            md.Sender = Sender;
+            md.BackgroundTaskID = TaskID;
+            md.UserName = BLL_GlbFunc.UserInfo.userName;
+            md.ProcedureParams = TaskParams;
+            md.CmdType = (int)MD_Cmd.Update;
 
             OBThread.RegisterThread("后台任务[" + TaskID + "]", () =>
             {
                 try
                 {
-                    UpDate(MD);
+                    UpDate(md);
                 }
                 catch (Exception ex)
                 {
@@ -128,17 +127,20 @@ namespace PELTEZO.CtlPanel
                     timer = DateTime.Now;
                 }
 
+                string msg = null;
+                lock (dicMsg)
                 foreach (string key in dicMsg.Keys)
                 {
 
                     if (dicMsg[key] == 0)
                     {
-                        fun(key);
+                        msg = key;
                         dicMsg[key] = 1;
                         break;
 
                     }
                 }
+                if (msg != null) fun(msg);
                 Thread.Sleep(5000);
             }
 
@@ -173,7 +175,7 @@ namespace PELTEZO.CtlPanel
 
                 }
 
-                if (!dicMsg.ContainsKey(Msg) && !String.IsNullOrEmpty(Msg)) dicMsg.Add(Msg, 0);
+                lock (dicMsg) if (!dicMsg.ContainsKey(Msg) && !String.IsNullOrEmpty(Msg)) dicMsg.Add(Msg, 0);
             }
         }
 

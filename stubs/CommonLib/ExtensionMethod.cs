@@ -9,5 +9,13 @@ namespace CommonLib
             int result;
             return int.TryParse(value, out result) ? result : 0;
         }
+
+        /// <summary>The text without the trailing repeats of the string.</summary>
+        public static string TrimEnd(this string value, string trimString)
+        {
+            while (!string.IsNullOrEmpty(trimString) && value.EndsWith(trimString))
+                value = value.Substring(0, value.Length - trimString.Length);
+            return value;
+        }
     }
 }

@@ -71,6 +71,20 @@ namespace CommonLib
             doc.Save(LocalCfgFile);
         }
 
+        /// <summary>Whether this program runs as the test system (setting IsTestSystem = 1).</summary>
+        public static bool IsTestSystem
+        {
+            get { return ReadCfgAsString("IsTestSystem", "0") == "1"; }
+        }
+
+        /// <summary>The node of the XML file at the dotted path from its root element ("System.Version"), or null.</summary>
+        public static XmlNode getNode(string file, string path, out XmlDocument doc)
+        {
+            doc = new XmlDocument();
+            doc.Load(file);
+            return doc.SelectSingleNode("/" + path.Replace('.', '/'));
+        }
+
         private static XmlDocument LoadLocalCfg()
         {
             XmlDocument doc = new XmlDocument();

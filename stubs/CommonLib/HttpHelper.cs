@@ -20,5 +20,19 @@ namespace CommonLib
                 return reader.ReadToEnd();
             }
         }
+
+        /// <summary>POST of a JSON body (UTF-8); the answer's body.</summary>
+        public string HttpPost(string url, string body)
+        {
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
+            request.Method = "POST";
+            request.ContentType = "application/json; charset=utf-8";
+            byte[] data = Encoding.UTF8.GetBytes(body);
+            using (Stream stream = request.GetRequestStream())
+                stream.Write(data, 0, data.Length);
+            using (WebResponse response = request.GetResponse())
+            using (StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
+                return reader.ReadToEnd();
+        }
     }
 }

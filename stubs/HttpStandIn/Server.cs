@@ -28,6 +28,12 @@ namespace HttpStandIn
             FtpRoot = ftpRoot;
             Url = "http://127.0.0.1:" + port;
             Routes["/Ftp/CheckFolder"] = (q, body) => new { Code = Directory.Exists(Path.Combine(FtpRoot, q["folderName"] ?? "")) ? 1 : 0 };
+            // The book crawler reads the web, which this machine has not: the book is built from the request alone.
+            Routes["/BookCrawler/CrawlTest"] = (q, body) =>
+            {
+                var tcb = Newtonsoft.Json.Linq.JObject.Parse(body);
+                return new { BookID = (int)tcb["BookID"], ISBN = (string)tcb["ISBN"], Price = (string)tcb["Price"] };
+            };
             mListener.Prefixes.Add(Url + "/");
             mListener.Start();
             new Thread(Serve) { IsBackground = true }.Start();
