@@ -321,3 +321,6 @@ CREATE TABLE IF NOT EXISTS OB_BookImagePath (PathName TEXT PRIMARY KEY, PathValu
 -- gallery images (ImageType 1) and illustrations (2), stored as <ImageID>.jpg in the yyyyMMdd Folder
 CREATE TABLE IF NOT EXISTS OB_BookImage (ImageID INTEGER PRIMARY KEY, BookID INT, ImageType INT, Folder TEXT, ImageFlag INT, ImageKind INT);
 CREATE TABLE IF NOT EXISTS OB_BookCopyright (BookID INT PRIMARY KEY, Folder TEXT, ImageName TEXT, ImageFlag INT);
+
+-- issue 7: background tasks
+CREATE TABLE IF NOT EXISTS Sys_BackgroundTask (BackgroundTaskID INT PRIMARY KEY, TypeID INT, Sender TEXT, UserName TEXT, ProcedureParams TEXT, StartTime DATETIME, EndTime DATETIME);

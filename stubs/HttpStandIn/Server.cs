@@ -34,6 +34,12 @@ namespace HttpStandIn
             // the image-classification service: its model cannot be rebuilt, so every image gets the plain kind code 0
             Routes["/bookimage-analyse"] = (q, body) =>
                 new { code = 1, message = "", data = string.Join(",", ((string)JObject.Parse(body)["imageString"]).Split(',').Select(x => "0")) };
+            // The book crawler reads the web, which this machine has not: the book is built from the request alone.
+            Routes["/BookCrawler/CrawlTest"] = (q, body) =>
+            {
+                var tcb = Newtonsoft.Json.Linq.JObject.Parse(body);
+                return new { BookID = (int)tcb["BookID"], ISBN = (string)tcb["ISBN"], Price = (string)tcb["Price"] };
+            };
             mListener.Prefixes.Add(Url + "/");
             mListener.Start();
             new Thread(Serve) { IsBackground = true }.Start();
