@@ -1,5 +1,4 @@
 using OBModel.BookQry;
-using OBModel.ClientLogin;
 using OBModel.Enum;
 using System;
 using System.Collections;
@@ -91,7 +90,9 @@ namespace PELTEZO.BookQry
                         string[] list = Enumerator.Current.ToString().Split('!');
                         if (column.ColumnName.Equals(list[1]))
                         {
-                            StringBuilder temp = new StringBuilder();
+                            // Sized to hold the text in one chunk: Mono copies the native result back
+                            // wrongly into a StringBuilder of several chunks.
+                            StringBuilder temp = new StringBuilder(row[column].ToString().Length);
                             // A DBNull value appends as an empty string, so that cell becomes "".
                             temp.Append(row[column]);
                             if (list[0].Equals("1"))

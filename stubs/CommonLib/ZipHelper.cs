@@ -14,5 +14,17 @@ namespace CommonLib
                 zip.CreateEntryFromFile(fileToZip, Path.GetFileName(fileToZip), CompressionLevel.Optimal);
             }
         }
+
+        /// <summary>Extracts the entry fileName of the archive into targetDir, replacing a file there.</summary>
+        public static void UnZipSingleFile(string zipFile, string targetDir, string fileName)
+        {
+            using (ZipArchive zip = System.IO.Compression.ZipFile.OpenRead(zipFile))
+            {
+                ZipArchiveEntry entry = zip.GetEntry(fileName);
+                if (entry == null)
+                    throw new FileNotFoundException(fileName + " is not in " + zipFile);
+                entry.ExtractToFile(Path.Combine(targetDir, fileName), true);
+            }
+        }
     }
 }

@@ -5,9 +5,7 @@ using System.Data;
 using System.IO;
 using CommonLib;
 using OBDAL._09AdvancedBook.Collect;
-using OBModel._07ReportProduct.AutoProduct;
 using OBModel._09AdvancedBook.Collect;
-using OBSystem2014.Core.Entity;
 
 namespace PELTEZO._09AdvancedBook.Collect
 {
