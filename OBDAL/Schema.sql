@@ -324,3 +324,11 @@ CREATE TABLE IF NOT EXISTS OB_BookCopyright (BookID INT PRIMARY KEY, Folder TEXT
 
 -- issue 7: background tasks
 CREATE TABLE IF NOT EXISTS Sys_BackgroundTask (BackgroundTaskID INT PRIMARY KEY, TypeID INT, Sender TEXT, UserName TEXT, ProcedureParams TEXT, StartTime DATETIME, EndTime DATETIME);
+
+-- issue 17: auto-submit, advanced-book files, failed sends
+CREATE TABLE IF NOT EXISTS AutoSubmitControl (SaleDate INT PRIMARY KEY, StopScan INT, IsClose INT);
+CREATE TABLE IF NOT EXISTS AB_FileInfo (sysId INTEGER PRIMARY KEY, FileNames TEXT, FileExt TEXT, FileNum INT, FileByte INT, FileSize TEXT, StatusID INT, ProphaseRemark TEXT, UserID TEXT, CommitTime TEXT, DownUserID TEXT, DownTime TEXT);
+CREATE TABLE IF NOT EXISTS AB_FileDetail (sysId INT, FileID TEXT, FileExt TEXT);
+CREATE TABLE IF NOT EXISTS OB_SendBookInfo (SEQID_BOOK INTEGER PRIMARY KEY, BookID INT, ISBN TEXT, BookName TEXT, Author TEXT, Publisher TEXT, Summary TEXT, SendState INT, ErrorMsg TEXT, ReSendFlag INT, SendTime TEXT);
+CREATE TABLE IF NOT EXISTS OB_SendBookCover (SEQID_BOOK INTEGER PRIMARY KEY, BookID INT, SendState INT, ErrorMsg TEXT, ReSendFlag INT, SendTime TEXT);
+CREATE TABLE IF NOT EXISTS OB_SendFtpAccount (ID INTEGER PRIMARY KEY, FtpUrl TEXT, FtpUser TEXT, FtpPwd TEXT, IsUsed INT);
