@@ -260,3 +260,30 @@ CREATE TABLE IF NOT EXISTS OB_ProductionMark (ProductionID INT, MarkID INT, PRIM
 -- bad (duplicate) book IDs and their true IDs; publish brands
 CREATE TABLE IF NOT EXISTS OB_BookBadID (BadID INT PRIMARY KEY, TrueID INT);
 CREATE TABLE IF NOT EXISTS OB_PublishBrand (BrandID INT PRIMARY KEY, BrandName TEXT);
+
+-- issue 8: pre-import
+-- sales rooms and the group (data station) that sends their files; a group's file layout and field map (FieldOB the system's field,
+-- FieldSale the file's column, SortID its place in a file without a title row); a sales room's own field order in the Excel file of its error rows
+CREATE TABLE IF NOT EXISTS PreImport_SalesRoom (SalesRoomID INT PRIMARY KEY, SalesRoomGroupID INT);
+CREATE TABLE IF NOT EXISTS PreImport_FileSet (SalesRoomGroupID INT PRIMARY KEY, HasTitle INT, HeaderRowIndexNotSure INT, RadioCaption TEXT, Compart TEXT, FileExt TEXT, SaleNumMinus INT);
+CREATE TABLE IF NOT EXISTS PreImport_FieldSet (SalesRoomGroupID INT, FieldOB TEXT, FieldSale TEXT, SortID INT);
+CREATE TABLE IF NOT EXISTS PreImport_ProjectFieldSet (SalesRoomID INT, FieldOB TEXT, FieldSale TEXT, SortID INT);
+-- the fields a file must carry by data type (OBModel.ESysDataType) and the field names found in a group's files
+CREATE TABLE IF NOT EXISTS PreImport_EssentialField (SysDataType INT, FieldOB TEXT);
+CREATE TABLE IF NOT EXISTS PreImport_FileField (SalesRoomGroupID INT, FieldName_File TEXT, PRIMARY KEY (SalesRoomGroupID, FieldName_File));
+-- cleaning: non-book conditions, replacements (Flag ISBN/书名/作者), author and title rules, publishers' ISBN prefixes, a sales room's row filter
+CREATE TABLE IF NOT EXISTS PreImport_DeleteCondition (FieldName TEXT, Value TEXT, Opt TEXT);
+CREATE TABLE IF NOT EXISTS PreImport_StringReplace (Flag TEXT, Old_String TEXT, Replace_String TEXT);
+CREATE TABLE IF NOT EXISTS PreImport_ReplaceRule (ID INTEGER PRIMARY KEY, Name TEXT, ReplaceTypeID INT, Value TEXT, NewString TEXT);
+CREATE TABLE IF NOT EXISTS PreImport_PublishISBN (ValidISBN TEXT PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS PreImport_DataFilter (SalesRoomID INT, TypeID INT, FieldName TEXT, SalesRoomParameter TEXT);
+-- a sales room's task for a sale date (StatusID 600: pre-import finished), its staged rows (ISBN: 12 digits), error rows, non-book and discarded rows, runs
+CREATE TABLE IF NOT EXISTS PreImport_Task (SalesRoomID INT, SaleDate INT, SysDataType INT, SalesRoomGroupID INT, DataProducer TEXT, PreFileTitle TEXT,
+    StatusID INT, DataCount INT, SumSaleNumList REAL, SaleNumMinus INT, MinusCount INT, PRIMARY KEY (SalesRoomID, SaleDate, SysDataType));
+CREATE TABLE IF NOT EXISTS PreImport_Data (ID INTEGER PRIMARY KEY, SalesRoomID INT, SaleDate INT, SysDataType INT, FileName TEXT, OriISBN TEXT, ISBN TEXT,
+    ISBN13 TEXT, Title TEXT, Price REAL, PubName TEXT, KindName TEXT, Author TEXT, Country TEXT, SalesRoomBookID TEXT, SaleNum INT, SaleNumList REAL,
+    StockNum INT, SaleNumFact REAL, ErrorID INT);
+CREATE TABLE IF NOT EXISTS OB_InputError (ErrorID INTEGER PRIMARY KEY, SalesRoomID INT, SaleDate INT, SysDataType INT, FileName TEXT, ErrInfo TEXT, Remark TEXT);
+CREATE TABLE IF NOT EXISTS PreImport_NonBook (SalesRoomID INT, SaleDate INT, SysDataType INT, OriISBN TEXT, ISBN TEXT, Title TEXT);
+CREATE TABLE IF NOT EXISTS PreImport_Discard (SalesRoomID INT, SaleDate INT, SysDataType INT, FileName TEXT, OriISBN TEXT, Title TEXT, Remark TEXT);
+CREATE TABLE IF NOT EXISTS PreImport_Log (ID INTEGER PRIMARY KEY, SalesRoomID INT, SaleDate INT, SysDataType INT, IsImportErrorData INT, DataCount INT, ErrorCount INT, LogTime TEXT);

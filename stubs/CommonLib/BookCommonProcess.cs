@@ -35,10 +35,16 @@ namespace CommonLib
                 return "非书";
             if (!is13)
                 return isbn12;
+            return isbn12 + GetISBNCheckCode(isbn12);
+        }
+
+        /// <summary>The check digit of the first 12 digits of an ISBN-13.</summary>
+        public static string GetISBNCheckCode(string isbn12)
+        {
             int sum = 0;
             for (int i = 0; i < 12; i++)
                 sum += (isbn12[i] - '0') * (i % 2 == 0 ? 1 : 3);
-            return isbn12 + ((10 - sum % 10) % 10);
+            return ((10 - sum % 10) % 10).ToString();
         }
     }
 }

@@ -15,6 +15,26 @@ namespace CommonLib
             get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LocalCfg.xml"); }
         }
 
+        /// <summary>The value as an int; defaultValue where it is null, DBNull or no number.</summary>
+        public static int GetIntByObj(object value, int defaultValue)
+        {
+            int result;
+            return value == null || value is DBNull || !int.TryParse(Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture), out result) ? defaultValue : result;
+        }
+
+        /// <summary>The value as a bool (a number is true where it is not 0); defaultValue where it is null, DBNull or neither.</summary>
+        public static bool GetBoolByObject(object value, bool defaultValue)
+        {
+            if (value == null || value is DBNull)
+                return defaultValue;
+            string text = value.ToString().Trim();
+            bool b;
+            decimal d;
+            if (bool.TryParse(text, out b))
+                return b;
+            return decimal.TryParse(text, out d) ? d != 0 : defaultValue;
+        }
+
         public static string GetDateFmt(DateTime dt)
         {
             return dt.ToString("yyyy-MM-dd");

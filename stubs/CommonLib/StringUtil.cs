@@ -18,5 +18,17 @@ namespace CommonLib
             }
             return sb.ToString();
         }
+
+        /// <summary>Only the digits of the text.</summary>
+        public static string CatchOnlyNumberInString(string value)
+        {
+            return System.Text.RegularExpressions.Regex.Replace(value ?? "", "[^0-9]", "");
+        }
+
+        /// <summary>The text is a whole or decimal number, negative ones included ("12", "12.00", "-3").</summary>
+        public static bool CheckOnlyNumber(string value)
+        {
+            return System.Text.RegularExpressions.Regex.IsMatch(value ?? "", @"^-?\d+(\.\d+)?$");
+        }
     }
 }

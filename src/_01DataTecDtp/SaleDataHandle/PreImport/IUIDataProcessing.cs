@@ -1,4 +1,3 @@
-using CommonLib.DataAccess;
 using PELTEZO;
 
 namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport

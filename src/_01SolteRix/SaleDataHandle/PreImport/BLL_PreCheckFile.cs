@@ -4,8 +4,6 @@ using System.Data;
 using System.IO;
 using CommonLib.StructuredDataFileParser.CORE;
 using CommonLib.StructuredDataFileParser.SELECTOR;
-using CommonLib.DbDao;
-using CommonLib.DbDao.Sql;
 using OBSystem2014.Core.Entity;
 using OBDAL._01SolteRix.SaleDataHandle;
 using OBModel;

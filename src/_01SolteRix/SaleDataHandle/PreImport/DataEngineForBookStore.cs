@@ -5,9 +5,6 @@ using PELTEZO.SaleDataHandle.PreImport.Core;
 using System.IO;
 using System.Text.RegularExpressions;
 using System.Data;
-using CommonLib.DbDao;
-using CommonLib.DbDao.Sql;
-using CommonLib.DbOleDao;
 using CommonLib.StructuredDataFileParser.CORE;
 using OBModel._01SolteRix.SaleDataHandle;
 

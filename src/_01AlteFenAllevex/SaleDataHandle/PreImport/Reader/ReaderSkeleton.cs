@@ -4,7 +4,7 @@ using System.Data;
 using System.Linq;
 using CommonLib;
 using PELTEZO.SaleDataHandle.PreImport.Core;
-using OBModel._01AlteFenAllevex.SaleDataHandle;
+using OBModel._01DataTecDtp.SaleDataHandle;
 using EDataProcessType = PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Core.EDataProcessType;
 
 namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader
@@ -194,7 +194,7 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader
         /// </summary>
         /// <param name="t"></param>
         /// <returns></returns>
-        private bool CheckInvalidData(OBModel._01AlteFenAllevex.SaleDataHandle.MD_PreImport t)
+        private bool CheckInvalidData(OBModel._01DataTecDtp.SaleDataHandle.MD_PreImport t)
         {
             // Returns true when a delete condition matches; a match also writes the row to the
             // discard table and sets Ret.Code 1.

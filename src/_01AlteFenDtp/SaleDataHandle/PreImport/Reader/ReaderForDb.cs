@@ -402,7 +402,7 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader
             if (FieldsOBSet.Count == 0 || SalesRoomIDLast != Convert.ToInt32(Engine.Logic.Md.SalesRoomID))
             {
                 //获取第一行中所有字段的值
-                List<string> titleValue = StructuredDataFileParser.SELECTOR.ReaderSelector.SelectReader(Engine.Logic.Md.FileName).GetFieldList(0);
+                List<string> titleValue = CommonLib.StructuredDataFileParser.SELECTOR.ReaderSelector.SelectReader(Engine.Logic.Md.FileName).GetFieldList(0);
 
                 DataTable dtField = Engine.Paramerter.GetParameter(6);
                 for (int i = 0; i < titleValue.Count; i++)

@@ -1,0 +1,10 @@
+namespace OBModel._01SolteRix.SaleDataHandle
+{
+    /// <summary>The check of a group's files before pre-import.</summary>
+    public class MD_PreCheckFile : MD_OB
+    {
+        public ESysDataType SysDataType { get; set; }
+        public int SalesRoomGroupID { get; set; }
+        public string FieldName_File { get; set; }
+    }
+}

@@ -1,0 +1,71 @@
+// Stand-in for the maker's CommonLib.ExcelWrapper: reading the first sheet of an Excel file row by
+// row (the header as row 0), over NPOI. Written from its callers.
+using System.Data;
+using System.IO;
+using NPOI.SS.UserModel;
+
+namespace CommonLib
+{
+    /// <summary>The number of rows of the sheet, the header included.</summary>
+    public delegate void delLineCount(uint rowCount);
+    /// <summary>One row (null where the row is empty); false stops the reading.</summary>
+    public delegate bool delReadRow2003(int rowIndex, Net.SourceForge.Koogra.Excel.Row row);
+    /// <summary>One row, columns Column1, Column2, …, DBNull for an empty cell; false stops the reading.</summary>
+    public delegate bool delReadDataRow(int rowIndex, DataRow row);
+    /// <summary>The reading has ended.</summary>
+    public delegate void delProgressEnd();
+
+    public static class ExcelWrapper
+    {
+        private static ISheet FirstSheet(string fileName, out IFormulaEvaluator evaluator)
+        {
+            IWorkbook book;
+            using (FileStream fs = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                book = WorkbookFactory.Create(fs);
+            evaluator = book.GetCreationHelper().CreateFormulaEvaluator();
+            return book.GetSheetAt(0);
+        }
+
+        /// <summary>An .xls file (Koogra rows).</summary>
+        public static void ReadExcel2003Data(string fileName, delLineCount lineCount, delReadRow2003 readRow, delProgressEnd progressEnd)
+        {
+            IFormulaEvaluator evaluator;
+            ISheet sheet = FirstSheet(fileName, out evaluator);
+            lineCount((uint)(sheet.LastRowNum + 1));
+            for (int r = 0; r <= sheet.LastRowNum; r++)
+            {
+                IRow row = sheet.GetRow(r);
+                if (!readRow(r, row == null ? null : new Net.SourceForge.Koogra.Excel.Row(row, evaluator)))
+                    break;
+            }
+            progressEnd();
+        }
+
+        /// <summary>An .xlsx file (DataRows of the values as Excel shows them).</summary>
+        public static void ReadExcel2007Data(string fileName, delLineCount lineCount, delReadDataRow readRow, delProgressEnd progressEnd)
+        {
+            IFormulaEvaluator evaluator;
+            ISheet sheet = FirstSheet(fileName, out evaluator);
+            DataFormatter formatter = new DataFormatter();
+            DataTable dt = new DataTable(sheet.SheetName);
+            for (int r = 0; r <= sheet.LastRowNum; r++)
+                for (int c = dt.Columns.Count; sheet.GetRow(r) != null && c < sheet.GetRow(r).LastCellNum; c++)
+                    dt.Columns.Add("Column" + (c + 1), typeof(string));
+            lineCount((uint)(sheet.LastRowNum + 1));
+            for (int r = 0; r <= sheet.LastRowNum; r++)
+            {
+                IRow row = sheet.GetRow(r);
+                DataRow dr = dt.NewRow();
+                for (int c = 0; row != null && c < dt.Columns.Count; c++)
+                {
+                    string value = formatter.FormatCellValue(row.GetCell(c), evaluator);
+                    if (value != "")
+                        dr[c] = value;
+                }
+                if (!readRow(r, dr))
+                    break;
+            }
+            progressEnd();
+        }
+    }
+}
