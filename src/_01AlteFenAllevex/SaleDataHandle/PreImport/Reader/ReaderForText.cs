@@ -539,8 +539,9 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader
         /// <returns>文件的编码类型</returns> 
         public static System.Text.Encoding GetType(System.IO.FileStream fs)
         {
-            // Falls back to the system ANSI code page when no UTF-8 or UTF-16 signature is found.
-            Encoding reVal = System.Text.Encoding.Default;
+            // Falls back to GBK, the ANSI code page of the Chinese Windows the files come from, when
+            // no UTF-8 or UTF-16 signature is found.
+            Encoding reVal = System.Text.Encoding.GetEncoding(936);
 
             BinaryReader r = new BinaryReader(fs, System.Text.Encoding.Default);
             int i;

@@ -1,0 +1,160 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SQLite;
+using System.IO;
+using System.Linq;
+using System.Text;
+using NPOI.HSSF.UserModel;
+using NPOI.SS.UserModel;
+using NPOI.XSSF.UserModel;
+using OBModel;
+using PELTEZO._01DataTecDtp.SaleDataHandle;
+using PELTEZO._01DataTecDtp.SaleDataHandle.PreImport;
+using PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Core;
+using Xunit;
+
+namespace PELTEZO.Tests
+{
+    public class PreImportTests : TestDb
+    {
+        private static readonly Encoding Gbk = Encoding.GetEncoding(936);
+
+        private class Ui : IUIDataProcessing
+        {
+            public readonly List<string> Messages = new List<string>();
+            public string Files = "", LastRecord = "";
+            public void Message(int salesroomid, string info) { Messages.Add(salesroomid + ":" + info); }
+            public void FileProcessing(int salesroomid, int filecount, int fileindex) { Files += string.Format("{0}:{1}/{2} ", salesroomid, fileindex, filecount); }
+            public void FileRecordProcessing(int salesroomid, int rowcount, int rowindex) { LastRecord = string.Format("{0}:{1}/{2}", salesroomid, rowindex, rowcount); }
+        }
+
+        /// <summary>Sales room 7 of group 12; the group's files have a title row found by its names.</summary>
+        public PreImportTests()
+        {
+            BLL_GlbFunc.SetUserInfo(new MD_User("u1", "站点甲", "", ""));
+            Sql(@"INSERT INTO PreImport_SalesRoom VALUES (7, 12);
+                INSERT INTO PreImport_FileSet VALUES (12, 1, 1, 'Tab键', '', 'TXT', 0);
+                INSERT INTO PreImport_FieldSet VALUES (12, 'ISBN', 'ISBN', 1), (12, 'Title', '书名', 2), (12, 'Price', '定价', 3),
+                    (12, 'SaleNum', '销量', 4), (12, 'Author', '作者', 5), (12, 'StockNum', '库存', 6);
+                INSERT INTO PreImport_DeleteCondition VALUES ('书名', '挂历', '前包含');
+                INSERT INTO PreImport_ReplaceRule (Name, ReplaceTypeID, Value, NewString) VALUES ('作者', 3, ' 著', '');
+                INSERT INTO PreImport_PublishISBN VALUES ('7302');
+                INSERT INTO PreImport_EssentialField VALUES (0, 'ISBN'), (0, 'Price'), (0, 'SaleNum'), (2, 'ISBN'), (2, 'StockNum');");
+        }
+
+        private static void Sql(string sql)
+        {
+            BLL_GlbFunc.ExecuteNonQuery(sql);
+        }
+
+        private static string Rows(string sql)
+        {
+            return string.Join(" | ", BLL_GlbFunc.TestGetTable(sql).Rows.Cast<System.Data.DataRow>().Select(r => string.Join(",", r.ItemArray)));
+        }
+
+        private string Text(string name, params string[] lines)
+        {
+            string file = Path.Combine(Dir, name);
+            File.WriteAllText(file, string.Join("\r\n", lines) + "\r\n", Gbk);
+            return file;
+        }
+
+        private string Excel(string name, params string[][] rows)
+        {
+            string file = Path.Combine(Dir, name);
+            IWorkbook book = name.EndsWith(".xls") ? (IWorkbook)new HSSFWorkbook() : new XSSFWorkbook();
+            ISheet sheet = book.CreateSheet("Sheet1");
+            for (int r = 0; r < rows.Length; r++)
+            {
+                IRow row = sheet.CreateRow(r);
+                for (int c = 0; c < rows[r].Length; c++)
+                    row.CreateCell(c).SetCellValue(rows[r][c]);
+            }
+            using (FileStream fs = File.Create(file))
+                book.Write(fs);
+            return file;
+        }
+
+        /// <summary>A dBase III table of text fields, GBK.</summary>
+        private string Dbf(string name, string[] fields, params string[][] rows)
+        {
+            const int width = 20;
+            string file = Path.Combine(Dir, name);
+            using (BinaryWriter w = new BinaryWriter(File.Create(file)))
+            {
+                w.Write((byte)3); w.Write(new byte[] { 124, 1, 1 }); w.Write(rows.Length);
+                w.Write((short)(33 + 32 * fields.Length)); w.Write((short)(1 + width * fields.Length)); w.Write(new byte[20]);
+                foreach (string f in fields)
+                {
+                    byte[] n = new byte[11];
+                    Gbk.GetBytes(f).CopyTo(n, 0);
+                    w.Write(n); w.Write((byte)'C'); w.Write(new byte[4]); w.Write((byte)width); w.Write(new byte[15]);
+                }
+                w.Write((byte)0x0D);
+                foreach (string[] row in rows)
+                {
+                    w.Write((byte)' ');
+                    foreach (string v in row)
+                        w.Write(Gbk.GetBytes(v.PadRight(width - (Gbk.GetByteCount(v) - v.Length))));
+                }
+                w.Write((byte)0x1A);
+            }
+            return file;
+        }
+
+        private static BLL_PreImport Import(ESysDataType type, string files, Ui ui)
+        {
+            BLL_PreImport bll = new BLL_PreImport();
+            bll.MD.SysDataType = type;
+            bll.Import(202401, 7, files, ui);
+            return bll;
+        }
+
+        [Fact]
+        public void PreImportsAGbkTextFileOfSalesCleaningEachRow()
+        {
+            Ui ui = new Ui();
+            string file = Text("12_202401_7_001_W.txt", "ISBN\t书名\t定价\t销量\t作者",
+                "978-7-302-12345-3\t三体\t23.00\t5\t刘慈欣 著", "9787302123453\t\t23.00\t2\t", "无\t某书\t10\t1\t", "9787302123453\t挂历2024\t10\t1\t");
+            BLL_PreImport bll = Import(ESysDataType.销售数据, file, ui);
+
+            Assert.Equal(new object[] { false, "预入库完成", 4, 1, 1, 2, true },
+                new object[] { bll.Ret.IsError, bll.Ret.Message, bll.RowCount, bll.SuccCount, bll.FailCount, bll.NoInsertCount, bll.IsEqualRowCount });
+            Assert.Equal("978730212345,9787302123453,三体,23,7302,刘慈欣,5,115,", Rows("SELECT ISBN, ISBN13, Title, Price, PubName, Author, SaleNum, SaleNumList, StockNum FROM PreImport_Data"));
+            Assert.Equal("站点甲,ISBN,Title,Price,SaleNum,Author,600,1,115", Rows("SELECT DataProducer, PreFileTitle, StatusID, DataCount, SumSaleNumList FROM PreImport_Task"));
+            Assert.Equal("9787302123453\t\t23.00\t2\t,书名为空[3]", Rows("SELECT ErrInfo, Remark FROM OB_InputError"));
+            Assert.Equal("978730212345,挂历2024", Rows("SELECT ISBN, Title FROM PreImport_NonBook"));
+            Assert.Equal("ISBN解析异常:无 | 检测为非书", Rows("SELECT Remark FROM PreImport_Discard"));
+            Assert.Equal("1,1,0", Rows("SELECT DataCount, ErrorCount, IsImportErrorData FROM PreImport_Log"));
+            Assert.Contains("7:书名为空", ui.Messages);
+            Assert.Equal(new[] { "7:1/1 ", "7:4/4" }, new[] { ui.Files, ui.LastRecord });
+        }
+
+        [Fact]
+        public void PreImportsStockFromXlsXlsxCsvDbfAndDbFiles()
+        {
+            string[] head = { "ISBN", "书名", "定价", "库存" };
+            string xls = Excel("12_202401_7_001_WS.xls", new[] { "门店库存表" }, head, new[] { "9787020000001", "甲", "10", "1" }, new[] { "9787020000001", "无货", "10", "0" });
+            string xlsx = Excel("12_202401_7_002_WS.xlsx", head, new[] { "9787020000002", "乙", "20", "2" });
+            string csv = Text("12_202401_7_003_WS.csv", "ISBN,书名,定价,库存", "9787020000003,\"活着,余华\",30,3");
+            string dbf = Dbf("12_202401_7_004_WS.dbf", head, new[] { "9787020000004", "丁", "40", "4" });
+            string db = Path.Combine(Dir, "12_202401_7_005_WS.db");
+            using (SQLiteConnection conn = new SQLiteConnection("Data Source=" + db))
+            {
+                conn.Open();
+                new SQLiteCommand("CREATE TABLE 库存表 (ISBN TEXT, 书名 TEXT, 定价 REAL, 库存 INT); INSERT INTO 库存表 VALUES ('9787020000005', '戊', 50, 2), ('9787020000005', '戊', 50, 3)", conn).ExecuteNonQuery();
+            }
+            Ui ui = new Ui();
+            BLL_PreImport bll = new BLL_PreImport();
+            bll.MD.SysDataType = ESysDataType.重印;
+            bll.MD.IsSumSale = true;
+            bll.Import(202401, 7, string.Join(";", xls, xlsx, csv, dbf, db), ui);
+
+            Assert.Equal(new object[] { false, 6, 5, 1, true }, new object[] { bll.Ret.IsError, bll.RowCount, bll.SuccCount, bll.NoInsertCount, bll.IsEqualRowCount });
+            Assert.Equal("甲,10,1,2 | 乙,20,2,2 | 活着,余华,30,3,2 | 丁,40,4,2 | 戊,50,5,2", Rows("SELECT Title, Price, StockNum, SysDataType FROM PreImport_Data ORDER BY ID"));
+            Assert.Equal("600,5,550", Rows("SELECT StatusID, DataCount, SumSaleNumList FROM PreImport_Task"));
+            Assert.Equal("库存册数解析异常:0", Rows("SELECT Remark FROM PreImport_Discard"));
+            Assert.Equal("7:1/5 7:2/5 7:3/5 7:4/5 7:5/5 ", ui.Files);
+        }
+    }
+}
