@@ -156,5 +156,25 @@ namespace PELTEZO.Tests
             Assert.Equal("库存册数解析异常:0", Rows("SELECT Remark FROM PreImport_Discard"));
             Assert.Equal("7:1/5 7:2/5 7:3/5 7:4/5 7:5/5 ", ui.Files);
         }
+
+        [Fact]
+        public void ReImportsCorrectedErrorRowsFromXlsAndXlsx()
+        {
+            Sql(@"INSERT INTO OB_InputError (ErrorID, SalesRoomID, SaleDate, SysDataType, Remark) VALUES (5, 7, 202401, 0, '书名为空[3]'), (6, 7, 202401, 0, ''), (15, 7, 202401, 0, '');
+                UPDATE PreImport_FileSet SET FileExt = 'XLS';
+                INSERT INTO PreImport_ProjectFieldSet VALUES (7, 'ISBN', 'ISBN', 1), (7, 'Title', '书名', 2), (7, 'Price', '定价', 3), (7, 'SaleNum', '销量', 4);");
+            string[] head = { "ErrorID", "SalesRoomID", "SaleDate", "文件", "原因", "ISBN", "书名", "定价", "销量" };
+            string xls = Excel("err.xls", head, new[] { "5", "7", "202401", "", "", "9787302123453", "三体", "23", "2" },
+                new[] { "6", "7", "202401", "", "", "9787302123453", "", "23", "1" }, new[] { "9", "7", "202401", "", "", "9787302123453", "无此错误", "23", "1" },
+                new[] { "5", "8", "202401", "", "", "9787302123453", "他店", "23", "1" });
+            BLL_PreImport bll = new BLL_PreImport();
+            bll.ImportError(202401, 7, xls, new Ui());
+            Assert.Equal(new object[] { false, 4, 1, 1 }, new object[] { bll.Ret.IsError, bll.RowCount, bll.SuccCount, bll.FailCount });
+            bll.ImportError(202401, 7, Excel("err.xlsx", head, new[] { "15", "7", "202401", "", "", "9787020000001", "活着", "20", "3" }), new Ui());
+
+            Assert.Equal("5,三体,2 | 15,活着,3", Rows("SELECT ErrorID, Title, SaleNum FROM PreImport_Data ORDER BY ID"));
+            Assert.Equal("6", Rows("SELECT ErrorID FROM OB_InputError"));
+            Assert.Equal("1,1,2 | 1,2,1", Rows("SELECT IsImportErrorData, DataCount, ErrorCount FROM PreImport_Log ORDER BY ID"));
+        }
     }
 }
