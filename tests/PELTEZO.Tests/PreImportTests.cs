@@ -23,9 +23,10 @@ namespace PELTEZO.Tests
         {
             public readonly List<string> Messages = new List<string>();
             public string Files = "", LastRecord = "";
+            public bool StopAtFirstRecord;
             public void Message(int salesroomid, string info) { Messages.Add(salesroomid + ":" + info); }
             public void FileProcessing(int salesroomid, int filecount, int fileindex) { Files += string.Format("{0}:{1}/{2} ", salesroomid, fileindex, filecount); }
-            public void FileRecordProcessing(int salesroomid, int rowcount, int rowindex) { LastRecord = string.Format("{0}:{1}/{2}", salesroomid, rowindex, rowcount); }
+            public void FileRecordProcessing(int salesroomid, int rowcount, int rowindex) { LastRecord = string.Format("{0}:{1}/{2}", salesroomid, rowindex, rowcount); BLL_PreImport.IsTerminated |= StopAtFirstRecord; }
         }
 
         /// <summary>Sales room 7 of group 12; the group's files have a title row found by its names.</summary>
@@ -175,6 +176,86 @@ namespace PELTEZO.Tests
             Assert.Equal("5,三体,2 | 15,活着,3", Rows("SELECT ErrorID, Title, SaleNum FROM PreImport_Data ORDER BY ID"));
             Assert.Equal("6", Rows("SELECT ErrorID FROM OB_InputError"));
             Assert.Equal("1,1,2 | 1,2,1", Rows("SELECT IsImportErrorData, DataCount, ErrorCount FROM PreImport_Log ORDER BY ID"));
+        }
+
+        [Fact]
+        public void ChecksChosenFilesAndRecordsNewFieldNames()
+        {
+            string file = Excel("12_202401_7_001_W.xlsx", new[] { "ISBN", "书名", "定价", "销量", "备注" }, new[] { "9787302123453", "三体", "23", "5", "" });
+            string errinfo;
+            Assert.False(new BLL_PreImport().CheckSelectedFiles(202401, 12, file + ";", false, out errinfo));
+            Assert.Equal("配置信息异常;", errinfo);
+            Assert.Equal("12,备注", Rows("SELECT * FROM PreImport_FileField"));
+            Assert.True(new BLL_PreImport().CheckSelectedFiles(202401, 12, file, false, out errinfo));
+            Assert.Equal("", errinfo);
+        }
+
+        private static string Check(int group, bool beforePreImport, params string[] files)
+        {
+            BLL_PreCheckFile check = new BLL_PreCheckFile(ESysDataType.销售数据) { IsCheckBeforePreImport = beforePreImport };
+            return string.Join(" | ", check.CheckFile(group, files.ToList()).Select(e => e.ErrorType + ":" + Path.GetFileName(e.FileName) + ":" + e.ErrorMessage));
+        }
+
+        [Fact]
+        public void CheckFileGivesTheReasonOfEachRefusal()
+        {
+            string good = Text("a.csv", "ISBN,书名,定价,销量", "9787302123453,三体,23,5");
+            Assert.Equal("文件类型不支持:b.doc:", Check(12, false, good, Path.Combine(Dir, "b.doc")));
+            Assert.Equal("文件解析异常:c.csv:检测到文件列数不足或字段解析错误！", Check(12, false, good, Text("c.csv", "ISBN,书名,定价", "9787302123453,三体,23")));
+            File.WriteAllText(Path.Combine(Dir, "d.xlsx"), "not a workbook");
+            string bad = Check(12, false, Path.Combine(Dir, "d.xlsx"));
+            Assert.True(bad.StartsWith("文件解析异常:d.xlsx:") && bad.Length > "文件解析异常:d.xlsx:".Length, bad);
+            Assert.Equal("配置信息异常:e.csv:文件中缺少必备字段或字段对应配置有误", Check(12, false, good, Text("e.csv", "ISBN,书名,定价,作者", "9787302123453,三体,23,刘慈欣")));
+            Assert.Equal("配置信息异常:f.csv:配置有标题，但找不到标题行", Check(12, false, Text("f.csv", "9787302123453,三体,23,5")));
+            Assert.Equal("配置信息异常::找不到配置信息;", Check(99, false, good));
+
+            IWorkbook book = new HSSFWorkbook();
+            ISheet sheet = book.CreateSheet();
+            IRow header = sheet.CreateRow(0);
+            foreach (string name in new[] { "ISBN", "书名", "定价", "销量" })
+                header.CreateCell(header.Cells.Count).SetCellValue(name);
+            for (int r = 1; r <= 65535; r++)
+                sheet.CreateRow(r).CreateCell(0).SetCellValue("9787302123453");
+            string full = Path.Combine(Dir, "g.xls");
+            using (FileStream fs = File.Create(full))
+                book.Write(fs);
+            Assert.Equal("XLS文件达到最大行数::", Check(12, false, full));
+            Assert.Equal("", Check(12, true, full));
+        }
+
+        [Fact]
+        public void JoinsATextRecordBrokenOverTwoLinesAndRefusesARepeatOrMisnamedImport()
+        {
+            Sql("INSERT INTO PreImport_SalesRoom VALUES (8, 12)");
+            string file = Text("12_202401_7_001_W.txt", "ISBN\t书名\t定价\t销量\t作者", "9787302123453\t三", "体\t23\t5\t刘慈欣");
+            BLL_PreImport bll = Import(ESysDataType.销售数据, file, new Ui());
+            Assert.Equal(new object[] { 2, 1, 1, true }, new object[] { bll.RowCount, bll.SuccCount, bll.UnionCount, bll.IsEqualRowCount });
+            Assert.Equal("三体,5", Rows("SELECT Title, SaleNum FROM PreImport_Data"));
+
+            Ui ui = new Ui();
+            bll = Import(ESysDataType.销售数据, file, ui);
+            Assert.Equal(new object[] { 3, "已经做过预入库,不允许重复操作" }, new object[] { bll.Ret.Code, bll.Ret.Message });
+            Assert.Equal("7:已经做过预入库,不允许重复操作", ui.Messages.Single());
+            bll = new BLL_PreImport();
+            string misnamed = Text("12_202401_8_001.txt", "ISBN\t书名\t定价\t销量\t作者", "9787302123453\t三体\t23\t5\t刘慈欣");
+            bll.Import(202401, 8, misnamed, null);
+            Assert.Equal(new object[] { 3, "[文件名称不正确]" + misnamed + ";" }, new object[] { bll.Ret.Code, bll.Ret.Message });
+            Assert.Equal("1", Rows("SELECT COUNT(*) FROM PreImport_Data"));
+        }
+
+        [Fact]
+        public void AFatalRowOrAStopRemovesTheRowsTheRunStaged()
+        {
+            Sql("INSERT INTO PreImport_SalesRoom VALUES (8, 12)");
+            string[] lines = { "ISBN\t书名\t定价\t销量\t作者", "9787302123453\t三体\t23\t5\t", "9787302123453\t活着\t20\t2.5\t", "9787302123453\t围城\t20\t1\t" };
+            BLL_PreImport bll = Import(ESysDataType.销售数据, Text("12_202401_7_001_W.txt", lines), new Ui());
+            Assert.Equal(new object[] { 4, "销售册数为小数，请调整后重新预入库", 1, 1 }, new object[] { bll.Ret.Code, bll.Ret.Message, bll.SuccCount, bll.FailCount });
+
+            bll = new BLL_PreImport();
+            bll.Import(202401, 8, Text("12_202401_8_001_W.txt", lines[0], lines[1], lines[3]), new Ui { StopAtFirstRecord = true });
+            Assert.Equal(1, bll.SuccCount);
+            Assert.Equal("0", Rows("SELECT COUNT(*) FROM PreImport_Data"));
+            Assert.Equal("7,0 | 8,0", Rows("SELECT SalesRoomID, StatusID FROM PreImport_Task ORDER BY SalesRoomID"));
         }
     }
 }
