@@ -14,15 +14,4 @@ namespace OBModel
         Store = 2,
         重印 = Store
     }
-
-    public static class ModelEnumType
-    {
-        public static class SysDataType
-        {
-            public const ESysDataType 库存 = ESysDataType.Store;
-        }
-    }
-
-    /// <summary>The system a bookstore's files come from (the "W" and "M" in their names).</summary>
-    public enum ESysType { 网络版, 图书网 }
 }

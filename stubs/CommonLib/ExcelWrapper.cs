@@ -48,9 +48,12 @@ namespace CommonLib
             ISheet sheet = FirstSheet(fileName, out evaluator);
             DataFormatter formatter = new DataFormatter();
             DataTable dt = new DataTable(sheet.SheetName);
+            int width = 0;
             for (int r = 0; r <= sheet.LastRowNum; r++)
-                for (int c = dt.Columns.Count; sheet.GetRow(r) != null && c < sheet.GetRow(r).LastCellNum; c++)
-                    dt.Columns.Add("Column" + (c + 1), typeof(string));
+                if (sheet.GetRow(r) != null)
+                    width = System.Math.Max(width, sheet.GetRow(r).LastCellNum);
+            for (int c = 0; c < width; c++)
+                dt.Columns.Add("Column" + (c + 1), typeof(string));
             lineCount((uint)(sheet.LastRowNum + 1));
             for (int r = 0; r <= sheet.LastRowNum; r++)
             {
