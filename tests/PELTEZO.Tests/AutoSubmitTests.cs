@@ -56,7 +56,7 @@ namespace PELTEZO.Tests
 
             BLL_AutoSubmitControl bll = new BLL_AutoSubmitControl();
             bll.MD.SysFlag = "7";
-            bll.MD.SysDataType = ESysDataType.销售数据;
+            bll.MD.SysDataType = ESysDataType.Store;
             Assert.Equal("下载成功", bll.LanDownLoad(local, 20240101, 3));
             Assert.Equal("sales", File.ReadAllText(Path.Combine(local, "20240101_3.xls")));
             Assert.Equal("note", File.ReadAllText(Path.Combine(local, "20240101_3.txt")));
@@ -73,6 +73,7 @@ namespace PELTEZO.Tests
             Put(Path.Combine(Drop, "SalesRoomData8S"), "20240102_3.xls", "another day");
             BLL_AutoSubmitControl bll = new BLL_AutoSubmitControl();
             bll.MD.SysFlag = "8";
+            bll.MD.SysDataType = ESysDataType.Store;
             Assert.Equal("下载失败,文件不存在", bll.LanDownLoad(Path.Combine(Dir, "down"), 20240101, 3));
             Assert.False(Directory.Exists(Path.Combine(Dir, "down")));
 
