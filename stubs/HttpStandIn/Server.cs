@@ -1,5 +1,5 @@
 // Stand-in for the remote HTTP services the BLL calls (FTP-account service, image classification, the
-// image servers' show addresses, and those the later services add): one HttpListener on 127.0.0.1 serving
+// image servers' show addresses, author-credit parsing, kind prediction, the book crawler): one HttpListener on 127.0.0.1 serving
 // their paths. Where the work is plain it is done for real on this machine; each path's handler is
 // registered in Routes, and a path of none is read as a file under the FTP root.
 using System;
@@ -11,6 +11,7 @@ using System.Net;
 using System.Text;
 using System.Threading;
 using Newtonsoft.Json;
+using CommonLib.BookAuthorRoleParser;
 using Newtonsoft.Json.Linq;
 
 namespace HttpStandIn
@@ -21,6 +22,8 @@ namespace HttpStandIn
         /// <summary>The folder the tests' FTP server serves.</summary>
         public string FtpRoot { get; private set; }
         public string Url { get; private set; }
+        /// <summary>The author-credit service's rules: its host fills them, as the service's own database would.</summary>
+        public BookAuthorRoleParser AuthorParser { get; set; } = new BookAuthorRoleParser();
 
         /// <summary>A handler gets the query and the body and gives the answer, serialised as JSON.</summary>
         private readonly Dictionary<string, Func<NameValueCollection, string, object>> Routes =
@@ -39,6 +42,25 @@ namespace HttpStandIn
             {
                 var tcb = Newtonsoft.Json.Linq.JObject.Parse(body);
                 return new { BookID = (int)tcb["BookID"], ISBN = (string)tcb["ISBN"], Price = (string)tcb["Price"] };
+            };
+            // the author-credit service parses with CommonLib's parser and its rules
+            Routes["/Author/TryParseAuthor/TryParse"] = (q, body) =>
+            {
+                JObject request = JObject.Parse(body);
+                AuthorParser.BookTitle = (string)request["Title"] ?? "";
+                Dictionary<AuthorRole, string> roles = AuthorParser.ParseAllRoleValue((string)request["OriAuthor"]);
+                JObject answer = new JObject { ["ContainRoleKeyWord"] = AuthorParser.ContainRoleKeyWord, ["OriAuthor"] = roles[AuthorRole.unkown] };
+                foreach (string role in new[] { "Writer", "BookEditor", "ChiefEditor", "Checker", "Photographer", "Tidier", "Dictate", "Rewriter", "Translator", "Illustrator", "OtherAuthor" })
+                    answer[role] = roles[(AuthorRole)Enum.Parse(typeof(AuthorRole), role)];
+                return answer.ToString();
+            };
+            Routes["/Author/TryParseAuthor/Format"] = (q, body) => JsonConvert.SerializeObject(AuthorParser.FormatAuthorInfo(JsonConvert.DeserializeObject<string>(body)));
+            // The kind-prediction models cannot be rebuilt: they answer plainly with the kind the book's own data suggests.
+            Routes["/bookclassify/kindpredicted/book"] = (q, body) => new { code = 0, data = (string)JObject.Parse(body)["建议上架类别"] };
+            Routes["/KindApi/BookKind/TryKind"] = (q, body) =>
+            {
+                string kind = (string)JObject.Parse(body)["KindSale"];
+                return new { code = string.IsNullOrEmpty(kind) ? 0 : 1, data = kind };
             };
             mListener.Prefixes.Add(Url + "/");
             mListener.Start();

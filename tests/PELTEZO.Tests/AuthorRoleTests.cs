@@ -70,5 +70,18 @@ namespace PELTEZO.Tests
             Assert.True(BLL_AuthorRoleStandard.CheckBookAuthorRoleConflict("[英]张三", "", "张三,李四", "", "", "", "", "", "", "", ""));
             Assert.False(BLL_AuthorRoleStandard.CheckBookAuthorRoleConflict("张三", "", "李四", "", "", "张三丰", "", "", "", "", ""));
         }
+
+        [Fact]
+        public void RemoteFormsAskTheAuthorService()
+        {
+            Servers.Http.AuthorParser.AddRoleMap1(AuthorRole.Translator, "译");
+            CommonLib.GlbFuncIntf.WriteCfgByString("AuthorApiUrl", Servers.Http.Url);
+            BLL_AuthorRoleStandard bll = new BLL_AuthorRoleStandard();
+            var roles = bll.ParseAllRoleValue_Api("王五译", "");
+            Assert.Equal(new[] { "王五", "" }, new[] { roles[AuthorRole.Translator], roles[AuthorRole.Writer] });
+            Assert.Equal("曹雪芹,高鹗", bll.FormatAuthorInfo_Api("曹雪芹， 高鹗"));
+            CommonLib.GlbFuncIntf.WriteCfgByString("AuthorApiUrl", "http://127.0.0.1:1");
+            Assert.Equal("曹雪芹， 高鹗", bll.FormatAuthorInfo_Api("曹雪芹， 高鹗"));
+        }
     }
 }

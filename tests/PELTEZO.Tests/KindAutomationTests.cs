@@ -69,6 +69,23 @@ namespace PELTEZO.Tests
         }
 
         [Fact]
+        public void PredictionServiceKindIsStoredWhereNoRuleClassifiesTheBook()
+        {
+            Sql("INSERT INTO OB_BookInfo (BookID, Title, KindSale) VALUES (1, '星空', 'P1'), (2, '大地', 'K2')");
+            GlbFuncIntf.WriteCfgByString("KindPredictedUrl", Servers.Http.Url + "/bookclassify/kindpredicted/book");
+            GlbFuncIntf.WriteCfgByString("TryKindUrl", Servers.Http.Url + "/KindApi/BookKind/TryKind");
+            AutoKindResult result;
+            Assert.True(new BLL_AutoKindService().TryAutoKindBook(new DrateTor { BookID = 1, KindSale = "P1" }, out result));
+            Assert.Equal(new object[] { "P1", (int)AutoKindTypeEnum.机器分类 }, new object[] { result.Kind2, result.AutoKindTypeID });
+            Assert.True(new BLL_AutoKindService().TryAutoKindBook_hyq(new DrateTor { BookID = 2, KindSale = "K2" }, out result));
+            Assert.Equal(new object[] { "K2", (int)AutoKindTypeEnum.智能分类 }, new object[] { result.Kind2, result.AutoKindTypeID });
+
+            Assert.True(new BLL_ForKindAutomation().TryAutoKindBook(new DrateTor { BookID = 1 }, true));
+            Assert.Equal("P1", Value("SELECT Kind FROM OB_BookInfo WHERE BookID = 1"));
+            Assert.Equal((int)AutoKindTypeEnum.机器分类, Value("SELECT AutoKindTypeID FROM OB_BookAutoKind WHERE BookID = 1"));
+        }
+
+        [Fact]
         public void DetectsANonBookByEitherOfTwoConditions()
         {
             Sql("INSERT INTO OB_BookInfo (BookID, Kind) VALUES (1, 'I')");
