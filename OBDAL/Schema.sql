@@ -26,7 +26,8 @@ CREATE TABLE IF NOT EXISTS OB_BookInfo (BookID INTEGER PRIMARY KEY, ISBN TEXT, P
     PublishID INT, SeriesID INT, PublishKindID INT, WestKindID TEXT, PublishMain TEXT, PaperID INT,
     ExceptID INT);
 CREATE TABLE IF NOT EXISTS OB_BookOnSale (BookID INTEGER PRIMARY KEY, ISBN TEXT, Price REAL, CorrectFlag INT);
-CREATE TABLE IF NOT EXISTS OB_BookCoverImage (BookID INT PRIMARY KEY, InputDate TEXT, FileName TEXT, CoverFlag INT, ImageKind INT);
+CREATE TABLE IF NOT EXISTS OB_BookCoverImage (BookID INT PRIMARY KEY, InputDate TEXT, FileName TEXT, CoverFlag INT, ImageKind INT,
+    SupID INT, SrcSysID INT, SrcBookID INT, ServerID INT);
 CREATE TABLE IF NOT EXISTS OB_BookInfoLog (ID INTEGER PRIMARY KEY, TableName TEXT, FieldName TEXT, PrimaryKey TEXT, OldValue TEXT, NewValue TEXT,
     UserID TEXT, LogTime TEXT);
 
@@ -332,3 +333,13 @@ CREATE TABLE IF NOT EXISTS AB_FileDetail (sysId INT, FileID TEXT, FileExt TEXT);
 CREATE TABLE IF NOT EXISTS OB_SendBookInfo (SEQID_BOOK INTEGER PRIMARY KEY, BookID INT, ISBN TEXT, BookName TEXT, Author TEXT, Publisher TEXT, Summary TEXT, SendState INT, ErrorMsg TEXT, ReSendFlag INT, SendTime TEXT);
 CREATE TABLE IF NOT EXISTS OB_SendBookCover (SEQID_BOOK INTEGER PRIMARY KEY, BookID INT, SendState INT, ErrorMsg TEXT, ReSendFlag INT, SendTime TEXT);
 CREATE TABLE IF NOT EXISTS OB_SendFtpAccount (ID INTEGER PRIMARY KEY, FtpUrl TEXT, FtpUser TEXT, FtpPwd TEXT, IsUsed INT);
+
+-- issue 16: book entry and cover uploads
+-- pre-entered books, entered into OB_BookInfo (EnterBookID) by a user
+CREATE TABLE IF NOT EXISTS OB_PreBookInfo (BookID INTEGER PRIMARY KEY, ISBN TEXT, Title TEXT, Price REAL, PublishName TEXT, EnterBookID INT, EnterUserID TEXT);
+-- tasks of uploaded covers and their covers
+CREATE TABLE IF NOT EXISTS OB_LoadImageTask (TaskID INTEGER PRIMARY KEY, StartTime TEXT, EndTime TEXT, PicNum INT);
+CREATE TABLE IF NOT EXISTS OB_LoadImageTaskDetail (TaskID INT, BookID INT, SubDir INT, FileName TEXT, ServerID INT);
+-- audit tasks of imported gallery images, illustrations and copyright pages (ImageType: OBModel.Image.BookHasImageType)
+CREATE TABLE IF NOT EXISTS OB_BookImageTask (TaskID INTEGER PRIMARY KEY, SupID INT, StatusID INT, ImageType INT, CreateTime TEXT);
+CREATE TABLE IF NOT EXISTS OB_BookImageTaskDetail (TaskID INT, BookID INT);

@@ -13,7 +13,7 @@ namespace PELTEZO.Common
         /// Returns false without contacting the server when the target has no server part or no
         /// file name. Transfer errors are rethrown to the caller rather than turned into false.
         /// </summary>
-        public static bool UploadFile(string localFileFullName, string targetFileFullName, int ftpType)
+        public static bool UploadFile(string localFileFullName, string targetFileFullName, int ftpType = 1)
         {
             bool rslt = false;
             try
@@ -108,7 +108,7 @@ namespace PELTEZO.Common
         /// Returns true when the subdirectory already exists. Any failure is swallowed and gives
         /// false.
         /// </summary>
-        public static bool CreateSubDirectory(string targetDirectory, string newDirectory, int ftpType)
+        public static bool CreateSubDirectory(string targetDirectory, string newDirectory, int ftpType = 1)
         {
             bool rslt = false;
             try

@@ -8,7 +8,6 @@ using CommonLib;
 using System.Collections.Generic;
 using OBModel;
 using System.Text.RegularExpressions;
-using CommonApi.API.Model;
 
 namespace PELTEZO.DataEnter
 {

@@ -2,8 +2,6 @@ using System;
 using OBModel.DataEnter;
 using OBDAL.DataEnter;
 using CommonLib;
-using OBModel.CtlPanel.SystemManage;
-using PELTEZO.CtlPanel.SystemManage;
 using PELTEZO.Common;
 using OBModel.CtlPanel;
 using System.IO;
@@ -88,7 +86,7 @@ namespace PELTEZO.DataEnter
                 // Record the image kind
                 if (bll_imageAnalyse != null)
                 {
-                    bookImageKind = bll_imageAnalyse.AnalyseImageKind(dirsrc.TrimEnd('\\') + "\\" + filename, BookImageType.Cover);
+                    bookImageKind = bll_imageAnalyse.AnalyseImageKind(Path.Combine(dirsrc, filename), BookImageType.Cover);
 
                     bll_imageAnalyse.UpdateCoverImageKind(Task.BookId, bookImageKind);
                 }

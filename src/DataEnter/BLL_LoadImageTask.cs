@@ -2,8 +2,6 @@ using System;
 using OBModel.DataEnter;
 using OBDAL.DataEnter;
 using CommonLib;
-using OBModel.CtlPanel.SystemManage;
-using PELTEZO.CtlPanel.SystemManage;
 using PELTEZO.Common;
 using OBModel.CtlPanel;
 using System.IO;

@@ -269,12 +269,12 @@ namespace PELTEZO.DataProcess
                 {
                     try
                     {
-                        // A failing head item is retried over and over and blocks the items after
-                        // it.
+                        // A failing head item is retried at the next poll and blocks the items
+                        // after it.
                         MoveImageToProcess(RepeatImages[0].ImageSrc, RepeatImages[0].ImageTarget);
                         RemoveErrImg();
                     }
-                    catch { }
+                    catch { break; }
                     if (IsTerminated) break;
                 }
 

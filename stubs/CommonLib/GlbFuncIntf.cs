@@ -20,6 +20,12 @@ namespace CommonLib
             return dt.ToString("yyyy-MM-dd");
         }
 
+        /// <summary>The date as the number yyyyMMdd (20240131).</summary>
+        public static int GetDateFmtInt(DateTime dt)
+        {
+            return int.Parse(dt.ToString("yyyyMMdd"));
+        }
+
         /// <summary>The settings written by this process, which it reads back before the config file's.</summary>
         private static readonly System.Collections.Generic.Dictionary<string, string> mWritten = new System.Collections.Generic.Dictionary<string, string>();
 

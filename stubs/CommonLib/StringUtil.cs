@@ -18,5 +18,13 @@ namespace CommonLib
             }
             return sb.ToString();
         }
+
+        /// <summary>Every occurrence of each of the strings replaced by the replacement.</summary>
+        public static string ReplaceString(string value, string[] toReplace, string replacement)
+        {
+            foreach (string s in toReplace)
+                value = value.Replace(s, replacement);
+            return value;
+        }
     }
 }
