@@ -30,5 +30,13 @@ namespace CommonLib
         {
             return System.Text.RegularExpressions.Regex.IsMatch(value ?? "", @"^-?\d+(\.\d+)?$");
         }
+
+        /// <summary>Every occurrence of each of the strings replaced by the replacement.</summary>
+        public static string ReplaceString(string value, string[] toReplace, string replacement)
+        {
+            foreach (string s in toReplace)
+                value = value.Replace(s, replacement);
+            return value;
+        }
     }
 }
