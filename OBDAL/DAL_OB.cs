@@ -93,6 +93,11 @@ namespace OBDAL
             return DAL_GlbVar.Scalar("SELECT * FROM " + TableName + " WHERE 1=1 " + md.sqlCondition, md);
         }
 
+        public virtual void ExecuteNonQuery(string sql)
+        {
+            DAL_GlbVar.ExecuteNonQuery(sql);
+        }
+
         public virtual void InitResource()
         {
         }

@@ -24,7 +24,7 @@ CREATE TABLE IF NOT EXISTS OB_BookInfo (BookID INTEGER PRIMARY KEY, ISBN TEXT, P
     Title TEXT, SeriesTitle TEXT, ThemeWord TEXT, Abstract TEXT, PublishName TEXT, Recommendation TEXT,
     KindSale TEXT, Catalogue TEXT, BookEditor TEXT, Writer TEXT, ReaderGroup TEXT, Kind TEXT, BrandID INT,
     PublishID INT, SeriesID INT, PublishKindID INT, WestKindID TEXT, PublishMain TEXT, PaperID INT,
-    ExceptID INT);
+    ExceptID INT, BookVersion TEXT, BookBindingID INT, Title_E TEXT, Editor TEXT, PlanningEditor TEXT);
 CREATE TABLE IF NOT EXISTS OB_BookOnSale (BookID INTEGER PRIMARY KEY, ISBN TEXT, Price REAL, CorrectFlag INT);
 CREATE TABLE IF NOT EXISTS OB_BookCoverImage (BookID INT PRIMARY KEY, InputDate TEXT, FileName TEXT, CoverFlag INT, ImageKind INT);
 CREATE TABLE IF NOT EXISTS OB_BookInfoLog (ID INTEGER PRIMARY KEY, TableName TEXT, FieldName TEXT, PrimaryKey TEXT, OldValue TEXT, NewValue TEXT,
@@ -167,7 +167,8 @@ CREATE TABLE IF NOT EXISTS BookErrorSubmit (ID INTEGER PRIMARY KEY);
 CREATE TABLE IF NOT EXISTS SelectDictionaryItem (ID INTEGER PRIMARY KEY);
 CREATE TABLE IF NOT EXISTS SelectFieldsCondition (ID INTEGER PRIMARY KEY);
 CREATE TABLE IF NOT EXISTS SetAuthorCondition (ID INTEGER PRIMARY KEY);
-CREATE TABLE IF NOT EXISTS OBSpiderFileCompare (ID INTEGER PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS OBSpiderFileCompare (ID INTEGER PRIMARY KEY, SID TEXT, ISBN TEXT, Title TEXT, Author TEXT, OriAuthor TEXT, Price TEXT,
+    PublishDate TEXT, BookVersion TEXT, CIP TEXT, Catalogue TEXT, Abstract TEXT, Chapter TEXT, AuthorIntroduction TEXT);
 CREATE TABLE IF NOT EXISTS StandardBookInfo (ID INTEGER PRIMARY KEY);
 CREATE TABLE IF NOT EXISTS StandardFieldStat (ID INTEGER PRIMARY KEY);
 CREATE TABLE IF NOT EXISTS StandardFieldUpdate (ID INTEGER PRIMARY KEY);
@@ -273,7 +274,7 @@ CREATE TABLE IF NOT EXISTS BaseInfo_Series (SeriesID INT PRIMARY KEY, SeriesName
 CREATE TABLE IF NOT EXISTS BaseInfo_WestKindInfo (kindID TEXT PRIMARY KEY, kindName TEXT);
 CREATE TABLE IF NOT EXISTS BaseInfo_PublishISBN (isbn TEXT);
 CREATE TABLE IF NOT EXISTS BaseInfo_Paper (paperID INT PRIMARY KEY, paperName TEXT);
-CREATE TABLE IF NOT EXISTS BaseInfo_BookSize (bookSizeID INT PRIMARY KEY, bookSize TEXT);
+CREATE TABLE IF NOT EXISTS BaseInfo_BookSize (bookSizeID INT PRIMARY KEY, bookSize TEXT, BookSizeValue REAL);
 CREATE TABLE IF NOT EXISTS BaseInfo_Language (languageName TEXT);
 CREATE TABLE IF NOT EXISTS BaseInfo_Meta (fieldName TEXT, fvalue TEXT);
 CREATE TABLE IF NOT EXISTS BaseInfo_Except (exceptID INT PRIMARY KEY, exceptName TEXT);
@@ -359,3 +360,14 @@ CREATE TABLE IF NOT EXISTS OB_InputError (ErrorID INTEGER PRIMARY KEY, SalesRoom
 CREATE TABLE IF NOT EXISTS PreImport_NonBook (SalesRoomID INT, SaleDate INT, SysDataType INT, OriISBN TEXT, ISBN TEXT, Title TEXT);
 CREATE TABLE IF NOT EXISTS PreImport_Discard (SalesRoomID INT, SaleDate INT, SysDataType INT, FileName TEXT, OriISBN TEXT, Title TEXT, Remark TEXT);
 CREATE TABLE IF NOT EXISTS PreImport_Log (ID INTEGER PRIMARY KEY, SalesRoomID INT, SaleDate INT, SysDataType INT, IsImportErrorData INT, DataCount INT, ErrorCount INT, LogTime TEXT);
+
+-- issue 15: new-book standardisation
+-- the audit's question list (AutoFeedback: the entry is submitted as "[QuestionID]name") and the kinds exempt from a rule (ExemptType 1 word count, 2 pages, 3 book size)
+CREATE TABLE IF NOT EXISTS Std_BookQuestion (QuestionID INT PRIMARY KEY, QuestionName TEXT, GroupID INT, CanFeedback INT, AutoFeedback INT);
+CREATE TABLE IF NOT EXISTS Std_QuestionExemptKind (ExemptType INT, Kind TEXT);
+-- the field fixes the automatic standardisation proposes
+CREATE TABLE IF NOT EXISTS Std_AutoStandardInfo (ID INTEGER PRIMARY KEY, BookID INT, ISBN TEXT, Price REAL, Title TEXT, FieldName TEXT, OldValue TEXT, NewValue TEXT);
+-- crawlers (CreateTime: the spreadsheet import they came with), their categories, and the books of a crawl task (DownloadImageStatus 0: images wait for download)
+CREATE TABLE IF NOT EXISTS Crawler_Config (ID INTEGER PRIMARY KEY, CrawlerName TEXT, CreateTime TEXT);
+CREATE TABLE IF NOT EXISTS Crawler_SortInfo (ID INTEGER PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS AutoCrawlTaskManager (TaskID INT, BookID INT, CrawlerID INT, DownloadImageStatus INT);

@@ -70,6 +70,10 @@ namespace PELTEZO
         {
             return d.Scalar(t);
         }
+        public virtual void ExecuteNonQuery(string sql)
+        {
+            d.ExecuteNonQuery(sql);
+        }
         public virtual void InitResource()
         {
             d.InitResource();

@@ -317,8 +317,7 @@ namespace PELTEZO.Standard
 
         private string RemoveHtmlString(string src)
         {
-            string result = src;
-            StringUtil.ClearHtmlString(src);
+            string result = StringUtil.ClearHtmlString(src);
             return result;
         }
 

@@ -101,6 +101,12 @@ namespace CommonLib
             return string.Join(" ", mSegmenter.Cut(text ?? ""));
         }
 
+        /// <summary>The text holds one of the characters.</summary>
+        public static bool CheckContainChar(string value, char[] chars)
+        {
+            return StringUtil.CheckContainChar(value, chars);
+        }
+
         /// <summary>Whether this program runs as the test system (setting IsTestSystem = 1).</summary>
         public static bool IsTestSystem
         {

@@ -3,8 +3,6 @@ using System.Data;
 using OBDAL._05NewBookStandard.StandardOnline;
 using OBModel._05NewBookStandard.StandardOnline;
 using PELTEZO._05NewBookStandard.NewBookAudit;
-using OBModel.BookFile;
-using PELTEZO.BookFile;
 using OBModel._05NewBookStandard;
 using Newtonsoft.Json;
 using OBSystem2014.Core.Entity;

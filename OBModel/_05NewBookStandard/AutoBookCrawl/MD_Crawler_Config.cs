@@ -1,0 +1,6 @@
+namespace OBModel._05NewBookStandard.AutoBookCrawl
+{
+    public class MD_Crawler_Config : MD_OB
+    {
+    }
+}
