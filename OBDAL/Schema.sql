@@ -359,3 +359,14 @@ CREATE TABLE IF NOT EXISTS OB_InputError (ErrorID INTEGER PRIMARY KEY, SalesRoom
 CREATE TABLE IF NOT EXISTS PreImport_NonBook (SalesRoomID INT, SaleDate INT, SysDataType INT, OriISBN TEXT, ISBN TEXT, Title TEXT);
 CREATE TABLE IF NOT EXISTS PreImport_Discard (SalesRoomID INT, SaleDate INT, SysDataType INT, FileName TEXT, OriISBN TEXT, Title TEXT, Remark TEXT);
 CREATE TABLE IF NOT EXISTS PreImport_Log (ID INTEGER PRIMARY KEY, SalesRoomID INT, SaleDate INT, SysDataType INT, IsImportErrorData INT, DataCount INT, ErrorCount INT, LogTime TEXT);
+
+-- issue 14: subject kinds and JD imports
+-- a project's kind tree, its keyword rules (ContainType 0 contains, 1 starts with, 2 ends with; the lowest Priority first), its books and their kinds
+CREATE TABLE IF NOT EXISTS ProjectKindInfo (KindID TEXT PRIMARY KEY, KindName TEXT, ParentKindID TEXT, ParentKindName TEXT);
+CREATE TABLE IF NOT EXISTS ProjectKindMapInfo (KindID TEXT, Keyword TEXT, Priority INT, ContainType INT, UNIQUE (KindID, Keyword, Priority, ContainType));
+CREATE TABLE IF NOT EXISTS ProjectBookKindInfo (BookID INT PRIMARY KEY, ProKindID TEXT);
+-- extraction tasks and the books taken into each
+CREATE TABLE IF NOT EXISTS ProjectBookExtract (ExtractID INTEGER PRIMARY KEY, Operator TEXT, ExtractTime TEXT, BookCount INT);
+CREATE TABLE IF NOT EXISTS ProjectBookExtractDetail (ExtractID INT, BookID INT, ProKindID TEXT, ISBN TEXT, Title TEXT, Price REAL, PRIMARY KEY (ExtractID, BookID));
+CREATE TABLE IF NOT EXISTS ProjectMonitor (ID INTEGER PRIMARY KEY);
+-- JD web-store data: one table OB_BookImport_JD_<yyyyMM> a period, made by DAL_BookImport_JD when a period is first imported

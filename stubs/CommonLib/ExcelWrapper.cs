@@ -12,7 +12,7 @@ namespace CommonLib
     public delegate bool delReadRow2003(int rowIndex, Net.SourceForge.Koogra.Excel.Row row);
     /// <summary>One row, columns Column1, Column2, …, DBNull for an empty cell; false stops the reading.</summary>
     public delegate bool delReadDataRow(int rowIndex, DataRow row);
-    /// <summary>The reading has ended.</summary>
+    /// <summary>The reading has ended (a caller may pass none).</summary>
     public delegate void delProgressEnd();
 
     public static class ExcelWrapper
@@ -38,7 +38,8 @@ namespace CommonLib
                 if (!readRow(r, row == null ? null : new Net.SourceForge.Koogra.Excel.Row(row, evaluator)))
                     break;
             }
-            progressEnd();
+            if (progressEnd != null)
+                progressEnd();
         }
 
         /// <summary>An .xlsx file (DataRows of the values as Excel shows them).</summary>
@@ -68,7 +69,8 @@ namespace CommonLib
                 if (!readRow(r, dr))
                     break;
             }
-            progressEnd();
+            if (progressEnd != null)
+                progressEnd();
         }
     }
 }

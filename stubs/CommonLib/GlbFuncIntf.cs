@@ -35,6 +35,12 @@ namespace CommonLib
             return decimal.TryParse(text, out d) ? d != 0 : defaultValue;
         }
 
+        /// <summary>Only the digits of the text ("978-7-302" gives "9787302").</summary>
+        public static string GetDigit(string value)
+        {
+            return System.Text.RegularExpressions.Regex.Replace(value ?? "", "[^0-9]", "");
+        }
+
         public static string GetDateFmt(DateTime dt)
         {
             return dt.ToString("yyyy-MM-dd");

@@ -30,5 +30,25 @@ namespace CommonLib
         {
             return System.Text.RegularExpressions.Regex.IsMatch(value ?? "", @"^-?\d+(\.\d+)?$");
         }
+
+        /// <summary>Full-width characters (ＡＢＣ１２３，the ideographic space) as their half-width forms.</summary>
+        public static string CharToHalf(string value)
+        {
+            char[] chars = (value ?? "").ToCharArray();
+            for (int i = 0; i < chars.Length; i++)
+            {
+                if (chars[i] == '\u3000')
+                    chars[i] = ' ';
+                else if (chars[i] >= '\uFF01' && chars[i] <= '\uFF5E')
+                    chars[i] = (char)(chars[i] - 0xFEE0);
+            }
+            return new string(chars);
+        }
+
+        /// <summary>The characters HTML writes as entities (&amp;amp; &amp;lt; &amp;quot; &amp;#39; …) as themselves.</summary>
+        public static string ReplaceSpecialCharInHtml(string value)
+        {
+            return System.Net.WebUtility.HtmlDecode(value ?? "");
+        }
     }
 }

@@ -93,8 +93,6 @@ namespace PELTEZO._02DataStandard.SubjectKind
             showProgress = progress;
             MD.CmdType = 5;
             mKindInfo = GetDataTable(MD);
-            // Only the .xls path passes a row handler. The .xlsx path passes none, so no rows from
-            // it are applied.
             if (fileName.ToLower().EndsWith("xls"))
                 CommonLib.ExcelWrapper.ReadExcel2003Data(fileName,
                     new CommonLib.delLineCount(GetExcelRowCount),
@@ -103,7 +101,7 @@ namespace PELTEZO._02DataStandard.SubjectKind
             else if (fileName.ToLower().EndsWith("xlsx"))
                 CommonLib.ExcelWrapper.ReadExcel2007Data(fileName,
                     new CommonLib.delLineCount(GetExcelRowCount),
-                    null,
+                    new CommonLib.delReadDataRow(ReadRow2007),
                     null );
             return true;
         }

@@ -75,7 +75,7 @@ namespace PELTEZO._02DataStandard.WebStoreDataHandle.JD
         public DataTable GetDataTableQiShu(MD_BookImport_JD t)
         {
             DataTable dtTemp = new DataTable();
-            MD.CmdType = OBSystem2014.Core.Entity.EnumCmdType.QuerySourceTSATableList;
+            t.CmdType = OBSystem2014.Core.Entity.EnumCmdType.QuerySourceTSATableList;
             DataTable dt = d.GetDataTable(t);
             dtTemp.Columns.Add(new DataColumn("Table_ID", typeof(int)));
             dtTemp.Columns.Add(new DataColumn("Table_Name", typeof(string)));
@@ -375,7 +375,7 @@ namespace PELTEZO._02DataStandard.WebStoreDataHandle.JD
                 // Sets up a temp table and resets MaxID before any batch is read; each batch is
                 // then inserted into the table named by TablenNameExt.
                 MD.CmdType = EnumCmdType.CreateTempTable;
-                Delete();
+                Delete(MD);
                 int RowIndex = 0;
                 String msg = string.Empty;
                 ExcelFilePath.ReadData(0, (dtRet, isOver) =>
@@ -403,7 +403,7 @@ namespace PELTEZO._02DataStandard.WebStoreDataHandle.JD
                         if (tmpRet == -1)
                         {
                             MD.CmdType = EnumCmdType.DeleteTsaBook;
-                            Delete();
+                            Delete(MD);
                             TaskCallBack("导入失败,数据批量插入数据库时失败,请重新导入.");
                             throw new Exception("数据插入数据库时失败");
                         }

@@ -1,0 +1,6 @@
+namespace OBModel._02DataStandard.SubjectKind
+{
+    public class MD_ProjectMonitor : MD_OB
+    {
+    }
+}
