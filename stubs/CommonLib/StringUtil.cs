@@ -164,5 +164,11 @@ namespace CommonLib
         {
             return number >= 1 && number <= 20 ? ((char)('\u2460' + number - 1)).ToString() : "";
         }
+
+        /// <summary>The characters HTML writes as entities (&amp;amp; &amp;lt; &amp;quot; &amp;#39; …) as themselves.</summary>
+        public static string ReplaceSpecialCharInHtml(string value)
+        {
+            return System.Net.WebUtility.HtmlDecode(value ?? "");
+        }
     }
 }
