@@ -24,7 +24,8 @@ CREATE TABLE IF NOT EXISTS OB_BookInfo (BookID INTEGER PRIMARY KEY, ISBN TEXT, P
     Title TEXT, SeriesTitle TEXT, ThemeWord TEXT, Abstract TEXT, PublishName TEXT, Recommendation TEXT,
     KindSale TEXT, Catalogue TEXT, BookEditor TEXT, Writer TEXT, ReaderGroup TEXT, Kind TEXT, BrandID INT,
     PublishID INT, SeriesID INT, PublishKindID INT, WestKindID TEXT, PublishMain TEXT, PaperID INT,
-    ExceptID INT);
+    ExceptID INT,
+    Author TEXT, Translator TEXT, Illustrator TEXT, Author_E TEXT, CountryID INT, AuthorIntroduction TEXT, TranslatorIntroduction TEXT);
 CREATE TABLE IF NOT EXISTS OB_BookOnSale (BookID INTEGER PRIMARY KEY, ISBN TEXT, Price REAL, CorrectFlag INT);
 CREATE TABLE IF NOT EXISTS OB_BookCoverImage (BookID INT PRIMARY KEY, InputDate TEXT, FileName TEXT, CoverFlag INT, ImageKind INT);
 CREATE TABLE IF NOT EXISTS OB_BookInfoLog (ID INTEGER PRIMARY KEY, TableName TEXT, FieldName TEXT, PrimaryKey TEXT, OldValue TEXT, NewValue TEXT,
@@ -359,3 +360,22 @@ CREATE TABLE IF NOT EXISTS OB_InputError (ErrorID INTEGER PRIMARY KEY, SalesRoom
 CREATE TABLE IF NOT EXISTS PreImport_NonBook (SalesRoomID INT, SaleDate INT, SysDataType INT, OriISBN TEXT, ISBN TEXT, Title TEXT);
 CREATE TABLE IF NOT EXISTS PreImport_Discard (SalesRoomID INT, SaleDate INT, SysDataType INT, FileName TEXT, OriISBN TEXT, Title TEXT, Remark TEXT);
 CREATE TABLE IF NOT EXISTS PreImport_Log (ID INTEGER PRIMARY KEY, SalesRoomID INT, SaleDate INT, SysDataType INT, IsImportErrorData INT, DataCount INT, ErrorCount INT, LogTime TEXT);
+
+-- issue 13: author data
+-- old → new values of the books' author fields found by the clean-up (FieldName Author/Translator/Illustrator; Remark 中文/英文/中文+英文)
+CREATE TABLE IF NOT EXISTS OB_AuthorFormat (BookID INT, FieldName TEXT, OldValue TEXT, NewValue TEXT, Remark TEXT, PRIMARY KEY (BookID, FieldName));
+-- the books' author fields as split, and one row a person (AuthorType 0 author, 1 translator, 2 illustrator; SortID its place) with the author it became
+CREATE TABLE IF NOT EXISTS OB_BookInfo_AuthorInfo (BookID INT PRIMARY KEY, Author TEXT, Author_E TEXT, CountryID INT, AuthorIntroduction TEXT,
+    Translator TEXT, TranslatorIntroduction TEXT, Illustrator TEXT);
+CREATE TABLE IF NOT EXISTS OB_OriginalAuthor (ID INTEGER PRIMARY KEY, BookID INT, AuthorName TEXT, Author_E TEXT, CountryID INT, AuthorIntroduction TEXT,
+    AuthorType INT, SortID INT, AuthorID INT);
+-- authors and their profiles (CountryID, ConstellationID, Gender: the IDs of the caller's lookups); TrueID: the author this one duplicates
+CREATE TABLE IF NOT EXISTS OB_AuthorInfo (AuthorID INTEGER PRIMARY KEY, AuthorName TEXT, Author_E TEXT, Alias TEXT, CountryID INT, BirthPlace TEXT,
+    Nation TEXT, BirthDate TEXT, DeathDate TEXT, Occupation TEXT, School TEXT, Achievement TEXT, Works TEXT, Post TEXT, AuthorIntroduction TEXT,
+    ConstellationID INT, Belief TEXT, BloodType TEXT, Gender INT, WorkStyle TEXT, Evaluation TEXT, Link TEXT, PersonChoice TEXT, TrueID INT);
+-- portraits: uploaded as <ImageID><ext> into <AuthorImageToProcess>/<Folder>/, shown as <AuthorImageNormal><Folder>/<ImageID>.jpg (OB_BookImagePath)
+CREATE TABLE IF NOT EXISTS OB_AuthorImage (ImageID INTEGER PRIMARY KEY, AuthorID INT, Folder TEXT);
+-- books' sales by sale date (yyyyMMdd); the runs that extract authors for the same-name analysis, and their authors
+CREATE TABLE IF NOT EXISTS OB_SaleData (BookID INT, SaleDate INT, SaleNum INT, SaleNumList REAL);
+CREATE TABLE IF NOT EXISTS SameAuthorExtract (ExtractID INTEGER PRIMARY KEY, Creator TEXT, ExtractAuthorCount INT, ExtractTime TEXT);
+CREATE TABLE IF NOT EXISTS SameAuthorExtractDetail (ExtractID INT, AuthorID INT, PRIMARY KEY (ExtractID, AuthorID));

@@ -1,6 +1,7 @@
 // Stand-in for the maker's CommonLib.BookCommonProcess: the normalising of a book's ISBN and price
-// text. Written from its callers.
+// text, and of an author's names and introduction. Written from its callers.
 using System.Globalization;
+using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 
@@ -45,6 +46,34 @@ namespace CommonLib
             for (int i = 0; i < 12; i++)
                 sum += (isbn12[i] - '0') * (i % 2 == 0 ? 1 : 3);
             return ((10 - sum % 10) % 10).ToString();
+        }
+
+        /// <summary>
+        /// An author's name as stored: invisible characters dropped, full-width letters and digits made
+        /// half-width, the dots between the parts of a foreign name made "·", runs of spaces made one, trimmed.
+        /// </summary>
+        public static string StandardAuthorName(string name)
+        {
+            string value = StringUtil.RemoveSpecialUnvisibleChar(Regex.Replace(name ?? "", @"[\s\u3000]+", " "));
+            value = Regex.Replace(value, "[Ａ-Ｚａ-ｚ０-９]", m => ((char)(m.Value[0] - 0xFEE0)).ToString());
+            return Regex.Replace(value, "[•・‧･∙]", "·").Trim();
+        }
+
+        /// <summary>A foreign name as stored: invisible characters dropped, full-width signs made half-width, runs of spaces made one, trimmed.</summary>
+        public static string StandardAuthor_E(string name)
+        {
+            string value = StringUtil.RemoveSpecialUnvisibleChar(Regex.Replace(name ?? "", @"[\s\u3000]+", " "));
+            return Regex.Replace(value, "[！-～]", m => ((char)(m.Value[0] - 0xFEE0)).ToString()).Trim();
+        }
+
+        /// <summary>
+        /// An introduction as stored: each line without invisible characters and without the spaces around
+        /// it, blank lines dropped, the lines joined by "\r\n".
+        /// </summary>
+        public static string StandardIntroduction(string text)
+        {
+            return string.Join("\r\n", Regex.Split(text ?? "", "\r\n|\n|\r")
+                .Select(l => StringUtil.RemoveSpecialUnvisibleChar(l).Trim(' ', '\u3000')).Where(l => l != ""));
         }
     }
 }

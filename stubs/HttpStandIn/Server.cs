@@ -40,6 +40,9 @@ namespace HttpStandIn
                 var tcb = Newtonsoft.Json.Linq.JObject.Parse(body);
                 return new { BookID = (int)tcb["BookID"], ISBN = (string)tcb["ISBN"], Price = (string)tcb["Price"] };
             };
+            // The same-name author analysis has a model that cannot be rebuilt: each author ID sent is taken for one person.
+            Routes["/author/analyse"] = (q, body) => new { code = 1, message = "", data = JObject.Parse(body)["books"].Select(b => new
+                { distinctCode = "P" + (int)b["authorId"], bookId = (int)b["bookId"], authorId = (int)b["authorId"], similarBooks = "" }) };
             mListener.Prefixes.Add(Url + "/");
             mListener.Start();
             new Thread(Serve) { IsBackground = true }.Start();

@@ -568,9 +568,9 @@ namespace PELTEZO._02DataStandard.AuthorDataHandle
                             {
                                 // A portrait is uploaded only when the author has no image yet.
                                 // Skipped authors still count as successes in the message.
-                                if (Convert.ToInt32(dt.Rows[0]["ImageCount"]) == 0)
+                                if (Convert.ToInt32(dt.Rows[0]["ImageCount"]) == 0 && !bll_author.UploadImage(aimage, file))
                                 {
-                                    bll_author.UploadImage(aimage, file);
+                                    errorInfo.Add(authorimage, " 上传失败.");
                                 }
                             }
                             catch (Exception ex)

@@ -63,7 +63,7 @@ namespace PELTEZO._02DataStandard.AuthorDataHandle.SameAuthorName
             ApiAnalyseResult Result = new ApiAnalyseResult();
             try
             {
-                result = new HttpHelper().HttpPost("http://203.0.113.10:1036/author/analyse", postData);
+                result = new HttpHelper().HttpPost(GlbFuncIntf.ReadCfgAsString("SameAuthorAnalyseUrl", "http://203.0.113.10:1036/author/analyse"), postData);
                 Result = JsonUtil.JsonToObject<ApiAnalyseResult>(result);
                 // A code of 0 from the service means failure. Any other code is read as success.
                 if (Result.code == 0)
