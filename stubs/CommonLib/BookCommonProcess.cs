@@ -176,5 +176,24 @@ namespace CommonLib
         {
             return string.Join("\r\n", Regex.Split(text ?? "", @"\r\n|\r|\n").Select(l => l.Trim(' ', '\t', '\u3000')).Where(l => l != ""));
         }
+
+        /// <summary>
+        /// An author's name as stored: invisible characters dropped, full-width letters and digits made
+        /// half-width, the dots between the parts of a foreign name made "·", runs of spaces made one, trimmed.
+        /// </summary>
+        public static string StandardAuthorName(string name)
+        {
+            string value = StringUtil.RemoveSpecialUnvisibleChar(Regex.Replace(name ?? "", @"[\s\u3000]+", " "));
+            value = Regex.Replace(value, "[Ａ-Ｚａ-ｚ０-９]", m => ((char)(m.Value[0] - 0xFEE0)).ToString());
+            return Regex.Replace(value, "[•・‧･∙]", "·").Trim();
+        }
+
+        /// <summary>A foreign name as stored: invisible characters dropped, full-width signs made half-width, runs of spaces made one, trimmed.</summary>
+        public static string StandardAuthor_E(string name)
+        {
+            string value = StringUtil.RemoveSpecialUnvisibleChar(Regex.Replace(name ?? "", @"[\s\u3000]+", " "));
+            return Regex.Replace(value, "[！-～]", m => ((char)(m.Value[0] - 0xFEE0)).ToString()).Trim();
+        }
+
     }
 }

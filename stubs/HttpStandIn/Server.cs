@@ -1,7 +1,8 @@
 // Stand-in for the remote HTTP services the BLL calls (FTP-account service, image classification, the
-// image servers' show addresses, author-credit parsing, kind prediction, the book crawler): one HttpListener on 127.0.0.1 serving
-// their paths. Where the work is plain it is done for real on this machine; each path's handler is
-// registered in Routes, and a path of none is read as a file under the FTP root.
+// image servers' show addresses, author-credit parsing, kind prediction, same-name author analysis, the
+// book crawler): one HttpListener on 127.0.0.1 serving their paths. Where the work is plain it is done for
+// real on this machine; each path's handler is registered in Routes, and a path of none is read as a file
+// under the FTP root.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -62,6 +63,9 @@ namespace HttpStandIn
                 string kind = (string)JObject.Parse(body)["KindSale"];
                 return new { code = string.IsNullOrEmpty(kind) ? 0 : 1, data = kind };
             };
+            // The same-name author analysis has a model that cannot be rebuilt: each author ID sent is taken for one person.
+            Routes["/author/analyse"] = (q, body) => new { code = 1, message = "", data = JObject.Parse(body)["books"].Select(b => new
+                { distinctCode = "P" + (int)b["authorId"], bookId = (int)b["bookId"], authorId = (int)b["authorId"], similarBooks = "" }) };
             mListener.Prefixes.Add(Url + "/");
             mListener.Start();
             new Thread(Serve) { IsBackground = true }.Start();
