@@ -13,7 +13,7 @@ CREATE TABLE IF NOT EXISTS Sys_Message (ID INTEGER PRIMARY KEY, FromUserID TEXT,
 CREATE TABLE IF NOT EXISTS Sys_ControlInfo (ControlID INT, SysID INT, ControlValue TEXT, PRIMARY KEY (ControlID, SysID));
 CREATE TABLE IF NOT EXISTS Sys_ServerParam (Id INTEGER PRIMARY KEY, ServerType TEXT, ServerName TEXT, InitPath TEXT, SubDir TEXT, VirtualPath TEXT, LoginName TEXT, LoginPwd TEXT, LinkType INT);
 CREATE TABLE IF NOT EXISTS Sys_ServerCredential (ServerID TEXT PRIMARY KEY, LoginName TEXT, LoginPassword TEXT);
-CREATE TABLE IF NOT EXISTS Sys_FieldInfo (ID INTEGER PRIMARY KEY, FieldName_En TEXT, FieldName_Cn TEXT, field_type TEXT, IsShow INT, IsOption INT, FieldStyle TEXT, Field_Sort INT);
+CREATE TABLE IF NOT EXISTS Sys_FieldInfo (ID INTEGER PRIMARY KEY, FieldName_En TEXT, FieldName_Cn TEXT, field_type TEXT, Field_MakeUp TEXT, IsShow INT, IsOption INT, FieldStyle TEXT, Field_Sort INT);
 CREATE TABLE IF NOT EXISTS Sys_BaseInfo (TypeCode TEXT, ID INT, Name TEXT);
 CREATE TABLE IF NOT EXISTS Sys_MarkInfo (MarkID INT PRIMARY KEY, MarkName TEXT, SupMarkID INT, Levels INT, IsPrize INT);
 CREATE TABLE IF NOT EXISTS Sys_TemplateType (TemplateTypeID INT PRIMARY KEY, TemplateType TEXT);
@@ -24,7 +24,8 @@ CREATE TABLE IF NOT EXISTS OB_BookInfo (BookID INTEGER PRIMARY KEY, ISBN TEXT, P
     Title TEXT, SeriesTitle TEXT, ThemeWord TEXT, Abstract TEXT, PublishName TEXT, Recommendation TEXT,
     KindSale TEXT, Catalogue TEXT, BookEditor TEXT, Writer TEXT, ReaderGroup TEXT, Kind TEXT, BrandID INT,
     PublishID INT, SeriesID INT, PublishKindID INT, WestKindID TEXT, PublishMain TEXT, PaperID INT,
-    ExceptID INT);
+    ExceptID INT, OriAuthor TEXT, Translator TEXT, Illustrator TEXT, ChiefEditor TEXT, Checker TEXT, Dictate TEXT, Photographer TEXT,
+    Rewriter TEXT, Tidier TEXT, OtherAuthor TEXT, Country TEXT, CountryID INT, CIP TEXT, Pages TEXT, PublishDate TEXT);
 CREATE TABLE IF NOT EXISTS OB_BookOnSale (BookID INTEGER PRIMARY KEY, ISBN TEXT, Price REAL, CorrectFlag INT);
 CREATE TABLE IF NOT EXISTS OB_BookCoverImage (BookID INT PRIMARY KEY, InputDate TEXT, FileName TEXT, CoverFlag INT, ImageKind INT);
 CREATE TABLE IF NOT EXISTS OB_BookInfoLog (ID INTEGER PRIMARY KEY, TableName TEXT, FieldName TEXT, PrimaryKey TEXT, OldValue TEXT, NewValue TEXT,
@@ -359,3 +360,20 @@ CREATE TABLE IF NOT EXISTS OB_InputError (ErrorID INTEGER PRIMARY KEY, SalesRoom
 CREATE TABLE IF NOT EXISTS PreImport_NonBook (SalesRoomID INT, SaleDate INT, SysDataType INT, OriISBN TEXT, ISBN TEXT, Title TEXT);
 CREATE TABLE IF NOT EXISTS PreImport_Discard (SalesRoomID INT, SaleDate INT, SysDataType INT, FileName TEXT, OriISBN TEXT, Title TEXT, Remark TEXT);
 CREATE TABLE IF NOT EXISTS PreImport_Log (ID INTEGER PRIMARY KEY, SalesRoomID INT, SaleDate INT, SysDataType INT, IsImportErrorData INT, DataCount INT, ErrorCount INT, LogTime TEXT);
+
+-- issue 9: import into the main data
+-- the rows moved from PreImport_Data: a book's sales (SysDataType 0) or stock (2) in a sales room on a sale date (ErrorID: the error row it came back as);
+-- a sales room's store kind of type 8 (1: a web store); the transfer of a pre-import task (StatusID 700: moved) with its totals
+CREATE TABLE IF NOT EXISTS OB_SaleData (ID INTEGER PRIMARY KEY, BookID INT, SalesRoomID INT, SaleDate INT, SysDataType INT, SalesRoomBookID TEXT,
+    SaleNum INT, SaleNumList REAL, StockNum INT, IntWeb INT, ErrorID INT);
+CREATE TABLE IF NOT EXISTS Import_SalesRoom (SalesRoomID INT PRIMARY KEY, StoreKind8ID INT);
+CREATE TABLE IF NOT EXISTS Import_Task (SalesRoomID INT, SaleDate INT, SysDataType INT, StatusID INT, DataCount INT, SumSaleNum INT, SumSaleNumList REAL,
+    SumStockNum INT, AuthorCount INT, MaxSaleKinds INT, Bgn_Time TEXT, End_Time TEXT, ImportRunTime INT, UserID TEXT, PRIMARY KEY (SalesRoomID, SaleDate, SysDataType));
+-- a data station's task of a sale date (StatusID 100: downloaded), the files its sales rooms sent (FileExt without the dot), its log
+CREATE TABLE IF NOT EXISTS CS_SalesRoomGroup (sysId INTEGER PRIMARY KEY, GroupID INT, SaleDate INT, SysDataType INT, StatusID INT);
+CREATE TABLE IF NOT EXISTS CS_SalesRoomGroupFile (sysId INT, SalesRoomID INT, FileID TEXT, FileExt TEXT, IsValid INT);
+CREATE TABLE IF NOT EXISTS CS_SalesRoomGroupLog (ID INTEGER PRIMARY KEY, sysId INT, LogContent TEXT, UserID TEXT, LogTime TEXT);
+-- the bulk update of books from a file: the names it turns into ids by id field (COUNTRYID, …), its tasks and the books each updated
+CREATE TABLE IF NOT EXISTS LoadData_NameID (typename TEXT, name_C TEXT, ID INT);
+CREATE TABLE IF NOT EXISTS LoadData_Task (sysId INTEGER PRIMARY KEY, BookDate INT, SupID INT, BgnTime TEXT, EndTime TEXT, BookNum INT, UpdateNum INT, NewNum INT, ErrorNum INT);
+CREATE TABLE IF NOT EXISTS LoadData_TaskBook (sysId INT, BookID INT);

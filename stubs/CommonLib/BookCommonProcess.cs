@@ -38,6 +38,19 @@ namespace CommonLib
             return isbn12 + GetISBNCheckCode(isbn12);
         }
 
+        /// <summary>
+        /// The page count in the form "320页": a bare number ("320", full-width too) or a number with a
+        /// page unit ("320 页", "320p", "320 pages"); any other text (several volumes, a wrong value) is
+        /// left as it is for the database to sort out. title: the book's title, which none of these
+        /// forms needs.
+        /// </summary>
+        public static string FormatPages(string pages, string title)
+        {
+            string text = (pages ?? "").Normalize(NormalizationForm.FormKC).Trim();
+            Match m = Regex.Match(text, @"^(\d+)\s*(页|pp?|pages?)?\.?$", RegexOptions.IgnoreCase);
+            return m.Success ? int.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture) + "页" : pages;
+        }
+
         /// <summary>The check digit of the first 12 digits of an ISBN-13.</summary>
         public static string GetISBNCheckCode(string isbn12)
         {

@@ -35,6 +35,25 @@ namespace CommonLib
             return decimal.TryParse(text, out d) ? d != 0 : defaultValue;
         }
 
+        /// <summary>
+        /// A date written as a number into a date text: yyyyMMdd gives "yyyy-MM-dd", yyyyMM gives
+        /// "yyyy-MM", an Excel day number (up to 5 digits) its day "yyyy-MM-dd"; value is left as it is
+        /// where the text is no such number.
+        /// </summary>
+        public static void ConvertIntDateTime(string text, ref object value)
+        {
+            string s = (text ?? "").Trim();
+            DateTime dt;
+            if (!System.Text.RegularExpressions.Regex.IsMatch(s, @"^\d+$"))
+                return;
+            if (s.Length == 8 && DateTime.TryParseExact(s, "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out dt))
+                value = dt.ToString("yyyy-MM-dd");
+            else if (s.Length == 6 && DateTime.TryParseExact(s, "yyyyMM", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out dt))
+                value = dt.ToString("yyyy-MM");
+            else if (s.Length <= 5 && int.Parse(s) > 0)
+                value = DateTime.FromOADate(int.Parse(s)).ToString("yyyy-MM-dd");
+        }
+
         public static string GetDateFmt(DateTime dt)
         {
             return dt.ToString("yyyy-MM-dd");

@@ -1,9 +1,66 @@
-// Stand-in for Net.SourceForge.Koogra.Excel, the reader of old binary Excel files: the rows and cells
-// the callers use, handing on to NPOI. Written from its callers.
+// Stand-in for Net.SourceForge.Koogra.Excel, the reader of old binary Excel files: the workbook, its
+// sheets, rows and cells the callers use, handing on to NPOI. Written from its callers.
+using System.IO;
 using NPOI.SS.UserModel;
 
 namespace Net.SourceForge.Koogra.Excel
 {
+    /// <summary>An Excel file, read whole when opened.</summary>
+    public class Workbook
+    {
+        public Workbook(string path)
+        {
+            IWorkbook book;
+            using (FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                book = WorkbookFactory.Create(fs);
+            IFormulaEvaluator evaluator = book.GetCreationHelper().CreateFormulaEvaluator();
+            Sheets = new Worksheet[book.NumberOfSheets];
+            for (int i = 0; i < Sheets.Length; i++)
+                Sheets[i] = new Worksheet(book.GetSheetAt(i), evaluator);
+        }
+
+        /// <summary>The worksheets by index (from 0).</summary>
+        public Worksheet[] Sheets { get; private set; }
+    }
+
+    public class Worksheet
+    {
+        public Worksheet(ISheet sheet, IFormulaEvaluator evaluator)
+        {
+            Rows = new RowCollection(sheet, evaluator);
+        }
+
+        public RowCollection Rows { get; private set; }
+    }
+
+    /// <summary>The rows of a sheet by index (from 0); null where a row is not there.</summary>
+    public class RowCollection
+    {
+        private readonly ISheet mSheet;
+        private readonly IFormulaEvaluator mEvaluator;
+
+        public RowCollection(ISheet sheet, IFormulaEvaluator evaluator)
+        {
+            mSheet = sheet;
+            mEvaluator = evaluator;
+        }
+
+        /// <summary>The index of the last row.</summary>
+        public uint MaxRow
+        {
+            get { return mSheet.LastRowNum > 0 ? (uint)mSheet.LastRowNum : 0; }
+        }
+
+        public Row this[uint index]
+        {
+            get
+            {
+                IRow row = mSheet.GetRow((int)index);
+                return row == null ? null : new Row(row, mEvaluator);
+            }
+        }
+    }
+
     /// <summary>A row of a worksheet.</summary>
     public class Row
     {
@@ -52,6 +109,25 @@ namespace Net.SourceForge.Koogra.Excel
         {
             mCell = cell;
             mEvaluator = evaluator;
+        }
+
+        /// <summary>The value as stored: a number (double), text, a bool; a formula's result; null where blank.</summary>
+        public object Value
+        {
+            get
+            {
+                CellType type = mCell.CellType == CellType.Formula ? mCell.CachedFormulaResultType : mCell.CellType;
+                switch (type)
+                {
+                    case CellType.Numeric:
+                        return mCell.NumericCellValue;
+                    case CellType.String:
+                        return mCell.StringCellValue;
+                    case CellType.Boolean:
+                        return mCell.BooleanCellValue;
+                }
+                return null;
+            }
         }
 
         /// <summary>The value as Excel shows it.</summary>

@@ -19,6 +19,16 @@ namespace CommonLib
             return sb.ToString();
         }
 
+        /// <summary>Only the letters (Chinese included) and digits of the text.</summary>
+        public static string RemoveAllSymbol(string value)
+        {
+            StringBuilder sb = new StringBuilder();
+            foreach (char c in value ?? "")
+                if (char.IsLetterOrDigit(c))
+                    sb.Append(c);
+            return sb.ToString();
+        }
+
         /// <summary>Only the digits of the text.</summary>
         public static string CatchOnlyNumberInString(string value)
         {

@@ -137,7 +137,7 @@ namespace PELTEZO.Tests
         {
             AddUser();
             Login("zhang", "pw");
-            BLL_GlbFunc.ExecuteNonQuery(@"INSERT INTO Sys_FieldInfo VALUES (1, 'ISBN', 'ISBN', '0', 1, 1, '03', 2), (2, 'Price', '定价', '1', 0, 1, '3', 1);
+            BLL_GlbFunc.ExecuteNonQuery(@"INSERT INTO Sys_FieldInfo (ID, FieldName_En, FieldName_Cn, field_type, IsShow, IsOption, FieldStyle, Field_Sort) VALUES (1, 'ISBN', 'ISBN', '0', 1, 1, '03', 2), (2, 'Price', '定价', '1', 0, 1, '3', 1);
                 INSERT INTO Sys_BaseInfo VALUES ('6', 1, '平装'), ('9', 1, '中国'), ('9', 2, '美国');
                 INSERT INTO Sys_MarkInfo (MarkID, MarkName, SupMarkID) VALUES (1, '获奖', 0), (2, '茅盾文学奖', 1), (3, '推荐', 0);
                 INSERT INTO Sys_TemplateType VALUES (4, '配送目录');

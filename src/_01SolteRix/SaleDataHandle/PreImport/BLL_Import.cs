@@ -2,10 +2,8 @@ using System.Data;
 using PELTEZO.Common;
 
 using CommonLib.BookAuthorRoleParser;
-using CommonLib.DbDao.Sql;
 using System.Collections.Generic;
 using OBSystem2014.Core.Entity;
-using CommonLib.Extension;
 using System;
 using System.Text.RegularExpressions;
 using OBModel._01SolteRix.SaleDataHandle;
