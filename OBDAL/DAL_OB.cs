@@ -93,6 +93,12 @@ namespace OBDAL
             return DAL_GlbVar.Scalar("SELECT * FROM " + TableName + " WHERE 1=1 " + md.sqlCondition, md);
         }
 
+        /// <summary>The model loaded back; a DAL_X whose BLL reads members from GetModel's result overrides it.</summary>
+        public virtual T GetModel(T md)
+        {
+            return md;
+        }
+
         public virtual void InitResource()
         {
         }

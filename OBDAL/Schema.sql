@@ -336,7 +336,7 @@ CREATE TABLE IF NOT EXISTS OB_SendFtpAccount (ID INTEGER PRIMARY KEY, FtpUrl TEX
 -- issue 8: pre-import
 -- sales rooms and the group (data station) that sends their files; a group's file layout and field map (FieldOB the system's field,
 -- FieldSale the file's column, SortID its place in a file without a title row); a sales room's own field order in the Excel file of its error rows
-CREATE TABLE IF NOT EXISTS PreImport_SalesRoom (SalesRoomID INT PRIMARY KEY, SalesRoomGroupID INT);
+CREATE TABLE IF NOT EXISTS PreImport_SalesRoom (SalesRoomID INT PRIMARY KEY, SalesRoomGroupID INT, SalesRoomName TEXT);
 CREATE TABLE IF NOT EXISTS PreImport_FileSet (SalesRoomGroupID INT PRIMARY KEY, HasTitle INT, HeaderRowIndexNotSure INT, RadioCaption TEXT, Compart TEXT, FileExt TEXT, SaleNumMinus INT);
 CREATE TABLE IF NOT EXISTS PreImport_FieldSet (SalesRoomGroupID INT, FieldOB TEXT, FieldSale TEXT, SortID INT);
 CREATE TABLE IF NOT EXISTS PreImport_ProjectFieldSet (SalesRoomID INT, FieldOB TEXT, FieldSale TEXT, SortID INT);
@@ -359,3 +359,21 @@ CREATE TABLE IF NOT EXISTS OB_InputError (ErrorID INTEGER PRIMARY KEY, SalesRoom
 CREATE TABLE IF NOT EXISTS PreImport_NonBook (SalesRoomID INT, SaleDate INT, SysDataType INT, OriISBN TEXT, ISBN TEXT, Title TEXT);
 CREATE TABLE IF NOT EXISTS PreImport_Discard (SalesRoomID INT, SaleDate INT, SysDataType INT, FileName TEXT, OriISBN TEXT, Title TEXT, Remark TEXT);
 CREATE TABLE IF NOT EXISTS PreImport_Log (ID INTEGER PRIMARY KEY, SalesRoomID INT, SaleDate INT, SysDataType INT, IsImportErrorData INT, DataCount INT, ErrorCount INT, LogTime TEXT);
+
+-- issue 11: data tasks over FTP
+-- suppliers' data tasks (StatusID 20 committed, 100 files downloaded, 600-900 the data department's steps, 999 failed or cancelled;
+-- FieldIds the columns of the notice), their files on the server, and their "new books of this week not arrived" notices (WeekDate yyyyWW)
+CREATE TABLE IF NOT EXISTS FileCommit_Task (sysId INTEGER PRIMARY KEY, supId INT, FileNames TEXT, FileExt TEXT, FileNum INT, FileByte INT, FileSize TEXT,
+    StatusID INT, ProphaseRemark TEXT, FieldIds TEXT, CommitTime TEXT, DownUserID TEXT, DownTime TEXT);
+CREATE TABLE IF NOT EXISTS FileCommit_File (sysId INT, FileID TEXT, FileExt TEXT);
+CREATE TABLE IF NOT EXISTS FileCommit_NNB (ID INTEGER PRIMARY KEY, supId INT, WeekDate INT, Descr TEXT, IsCancel INT);
+-- bookstore groups (sales rooms: PreImport_SalesRoom, PreImport_DataFilter): the day's plan, submissions (TaskStatusID 20 submitted, 999 failed)
+-- with their sales rooms (Breed the record count) and uploaded files (FileSalesRoomID 0 shared by the rooms), submit and error logs
+CREATE TABLE IF NOT EXISTS DataUrge_Plan (SalesRoomID INT, SaleDate INT, SysDataType INT, PRIMARY KEY (SalesRoomID, SaleDate, SysDataType));
+CREATE TABLE IF NOT EXISTS DataUrge_Task (sysId INTEGER PRIMARY KEY, GroupID INT, SaleDate INT, SysDataType INT, TaskStatusID INT, DataRemark TEXT);
+CREATE TABLE IF NOT EXISTS DataUrge_TaskRoom (sysId INT, SalesRoomID INT, FileName TEXT, FileExt TEXT, FileByte INT, FileNum INT, FileSize TEXT,
+    ProphaseRemark TEXT, Breed INT);
+CREATE TABLE IF NOT EXISTS DataUrge_File (sysId INT, SalesRoomID INT, FileSalesRoomID INT, FileID TEXT, FileExt TEXT, SourceFileName TEXT);
+CREATE TABLE IF NOT EXISTS DataUrge_Log (ID INTEGER PRIMARY KEY, sysId INT, SaleDate INT, SalesRoomID INT, LogUserID TEXT, LogContent TEXT, LogTime TEXT);
+-- the bookstore groups' "传吧" FTP accounts
+CREATE TABLE IF NOT EXISTS FTPAccount (FtpAccount TEXT PRIMARY KEY, GroupName TEXT, ZoneName TEXT, FtpFolderName TEXT, EncryptPassword TEXT);

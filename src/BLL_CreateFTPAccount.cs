@@ -12,17 +12,17 @@ namespace PELTEZO
 {
     public class BLL_CreateFTPAccount : BLL_OB<MD_CreateFTPAccount, DAL_CreateFTPAccount>
     {
-        static String FtpFolder = ConfigurationManager.AppSettings["FtpFolderPath"].ToString();
+        static String FtpFolder = GlbFuncIntf.ReadCfgAsString("FtpFolderPath");
         static String FtpFolderUserName = "Administrator";
         static String FtpFolderUserPass = "<FTP_FOLDER_PASSWORD>";
         //配置文件
-        static string ServUPath = ConfigurationManager.AppSettings["ServUPath"].ToString();
+        static string ServUPath = GlbFuncIntf.ReadCfgAsString("ServUPath");
         //配置文件路径
-        static string ServUFile = ConfigurationManager.AppSettings["ServUFile"].ToString();
+        static string ServUFile = GlbFuncIntf.ReadCfgAsString("ServUFile");
 
-        static string ServUFilePath  = ConfigurationManager.AppSettings["ServUFilePath"].ToString();
+        static string ServUFilePath  = GlbFuncIntf.ReadCfgAsString("ServUFilePath");
 
-        static string FtpUrl = ConfigurationManager.AppSettings["FtpUrl"].ToString();
+        static string FtpUrl = GlbFuncIntf.ReadCfgAsString("FtpUrl");
 
         /// <summary>
         /// These values are appended to an access entry: R, L and P for downloads, and write,
@@ -314,7 +314,7 @@ namespace PELTEZO
                 // The database row is written only after the remote service reports Code 1; if the
                 // insert then fails, the remote account exists without a local record, and the
                 // return value is still true.
-                dynamic result = JsonUtil.JsonToDynamic((string)helper.HttpPost("http://files.example:8088/Ftp/CreateT8FTPAccount/", JsonUtil.DynamicToJson(d)));
+                dynamic result = JsonUtil.JsonToDynamic((string)helper.HttpPost(GlbFuncIntf.ReadCfgAsString("CreateT8FTPAccountUrl", "http://files.example:8088/Ftp/CreateT8FTPAccount/"), JsonUtil.DynamicToJson(d)));
 
                 if (result.Code == 1)
                 {

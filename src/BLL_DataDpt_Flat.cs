@@ -4,7 +4,6 @@ using OBModel;
 using OBDAL;
 using System.IO;
 using CommonLib;
-using CommonLib.DataBase;
 using PELTEZO.Common;
 
 namespace PELTEZO

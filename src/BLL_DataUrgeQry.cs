@@ -14,16 +14,6 @@ using CommonLib.StructuredDataFileParser.READER;
 
 namespace PELTEZO
 {
-    #region delegate
-
-    public delegate bool delRemoveRedundant(List<string> RedundantSalesRoomName);
-
-    public delegate bool delCheckContinue(string Question, string Msg, bool IsShowWarning);
-
-    public delegate void delProgressInfo(string Msg);
-
-    #endregion 
-
     public class BLL_DataUrgeQry : BLL_OB<MD_DataUrgeQry, DAL_DataUrgeQry>
     {
         public Dictionary<int, int> SalesRoomID_Count { get; set; }
@@ -704,7 +694,7 @@ namespace PELTEZO
                         try
                         {
                             del("正在上传文件到服务器...");
-                            if (BLL_FtpService.UploadFile(tgtFileName, srvPath, 2))
+                            if (BLL_FtpService.UploadFile(tgtFileName, srvPath, 1))
                             {
                                 try
                                 {

@@ -5,7 +5,6 @@ using OBModel;
 using OBDAL;
 using PELTEZO.Common;
 using PELTEZO.Common.BookImage;
-using PELTEZO.Common.FileInterface;
 using System.IO;
 
 namespace PELTEZO

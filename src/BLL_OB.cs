@@ -70,6 +70,10 @@ namespace PELTEZO
         {
             return d.Scalar(t);
         }
+        public virtual T GetModel(T t)
+        {
+            return d.GetModel(t);
+        }
         public virtual void InitResource()
         {
             d.InitResource();

@@ -101,6 +101,12 @@ namespace CommonLib
             return string.Join(" ", mSegmenter.Cut(text ?? ""));
         }
 
+        /// <summary>The strings without repeats, in their first order.</summary>
+        public static string[] RemoveTheSameStringInArray(string[] values)
+        {
+            return System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Distinct(values));
+        }
+
         /// <summary>Whether this program runs as the test system (setting IsTestSystem = 1).</summary>
         public static bool IsTestSystem
         {

@@ -22,6 +22,25 @@ namespace CommonLib
             }
         }
 
+        /// <summary>A call of a JSON API with the method ("post", "get"…) and, where there is one, the JSON body (UTF-8); the answer's body.</summary>
+        public static string HttpApi(string url, string json, string method)
+        {
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
+            request.Method = method.ToUpperInvariant();
+            request.ContentType = "application/json; charset=utf-8";
+            if (!string.IsNullOrEmpty(json))
+            {
+                byte[] body = Encoding.UTF8.GetBytes(json);
+                using (Stream stream = request.GetRequestStream())
+                    stream.Write(body, 0, body.Length);
+            }
+            using (WebResponse response = request.GetResponse())
+            using (StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
+            {
+                return reader.ReadToEnd();
+            }
+        }
+
         /// <summary>POST of a JSON body (UTF-8); the answer's body.</summary>
         public string HttpPost(string url, string data)
         {

@@ -30,5 +30,17 @@ namespace CommonLib
         {
             return System.Text.RegularExpressions.Regex.IsMatch(value ?? "", @"^-?\d+(\.\d+)?$");
         }
+
+        /// <summary>Whether the text holds any of the characters.</summary>
+        public static bool CheckContainChar(string value, char[] chars)
+        {
+            return (value ?? "").IndexOfAny(chars) >= 0;
+        }
+
+        /// <summary>The text with each match of the regular expression replaced.</summary>
+        public static string ReplaceString_Regex(string value, string pattern, string replacement)
+        {
+            return System.Text.RegularExpressions.Regex.Replace(value ?? "", pattern, replacement);
+        }
     }
 }

@@ -30,7 +30,18 @@ namespace HttpStandIn
         {
             FtpRoot = ftpRoot;
             Url = "http://127.0.0.1:" + port;
-            Routes["/Ftp/CheckFolder"] = (q, body) => new { Code = Directory.Exists(Path.Combine(FtpRoot, q["folderName"] ?? "")) ? 1 : 0 };
+            // the FTP-account service: Code 1 where the folder name is free (its only caller, BLL_CreateFTPAccount.Create, reads 0 as "exists")
+            Routes["/Ftp/CheckFolder"] = (q, body) => new { Code = Directory.Exists(Path.Combine(FtpRoot, q["folderName"] ?? "")) ? 0 : 1 };
+            // a "传吧" account: its folder under the FTP root, and its entry in the FTP server's user file (UserFile); WriteIniInfo's
+            // request carries the account's encrypted password only, which the entry takes as its password
+            Routes["/Ftp/CreateFolder"] = (q, body) => new { Code = Directory.CreateDirectory(Path.Combine(FtpRoot, Field(body, "FtpFolderName"))).Exists ? 1 : 0 };
+            Routes["/Ftp/WriteIniInfo"] = (q, body) => WriteUser(Field(body, "FtpAccount"), Field(body, "EncryptPassword"), Field(body, "FtpFolderName"));
+            Routes["/Ftp/CreateT8FTPAccount"] = (q, body) =>
+            {
+                Directory.CreateDirectory(Path.Combine(FtpRoot, Field(body, "FtpFolderName")));
+                return WriteUser(Field(body, "FtpAccount"), Field(body, "FtpPassword"), Field(body, "FtpFolderName"));
+            };
+            Routes["/Ftp/DeleteT8Account"] = (q, body) => WriteUser(Field(body, "FtpAccount"), null, null);
             // the image-classification service: its model cannot be rebuilt, so every image gets the plain kind code 0
             Routes["/bookimage-analyse"] = (q, body) =>
                 new { code = 1, message = "", data = string.Join(",", ((string)JObject.Parse(body)["imageString"]).Split(',').Select(x => "0")) };
@@ -73,6 +84,46 @@ namespace HttpStandIn
                 }
                 ctx.Response.OutputStream.Write(answer, 0, answer.Length);
                 ctx.Response.Close();
+            }
+        }
+
+        /// <summary>The FTP server's user file, in the Serv-U form: "[Domain1]" with a line UserN=account|1|0 for each account, and a
+        /// section "[USER=account|1]" with Password, HomeDir and Access1. tests/PELTEZO.Tests/ftpserver.py reads it at each login.</summary>
+        public const string UserFile = "ServUDaemon.ini";
+
+        private static string Field(string json, string name)
+        {
+            return (string)JObject.Parse(json)[name] ?? "";
+        }
+
+        /// <summary>Writes the account's entry into the user file (with a password), or takes it out (without one); {Code: 1}.</summary>
+        private object WriteUser(string account, string password, string folder)
+        {
+            lock (Routes)
+            {
+                string file = Path.Combine(FtpRoot, UserFile);
+                List<string> users = new List<string>(), rest = new List<string>();
+                bool inDomain = false, inUser = false;
+                foreach (string line in File.Exists(file) ? File.ReadAllLines(file) : new string[0])
+                {
+                    if (line.StartsWith("["))
+                    {
+                        inDomain = line == "[Domain1]";
+                        inUser = line == "[USER=" + account + "|1]";
+                    }
+                    if (inDomain && line.StartsWith("User") && !line.Substring(line.IndexOf('=') + 1).StartsWith(account + "|"))
+                        users.Add(line.Substring(line.IndexOf('=') + 1));
+                    else if (!inDomain && !inUser)
+                        rest.Add(line);
+                }
+                if (password != null)
+                {
+                    string home = Path.Combine(FtpRoot, folder);
+                    users.Add(account + "|1|0");
+                    rest.AddRange(new[] { "[USER=" + account + "|1]", "Password=" + password, "HomeDir=" + home, "Access1=" + home + "|RWAMLP" });
+                }
+                File.WriteAllLines(file, new[] { "[Domain1]" }.Concat(users.Select((u, i) => "User" + (i + 1) + "=" + u)).Concat(rest));
+                return new { Code = 1 };
             }
         }
 
