@@ -33,7 +33,7 @@ namespace PELTEZO.Tests
         public PreImportTests()
         {
             BLL_GlbFunc.SetUserInfo(new MD_User("u1", "站点甲", "", ""));
-            Sql(@"INSERT INTO PreImport_SalesRoom VALUES (7, 12);
+            Sql(@"INSERT INTO PreImport_SalesRoom (SalesRoomID, SalesRoomGroupID) VALUES (7, 12);
                 INSERT INTO PreImport_FileSet VALUES (12, 1, 1, 'Tab键', '', 'TXT', 0);
                 INSERT INTO PreImport_FieldSet VALUES (12, 'ISBN', 'ISBN', 1), (12, 'Title', '书名', 2), (12, 'Price', '定价', 3),
                     (12, 'SaleNum', '销量', 4), (12, 'Author', '作者', 5), (12, 'StockNum', '库存', 6);
@@ -226,7 +226,7 @@ namespace PELTEZO.Tests
         [Fact]
         public void JoinsATextRecordBrokenOverTwoLinesAndRefusesARepeatOrMisnamedImport()
         {
-            Sql("INSERT INTO PreImport_SalesRoom VALUES (8, 12)");
+            Sql("INSERT INTO PreImport_SalesRoom (SalesRoomID, SalesRoomGroupID) VALUES (8, 12)");
             string file = Text("12_202401_7_001_W.txt", "ISBN\t书名\t定价\t销量\t作者", "9787302123453\t三", "体\t23\t5\t刘慈欣");
             BLL_PreImport bll = Import(ESysDataType.销售数据, file, new Ui());
             Assert.Equal(new object[] { 2, 1, 1, true }, new object[] { bll.RowCount, bll.SuccCount, bll.UnionCount, bll.IsEqualRowCount });
@@ -246,7 +246,7 @@ namespace PELTEZO.Tests
         [Fact]
         public void AFatalRowOrAStopRemovesTheRowsTheRunStaged()
         {
-            Sql("INSERT INTO PreImport_SalesRoom VALUES (8, 12)");
+            Sql("INSERT INTO PreImport_SalesRoom (SalesRoomID, SalesRoomGroupID) VALUES (8, 12)");
             string[] lines = { "ISBN\t书名\t定价\t销量\t作者", "9787302123453\t三体\t23\t5\t", "9787302123453\t活着\t20\t2.5\t", "9787302123453\t围城\t20\t1\t" };
             BLL_PreImport bll = Import(ESysDataType.销售数据, Text("12_202401_7_001_W.txt", lines), new Ui());
             Assert.Equal(new object[] { 4, "销售册数为小数，请调整后重新预入库", 1, 1 }, new object[] { bll.Ret.Code, bll.Ret.Message, bll.SuccCount, bll.FailCount });

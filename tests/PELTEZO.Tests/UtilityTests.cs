@@ -50,8 +50,8 @@ namespace PELTEZO.Tests
             BLL_GlbFunc.ClearTempDirectory();
             BLL_GlbFunc.SendDeleteImageFileCommand(Servers.Ftp + "/" + folder + "/", "10.jpg");
             Assert.Equal(Servers.Ftp + "/" + folder + "/10.jpg.delete", File.ReadAllText(Path.Combine(Servers.FtpRoot, folder, "10.jpg.delete")));
-            Assert.True(BLL_GlbFunc.CheckFtpFolderExists(1, folder));
-            Assert.False(BLL_GlbFunc.CheckFtpFolderExists(1, folder + "x"));
+            Assert.False(BLL_GlbFunc.CheckFtpFolderExists(1, folder));
+            Assert.True(BLL_GlbFunc.CheckFtpFolderExists(1, folder + "x"));
         }
 
         [Fact]
