@@ -98,6 +98,12 @@ namespace OBDAL
             DAL_GlbVar.ExecuteNonQuery(sql);
         }
 
+        /// <summary>The model loaded back; a DAL_X whose BLL reads members from GetModel's result overrides it.</summary>
+        public virtual T GetModel(T md)
+        {
+            return md;
+        }
+
         public virtual void InitResource()
         {
         }

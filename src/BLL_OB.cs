@@ -74,6 +74,11 @@ namespace PELTEZO
         {
             d.ExecuteNonQuery(sql);
         }
+
+        public virtual T GetModel(T t)
+        {
+            return d.GetModel(t);
+        }
         public virtual void InitResource()
         {
             d.InitResource();
