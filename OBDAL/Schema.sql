@@ -359,3 +359,18 @@ CREATE TABLE IF NOT EXISTS OB_InputError (ErrorID INTEGER PRIMARY KEY, SalesRoom
 CREATE TABLE IF NOT EXISTS PreImport_NonBook (SalesRoomID INT, SaleDate INT, SysDataType INT, OriISBN TEXT, ISBN TEXT, Title TEXT);
 CREATE TABLE IF NOT EXISTS PreImport_Discard (SalesRoomID INT, SaleDate INT, SysDataType INT, FileName TEXT, OriISBN TEXT, Title TEXT, Remark TEXT);
 CREATE TABLE IF NOT EXISTS PreImport_Log (ID INTEGER PRIMARY KEY, SalesRoomID INT, SaleDate INT, SysDataType INT, IsImportErrorData INT, DataCount INT, ErrorCount INT, LogTime TEXT);
+
+-- issue 10: pre-entry
+-- a supplier's (SupId, -1 every supplier) replace rules (ReplaceTypeID 1-7) and delete rules ("([页码] 大于 9) 并且 ..."), by the field's Chinese name
+CREATE TABLE IF NOT EXISTS PreEnter_StringReplace (fieldname_cn TEXT, SupId INT, ReplaceTypeID INT, old_string TEXT, Replace_string TEXT);
+CREATE TABLE IF NOT EXISTS PreEnter_DeleteCondition (SupId INT, DelCondition TEXT);
+-- the longest value in bytes of an OB field (Sys_FieldInfo.ID); none: no limit
+CREATE TABLE IF NOT EXISTS PreEnter_FieldLen (ID INT PRIMARY KEY, Field_Len INT);
+-- the pre-analysis of a file: headers renamed, or merged (IsAppend, StrAppend after each value: text, 换行, 空行), and headers removed
+CREATE TABLE IF NOT EXISTS PreEnter_ExcelColSetting (IsAppend INT, SourceColName TEXT, StandardColName TEXT, StrAppend TEXT);
+CREATE TABLE IF NOT EXISTS PreEnter_ExcelColRemove (SourceColName TEXT);
+CREATE TABLE IF NOT EXISTS PreEnter_RecommendLevel (SupId INT, RecommendLevelSrc TEXT, RecommendLevelID INT);
+-- a supplier's data task: StateID 100 reset, 300 files downloaded, 600 pre-entered; StatusID the stage (20, 30, 60) of the automatic pre-entry that took it;
+-- Breed the titles entered, FieldIds/FieldNum the OB fields its file carries; the entered values, one row a cell
+CREATE TABLE IF NOT EXISTS PreEnter_Task (sysId INT PRIMARY KEY, supId INT, StateID INT, StatusID INT, Breed INT, FieldNum INT, FieldIds TEXT, UserID TEXT, EnterTime TEXT);
+CREATE TABLE IF NOT EXISTS PreEnter_Data (sysId INT, FileName TEXT, RowNo INT, FieldName_En TEXT, Value TEXT);

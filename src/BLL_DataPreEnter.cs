@@ -319,6 +319,20 @@ namespace PELTEZO
             // Field_Len.
             return chkColStrLen(ref value, header);
         }
+        //丛书名的验证 与本行书名相同的不是丛书名
+        private bool chkSeriesTitle(string title, string value, ref object retobj, ref object retobj2)
+        {
+            value = value.Trim();
+            RemoveErrChr(ref value);
+            retobj = value;
+            retobj2 = title;
+            if (value != "" && value == title.Trim())
+            {
+                retobj = value + "(与书名相同)";
+                return false;
+            }
+            return true;
+        }
         //读取小数
         public bool getDouble(string value, ref object retobj)
         {
@@ -464,7 +478,8 @@ namespace PELTEZO
                 {
                     retobj = value.Replace("第", "");
                 }
-                retobj=value;
+                else
+                    retobj=value;
                 return true;
             }
             retobj = value + "(格式错误)";//格式非法
@@ -632,7 +647,7 @@ namespace PELTEZO
             bool retbool;
             if (header.Field_Len == 0) return true;
             //检测长度需要字节
-            retbool = System.Text.Encoding.Default.GetBytes(value).Length <= header.Field_Len;
+            retbool = System.Text.Encoding.GetEncoding(936).GetBytes(value).Length <= header.Field_Len;
             if(!retbool)
                 header.ErrCode = -2;//长度错误
             return retbool;
@@ -659,7 +674,7 @@ namespace PELTEZO
         //比较数字 各类数字比较  条件分为 等于 不等于   大于  小于 
         private bool compareValue(OBModel.MD_DataPreEnter.HeaderInfo header, string cond, string src, string tgt)
         {
-            if (-1 < cond.IndexOf("等于"))
+            if (cond == "等于")
                 return src == tgt;
             if (header.Field_Type == 0)//字符串类型
             {
@@ -915,7 +930,7 @@ namespace PELTEZO
                 if (field_en == "seriestitle")
                 {
                     object retobj2 = null;
-                    return chkSeriesTitle(detail.Dt_ExcelDetail.Rows[detail.Dt_ExcelDetail.Rows.Count-1]["书名"].ToString(),
+                    return chkSeriesTitle(CurrentRow["书名"].ToString(),
                         value, ref retobj, ref retobj2);
                 }
                 //数据类检测
@@ -975,6 +990,7 @@ namespace PELTEZO
         #endregion
         #region 实现读取并验证Excel
         //实现退回也写入数据
+        private DataRow CurrentRow; //正在验证的行
         //加载内容
         private void loadContent(Worksheet ws, OBModel.MD_DataPreEnter.FileDetailInfo detail,
             delOnProcessing processing)
@@ -992,6 +1008,7 @@ namespace PELTEZO
                 if (ws.Rows[rowi] == null)
                     break;
                 DataRow dr = detail.Dt_ExcelDetail.NewRow();
+                CurrentRow = dr;
                 bool isdel = false;//是否 符合删除条件
                 List<int> haverror = null;
                 List<int> havefilter = null;

@@ -221,7 +221,7 @@ namespace PELTEZO.DataProcess
                 if (!isNeedRemove)
                     fieldname = fieldnameExcludeSEFlag;
             }
-            else fieldname = fieldnameExcludeSEFlag.Replace("(", "").Replace(")", "");
+            else fieldname = fieldname.Replace("(", "").Replace(")", "");
 
             return fieldname;
 
@@ -296,7 +296,7 @@ namespace PELTEZO.DataProcess
                             {
                                 // A header matches either as trimmed raw text or after
                                 // normalisation.
-                                if (mc.SourceColName == cellStr.Trim() || mc.SourceColName == FormartFieldName(cellStr))
+                                if (mc.SourceColName == cellStr.Trim() || mc.SourceColName == FormartFieldName(cellStr).ToLower())
                                 {
                                     if (!string.IsNullOrEmpty(mc.StrAppend))
                                         dicMergeCol.Add(col, mc.StrAppend);
@@ -379,7 +379,7 @@ namespace PELTEZO.DataProcess
             {
                 foreach (MergeCol mc in mMergeCol)
                 {
-                    if (mc.SourceColName == col.ColumnName || FormartFieldName(col.ColumnName) == mc.SourceColName)
+                    if (mc.SourceColName == col.ColumnName || FormartFieldName(col.ColumnName).ToLower() == mc.SourceColName)
                     {
                         if (!string.IsNullOrEmpty(mc.StrAppend))
                         {

@@ -1,5 +1,5 @@
-// Stand-in for the maker's CommonLib.BookCommonProcess: the normalising of a book's ISBN and price
-// text. Written from its callers.
+// Stand-in for the maker's CommonLib.BookCommonProcess: the normalising of a book's ISBN, price and
+// measurement text. Written from its callers.
 using System.Globalization;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -45,6 +45,28 @@ namespace CommonLib
             for (int i = 0; i < 12; i++)
                 sum += (isbn12[i] - '0') * (i % 2 == 0 ? 1 : 3);
             return ((10 - sum % 10) % 10).ToString();
+        }
+
+        /// <summary>
+        /// A book's measurement in one form, "185mm×260mm" (cm as mm): from "185*260", "18.5cm x 26cm",
+        /// "185×260×15mm"; a text without two numbers comes back trimmed.
+        /// </summary>
+        public static string FormatMeasurement(string value)
+        {
+            string text = (value ?? "").Normalize(NormalizationForm.FormKC).Trim();
+            MatchCollection numbers = Regex.Matches(text, @"(\d+(?:\.\d+)?)\s*(cm|mm|厘米|毫米)?", RegexOptions.IgnoreCase);
+            if (numbers.Count < 2)
+                return text;
+            string[] parts = new string[numbers.Count];
+            for (int i = 0; i < numbers.Count; i++)
+            {
+                decimal n = decimal.Parse(numbers[i].Groups[1].Value, CultureInfo.InvariantCulture);
+                string unit = numbers[i].Groups[2].Value.ToLowerInvariant();
+                if (unit == "cm" || unit == "厘米" || unit == "" && Regex.IsMatch(text, "cm|厘米", RegexOptions.IgnoreCase))
+                    n *= 10;
+                parts[i] = n.ToString("0.##", CultureInfo.InvariantCulture) + "mm";
+            }
+            return string.Join("×", parts);
         }
     }
 }

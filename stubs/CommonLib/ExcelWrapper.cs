@@ -17,6 +17,16 @@ namespace CommonLib
 
     public static class ExcelWrapper
     {
+        /// <summary>The cell's text as Excel shows it ("" where there is no cell); formula: its formula, or the same text.</summary>
+        public static string GetWorksheetRowCellString(Net.SourceForge.Koogra.Excel.Worksheet sheet, uint row, uint col, ref string formula)
+        {
+            Net.SourceForge.Koogra.Excel.Row r = sheet.Rows[row];
+            Net.SourceForge.Koogra.Excel.Cell cell = r == null ? null : r.Cells[col];
+            string text = cell == null ? "" : cell.FormattedValue();
+            formula = cell != null && cell.NpoiCell.CellType == CellType.Formula ? cell.NpoiCell.CellFormula : text;
+            return text;
+        }
+
         private static ISheet FirstSheet(string fileName, out IFormulaEvaluator evaluator)
         {
             IWorkbook book;

@@ -3,6 +3,8 @@
 using System;
 using System.Configuration;
 using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 using System.Xml;
 
 namespace CommonLib
@@ -113,6 +115,142 @@ namespace CommonLib
             doc = new XmlDocument();
             doc.Load(file);
             return doc.SelectSingleNode("/" + path.Replace('.', '/'));
+        }
+
+        /// <summary>Only the digits of the text.</summary>
+        public static string GetDigit(string value)
+        {
+            return Regex.Replace(value ?? "", "[^0-9]", "");
+        }
+
+        public static string CharToHalf(string value)
+        {
+            return StringUtil.CharToHalf(value);
+        }
+
+        /// <summary>The text without blanks of any kind.</summary>
+        public static string ClearSpace(string value)
+        {
+            return Regex.Replace(value ?? "", @"\s", "");
+        }
+
+        /// <summary>
+        /// Chinese numerals as digits: a run with 十 or 百 by its value ("第十二版" → "第12版"), one
+        /// without digit by digit ("二〇二四" → "2024").
+        /// </summary>
+        public static string ReplaceDigitCn(string value)
+        {
+            const string digits = "〇一二三四五六七八九";
+            return Regex.Replace(value ?? "", "[零〇一二两三四五六七八九十百]+", m =>
+            {
+                string run = m.Value.Replace('零', '〇').Replace('两', '二');
+                if (run.IndexOf('十') < 0 && run.IndexOf('百') < 0)
+                    return string.Concat(run.Select(ch => digits.IndexOf(ch).ToString()));
+                int total = 0, digit = 0;
+                foreach (char ch in run)
+                {
+                    if (ch == '百' || ch == '十')
+                    {
+                        total += (digit == 0 ? 1 : digit) * (ch == '百' ? 100 : 10);
+                        digit = 0;
+                    }
+                    else
+                        digit = digits.IndexOf(ch);
+                }
+                return (total + digit).ToString();
+            });
+        }
+
+        /// <summary>Every character is one of the valid ones.</summary>
+        public static bool CheckContainAllChar(string valid, char[] chars)
+        {
+            return chars.All(ch => valid.IndexOf(ch) >= 0);
+        }
+
+        /// <summary>The text without the characters given.</summary>
+        public static string RemoveCharInString(string value, char[] chars)
+        {
+            return new string((value ?? "").Where(ch => Array.IndexOf(chars, ch) < 0).ToArray());
+        }
+
+        /// <summary>The text is Latin letters only (not empty).</summary>
+        public static bool CheckOnlyLetter(string value)
+        {
+            return Regex.IsMatch(value ?? "", "^[A-Za-z]+$");
+        }
+
+        /// <summary>The text is digits only (not empty).</summary>
+        public static bool CheckOnlyNumber(string value)
+        {
+            return Regex.IsMatch(value ?? "", "^[0-9]+$");
+        }
+
+        /// <summary>The length of the longest run of digits.</summary>
+        public static int GetMaxCountOfContinuousNumber(string value)
+        {
+            return Regex.Matches(value ?? "", "[0-9]+").Cast<Match>().Select(m => m.Length).DefaultIfEmpty(0).Max();
+        }
+
+        /// <summary>The text holds one of the characters given.</summary>
+        public static bool CheckContainChar(string value, char[] chars)
+        {
+            return (value ?? "").IndexOfAny(chars) >= 0;
+        }
+
+        /// <summary>The circled number ① to ⑳.</summary>
+        public static string GetCircleNumber(int number)
+        {
+            return ((char)(0x2460 + number - 1)).ToString();
+        }
+
+        /// <summary>A date ("2024-01", "2024.1", "2024年1月", "202401", "2024/1/5") as the int yyyyMM; "" stays "" and passes.</summary>
+        public static bool ConvertIntDateTime(string value, ref object result)
+        {
+            int date;
+            result = value;
+            if (string.IsNullOrEmpty(value))
+                return true;
+            if (!DateToInt(value, out date))
+                return false;
+            result = date / 100;
+            return true;
+        }
+
+        /// <summary>A date and perhaps a time ("2024-01-05 10:30", "2024年1月5日", "20240105") as the int yyyyMMdd; "" stays "" and passes.</summary>
+        public static bool ConvertDateTimeStringToInt(string value, ref object result)
+        {
+            int date;
+            result = value;
+            if (string.IsNullOrEmpty(value))
+                return true;
+            if (!DateToInt(value, out date))
+                return false;
+            result = date;
+            return true;
+        }
+
+        /// <summary>yyyyMMdd of a date's text, the day 1 where it names only the month.</summary>
+        private static bool DateToInt(string value, out int date)
+        {
+            date = 0;
+            Match m = Regex.Match(CharToHalf(value).Trim(), @"^(\d{4})(?:(\d{2})(\d{2})?|[-./年](\d{1,2})月?(?:[-./](\d{1,2})日?|(\d{1,2})日)?)(?:\s.*)?$");
+            if (!m.Success)
+                return false;
+            int year = int.Parse(m.Groups[1].Value);
+            int month = int.Parse(m.Groups[2].Success ? m.Groups[2].Value : m.Groups[4].Value);
+            string dayText = m.Groups[3].Success ? m.Groups[3].Value : m.Groups[5].Success ? m.Groups[5].Value : m.Groups[6].Value;
+            int day = dayText == "" ? 1 : int.Parse(dayText);
+            if (year < 1 || month < 1 || month > 12 || day < 1 || day > DateTime.DaysInMonth(year, month))
+                return false;
+            date = year * 10000 + month * 100 + day;
+            return true;
+        }
+
+        /// <summary>The text as a whole number; "" gives 0.</summary>
+        public static bool GetIntByString(string value, ref int result)
+        {
+            result = 0;
+            return string.IsNullOrEmpty(value) || int.TryParse(value.Trim(), out result);
         }
 
         private static XmlDocument LoadLocalCfg()

@@ -1,9 +1,82 @@
 // Stand-in for Net.SourceForge.Koogra.Excel, the reader of old binary Excel files: the rows and cells
 // the callers use, handing on to NPOI. Written from its callers.
+using System.IO;
 using NPOI.SS.UserModel;
 
 namespace Net.SourceForge.Koogra.Excel
 {
+    /// <summary>A workbook read from its file (.xls, or .xlsx, which NPOI reads alike).</summary>
+    public class Workbook
+    {
+        public Workbook(string path)
+        {
+            IWorkbook book;
+            using (FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                book = WorkbookFactory.Create(fs);
+            Sheets = new SheetCollection(book);
+        }
+
+        public SheetCollection Sheets { get; private set; }
+    }
+
+    public class SheetCollection
+    {
+        private readonly IWorkbook mBook;
+
+        public SheetCollection(IWorkbook book)
+        {
+            mBook = book;
+        }
+
+        public int Count
+        {
+            get { return mBook.NumberOfSheets; }
+        }
+
+        public Worksheet this[int index]
+        {
+            get { return new Worksheet(mBook.GetSheetAt(index), mBook.GetCreationHelper().CreateFormulaEvaluator()); }
+        }
+    }
+
+    public class Worksheet
+    {
+        public Worksheet(ISheet sheet, IFormulaEvaluator evaluator)
+        {
+            Rows = new RowCollection(sheet, evaluator);
+        }
+
+        public RowCollection Rows { get; private set; }
+    }
+
+    /// <summary>The rows of a sheet by index (from 0); null where a row is not there.</summary>
+    public class RowCollection
+    {
+        private readonly ISheet mSheet;
+        private readonly IFormulaEvaluator mEvaluator;
+
+        public RowCollection(ISheet sheet, IFormulaEvaluator evaluator)
+        {
+            mSheet = sheet;
+            mEvaluator = evaluator;
+        }
+
+        /// <summary>The index of the last row.</summary>
+        public uint MaxRow
+        {
+            get { return (uint)System.Math.Max(mSheet.LastRowNum, 0); }
+        }
+
+        public Row this[uint index]
+        {
+            get
+            {
+                IRow row = mSheet.GetRow((int)index);
+                return row == null ? null : new Row(row, mEvaluator);
+            }
+        }
+    }
+
     /// <summary>A row of a worksheet.</summary>
     public class Row
     {
@@ -52,6 +125,30 @@ namespace Net.SourceForge.Koogra.Excel
         {
             mCell = cell;
             mEvaluator = evaluator;
+        }
+
+        internal ICell NpoiCell
+        {
+            get { return mCell; }
+        }
+
+        /// <summary>The value: a number as double, text, bool; a formula's result; null where blank or an error.</summary>
+        public object Value
+        {
+            get
+            {
+                CellType type = mCell.CellType == CellType.Formula ? mCell.CachedFormulaResultType : mCell.CellType;
+                switch (type)
+                {
+                    case CellType.Numeric:
+                        return mCell.NumericCellValue;
+                    case CellType.String:
+                        return mCell.StringCellValue;
+                    case CellType.Boolean:
+                        return mCell.BooleanCellValue;
+                }
+                return null;
+            }
         }
 
         /// <summary>The value as Excel shows it.</summary>

@@ -30,5 +30,40 @@ namespace CommonLib
         {
             return System.Text.RegularExpressions.Regex.IsMatch(value ?? "", @"^-?\d+(\.\d+)?$");
         }
+
+        /// <summary>Full-width characters (！ to ～, the ideographic space) as their half-width forms.</summary>
+        public static string CharToHalf(string value)
+        {
+            char[] c = (value ?? "").ToCharArray();
+            for (int i = 0; i < c.Length; i++)
+            {
+                if (c[i] == '\u3000')
+                    c[i] = ' ';
+                else if (c[i] >= '\uFF01' && c[i] <= '\uFF5E')
+                    c[i] = (char)(c[i] - 0xFEE0);
+            }
+            return new string(c);
+        }
+
+        /// <summary>The text without its parts in brackets, () or （）: "书名(英文)" → "书名".</summary>
+        public static string RemoveStringInParentheses(string value)
+        {
+            string result = value ?? "", last;
+            do
+            {
+                last = result;
+                result = System.Text.RegularExpressions.Regex.Replace(result, @"\([^()（）]*\)|（[^()（）]*）", "");
+            } while (result != last);
+            return result;
+        }
+
+        /// <summary>The text with each of the old strings replaced by the new one.</summary>
+        public static string ReplaceString(string value, string[] olds, string replacement)
+        {
+            foreach (string old in olds)
+                if (!string.IsNullOrEmpty(old))
+                    value = value.Replace(old, replacement);
+            return value;
+        }
     }
 }

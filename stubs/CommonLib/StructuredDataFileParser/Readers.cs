@@ -64,6 +64,9 @@ namespace CommonLib.StructuredDataFileParser.SELECTOR
             switch (Path.GetExtension(fileName).ToLowerInvariant())
             {
                 case ".xls":
+                    if (FILETYPE.XLS.XLSReader.IsBiff(fileName))
+                        return new FILETYPE.XLS.XLSReader(fileName);
+                    return new ExcelReader(fileName);
                 case ".xlsx":
                     return new ExcelReader(fileName);
                 case ".txt":
@@ -385,6 +388,27 @@ namespace CommonLib.StructuredDataFileParser.READER
                 new OleDbDataAdapter("SELECT * FROM [" + mSheetName + "]", conn).Fill(dt);
                 return TableRows(dt);
             }
+        }
+    }
+}
+
+namespace CommonLib.StructuredDataFileParser.FILETYPE.XLS
+{
+    /// <summary>A true .xls workbook (BIFF in an OLE2 compound file), the reader ReaderSelector gives for one.</summary>
+    public class XLSReader : ExcelReader
+    {
+        public XLSReader(string fileName) : base(fileName)
+        {
+        }
+
+        /// <summary>The file begins with the OLE2 signature.</summary>
+        public static bool IsBiff(string fileName)
+        {
+            byte[] head = new byte[8];
+            using (FileStream fs = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                if (fs.Read(head, 0, 8) < 8)
+                    return false;
+            return head.SequenceEqual(new byte[] { 0xD0, 0xCF, 0x11, 0xE0, 0xA1, 0xB1, 0x1A, 0xE1 });
         }
     }
 }
