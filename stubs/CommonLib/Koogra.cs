@@ -111,6 +111,11 @@ namespace Net.SourceForge.Koogra.Excel
             mEvaluator = evaluator;
         }
 
+        internal ICell NpoiCell
+        {
+            get { return mCell; }
+        }
+
         /// <summary>The stored value: text, a number (double), a date (DateTime) or a boolean; a formula's result; null where blank.</summary>
         public object Value
         {

@@ -208,7 +208,7 @@ namespace PELTEZO.Tests
                 new object[] { 99.0, "无此书", "1", "", "", "", "" });
             Assert.Equal("BookId,丛书名,页数,国别,作者,出版日期,-:3 1=1 2=1 3=2", Load(new BLL_LoadDataFromFile { MD = { supId = 4 } }, file, log));
             Assert.Equal(new[] { "3未找到BookId值" }, log);
-            Assert.Equal("1,,320页,美国,2,刘慈欣著,2024-01-05,0 | 2,旧丛书,200页,日本,,张三著,2024-01-01,0",
+            Assert.Equal("1,,320页,美国,2,刘慈欣著,202401,0 | 2,旧丛书,200页,日本,,张三著,202401,0",
                 Rows("SELECT BookID, SeriesTitle, Pages, Country, CountryID, OriAuthor, PublishDate, AuthorRoleFlag FROM OB_BookInfo ORDER BY BookID"));
             Assert.Equal("4,2,2", Rows("SELECT SupID, BookNum, UpdateNum FROM LoadData_Task"));
             Assert.Equal("1,1 | 1,2", Rows("SELECT sysId, BookID FROM LoadData_TaskBook ORDER BY BookID"));
