@@ -359,3 +359,8 @@ CREATE TABLE IF NOT EXISTS OB_InputError (ErrorID INTEGER PRIMARY KEY, SalesRoom
 CREATE TABLE IF NOT EXISTS PreImport_NonBook (SalesRoomID INT, SaleDate INT, SysDataType INT, OriISBN TEXT, ISBN TEXT, Title TEXT);
 CREATE TABLE IF NOT EXISTS PreImport_Discard (SalesRoomID INT, SaleDate INT, SysDataType INT, FileName TEXT, OriISBN TEXT, Title TEXT, Remark TEXT);
 CREATE TABLE IF NOT EXISTS PreImport_Log (ID INTEGER PRIMARY KEY, SalesRoomID INT, SaleDate INT, SysDataType INT, IsImportErrorData INT, DataCount INT, ErrorCount INT, LogTime TEXT);
+
+-- issue 19: book and store business
+-- each book's dealer (书商) from the dealer spreadsheets, and the history of the books' dealers
+CREATE TABLE IF NOT EXISTS OB_BookDealer (BookID INT PRIMARY KEY, DealerID INT, ImportTime TEXT);
+CREATE TABLE IF NOT EXISTS OB_BookDealerHistory (BookID INT, DealerID INT, ImportTime TEXT);

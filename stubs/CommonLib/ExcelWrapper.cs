@@ -17,6 +17,14 @@ namespace CommonLib
 
     public static class ExcelWrapper
     {
+        /// <summary>The cell's value as Excel shows it; "" where the row or the cell is not there.</summary>
+        public static string GetWorksheetRowCellString(Net.SourceForge.Koogra.Excel.Worksheet ws, uint row, uint col)
+        {
+            Net.SourceForge.Koogra.Excel.Row r = ws.Rows[row];
+            Net.SourceForge.Koogra.Excel.Cell cell = r == null ? null : r.Cells[col];
+            return cell == null ? "" : cell.FormattedValue();
+        }
+
         private static ISheet FirstSheet(string fileName, out IFormulaEvaluator evaluator)
         {
             IWorkbook book;

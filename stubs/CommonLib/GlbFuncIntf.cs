@@ -35,6 +35,16 @@ namespace CommonLib
             return decimal.TryParse(text, out d) ? d != 0 : defaultValue;
         }
 
+        /// <summary>The digits 0-9 of the text, in their order.</summary>
+        public static string GetDigit(string text)
+        {
+            System.Text.StringBuilder sb = new System.Text.StringBuilder();
+            foreach (char c in text ?? "")
+                if (c >= '0' && c <= '9')
+                    sb.Append(c);
+            return sb.ToString();
+        }
+
         public static string GetDateFmt(DateTime dt)
         {
             return dt.ToString("yyyy-MM-dd");
