@@ -364,3 +364,5 @@ CREATE TABLE IF NOT EXISTS PreImport_Log (ID INTEGER PRIMARY KEY, SalesRoomID IN
 -- each book's dealer (书商) from the dealer spreadsheets, and the history of the books' dealers
 CREATE TABLE IF NOT EXISTS OB_BookDealer (BookID INT PRIMARY KEY, DealerID INT, ImportTime TEXT);
 CREATE TABLE IF NOT EXISTS OB_BookDealerHistory (BookID INT, DealerID INT, ImportTime TEXT);
+-- the suppliers' data tasks (sysId) by data date (yyyyMM) with their books (Breed) and status
+CREATE TABLE IF NOT EXISTS Sup_TaskInfo (sysId INTEGER PRIMARY KEY, supId INT, bookDate INT, SubmitTime TEXT, Breed INT, StatusID INT);

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
+using System.Linq;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
 using Xunit;
@@ -68,6 +69,43 @@ namespace PELTEZO.Tests
             Assert.Equal(1, num);
             history.ImportHistory(out num);
             Assert.Equal(0, num);
+        }
+
+        [Fact]
+        public void NamedDataSetsAreTheRowsOfTheTableWithTheGivenValues()
+        {
+            Sql("INSERT INTO Sys_BaseInfo (TypeCode, ID, Name) VALUES ('6', 1, '甲'), ('6', 2, '乙'), ('9', 1, '丙')");
+            Assert.Equal(2, new BLL_BookInfo_StandardKind().GetOtherDataTable("Sys_BaseInfo", new[] { "TypeCode", "6" }).Rows.Count);
+            Assert.Equal("丙", new BLL_SupPublish().GetOtherDataTable("Sys_BaseInfo", new[] { "TypeCode", "9", "ID", "1" }).Rows[0]["Name"]);
+            Assert.Equal(3, new BLL_DataStatistics().GetOtherDataTable("Sys_BaseInfo", null).Rows.Count);
+        }
+
+        [Fact]
+        public void DataStatisticsByTaskDateOrRange()
+        {
+            Sql("INSERT INTO Sup_TaskInfo (sysId, supId, bookDate, Breed) VALUES (1, 5, 202002, 10), (2, 5, 202003, 20), (3, 5, 202003, 1), (4, 6, 202004, 7)");
+            BLL_DataStatistics bll = new BLL_DataStatistics();
+            bll.MD.bookDate = "202003";
+            DataRow row = bll.GetDataTable().Rows[0];
+            Assert.Equal(new[] { 5, 202003, 2, 21 }, new[] { row["supId"], row["bookDate"], row["TaskCount"], row["Breed"] }.Select(Convert.ToInt32));
+            bll.MD.bookDate = "202002-202003";
+            Assert.Equal(2, bll.GetDataTable().Rows.Count);
+            bll.MD.taskID = 4;
+            Assert.Equal(6, Convert.ToInt32(bll.GetDataTable().Rows[0]["supId"]));
+        }
+
+        [Fact]
+        public void DataStatisticsRefusesAMissingOrWrongDate()
+        {
+            BLL_DataStatistics bll = new BLL_DataStatistics();
+            Assert.Equal("请输入数据日期！", Assert.Throws<Exception>(() => bll.GetDataTable()).Message);
+            bll.MD.bookDate = "2020";
+            Assert.Equal("数据日期不正确！", Assert.Throws<Exception>(() => bll.GetDataTable()).Message);
+            bll.MD.bookDate = "";
+            bll.MD.submitTimeChk = true;
+            Sql("INSERT INTO Sup_TaskInfo (sysId, supId, bookDate, SubmitTime) VALUES (1, 5, 202002, '2020-03-02'), (2, 6, 202003, '2020-04-01')");
+            bll.MD.sqlCondition = " AND SubmitTime < '2020-04-01'";
+            Assert.Equal(1, bll.GetDataTable().Rows.Count);
         }
     }
 }

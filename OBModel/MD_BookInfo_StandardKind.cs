@@ -1,0 +1,6 @@
+namespace OBModel
+{
+    public class MD_BookInfo_StandardKind : MD_OB
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace OBModel
+{
+    public class MD_SupPublish : MD_OB
+    {
+    }
+}
