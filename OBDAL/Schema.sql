@@ -24,7 +24,7 @@ CREATE TABLE IF NOT EXISTS OB_BookInfo (BookID INTEGER PRIMARY KEY, ISBN TEXT, P
     Title TEXT, SeriesTitle TEXT, ThemeWord TEXT, Abstract TEXT, PublishName TEXT, Recommendation TEXT,
     KindSale TEXT, Catalogue TEXT, BookEditor TEXT, Writer TEXT, ReaderGroup TEXT, Kind TEXT, BrandID INT,
     PublishID INT, SeriesID INT, PublishKindID INT, WestKindID TEXT, PublishMain TEXT, PaperID INT,
-    ExceptID INT);
+    ExceptID INT, StatusID INT);
 CREATE TABLE IF NOT EXISTS OB_BookOnSale (BookID INTEGER PRIMARY KEY, ISBN TEXT, Price REAL, CorrectFlag INT);
 CREATE TABLE IF NOT EXISTS OB_BookCoverImage (BookID INT PRIMARY KEY, InputDate TEXT, FileName TEXT, CoverFlag INT, ImageKind INT);
 CREATE TABLE IF NOT EXISTS OB_BookInfoLog (ID INTEGER PRIMARY KEY, TableName TEXT, FieldName TEXT, PrimaryKey TEXT, OldValue TEXT, NewValue TEXT,

@@ -107,5 +107,26 @@ namespace PELTEZO.Tests
             bll.MD.sqlCondition = " AND SubmitTime < '2020-04-01'";
             Assert.Equal(1, bll.GetDataTable().Rows.Count);
         }
+
+        [Fact]
+        public void BatchStatusOfBooksAndEditsSavedOnceHooked()
+        {
+            Sql("INSERT INTO OB_BookInfo (BookID, Title) VALUES (1, 'a'), (2, 'b'), (3, 'c')");
+            BLL_BookinfoQry bll = new BLL_BookinfoQry();
+            bll.mdBookInfoQry.bookid = "1,3,";
+            bll.UpBat(5);
+            Assert.Equal("", bll.mdBookInfoQry.bookid);
+            Assert.Equal(2L, Cell("SELECT COUNT(*) FROM OB_BookInfo WHERE StatusID = 5 AND BookID IN (1, 3)"));
+            Assert.Equal(DBNull.Value, Cell("SELECT StatusID FROM OB_BookInfo WHERE BookID = 2"));
+
+            bll.mdBookInfoQry.sqlCondition = " AND BookID = 2";
+            DataTable books = bll.GetDataTable(bll.mdBookInfoQry);
+            books.Rows[0]["Title"] = "unsaved";
+            bll.RetsetColChangingEvt();
+            bll.RetsetColChangingEvt();
+            books.Rows[0]["Title"] = "新";
+            Assert.Equal("新", Cell("SELECT Title FROM OB_BookInfo WHERE BookID = 2"));
+            Assert.Equal(1L, Cell("SELECT COUNT(*) FROM OB_BookInfoLog WHERE PrimaryKey = '2' AND OldValue = 'unsaved' AND NewValue = '新'"));
+        }
     }
 }
