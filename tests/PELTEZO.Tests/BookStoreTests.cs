@@ -128,5 +128,22 @@ namespace PELTEZO.Tests
             Assert.Equal("新", Cell("SELECT Title FROM OB_BookInfo WHERE BookID = 2"));
             Assert.Equal(1L, Cell("SELECT COUNT(*) FROM OB_BookInfoLog WHERE PrimaryKey = '2' AND OldValue = 'unsaved' AND NewValue = '新'"));
         }
+
+        [Fact]
+        public void DataDetectionListsBaseInfoAndTasksAndSetsAFlagOfABatch()
+        {
+            Sql(@"INSERT INTO Sys_BaseInfo (TypeCode, ID, Name) VALUES ('6', 1, '甲'), ('9', 1, '乙'), ('9', 2, '丙'), ('7', 1, '丁');
+                INSERT INTO Sup_TaskInfo (sysId, supId, bookDate) VALUES (1, 5, 202003), (2, 5, 202004), (3, 6, 202003), (4, 5, 202003);
+                INSERT INTO OB_BookInfo (BookID) VALUES (1), (2), (3)");
+            DataSet info = BLL_DataDetect.GetBaseInfo();
+            Assert.Equal(new[] { 1, 2 }, new[] { info.Tables["6"].Rows.Count, info.Tables["9"].Rows.Count });
+
+            BLL_DataDetect bll = new BLL_DataDetect();
+            Assert.Equal(new[] { 1, 4 }, bll.GetSysIds(202003, 5).Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["sysId"])));
+            bll._task.bookIds = "1,3,";
+            bll.UpBat("CorrectFlag", 2);
+            Assert.Equal("", bll._task.bookIds);
+            Assert.Equal("1,3", string.Join(",", BLL_GlbFunc.TestGetTable("SELECT BookID FROM OB_BookInfo WHERE CorrectFlag = 2").Rows.Cast<DataRow>().Select(r => r[0])));
+        }
     }
 }
