@@ -366,3 +366,5 @@ CREATE TABLE IF NOT EXISTS OB_BookDealer (BookID INT PRIMARY KEY, DealerID INT, 
 CREATE TABLE IF NOT EXISTS OB_BookDealerHistory (BookID INT, DealerID INT, ImportTime TEXT);
 -- the suppliers' data tasks (sysId) by data date (yyyyMM) with their books (Breed) and status
 CREATE TABLE IF NOT EXISTS Sup_TaskInfo (sysId INTEGER PRIMARY KEY, supId INT, bookDate INT, SubmitTime TEXT, Breed INT, StatusID INT);
+-- the bookstores' data tasks (SysDataType: OBModel.ESysDataType) and their status (520: input error)
+CREATE TABLE IF NOT EXISTS BookStore_Task (SysID INT, SysDataType INT, StatusID INT, PRIMARY KEY (SysID, SysDataType));

@@ -145,5 +145,18 @@ namespace PELTEZO.Tests
             Assert.Equal("", bll._task.bookIds);
             Assert.Equal("1,3", string.Join(",", BLL_GlbFunc.TestGetTable("SELECT BookID FROM OB_BookInfo WHERE CorrectFlag = 2").Rows.Cast<DataRow>().Select(r => r[0])));
         }
+
+        [Fact]
+        public void InputErrorIsStatus520OfTheTaskOfTheDataType()
+        {
+            Sql("INSERT INTO BookStore_Task (SysID, SysDataType, StatusID) VALUES (5, 0, 520), (5, 2, 600), (6, 2, 520)");
+            BLL_DataQualityControl bll = new BLL_DataQualityControl();
+            Assert.False(bll.CheckInputError("5"));
+            Assert.True(bll.CheckInputError("6"));
+            bll.MD.SysDataType = OBModel.ESysDataType.Store;
+            Assert.True(bll.CheckInputError("5"));
+            Assert.False(bll.CheckInputError("6"));
+            Assert.True(bll.CheckInputError("7"));
+        }
     }
 }

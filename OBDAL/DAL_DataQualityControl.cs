@@ -1,0 +1,19 @@
+using OBModel;
+
+namespace OBDAL
+{
+    public class DAL_DataQualityControl : DAL_OB<MD_DataQualityControl>
+    {
+        public override object Scalar(MD_DataQualityControl md)
+        {
+            switch (md.CmdType)
+            {
+                case 10: // the status of the stock-data task
+                    return DAL_GlbVar.Scalar("SELECT StatusID FROM BookStore_Task WHERE SysID = @SysID AND SysDataType = 2", md);
+                case 11: // the status of the sales-data task
+                    return DAL_GlbVar.Scalar("SELECT StatusID FROM BookStore_Task WHERE SysID = @SysID AND SysDataType <> 2", md);
+            }
+            return base.Scalar(md);
+        }
+    }
+}
