@@ -368,3 +368,5 @@ CREATE TABLE IF NOT EXISTS OB_BookDealerHistory (BookID INT, DealerID INT, Impor
 CREATE TABLE IF NOT EXISTS Sup_TaskInfo (sysId INTEGER PRIMARY KEY, supId INT, bookDate INT, SubmitTime TEXT, Breed INT, StatusID INT);
 -- the bookstores' data tasks (SysDataType: OBModel.ESysDataType) and their status (520: input error)
 CREATE TABLE IF NOT EXISTS BookStore_Task (SysID INT, SysDataType INT, StatusID INT, PRIMARY KEY (SysID, SysDataType));
+-- one ISBN with many prices: the records (ColumnName: the column in which the books differ), their result and adjusted price
+CREATE TABLE IF NOT EXISTS OneISBNPriceMultiType (ID INTEGER PRIMARY KEY, ISBN TEXT, ColumnName TEXT, CreateDate TEXT, ResultID INT, AdjustPrice REAL);

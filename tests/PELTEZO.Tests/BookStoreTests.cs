@@ -158,5 +158,53 @@ namespace PELTEZO.Tests
             Assert.False(bll.CheckInputError("6"));
             Assert.True(bll.CheckInputError("7"));
         }
+
+        [Fact]
+        public void TrueIDChecksOfRankListsKindsAndPriceAnomalies()
+        {
+            Sql("INSERT INTO OB_BookInfo (BookID) VALUES (1), (2), (3); INSERT INTO OB_BookBadID VALUES (3, 1)");
+            var checks = new List<Func<int, int, Tuple<bool, string>>>
+            {
+                (b, t) => { string r; return Tuple.Create(new BLL_BookRankList().CheckTrueIDIsValid(b, t, out r), r); },
+                (b, t) => { string r; return Tuple.Create(new BLL_NewBookKind().CheckTrueIDIsValid(b, t, out r), r); },
+                (b, t) => { string r; return Tuple.Create(new BLL_OneISBNPriceMultiType().CheckTrueIDIsValid(b, t, out r), r); },
+                (b, t) => { string r; return Tuple.Create(new BLL_OneISBNMultiPriceModify().CheckTrueIDIsValid(b, t, out r), r); },
+                (b, t) => { string r; return Tuple.Create(new BLL_OneISBNMultiPriceUC().CheckTrueIDIsValid(b, t, out r), r); },
+            };
+            foreach (var check in checks)
+            {
+                Assert.Equal(Tuple.Create(true, ""), check(2, 1));
+                Assert.Equal(Tuple.Create(false, "真实ID不存在"), check(2, 9));
+                Assert.False(check(2, 3).Item1);
+            }
+            var isTrue = new List<Func<int, bool>>
+            {
+                b => { string r; return new BLL_BookRankList().CurBookIdIsTrueID(b, out r); },
+                b => { string r; return new BLL_NewBookKind().CurBookIdIsTrueID(b, out r); },
+                b => { string r; return new BLL_OneISBNPriceMultiType().CurBookIdIsTrueID(b, out r); },
+            };
+            Assert.All(isTrue, f => Assert.True(f(1) && !f(2)));
+        }
+
+        [Fact]
+        public void SubMarksTaskOfOldRecordsAndTheirColumn()
+        {
+            Sql("INSERT INTO Sys_MarkInfo (MarkID, MarkName, SupMarkID) VALUES (1, '奖项', 0), (2, '茅盾', 1), (3, '鲁迅', 1)");
+            Assert.Equal(2, new BLL_BookRankList().GetSubMarkInfo(1).Rows.Count);
+
+            Sql(@"INSERT INTO OneISBNPriceMultiType (ISBN, ColumnName, CreateDate) VALUES ('a', 'Price', date('now', '-2 months')), ('a', 'Price', date('now')),
+                ('b', 'Title', date('now')), ('c', NULL, date('now', '-2 months'))");
+            BLL_OneISBNPriceMultiType bll = new BLL_OneISBNPriceMultiType();
+            bll.MD.sqlCondition = " AND ISBN = 'a'";
+            Assert.True(bll.IFCreateTask());
+            Assert.Equal("Price", bll.GetColumnName());
+            bll.MD.sqlCondition = " AND ISBN = 'b'";
+            Assert.False(bll.IFCreateTask());
+            bll.MD.sqlCondition = " AND ISBN = 'c'";
+            Assert.Null(bll.GetColumnName());
+            Sql("UPDATE OneISBNPriceMultiType SET AdjustPrice = 20 WHERE ISBN = 'a' AND CreateDate = date('now')");
+            bll.MD.sqlCondition = " AND ISBN = 'a'";
+            Assert.False(bll.IFCreateTask());
+        }
     }
 }

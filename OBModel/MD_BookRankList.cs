@@ -1,0 +1,7 @@
+namespace OBModel
+{
+    public class MD_BookRankList : MD_OB
+    {
+        public int SupMarkID { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace OBModel
+{
+    public class MD_OneISBNMultiPriceModify : MD_OB
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace OBModel
+{
+    public class MD_OneISBNMultiPriceUC : MD_OB
+    {
+    }
+}
