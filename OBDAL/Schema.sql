@@ -370,3 +370,7 @@ CREATE TABLE IF NOT EXISTS Sup_TaskInfo (sysId INTEGER PRIMARY KEY, supId INT, b
 CREATE TABLE IF NOT EXISTS BookStore_Task (SysID INT, SysDataType INT, StatusID INT, PRIMARY KEY (SysID, SysDataType));
 -- one ISBN with many prices: the records (ColumnName: the column in which the books differ), their result and adjusted price
 CREATE TABLE IF NOT EXISTS OneISBNPriceMultiType (ID INTEGER PRIMARY KEY, ISBN TEXT, ColumnName TEXT, CreateDate TEXT, ResultID INT, AdjustPrice REAL);
+-- on-sale data: the plan of a sale date, the sales rooms put off, the sales rooms' on-sale tasks
+CREATE TABLE IF NOT EXISTS OnSale_Plan (SaleDate INT PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS OnSale_DelayPlan (SaleDate INT, SalesRoomID INT, PRIMARY KEY (SaleDate, SalesRoomID));
+CREATE TABLE IF NOT EXISTS OnSale_Task (SalesRoomID INT, SaleDate INT, StatusID INT, PRIMARY KEY (SalesRoomID, SaleDate));

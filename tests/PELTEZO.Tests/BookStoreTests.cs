@@ -206,5 +206,28 @@ namespace PELTEZO.Tests
             bll.MD.sqlCondition = " AND ISBN = 'a'";
             Assert.False(bll.IFCreateTask());
         }
+
+        private static string Ids(DataTable t)
+        {
+            return string.Join(",", t.Rows.Cast<DataRow>().Select(r => r[0]));
+        }
+
+        [Fact]
+        public void OnSalePlansDelaysAndRoomsWithoutOnSaleData()
+        {
+            BLL_PlanTaskSet bll = new BLL_PlanTaskSet();
+            Assert.True(bll.CanInsOnSalePlan(20240101));
+            Sql("INSERT INTO OnSale_Plan VALUES (20240101)");
+            Assert.False(bll.CanInsOnSalePlan(20240101));
+
+            Assert.Equal(3, bll.InsDelaySalesRoomPlan("20240101", "12_甲,15,7_乙"));
+            Assert.Equal(0, bll.InsDelaySalesRoomPlan("20240101", "15"));
+            Assert.Equal("7,12,15", Ids(bll.QryDelaySalesRoomInfo(20240101)));
+            Assert.Equal("", Ids(bll.QryDelaySalesRoomInfo(20240108)));
+
+            Sql(@"INSERT INTO PreImport_Task (SalesRoomID, SaleDate, SysDataType) VALUES (7, 20240101, 0), (8, 20240101, 0), (8, 20240101, 2), (9, 20240108, 0);
+                INSERT INTO OnSale_Task (SalesRoomID, SaleDate) VALUES (7, 20240101)");
+            Assert.Equal("8", Ids(bll.QrySubmittedWithoutOnSale("20240101")));
+        }
     }
 }
