@@ -374,3 +374,5 @@ CREATE TABLE IF NOT EXISTS OneISBNPriceMultiType (ID INTEGER PRIMARY KEY, ISBN T
 CREATE TABLE IF NOT EXISTS OnSale_Plan (SaleDate INT PRIMARY KEY);
 CREATE TABLE IF NOT EXISTS OnSale_DelayPlan (SaleDate INT, SalesRoomID INT, PRIMARY KEY (SaleDate, SalesRoomID));
 CREATE TABLE IF NOT EXISTS OnSale_Task (SalesRoomID INT, SaleDate INT, StatusID INT, PRIMARY KEY (SalesRoomID, SaleDate));
+-- the suppliers' index of pre-ordered new books and their number of pictures
+CREATE TABLE IF NOT EXISTS BookSupIndex (ID INTEGER PRIMARY KEY, PicNum INT);

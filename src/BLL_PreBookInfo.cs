@@ -63,8 +63,7 @@ namespace PELTEZO
                 BLL_BookImage image = new BLL_BookImage();
                 foreach (KeyValuePair<int, string> item in files)
                 {
-                    BLL_FtpService.UploadFile(item.Value, image.WaitToEnterCoverPath.TrimEnd('/') + "/" + System.IO.Path.GetFileName(item.Value), 1);
-                    func(item.Key, true);
+                    func(item.Key, BLL_FtpService.UploadFile(item.Value, image.WaitToEnterCoverPath.TrimEnd('/') + "/" + System.IO.Path.GetFileName(item.Value), 1));
                 }
             }
             SavePicNum(files.Count);

@@ -229,5 +229,41 @@ namespace PELTEZO.Tests
                 INSERT INTO OnSale_Task (SalesRoomID, SaleDate) VALUES (7, 20240101)");
             Assert.Equal("8", Ids(bll.QrySubmittedWithoutOnSale("20240101")));
         }
+
+        /// <summary>The seven image folders BLL_BookImage reads, covers waiting to be entered in wait (an ftp:// folder made on the tests' server, or as given).</summary>
+        private void ImagePaths(string wait)
+        {
+            foreach (string name in new[] { "CoverToProcess", "CoverToShow", "ImageToProcess", "ImageToShow", "CopyrightToProcess", "CopyrightToShow" })
+                Sql("INSERT INTO OB_BookImagePath VALUES ('" + name + "', '" + Servers.Ftp + "/x/')");
+            Sql("INSERT INTO OB_BookImagePath VALUES ('WaitToEnterCover', '" + wait + "')");
+        }
+
+        [Fact]
+        public void PicturesOfPreOrderedBooksGoToTheWaitingFolderAndTheirNumberIsSaved()
+        {
+            string wait = "pre" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Directory.CreateDirectory(Path.Combine(Servers.FtpRoot, wait));
+            ImagePaths(Servers.Ftp + "/" + wait + "/");
+            Sql("INSERT INTO BookSupIndex (ID, PicNum) VALUES (1, 0), (2, 0)");
+            var files = new Dictionary<int, string> { { 3, Path.Combine(Dir, "a.jpg") }, { 5, Path.Combine(Dir, "b.jpg") } };
+            File.WriteAllText(files[3], "a");
+            File.WriteAllText(files[5], "bb");
+            BLL_PreBookInfo bll = new BLL_PreBookInfo();
+            bll._task.sqlCondition = " AND ID = 2";
+            var done = new List<string>();
+            bll.ProcessPics(files, (row, ok) => done.Add(row + ":" + ok));
+            Assert.Equal(new[] { "3:True", "5:True" }, done);
+            Assert.Equal("bb", File.ReadAllText(Path.Combine(Servers.FtpRoot, wait, "b.jpg")));
+            Assert.Equal("0,2", Ids(BLL_GlbFunc.TestGetTable("SELECT PicNum FROM BookSupIndex ORDER BY ID")));
+        }
+
+        [Fact]
+        public void PictureNotUploadedIsReportedSo()
+        {
+            ImagePaths("");
+            var done = new List<bool>();
+            new BLL_PreBookInfo().ProcessPics(new Dictionary<int, string> { { 0, Path.Combine(Dir, "a.jpg") } }, (row, ok) => done.Add(ok));
+            Assert.Equal(new[] { false }, done);
+        }
     }
 }
