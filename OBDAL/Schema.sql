@@ -376,3 +376,7 @@ CREATE TABLE IF NOT EXISTS OnSale_DelayPlan (SaleDate INT, SalesRoomID INT, PRIM
 CREATE TABLE IF NOT EXISTS OnSale_Task (SalesRoomID INT, SaleDate INT, StatusID INT, PRIMARY KEY (SalesRoomID, SaleDate));
 -- the suppliers' index of pre-ordered new books and their number of pictures
 CREATE TABLE IF NOT EXISTS BookSupIndex (ID INTEGER PRIMARY KEY, PicNum INT);
+-- the books' sales by sales room and sale date; the sales comparison tables (对比表) and their books' sales by date
+CREATE TABLE IF NOT EXISTS OB_BookSaleInfo (BookID INT, SalesRoomID INT, SaleDate INT, SaleNum REAL);
+CREATE TABLE IF NOT EXISTS Contrast_Main (ContrastID TEXT PRIMARY KEY, EndDate TEXT, KindID TEXT, Comment TEXT);
+CREATE TABLE IF NOT EXISTS Contrast_SaleInfo (ContrastID TEXT, SaleDate INT, RankNo INT, BookID INT, SaleNum REAL);

@@ -265,5 +265,40 @@ namespace PELTEZO.Tests
             new BLL_PreBookInfo().ProcessPics(new Dictionary<int, string> { { 0, Path.Combine(Dir, "a.jpg") } }, (row, ok) => done.Add(ok));
             Assert.Equal(new[] { false }, done);
         }
+
+        [Fact]
+        public void PeriodBoundsOfASelectBookQuery()
+        {
+            BLL_WeekOnSaleSelect bll = new BLL_WeekOnSaleSelect();
+            Func<string, string> bounds = s => { string b, e; bll.GetBeginAndEndDate(s, out b, out e); return b + "|" + e; };
+            Assert.Equal(new[] { "202003|202003", "202001|202003", "|202003", "202001|", "|" },
+                new[] { "202003", "202001-202003", "-202003", "202001-", "2020" }.Select(bounds));
+        }
+
+        [Fact]
+        public void ComparisonTableOfTopBooksBuiltDateByDateUntilUpToDate()
+        {
+            Sql(@"INSERT INTO BaseInfo_OBKindInfo (Kind, KindVoidName) VALUES ('A', '文学'), ('B', '科技');
+                INSERT INTO Contrast_Main VALUES ('C1', '20240108', 'A', '文学前二'), ('C2', '20240108', 'B', '科技');
+                INSERT INTO OB_BookInfo (BookID, Kind) VALUES (1, 'A01'), (2, 'A02'), (3, 'A01'), (4, 'B');
+                INSERT INTO OB_BookSaleInfo (BookID, SalesRoomID, SaleDate, SaleNum) VALUES (1, 1, 20240101, 5), (2, 1, 20240101, 3), (2, 2, 20240101, 4),
+                    (3, 1, 20240101, 1), (4, 1, 20240101, 50), (1, 1, 20240108, 9), (3, 1, 20240108, 20)");
+            BLL_CompareTable bll = new BLL_CompareTable();
+            Assert.Equal("A,B", Ids(bll.QryKindID()));
+            Assert.Equal("C1", Ids(bll.QryFrmMain("", "", "", "文学")));
+            Assert.Equal("C1,C2", Ids(bll.QryFrmMain("", "20240108", "", "")));
+
+            string msg;
+            Assert.True(bll.CanBuildContrastSaleInfo("C1", 20240101, out msg));
+            Assert.True(bll.BuildContrastSaleInfo("A", 2, out msg), msg);
+            Assert.True(bll.CanBuildContrastSaleInfo("C1", 20240101, out msg));
+            Assert.Equal(20240108, bll.MD.IntSaleDate);
+            Assert.True(bll.BuildContrastSaleInfo("A", 2, out msg), msg);
+            Assert.Equal("20240101:1:2:7,20240101:2:1:5,20240108:1:1:9,20240108:2:2:0", string.Join(",", BLL_GlbFunc.TestGetTable(
+                "SELECT SaleDate, RankNo, BookID, SaleNum FROM Contrast_SaleInfo ORDER BY SaleDate, RankNo").Rows.Cast<DataRow>().Select(r => string.Join(":", r.ItemArray))));
+
+            Assert.False(bll.CanBuildContrastSaleInfo("C1", 20240101, out msg));
+            Assert.Equal("已经存在最新的对比表数据!", msg);
+        }
     }
 }
