@@ -380,3 +380,6 @@ CREATE TABLE IF NOT EXISTS BookSupIndex (ID INTEGER PRIMARY KEY, PicNum INT);
 CREATE TABLE IF NOT EXISTS OB_BookSaleInfo (BookID INT, SalesRoomID INT, SaleDate INT, SaleNum REAL);
 CREATE TABLE IF NOT EXISTS Contrast_Main (ContrastID TEXT PRIMARY KEY, EndDate TEXT, KindID TEXT, Comment TEXT);
 CREATE TABLE IF NOT EXISTS Contrast_SaleInfo (ContrastID TEXT, SaleDate INT, RankNo INT, BookID INT, SaleNum REAL);
+-- the lists of high-sale and high-stock book IDs
+CREATE TABLE IF NOT EXISTS HighSaleNumBook (OB_BookID INT PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS HighStockNumBook (OB_BookID INT PRIMARY KEY);

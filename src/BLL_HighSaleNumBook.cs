@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using OBModel; using OBDAL;
 using CommonLib.StructuredDataFileParser.SELECTOR;
 using CommonLib.StructuredDataFileParser.CORE;
-using OBSystem2014.Core.Exception;
 
 
 namespace PELTEZO

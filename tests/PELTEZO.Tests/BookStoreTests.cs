@@ -300,5 +300,34 @@ namespace PELTEZO.Tests
             Assert.False(bll.CanBuildContrastSaleInfo("C1", 20240101, out msg));
             Assert.Equal("已经存在最新的对比表数据!", msg);
         }
+
+        [Fact]
+        public void HighSaleAndHighStockListsImportedFromFilesAndChecked()
+        {
+            Sql("INSERT INTO OB_BookInfo (BookID) VALUES (1), (2)");
+            BLL_HighSaleNumBook sale = new BLL_HighSaleNumBook();
+            sale.MD.FilePath = Xls("sale.xls", new[] { "说明" }, new[] { "OB_BookID" }, new[] { "1" }, new[] { "3" }, new[] { "1" });
+            Assert.Equal("导入成功", sale.ImportBookData());
+            Assert.True(sale.ExistsBookID("3") && !sale.ExistsBookID("2"));
+            Assert.True(sale.BookIDIsRight("2") && !sale.BookIDIsRight("3"));
+
+            BLL_HighStockNumBook stock = new BLL_HighStockNumBook();
+            stock.MD.FilePath = Path.Combine(Dir, "stock.csv");
+            File.WriteAllText(stock.MD.FilePath, "ob_bookid\r\n2\r\n");
+            Assert.Equal("导入成功", stock.ImportBookData());
+            Assert.True(stock.ExistsBookID("2") && !stock.ExistsBookID("1"));
+            Assert.Equal("1,3", Ids(BLL_GlbFunc.TestGetTable("SELECT OB_BookID FROM HighSaleNumBook ORDER BY 1")));
+        }
+
+        [Fact]
+        public void BookIDListFileWithAnotherColumnOrWithoutTheFieldIsRefused()
+        {
+            BLL_HighSaleNumBook bll = new BLL_HighSaleNumBook();
+            bll.MD.FilePath = Xls("extra.xls", new[] { "OB_BookID", "书名" }, new[] { "1", "a" });
+            Assert.Equal("请删除表格中多余的列,", bll.ImportBookData());
+            bll.MD.FilePath = Xls("none.xls", new[] { "书号" }, new[] { "1" });
+            Assert.Equal("缺少字段：ob_bookid，请检查!", bll.ImportBookData());
+            Assert.Equal(0L, Cell("SELECT COUNT(*) FROM HighSaleNumBook"));
+        }
     }
 }

@@ -1,0 +1,8 @@
+using OBModel;
+
+namespace OBDAL
+{
+    public class DAL_HighStockNumBook : DAL_HighNumBook<MD_HighStockNumBook>
+    {
+    }
+}
