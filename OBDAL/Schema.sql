@@ -383,3 +383,6 @@ CREATE TABLE IF NOT EXISTS Contrast_SaleInfo (ContrastID TEXT, SaleDate INT, Ran
 -- the lists of high-sale and high-stock book IDs
 CREATE TABLE IF NOT EXISTS HighSaleNumBook (OB_BookID INT PRIMARY KEY);
 CREATE TABLE IF NOT EXISTS HighStockNumBook (OB_BookID INT PRIMARY KEY);
+-- the on-sale calendar: a month (yyyyMM) with its date, its weeks as periods of dates (yyyyMMdd)
+CREATE TABLE IF NOT EXISTS OnSale_Month (SaleDateMonth INT PRIMARY KEY, SaleDate INT);
+CREATE TABLE IF NOT EXISTS OnSale_Week (SaleDateMonth INT, Week INT, SaleDateBegin INT, SaleDateEnd INT, PRIMARY KEY (SaleDateMonth, Week));

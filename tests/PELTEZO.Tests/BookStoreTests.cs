@@ -329,5 +329,39 @@ namespace PELTEZO.Tests
             Assert.Equal("缺少字段：ob_bookid，请检查!", bll.ImportBookData());
             Assert.Equal(0L, Cell("SELECT COUNT(*) FROM HighSaleNumBook"));
         }
+
+        [Fact]
+        public void OnSaleCalendarChecks()
+        {
+            Sql(@"INSERT INTO OnSale_Month VALUES (202401, 20240131);
+                INSERT INTO OnSale_Week VALUES (202401, 1, 20240101, 20240107), (202401, 2, 20240108, 20240114)");
+            BLL_OnSaleDateSet bll = new BLL_OnSaleDateSet();
+            Assert.Equal(2, bll.GetOnSaleDateInfo("202401", 0).Rows.Count);
+            Assert.True(bll.ExistMonth(202401) && !bll.ExistMonth(202402));
+            DataTable week = bll.GetOnSaleDateInfo("202401", 2);
+            Assert.Equal(new object[] { 202401, 2, 20240108, 20240114, 20240131 }, week.Rows.Cast<DataRow>().Single().ItemArray.Select(Convert.ToInt32).Cast<object>());
+            Assert.True(bll.ExistWeek(2, 202401) && !bll.ExistWeek(3, 202401));
+        }
+
+        [Fact]
+        public void OnSaleCalendarRefusesUsedWeeksAndMonthsAndLongPeriods()
+        {
+            Sql(@"INSERT INTO OnSale_Month VALUES (202401, 20240131);
+                INSERT INTO OnSale_Week VALUES (202401, 1, 20240101, 20240107), (202401, 2, 20240108, 20240114)");
+            BLL_OnSaleDateSet bll = new BLL_OnSaleDateSet();
+            Assert.True(bll.WeekBeUsed(20240105, 20240110));
+            Assert.False(bll.WeekBeUsed(20240115, 20240121));
+
+            Assert.False(bll.MonthBeUsed(202402, 20240229, 1));
+            Assert.True(bll.MonthBeUsed(202401, 20240229, 1));
+            Assert.True(bll.MonthBeUsed(202402, 20240131, 1));
+            Assert.True(bll.MonthBeUsed(202402, 20240103, 1));
+            Assert.False(bll.MonthBeUsed(202401, 20240120, 2));
+            Assert.True(bll.MonthBeUsed(202401, 20240110, 2));
+
+            Assert.True(bll.WeekReasonable(20240115, 20240204));
+            Assert.False(bll.WeekReasonable(20240115, 20240205));
+            Assert.False(bll.WeekReasonable(20240120, 20240115));
+        }
     }
 }
