@@ -19,7 +19,7 @@ namespace OBDAL
                     return DAL_GlbVar.GetDataTable("SELECT IFNULL(MAX(SaleDate), 0) FROM Contrast_SaleInfo WHERE ContrastID = @ContrastID", md);
                 case 4: // the date to build: the given one at the first build, else the last sales date after the one built (0: none)
                     return DAL_GlbVar.GetDataTable(@"SELECT CASE WHEN @blFirstBuild THEN @IntSaleDate
-                        ELSE IFNULL((SELECT MAX(SaleDate) FROM OB_BookSaleInfo WHERE SaleDate > @IntSaleDate), 0) END", md);
+                        ELSE IFNULL((SELECT MAX(SaleDate) FROM OB_SaleData WHERE SaleDate > @IntSaleDate), 0) END", md);
             }
             return base.GetDataTable(md);
         }
@@ -30,13 +30,13 @@ namespace OBDAL
             {
                 case 1: // the sales of the date: at the first build of the top-N books of the kind, later of the books chosen then; ranked by those sales
                     string books = md.blFirstBuild
-                        ? @"(SELECT s.BookID FROM OB_BookSaleInfo s JOIN OB_BookInfo b ON b.BookID = s.BookID WHERE s.SaleDate = @IntSaleDate AND b.Kind LIKE @KindID || '%'
+                        ? @"(SELECT s.BookID FROM OB_SaleData s JOIN OB_BookInfo b ON b.BookID = s.BookID WHERE s.SaleDate = @IntSaleDate AND b.Kind LIKE @KindID || '%'
                             GROUP BY s.BookID ORDER BY SUM(s.SaleNum) DESC, s.BookID LIMIT @TopN)"
                         : "(SELECT DISTINCT BookID FROM Contrast_SaleInfo WHERE ContrastID = @ContrastID)";
                     return DAL_GlbVar.ExecuteNonQuery(@"DELETE FROM Contrast_SaleInfo WHERE ContrastID = @ContrastID AND SaleDate = @IntSaleDate;
                         INSERT INTO Contrast_SaleInfo (ContrastID, SaleDate, RankNo, BookID, SaleNum)
                         SELECT @ContrastID, @IntSaleDate, ROW_NUMBER() OVER (ORDER BY IFNULL(SUM(s.SaleNum), 0) DESC, c.BookID), c.BookID, IFNULL(SUM(s.SaleNum), 0)
-                        FROM " + books + @" c LEFT JOIN OB_BookSaleInfo s ON s.BookID = c.BookID AND s.SaleDate = @IntSaleDate GROUP BY c.BookID", md);
+                        FROM " + books + @" c LEFT JOIN OB_SaleData s ON s.BookID = c.BookID AND s.SaleDate = @IntSaleDate GROUP BY c.BookID", md);
             }
             return base.Insert(md);
         }

@@ -24,9 +24,12 @@ CREATE TABLE IF NOT EXISTS OB_BookInfo (BookID INTEGER PRIMARY KEY, ISBN TEXT, P
     Title TEXT, SeriesTitle TEXT, ThemeWord TEXT, Abstract TEXT, PublishName TEXT, Recommendation TEXT,
     KindSale TEXT, Catalogue TEXT, BookEditor TEXT, Writer TEXT, ReaderGroup TEXT, Kind TEXT, BrandID INT,
     PublishID INT, SeriesID INT, PublishKindID INT, WestKindID TEXT, PublishMain TEXT, PaperID INT,
-    ExceptID INT, StatusID INT);
+    ExceptID INT, BookVersion TEXT, BookBindingID INT, Title_E TEXT, Editor TEXT, PlanningEditor TEXT,
+    Author TEXT, Translator TEXT, Illustrator TEXT, Author_E TEXT, CountryID INT, AuthorIntroduction TEXT, TranslatorIntroduction TEXT,
+    StatusID INT);
 CREATE TABLE IF NOT EXISTS OB_BookOnSale (BookID INTEGER PRIMARY KEY, ISBN TEXT, Price REAL, CorrectFlag INT);
-CREATE TABLE IF NOT EXISTS OB_BookCoverImage (BookID INT PRIMARY KEY, InputDate TEXT, FileName TEXT, CoverFlag INT, ImageKind INT);
+CREATE TABLE IF NOT EXISTS OB_BookCoverImage (BookID INT PRIMARY KEY, InputDate TEXT, FileName TEXT, CoverFlag INT, ImageKind INT,
+    SupID INT, SrcSysID INT, SrcBookID INT, ServerID INT);
 CREATE TABLE IF NOT EXISTS OB_BookInfoLog (ID INTEGER PRIMARY KEY, TableName TEXT, FieldName TEXT, PrimaryKey TEXT, OldValue TEXT, NewValue TEXT,
     UserID TEXT, LogTime TEXT);
 
@@ -167,7 +170,8 @@ CREATE TABLE IF NOT EXISTS BookErrorSubmit (ID INTEGER PRIMARY KEY);
 CREATE TABLE IF NOT EXISTS SelectDictionaryItem (ID INTEGER PRIMARY KEY);
 CREATE TABLE IF NOT EXISTS SelectFieldsCondition (ID INTEGER PRIMARY KEY);
 CREATE TABLE IF NOT EXISTS SetAuthorCondition (ID INTEGER PRIMARY KEY);
-CREATE TABLE IF NOT EXISTS OBSpiderFileCompare (ID INTEGER PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS OBSpiderFileCompare (ID INTEGER PRIMARY KEY, SID TEXT, ISBN TEXT, Title TEXT, Author TEXT, OriAuthor TEXT, Price TEXT,
+    PublishDate TEXT, BookVersion TEXT, CIP TEXT, Catalogue TEXT, Abstract TEXT, Chapter TEXT, AuthorIntroduction TEXT);
 CREATE TABLE IF NOT EXISTS StandardBookInfo (ID INTEGER PRIMARY KEY);
 CREATE TABLE IF NOT EXISTS StandardFieldStat (ID INTEGER PRIMARY KEY);
 CREATE TABLE IF NOT EXISTS StandardFieldUpdate (ID INTEGER PRIMARY KEY);
@@ -273,7 +277,7 @@ CREATE TABLE IF NOT EXISTS BaseInfo_Series (SeriesID INT PRIMARY KEY, SeriesName
 CREATE TABLE IF NOT EXISTS BaseInfo_WestKindInfo (kindID TEXT PRIMARY KEY, kindName TEXT);
 CREATE TABLE IF NOT EXISTS BaseInfo_PublishISBN (isbn TEXT);
 CREATE TABLE IF NOT EXISTS BaseInfo_Paper (paperID INT PRIMARY KEY, paperName TEXT);
-CREATE TABLE IF NOT EXISTS BaseInfo_BookSize (bookSizeID INT PRIMARY KEY, bookSize TEXT);
+CREATE TABLE IF NOT EXISTS BaseInfo_BookSize (bookSizeID INT PRIMARY KEY, bookSize TEXT, BookSizeValue REAL);
 CREATE TABLE IF NOT EXISTS BaseInfo_Language (languageName TEXT);
 CREATE TABLE IF NOT EXISTS BaseInfo_Meta (fieldName TEXT, fvalue TEXT);
 CREATE TABLE IF NOT EXISTS BaseInfo_Except (exceptID INT PRIMARY KEY, exceptName TEXT);
@@ -359,6 +363,56 @@ CREATE TABLE IF NOT EXISTS OB_InputError (ErrorID INTEGER PRIMARY KEY, SalesRoom
 CREATE TABLE IF NOT EXISTS PreImport_NonBook (SalesRoomID INT, SaleDate INT, SysDataType INT, OriISBN TEXT, ISBN TEXT, Title TEXT);
 CREATE TABLE IF NOT EXISTS PreImport_Discard (SalesRoomID INT, SaleDate INT, SysDataType INT, FileName TEXT, OriISBN TEXT, Title TEXT, Remark TEXT);
 CREATE TABLE IF NOT EXISTS PreImport_Log (ID INTEGER PRIMARY KEY, SalesRoomID INT, SaleDate INT, SysDataType INT, IsImportErrorData INT, DataCount INT, ErrorCount INT, LogTime TEXT);
+-- issue 16: book entry and cover uploads
+-- pre-entered books, entered into OB_BookInfo (EnterBookID) by a user
+CREATE TABLE IF NOT EXISTS OB_PreBookInfo (BookID INTEGER PRIMARY KEY, ISBN TEXT, Title TEXT, Price REAL, PublishName TEXT, EnterBookID INT, EnterUserID TEXT);
+-- tasks of uploaded covers and their covers
+CREATE TABLE IF NOT EXISTS OB_LoadImageTask (TaskID INTEGER PRIMARY KEY, StartTime TEXT, EndTime TEXT, PicNum INT);
+CREATE TABLE IF NOT EXISTS OB_LoadImageTaskDetail (TaskID INT, BookID INT, SubDir INT, FileName TEXT, ServerID INT);
+-- audit tasks of imported gallery images, illustrations and copyright pages (ImageType: OBModel.Image.BookHasImageType)
+CREATE TABLE IF NOT EXISTS OB_BookImageTask (TaskID INTEGER PRIMARY KEY, SupID INT, StatusID INT, ImageType INT, CreateTime TEXT);
+CREATE TABLE IF NOT EXISTS OB_BookImageTaskDetail (TaskID INT, BookID INT);
+
+-- issue 15: new-book standardisation
+-- the audit's question list (AutoFeedback: the entry is submitted as "[QuestionID]name") and the kinds exempt from a rule (ExemptType 1 word count, 2 pages, 3 book size)
+CREATE TABLE IF NOT EXISTS Std_BookQuestion (QuestionID INT PRIMARY KEY, QuestionName TEXT, GroupID INT, CanFeedback INT, AutoFeedback INT);
+CREATE TABLE IF NOT EXISTS Std_QuestionExemptKind (ExemptType INT, Kind TEXT);
+-- the field fixes the automatic standardisation proposes
+CREATE TABLE IF NOT EXISTS Std_AutoStandardInfo (ID INTEGER PRIMARY KEY, BookID INT, ISBN TEXT, Price REAL, Title TEXT, FieldName TEXT, OldValue TEXT, NewValue TEXT);
+-- crawlers (CreateTime: the spreadsheet import they came with), their categories, and the books of a crawl task (DownloadImageStatus 0: images wait for download)
+CREATE TABLE IF NOT EXISTS Crawler_Config (ID INTEGER PRIMARY KEY, CrawlerName TEXT, CreateTime TEXT);
+CREATE TABLE IF NOT EXISTS Crawler_SortInfo (ID INTEGER PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS AutoCrawlTaskManager (TaskID INT, BookID INT, CrawlerID INT, DownloadImageStatus INT);
+
+-- issue 14: subject kinds and JD imports
+-- a project's kind tree, its keyword rules (ContainType 0 contains, 1 starts with, 2 ends with; the lowest Priority first), its books and their kinds
+CREATE TABLE IF NOT EXISTS ProjectKindInfo (KindID TEXT PRIMARY KEY, KindName TEXT, ParentKindID TEXT, ParentKindName TEXT);
+CREATE TABLE IF NOT EXISTS ProjectKindMapInfo (KindID TEXT, Keyword TEXT, Priority INT, ContainType INT, UNIQUE (KindID, Keyword, Priority, ContainType));
+CREATE TABLE IF NOT EXISTS ProjectBookKindInfo (BookID INT PRIMARY KEY, ProKindID TEXT);
+-- extraction tasks and the books taken into each
+CREATE TABLE IF NOT EXISTS ProjectBookExtract (ExtractID INTEGER PRIMARY KEY, Operator TEXT, ExtractTime TEXT, BookCount INT);
+CREATE TABLE IF NOT EXISTS ProjectBookExtractDetail (ExtractID INT, BookID INT, ProKindID TEXT, ISBN TEXT, Title TEXT, Price REAL, PRIMARY KEY (ExtractID, BookID));
+CREATE TABLE IF NOT EXISTS ProjectMonitor (ID INTEGER PRIMARY KEY);
+-- JD web-store data: one table OB_BookImport_JD_<yyyyMM> a period, made by DAL_BookImport_JD when a period is first imported
+
+-- issue 13: author data
+-- old → new values of the books' author fields found by the clean-up (FieldName Author/Translator/Illustrator; Remark 中文/英文/中文+英文)
+CREATE TABLE IF NOT EXISTS OB_AuthorFormat (BookID INT, FieldName TEXT, OldValue TEXT, NewValue TEXT, Remark TEXT, PRIMARY KEY (BookID, FieldName));
+-- the books' author fields as split, and one row a person (AuthorType 0 author, 1 translator, 2 illustrator; SortID its place) with the author it became
+CREATE TABLE IF NOT EXISTS OB_BookInfo_AuthorInfo (BookID INT PRIMARY KEY, Author TEXT, Author_E TEXT, CountryID INT, AuthorIntroduction TEXT,
+    Translator TEXT, TranslatorIntroduction TEXT, Illustrator TEXT);
+CREATE TABLE IF NOT EXISTS OB_OriginalAuthor (ID INTEGER PRIMARY KEY, BookID INT, AuthorName TEXT, Author_E TEXT, CountryID INT, AuthorIntroduction TEXT,
+    AuthorType INT, SortID INT, AuthorID INT);
+-- authors and their profiles (CountryID, ConstellationID, Gender: the IDs of the caller's lookups); TrueID: the author this one duplicates
+CREATE TABLE IF NOT EXISTS OB_AuthorInfo (AuthorID INTEGER PRIMARY KEY, AuthorName TEXT, Author_E TEXT, Alias TEXT, CountryID INT, BirthPlace TEXT,
+    Nation TEXT, BirthDate TEXT, DeathDate TEXT, Occupation TEXT, School TEXT, Achievement TEXT, Works TEXT, Post TEXT, AuthorIntroduction TEXT,
+    ConstellationID INT, Belief TEXT, BloodType TEXT, Gender INT, WorkStyle TEXT, Evaluation TEXT, Link TEXT, PersonChoice TEXT, TrueID INT);
+-- portraits: uploaded as <ImageID><ext> into <AuthorImageToProcess>/<Folder>/, shown as <AuthorImageNormal><Folder>/<ImageID>.jpg (OB_BookImagePath)
+CREATE TABLE IF NOT EXISTS OB_AuthorImage (ImageID INTEGER PRIMARY KEY, AuthorID INT, Folder TEXT);
+-- books' sales by sale date (yyyyMMdd); the runs that extract authors for the same-name analysis, and their authors
+CREATE TABLE IF NOT EXISTS OB_SaleData (BookID INT, SaleDate INT, SaleNum INT, SaleNumList REAL);
+CREATE TABLE IF NOT EXISTS SameAuthorExtract (ExtractID INTEGER PRIMARY KEY, Creator TEXT, ExtractAuthorCount INT, ExtractTime TEXT);
+CREATE TABLE IF NOT EXISTS SameAuthorExtractDetail (ExtractID INT, AuthorID INT, PRIMARY KEY (ExtractID, AuthorID));
 
 -- issue 19: book and store business
 -- each book's dealer (书商) from the dealer spreadsheets, and the history of the books' dealers
@@ -376,8 +430,7 @@ CREATE TABLE IF NOT EXISTS OnSale_DelayPlan (SaleDate INT, SalesRoomID INT, PRIM
 CREATE TABLE IF NOT EXISTS OnSale_Task (SalesRoomID INT, SaleDate INT, StatusID INT, PRIMARY KEY (SalesRoomID, SaleDate));
 -- the suppliers' index of pre-ordered new books and their number of pictures
 CREATE TABLE IF NOT EXISTS BookSupIndex (ID INTEGER PRIMARY KEY, PicNum INT);
--- the books' sales by sales room and sale date; the sales comparison tables (对比表) and their books' sales by date
-CREATE TABLE IF NOT EXISTS OB_BookSaleInfo (BookID INT, SalesRoomID INT, SaleDate INT, SaleNum REAL);
+-- the sales comparison tables (对比表) and their books' sales (OB_SaleData) by date
 CREATE TABLE IF NOT EXISTS Contrast_Main (ContrastID TEXT PRIMARY KEY, EndDate TEXT, KindID TEXT, Comment TEXT);
 CREATE TABLE IF NOT EXISTS Contrast_SaleInfo (ContrastID TEXT, SaleDate INT, RankNo INT, BookID INT, SaleNum REAL);
 -- the lists of high-sale and high-stock book IDs

@@ -35,19 +35,21 @@ namespace CommonLib
             return decimal.TryParse(text, out d) ? d != 0 : defaultValue;
         }
 
-        /// <summary>The digits 0-9 of the text, in their order.</summary>
-        public static string GetDigit(string text)
+        /// <summary>Only the digits of the text ("978-7-302" gives "9787302").</summary>
+        public static string GetDigit(string value)
         {
-            System.Text.StringBuilder sb = new System.Text.StringBuilder();
-            foreach (char c in text ?? "")
-                if (c >= '0' && c <= '9')
-                    sb.Append(c);
-            return sb.ToString();
+            return System.Text.RegularExpressions.Regex.Replace(value ?? "", "[^0-9]", "");
         }
 
         public static string GetDateFmt(DateTime dt)
         {
             return dt.ToString("yyyy-MM-dd");
+        }
+
+        /// <summary>The date as the number yyyyMMdd (20240131).</summary>
+        public static int GetDateFmtInt(DateTime dt)
+        {
+            return int.Parse(dt.ToString("yyyyMMdd"));
         }
 
         /// <summary>The settings written by this process, which it reads back before the config file's.</summary>
@@ -109,6 +111,12 @@ namespace CommonLib
             if (mSegmenter == null)
                 mSegmenter = new JiebaNet.Segmenter.JiebaSegmenter();
             return string.Join(" ", mSegmenter.Cut(text ?? ""));
+        }
+
+        /// <summary>The text holds one of the characters.</summary>
+        public static bool CheckContainChar(string value, char[] chars)
+        {
+            return StringUtil.CheckContainChar(value, chars);
         }
 
         /// <summary>Whether this program runs as the test system (setting IsTestSystem = 1).</summary>

@@ -1,41 +1,26 @@
-// Stand-in for Net.SourceForge.Koogra.Excel, the reader of old binary Excel files: the workbook, sheets, rows and cells
+// Stand-in for Net.SourceForge.Koogra.Excel, the reader of old binary Excel files: the rows and cells
 // the callers use, handing on to NPOI. Written from its callers.
+using System.Collections.Generic;
+using System.IO;
 using NPOI.SS.UserModel;
 
 namespace Net.SourceForge.Koogra.Excel
 {
-    /// <summary>An Excel file (.xls or .xlsx), opened whole.</summary>
+    /// <summary>A workbook read from its file.</summary>
     public class Workbook
     {
-        public Workbook(string fileName)
+        public Workbook(string path)
         {
             IWorkbook book;
-            using (System.IO.FileStream fs = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite))
+            using (FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 book = WorkbookFactory.Create(fs);
-            Sheets = new SheetCollection(book);
+            IFormulaEvaluator evaluator = book.GetCreationHelper().CreateFormulaEvaluator();
+            Sheets = new List<Worksheet>();
+            for (int i = 0; i < book.NumberOfSheets; i++)
+                Sheets.Add(new Worksheet(book.GetSheetAt(i), evaluator));
         }
 
-        public SheetCollection Sheets { get; private set; }
-    }
-
-    public class SheetCollection
-    {
-        private readonly IWorkbook mBook;
-
-        public SheetCollection(IWorkbook book)
-        {
-            mBook = book;
-        }
-
-        public int Count
-        {
-            get { return mBook.NumberOfSheets; }
-        }
-
-        public Worksheet this[int index]
-        {
-            get { return new Worksheet(mBook.GetSheetAt(index), mBook.GetCreationHelper().CreateFormulaEvaluator()); }
-        }
+        public List<Worksheet> Sheets { get; private set; }
     }
 
     public class Worksheet
@@ -48,7 +33,7 @@ namespace Net.SourceForge.Koogra.Excel
         public RowCollection Rows { get; private set; }
     }
 
-    /// <summary>The rows of a sheet by index (from 0); null where a row is not there.</summary>
+    /// <summary>The rows of a worksheet by index (from 0); null where a row is not there.</summary>
     public class RowCollection
     {
         private readonly ISheet mSheet;
@@ -63,7 +48,7 @@ namespace Net.SourceForge.Koogra.Excel
         /// <summary>The index of the last row.</summary>
         public uint MaxRow
         {
-            get { return mSheet.LastRowNum > 0 ? (uint)mSheet.LastRowNum : 0; }
+            get { return (uint)System.Math.Max(mSheet.LastRowNum, 0); }
         }
 
         public Row this[uint index]
@@ -124,6 +109,22 @@ namespace Net.SourceForge.Koogra.Excel
         {
             mCell = cell;
             mEvaluator = evaluator;
+        }
+
+        /// <summary>The stored value: text, a number (double), a date (DateTime) or a boolean; a formula's result; null where blank.</summary>
+        public object Value
+        {
+            get
+            {
+                CellType type = mCell.CellType == CellType.Formula ? mEvaluator.EvaluateFormulaCell(mCell) : mCell.CellType;
+                switch (type)
+                {
+                    case CellType.String: return mCell.StringCellValue;
+                    case CellType.Numeric: return DateUtil.IsCellDateFormatted(mCell) ? (object)mCell.DateCellValue : mCell.NumericCellValue;
+                    case CellType.Boolean: return mCell.BooleanCellValue;
+                }
+                return null;
+            }
         }
 
         /// <summary>The value as Excel shows it.</summary>

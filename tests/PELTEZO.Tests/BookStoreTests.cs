@@ -281,8 +281,8 @@ namespace PELTEZO.Tests
             Sql(@"INSERT INTO BaseInfo_OBKindInfo (Kind, KindVoidName) VALUES ('A', '文学'), ('B', '科技');
                 INSERT INTO Contrast_Main VALUES ('C1', '20240108', 'A', '文学前二'), ('C2', '20240108', 'B', '科技');
                 INSERT INTO OB_BookInfo (BookID, Kind) VALUES (1, 'A01'), (2, 'A02'), (3, 'A01'), (4, 'B');
-                INSERT INTO OB_BookSaleInfo (BookID, SalesRoomID, SaleDate, SaleNum) VALUES (1, 1, 20240101, 5), (2, 1, 20240101, 3), (2, 2, 20240101, 4),
-                    (3, 1, 20240101, 1), (4, 1, 20240101, 50), (1, 1, 20240108, 9), (3, 1, 20240108, 20)");
+                INSERT INTO OB_SaleData (BookID, SaleDate, SaleNum) VALUES (1, 20240101, 5), (2, 20240101, 3), (2, 20240101, 4),
+                    (3, 20240101, 1), (4, 20240101, 50), (1, 20240108, 9), (3, 20240108, 20)");
             BLL_CompareTable bll = new BLL_CompareTable();
             Assert.Equal("A,B", Ids(bll.QryKindID()));
             Assert.Equal("C1", Ids(bll.QryFrmMain("", "", "", "文学")));
