@@ -9,8 +9,8 @@ namespace OBDAL
         {
             switch (md.CmdType)
             {
-                case 1: // the supplier's tasks of the data date
-                    return DAL_GlbVar.GetDataTable("SELECT sysId FROM Sup_TaskInfo WHERE bookDate = @bookDate AND supId = @supId ORDER BY sysId", md);
+                case 1: // the supplier's book-data tasks of the data date
+                    return DAL_GlbVar.GetDataTable("SELECT sysId FROM LoadData_Task WHERE BookDate = @bookDate AND SupID = @supId ORDER BY sysId", md);
             }
             return base.GetDataTable(md);
         }

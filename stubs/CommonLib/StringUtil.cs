@@ -23,6 +23,16 @@ namespace CommonLib
             return sb.ToString();
         }
 
+        /// <summary>Only the letters (Chinese included) and digits of the text.</summary>
+        public static string RemoveAllSymbol(string value)
+        {
+            StringBuilder sb = new StringBuilder();
+            foreach (char c in value ?? "")
+                if (char.IsLetterOrDigit(c))
+                    sb.Append(c);
+            return sb.ToString();
+        }
+
         /// <summary>Only the digits of the text.</summary>
         public static string CatchOnlyNumberInString(string value)
         {
@@ -33,12 +43,6 @@ namespace CommonLib
         public static bool CheckOnlyNumber(string value)
         {
             return System.Text.RegularExpressions.Regex.IsMatch(value ?? "", @"^-?\d+(\.\d+)?$");
-        }
-
-        /// <summary>The text without its punctuation and symbols (spaces stay).</summary>
-        public static string RemoveAllSymbol(string value)
-        {
-            return new string((value ?? "").Where(c => !char.IsPunctuation(c) && !char.IsSymbol(c)).ToArray());
         }
 
         /// <summary>The text without its parts in round brackets, half- or full-width, nested ones included.</summary>

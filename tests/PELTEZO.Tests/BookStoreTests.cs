@@ -81,17 +81,17 @@ namespace PELTEZO.Tests
         }
 
         [Fact]
-        public void DataStatisticsByTaskDateOrRange()
+        public void DataStatisticsOfBookDataTasksByTaskDateOrRange()
         {
-            Sql("INSERT INTO Sup_TaskInfo (sysId, supId, bookDate, Breed) VALUES (1, 5, 202002, 10), (2, 5, 202003, 20), (3, 5, 202003, 1), (4, 6, 202004, 7)");
+            Sql("INSERT INTO LoadData_Task (sysId, SupID, BookDate, BookNum) VALUES (1, 5, 202002, 10), (2, 5, 202003, 20), (3, 5, 202003, 1), (4, 6, 202004, 7)");
             BLL_DataStatistics bll = new BLL_DataStatistics();
             bll.MD.bookDate = "202003";
             DataRow row = bll.GetDataTable().Rows[0];
-            Assert.Equal(new[] { 5, 202003, 2, 21 }, new[] { row["supId"], row["bookDate"], row["TaskCount"], row["Breed"] }.Select(Convert.ToInt32));
+            Assert.Equal(new[] { 5, 202003, 2, 21 }, new[] { row["SupID"], row["BookDate"], row["TaskCount"], row["BookNum"] }.Select(Convert.ToInt32));
             bll.MD.bookDate = "202002-202003";
             Assert.Equal(2, bll.GetDataTable().Rows.Count);
             bll.MD.taskID = 4;
-            Assert.Equal(6, Convert.ToInt32(bll.GetDataTable().Rows[0]["supId"]));
+            Assert.Equal(6, Convert.ToInt32(bll.GetDataTable().Rows[0]["SupID"]));
         }
 
         [Fact]
@@ -103,8 +103,8 @@ namespace PELTEZO.Tests
             Assert.Equal("数据日期不正确！", Assert.Throws<Exception>(() => bll.GetDataTable()).Message);
             bll.MD.bookDate = "";
             bll.MD.submitTimeChk = true;
-            Sql("INSERT INTO Sup_TaskInfo (sysId, supId, bookDate, SubmitTime) VALUES (1, 5, 202002, '2020-03-02'), (2, 6, 202003, '2020-04-01')");
-            bll.MD.sqlCondition = " AND SubmitTime < '2020-04-01'";
+            Sql("INSERT INTO LoadData_Task (sysId, SupID, BookDate, BgnTime) VALUES (1, 5, 202002, '2020-03-02'), (2, 6, 202003, '2020-04-01')");
+            bll.MD.sqlCondition = " AND BgnTime < '2020-04-01'";
             Assert.Equal(1, bll.GetDataTable().Rows.Count);
         }
 
@@ -133,7 +133,7 @@ namespace PELTEZO.Tests
         public void DataDetectionListsBaseInfoAndTasksAndSetsAFlagOfABatch()
         {
             Sql(@"INSERT INTO Sys_BaseInfo (TypeCode, ID, Name) VALUES ('6', 1, '甲'), ('9', 1, '乙'), ('9', 2, '丙'), ('7', 1, '丁');
-                INSERT INTO Sup_TaskInfo (sysId, supId, bookDate) VALUES (1, 5, 202003), (2, 5, 202004), (3, 6, 202003), (4, 5, 202003);
+                INSERT INTO LoadData_Task (sysId, SupID, BookDate) VALUES (1, 5, 202003), (2, 5, 202004), (3, 6, 202003), (4, 5, 202003);
                 INSERT INTO OB_BookInfo (BookID) VALUES (1), (2), (3)");
             DataSet info = BLL_DataDetect.GetBaseInfo();
             Assert.Equal(new[] { 1, 2 }, new[] { info.Tables["6"].Rows.Count, info.Tables["9"].Rows.Count });
@@ -149,14 +149,13 @@ namespace PELTEZO.Tests
         [Fact]
         public void InputErrorIsStatus520OfTheTaskOfTheDataType()
         {
-            Sql("INSERT INTO BookStore_Task (SysID, SysDataType, StatusID) VALUES (5, 0, 520), (5, 2, 600), (6, 2, 520)");
+            Sql("INSERT INTO CS_SalesRoomGroup (sysId, SysDataType, StatusID) VALUES (5, 0, 520), (6, 2, 520), (7, 2, 600)");
             BLL_DataQualityControl bll = new BLL_DataQualityControl();
             Assert.False(bll.CheckInputError("5"));
             Assert.True(bll.CheckInputError("6"));
             bll.MD.SysDataType = OBModel.ESysDataType.Store;
-            Assert.True(bll.CheckInputError("5"));
             Assert.False(bll.CheckInputError("6"));
-            Assert.True(bll.CheckInputError("7"));
+            Assert.True(bll.CheckInputError("7") && bll.CheckInputError("5") && bll.CheckInputError("8"));
         }
 
         [Fact]
