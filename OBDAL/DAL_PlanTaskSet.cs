@@ -9,13 +9,14 @@ namespace OBDAL
         {
             switch (md.CmdType)
             {
-                case 3: // a row where the date has no on-sale plan yet
-                    return DAL_GlbVar.GetDataTable("SELECT @saleDate AS SaleDate WHERE NOT EXISTS (SELECT 1 FROM OnSale_Plan WHERE SaleDate = @saleDate)", md);
+                case 3: // a row where the date has no on-sale (stock) plan yet
+                    return DAL_GlbVar.GetDataTable("SELECT @saleDate AS SaleDate WHERE NOT EXISTS (SELECT 1 FROM DataUrge_Plan WHERE SaleDate = @saleDate AND SysDataType = 2)", md);
                 case 4: // the sales rooms put off on the date
                     return DAL_GlbVar.GetDataTable("SELECT SalesRoomID FROM OnSale_DelayPlan WHERE SaleDate = @saleDate ORDER BY SalesRoomID", md);
-                case 5: // the sales rooms with a sales task of the date and no on-sale data
-                    return DAL_GlbVar.GetDataTable(@"SELECT DISTINCT t.SalesRoomID FROM PreImport_Task t WHERE t.SaleDate = @saleDate
-                        AND NOT EXISTS (SELECT 1 FROM OnSale_Task o WHERE o.SalesRoomID = t.SalesRoomID AND o.SaleDate = t.SaleDate) ORDER BY t.SalesRoomID", md);
+                case 5: // the sales rooms that submitted sales data of the date and no on-sale (stock) data
+                    return DAL_GlbVar.GetDataTable(@"SELECT DISTINCT r.SalesRoomID FROM DataUrge_TaskRoom r JOIN DataUrge_Task t ON t.sysId = r.sysId
+                        WHERE t.SaleDate = @saleDate AND t.SysDataType <> 2 AND NOT EXISTS (SELECT 1 FROM DataUrge_TaskRoom r2 JOIN DataUrge_Task t2 ON t2.sysId = r2.sysId
+                            WHERE r2.SalesRoomID = r.SalesRoomID AND t2.SaleDate = t.SaleDate AND t2.SysDataType = 2) ORDER BY r.SalesRoomID", md);
             }
             return base.GetDataTable(md);
         }

@@ -342,7 +342,7 @@ CREATE TABLE IF NOT EXISTS OB_SendFtpAccount (ID INTEGER PRIMARY KEY, FtpUrl TEX
 -- issue 8: pre-import
 -- sales rooms and the group (data station) that sends their files; a group's file layout and field map (FieldOB the system's field,
 -- FieldSale the file's column, SortID its place in a file without a title row); a sales room's own field order in the Excel file of its error rows
-CREATE TABLE IF NOT EXISTS PreImport_SalesRoom (SalesRoomID INT PRIMARY KEY, SalesRoomGroupID INT);
+CREATE TABLE IF NOT EXISTS PreImport_SalesRoom (SalesRoomID INT PRIMARY KEY, SalesRoomGroupID INT, SalesRoomName TEXT);
 CREATE TABLE IF NOT EXISTS PreImport_FileSet (SalesRoomGroupID INT PRIMARY KEY, HasTitle INT, HeaderRowIndexNotSure INT, RadioCaption TEXT, Compart TEXT, FileExt TEXT, SaleNumMinus INT);
 CREATE TABLE IF NOT EXISTS PreImport_FieldSet (SalesRoomGroupID INT, FieldOB TEXT, FieldSale TEXT, SortID INT);
 CREATE TABLE IF NOT EXISTS PreImport_ProjectFieldSet (SalesRoomID INT, FieldOB TEXT, FieldSale TEXT, SortID INT);
@@ -432,16 +432,32 @@ CREATE TABLE IF NOT EXISTS LoadData_NameID (typename TEXT, name_C TEXT, ID INT);
 CREATE TABLE IF NOT EXISTS LoadData_Task (sysId INTEGER PRIMARY KEY, BookDate INT, SupID INT, BgnTime TEXT, EndTime TEXT, BookNum INT, UpdateNum INT, NewNum INT, ErrorNum INT);
 CREATE TABLE IF NOT EXISTS LoadData_TaskBook (sysId INT, BookID INT);
 
+-- issue 11: data tasks over FTP
+-- suppliers' data tasks (StatusID 20 committed, 100 files downloaded, 600-900 the data department's steps, 999 failed or cancelled;
+-- FieldIds the columns of the notice), their files on the server, and their "new books of this week not arrived" notices (WeekDate yyyyWW)
+CREATE TABLE IF NOT EXISTS FileCommit_Task (sysId INTEGER PRIMARY KEY, supId INT, FileNames TEXT, FileExt TEXT, FileNum INT, FileByte INT, FileSize TEXT,
+    StatusID INT, ProphaseRemark TEXT, FieldIds TEXT, CommitTime TEXT, DownUserID TEXT, DownTime TEXT);
+CREATE TABLE IF NOT EXISTS FileCommit_File (sysId INT, FileID TEXT, FileExt TEXT);
+CREATE TABLE IF NOT EXISTS FileCommit_NNB (ID INTEGER PRIMARY KEY, supId INT, WeekDate INT, Descr TEXT, IsCancel INT);
+-- bookstore groups (sales rooms: PreImport_SalesRoom, PreImport_DataFilter): the day's plan, submissions (TaskStatusID 20 submitted, 999 failed)
+-- with their sales rooms (Breed the record count) and uploaded files (FileSalesRoomID 0 shared by the rooms), submit and error logs
+CREATE TABLE IF NOT EXISTS DataUrge_Plan (SalesRoomID INT, SaleDate INT, SysDataType INT, PRIMARY KEY (SalesRoomID, SaleDate, SysDataType));
+CREATE TABLE IF NOT EXISTS DataUrge_Task (sysId INTEGER PRIMARY KEY, GroupID INT, SaleDate INT, SysDataType INT, TaskStatusID INT, DataRemark TEXT);
+CREATE TABLE IF NOT EXISTS DataUrge_TaskRoom (sysId INT, SalesRoomID INT, FileName TEXT, FileExt TEXT, FileByte INT, FileNum INT, FileSize TEXT,
+    ProphaseRemark TEXT, Breed INT);
+CREATE TABLE IF NOT EXISTS DataUrge_File (sysId INT, SalesRoomID INT, FileSalesRoomID INT, FileID TEXT, FileExt TEXT, SourceFileName TEXT);
+CREATE TABLE IF NOT EXISTS DataUrge_Log (ID INTEGER PRIMARY KEY, sysId INT, SaleDate INT, SalesRoomID INT, LogUserID TEXT, LogContent TEXT, LogTime TEXT);
+-- the bookstore groups' "传吧" FTP accounts
+CREATE TABLE IF NOT EXISTS FTPAccount (FtpAccount TEXT PRIMARY KEY, GroupName TEXT, ZoneName TEXT, FtpFolderName TEXT, EncryptPassword TEXT);
+
 -- issue 19: book and store business
 -- each book's dealer (书商) from the dealer spreadsheets, and the history of the books' dealers
 CREATE TABLE IF NOT EXISTS OB_BookDealer (BookID INT PRIMARY KEY, DealerID INT, ImportTime TEXT);
 CREATE TABLE IF NOT EXISTS OB_BookDealerHistory (BookID INT, DealerID INT, ImportTime TEXT);
 -- one ISBN with many prices: the records (ColumnName: the column in which the books differ), their result and adjusted price
 CREATE TABLE IF NOT EXISTS OneISBNPriceMultiType (ID INTEGER PRIMARY KEY, ISBN TEXT, ColumnName TEXT, CreateDate TEXT, ResultID INT, AdjustPrice REAL);
--- on-sale data: the plan of a sale date, the sales rooms put off, the sales rooms' on-sale tasks
-CREATE TABLE IF NOT EXISTS OnSale_Plan (SaleDate INT PRIMARY KEY);
+-- the sales rooms whose on-sale (stock) data of a sale date is put off (plans and submissions: DataUrge_Plan, DataUrge_Task)
 CREATE TABLE IF NOT EXISTS OnSale_DelayPlan (SaleDate INT, SalesRoomID INT, PRIMARY KEY (SaleDate, SalesRoomID));
-CREATE TABLE IF NOT EXISTS OnSale_Task (SalesRoomID INT, SaleDate INT, StatusID INT, PRIMARY KEY (SalesRoomID, SaleDate));
 -- the suppliers' index of pre-ordered new books and their number of pictures
 CREATE TABLE IF NOT EXISTS BookSupIndex (ID INTEGER PRIMARY KEY, PicNum INT);
 -- the sales comparison tables (对比表) and their books' sales (OB_SaleData) by date

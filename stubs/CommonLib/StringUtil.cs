@@ -199,7 +199,7 @@ namespace CommonLib
             return System.Text.RegularExpressions.Regex.Replace(value ?? "", "[0-9]", "");
         }
 
-        /// <summary>Every match of the pattern replaced.</summary>
+        /// <summary>The text with each match of the regular expression replaced.</summary>
         public static string ReplaceString_Regex(string value, string pattern, string replacement)
         {
             return System.Text.RegularExpressions.Regex.Replace(value ?? "", pattern, replacement);

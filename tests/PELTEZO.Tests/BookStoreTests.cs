@@ -216,7 +216,9 @@ namespace PELTEZO.Tests
         {
             BLL_PlanTaskSet bll = new BLL_PlanTaskSet();
             Assert.True(bll.CanInsOnSalePlan(20240101));
-            Sql("INSERT INTO OnSale_Plan VALUES (20240101)");
+            Sql("INSERT INTO DataUrge_Plan VALUES (3, 20240101, 0), (3, 20240108, 2)");
+            Assert.True(bll.CanInsOnSalePlan(20240101));
+            Sql("INSERT INTO DataUrge_Plan VALUES (3, 20240101, 2)");
             Assert.False(bll.CanInsOnSalePlan(20240101));
 
             Assert.Equal(3, bll.InsDelaySalesRoomPlan("20240101", "12_甲,15,7_乙"));
@@ -224,8 +226,8 @@ namespace PELTEZO.Tests
             Assert.Equal("7,12,15", Ids(bll.QryDelaySalesRoomInfo(20240101)));
             Assert.Equal("", Ids(bll.QryDelaySalesRoomInfo(20240108)));
 
-            Sql(@"INSERT INTO PreImport_Task (SalesRoomID, SaleDate, SysDataType) VALUES (7, 20240101, 0), (8, 20240101, 0), (8, 20240101, 2), (9, 20240108, 0);
-                INSERT INTO OnSale_Task (SalesRoomID, SaleDate) VALUES (7, 20240101)");
+            Sql(@"INSERT INTO DataUrge_Task (sysId, SaleDate, SysDataType) VALUES (1, 20240101, 0), (2, 20240101, 2), (3, 20240108, 0);
+                INSERT INTO DataUrge_TaskRoom (sysId, SalesRoomID) VALUES (1, 7), (1, 8), (2, 7), (3, 9)");
             Assert.Equal("8", Ids(bll.QrySubmittedWithoutOnSale("20240101")));
         }
 
