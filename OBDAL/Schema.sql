@@ -27,7 +27,8 @@ CREATE TABLE IF NOT EXISTS OB_BookInfo (BookID INTEGER PRIMARY KEY, ISBN TEXT, P
     ExceptID INT, BookVersion TEXT, BookBindingID INT, Title_E TEXT, Editor TEXT, PlanningEditor TEXT,
     Author TEXT, Translator TEXT, Illustrator TEXT, Author_E TEXT, CountryID INT, AuthorIntroduction TEXT, TranslatorIntroduction TEXT,
     OriAuthor TEXT, ChiefEditor TEXT, Checker TEXT, Dictate TEXT, Photographer TEXT,
-    Rewriter TEXT, Tidier TEXT, OtherAuthor TEXT, Country TEXT, CIP TEXT, Pages TEXT, PublishDate TEXT);
+    Rewriter TEXT, Tidier TEXT, OtherAuthor TEXT, Country TEXT, CIP TEXT, Pages TEXT, PublishDate TEXT,
+    StatusID INT);
 CREATE TABLE IF NOT EXISTS OB_BookOnSale (BookID INTEGER PRIMARY KEY, ISBN TEXT, Price REAL, CorrectFlag INT);
 CREATE TABLE IF NOT EXISTS OB_BookCoverImage (BookID INT PRIMARY KEY, InputDate TEXT, FileName TEXT, CoverFlag INT, ImageKind INT,
     SupID INT, SrcSysID INT, SrcBookID INT, ServerID INT);
@@ -463,3 +464,22 @@ CREATE TABLE IF NOT EXISTS PreEnter_RecommendLevel (SupId INT, RecommendLevelSrc
 -- Breed the titles entered, FieldIds/FieldNum the OB fields its file carries; the entered values, one row a cell
 CREATE TABLE IF NOT EXISTS PreEnter_Task (sysId INT PRIMARY KEY, supId INT, StateID INT, StatusID INT, Breed INT, FieldNum INT, FieldIds TEXT, UserID TEXT, EnterTime TEXT);
 CREATE TABLE IF NOT EXISTS PreEnter_Data (sysId INT, FileName TEXT, RowNo INT, FieldName_En TEXT, Value TEXT);
+-- issue 19: book and store business
+-- each book's dealer (书商) from the dealer spreadsheets, and the history of the books' dealers
+CREATE TABLE IF NOT EXISTS OB_BookDealer (BookID INT PRIMARY KEY, DealerID INT, ImportTime TEXT);
+CREATE TABLE IF NOT EXISTS OB_BookDealerHistory (BookID INT, DealerID INT, ImportTime TEXT);
+-- one ISBN with many prices: the records (ColumnName: the column in which the books differ), their result and adjusted price
+CREATE TABLE IF NOT EXISTS OneISBNPriceMultiType (ID INTEGER PRIMARY KEY, ISBN TEXT, ColumnName TEXT, CreateDate TEXT, ResultID INT, AdjustPrice REAL);
+-- the sales rooms whose on-sale (stock) data of a sale date is put off (plans and submissions: DataUrge_Plan, DataUrge_Task)
+CREATE TABLE IF NOT EXISTS OnSale_DelayPlan (SaleDate INT, SalesRoomID INT, PRIMARY KEY (SaleDate, SalesRoomID));
+-- the suppliers' index of pre-ordered new books and their number of pictures
+CREATE TABLE IF NOT EXISTS BookSupIndex (ID INTEGER PRIMARY KEY, PicNum INT);
+-- the sales comparison tables (对比表) and their books' sales (OB_SaleData) by date
+CREATE TABLE IF NOT EXISTS Contrast_Main (ContrastID TEXT PRIMARY KEY, EndDate TEXT, KindID TEXT, Comment TEXT);
+CREATE TABLE IF NOT EXISTS Contrast_SaleInfo (ContrastID TEXT, SaleDate INT, RankNo INT, BookID INT, SaleNum REAL);
+-- the lists of high-sale and high-stock book IDs
+CREATE TABLE IF NOT EXISTS HighSaleNumBook (OB_BookID INT PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS HighStockNumBook (OB_BookID INT PRIMARY KEY);
+-- the on-sale calendar: a month (yyyyMM) with its date, its weeks as periods of dates (yyyyMMdd)
+CREATE TABLE IF NOT EXISTS OnSale_Month (SaleDateMonth INT PRIMARY KEY, SaleDate INT);
+CREATE TABLE IF NOT EXISTS OnSale_Week (SaleDateMonth INT, Week INT, SaleDateBegin INT, SaleDateEnd INT, PRIMARY KEY (SaleDateMonth, Week));

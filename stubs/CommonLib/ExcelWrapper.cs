@@ -27,6 +27,13 @@ namespace CommonLib
             return text;
         }
 
+        /// <summary>The cell's value as Excel shows it; "" where the row or the cell is not there.</summary>
+        public static string GetWorksheetRowCellString(Net.SourceForge.Koogra.Excel.Worksheet ws, uint row, uint col)
+        {
+            string formula = "";
+            return GetWorksheetRowCellString(ws, row, col, ref formula);
+        }
+
         private static ISheet FirstSheet(string fileName, out IFormulaEvaluator evaluator)
         {
             IWorkbook book;
