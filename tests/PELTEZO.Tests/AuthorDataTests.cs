@@ -20,11 +20,6 @@ namespace PELTEZO.Tests
             return string.Join(";", BLL_GlbFunc.TestGetTable(sql).Rows.Cast<DataRow>().Select(r => string.Join("|", r.ItemArray)));
         }
 
-        private static void Sql(string sql)
-        {
-            BLL_GlbFunc.ExecuteNonQuery(sql);
-        }
-
         private string File(string name, params string[] lines)
         {
             string file = Path.Combine(Dir, name);

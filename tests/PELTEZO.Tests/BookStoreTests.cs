@@ -12,39 +12,17 @@ namespace PELTEZO.Tests
     /// <summary>Book and store business at src/ root (issue 19).</summary>
     public class BookStoreTests : TestDb
     {
-        private static void Sql(string sql)
-        {
-            BLL_GlbFunc.ExecuteNonQuery(sql);
-        }
-
         private static object Cell(string sql)
         {
             DataTable t = BLL_GlbFunc.TestGetTable(sql);
             return t.Rows.Count == 0 ? null : t.Rows[0][0];
         }
 
-        /// <summary>An .xls file of text cells, the first row its header.</summary>
-        private string Xls(string name, params string[][] rows)
-        {
-            string file = Path.Combine(Dir, name);
-            IWorkbook book = new HSSFWorkbook();
-            ISheet sheet = book.CreateSheet("Sheet1");
-            for (int r = 0; r < rows.Length; r++)
-            {
-                IRow row = sheet.CreateRow(r);
-                for (int c = 0; c < rows[r].Length; c++)
-                    row.CreateCell(c).SetCellValue(rows[r][c]);
-            }
-            using (FileStream fs = File.Create(file))
-                book.Write(fs);
-            return file;
-        }
-
         [Fact]
         public void DealerSpreadsheetGivesBooksTheirDealersThenGoesIntoTheHistory()
         {
             Sql("INSERT INTO OB_BookInfo (BookID, ISBN, Price, Writer) VALUES (1, '9787532212345', 25.5, NULL), (2, '9787020000001', 30, '甲')");
-            string file = Xls("dealer.xls",
+            string file = Excel("dealer.xls",
                 new[] { "ISBN", "书名", "定价", "作者", "书商ID" },
                 new[] { "978-7-5322-1234-5", "书一", "25.5", "张三", "7" },
                 new[] { "7-02-000000-1", "书二", "30", "李四", "" },
@@ -307,7 +285,7 @@ namespace PELTEZO.Tests
         {
             Sql("INSERT INTO OB_BookInfo (BookID) VALUES (1), (2)");
             BLL_HighSaleNumBook sale = new BLL_HighSaleNumBook();
-            sale.MD.FilePath = Xls("sale.xls", new[] { "说明" }, new[] { "OB_BookID" }, new[] { "1" }, new[] { "3" }, new[] { "1" });
+            sale.MD.FilePath = Excel("sale.xls", new[] { "说明" }, new[] { "OB_BookID" }, new[] { "1" }, new[] { "3" }, new[] { "1" });
             Assert.Equal("导入成功", sale.ImportBookData());
             Assert.True(sale.ExistsBookID("3") && !sale.ExistsBookID("2"));
             Assert.True(sale.BookIDIsRight("2") && !sale.BookIDIsRight("3"));
@@ -324,9 +302,9 @@ namespace PELTEZO.Tests
         public void BookIDListFileWithAnotherColumnOrWithoutTheFieldIsRefused()
         {
             BLL_HighSaleNumBook bll = new BLL_HighSaleNumBook();
-            bll.MD.FilePath = Xls("extra.xls", new[] { "OB_BookID", "书名" }, new[] { "1", "a" });
+            bll.MD.FilePath = Excel("extra.xls", new[] { "OB_BookID", "书名" }, new[] { "1", "a" });
             Assert.Equal("请删除表格中多余的列,", bll.ImportBookData());
-            bll.MD.FilePath = Xls("none.xls", new[] { "书号" }, new[] { "1" });
+            bll.MD.FilePath = Excel("none.xls", new[] { "书号" }, new[] { "1" });
             Assert.Equal("缺少字段：ob_bookid，请检查!", bll.ImportBookData());
             Assert.Equal(0L, Cell("SELECT COUNT(*) FROM HighSaleNumBook"));
         }

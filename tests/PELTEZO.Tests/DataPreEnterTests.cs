@@ -33,26 +33,7 @@ namespace PELTEZO.Tests
                 INSERT INTO BaseInfo_AuthorRoleKeywordMap (AuthorRoleID, KeywordName) VALUES (1, '著'), (9, '译');");
         }
 
-        private string Excel(string name, params string[][] rows)
-        {
-            string file = Path.Combine(Dir, name);
-            IWorkbook book = name.EndsWith(".xls") ? (IWorkbook)new HSSFWorkbook() : new XSSFWorkbook();
-            ISheet sheet = book.CreateSheet("Sheet1");
-            for (int r = 0; r < rows.Length; r++)
-                for (int c = 0; c < rows[r].Length; c++)
-                    if (rows[r][c] != null)
-                        (sheet.GetRow(r) ?? sheet.CreateRow(r)).CreateCell(c).SetCellValue(rows[r][c]);
-            using (FileStream fs = File.Create(file))
-                book.Write(fs);
-            return file;
-        }
-
         private static string[] R(params string[] cells) { return cells; }
-
-        private static string Rows(string sql)
-        {
-            return string.Join(" | ", BLL_GlbFunc.TestGetTable(sql).Rows.Cast<DataRow>().Select(r => string.Join(",", r.ItemArray)));
-        }
 
         private static string Cells(DataTable dt, string col)
         {

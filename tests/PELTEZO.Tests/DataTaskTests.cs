@@ -22,11 +22,6 @@ namespace PELTEZO.Tests
             GlbFuncIntf.WriteCfgByString("ServUFile", HttpStandIn.Server.UserFile);
         }
 
-        private static void Sql(string sql)
-        {
-            BLL_GlbFunc.ExecuteNonQuery(sql);
-        }
-
         private static string Cell(string sql)
         {
             return BLL_GlbFunc.TestGetTable(sql).Rows[0][0].ToString();

@@ -20,16 +20,6 @@ namespace PELTEZO.Tests
             BLL_GlbFunc.SetUserInfo(new MD_User("u1", "站点甲", "", "") { UserID_09 = "u1" });
         }
 
-        private static void Sql(string sql)
-        {
-            BLL_GlbFunc.ExecuteNonQuery(sql);
-        }
-
-        private static string Rows(string sql)
-        {
-            return string.Join(" | ", BLL_GlbFunc.TestGetTable(sql).Rows.Cast<System.Data.DataRow>().Select(r => string.Join(",", r.ItemArray)));
-        }
-
         private static string Run(ESysDataType type, bool blnError, ref string errMsg)
         {
             string report = "";
@@ -152,25 +142,6 @@ namespace PELTEZO.Tests
             Assert.Equal(new[] { "文件不存在!G_5_8_002.xls.zip", "文件下载或解压失败!12_202401_8_002_MS.xls" }, errors);
             Assert.Equal("0", Rows("SELECT StatusID FROM CS_SalesRoomGroup"));
             Assert.Equal("", Rows("SELECT * FROM CS_SalesRoomGroupLog"));
-        }
-
-        private string Excel(string name, params object[][] rows)
-        {
-            string file = Path.Combine(Dir, name);
-            IWorkbook book = name.EndsWith(".xls") ? (IWorkbook)new HSSFWorkbook() : new XSSFWorkbook();
-            ISheet sheet = book.CreateSheet("Sheet1");
-            for (int r = 0; r < rows.Length; r++)
-            {
-                IRow row = sheet.CreateRow(r);
-                for (int c = 0; c < rows[r].Length; c++)
-                    if (rows[r][c] is double)
-                        row.CreateCell(c).SetCellValue((double)rows[r][c]);
-                    else
-                        row.CreateCell(c).SetCellValue((string)rows[r][c]);
-            }
-            using (FileStream fs = File.Create(file))
-                book.Write(fs);
-            return file;
         }
 
         /// <summary>Book fields a file may carry; two books; the id of a country name.</summary>

@@ -9,11 +9,6 @@ namespace PELTEZO.Tests
 {
     public class InternalQueryTests : TestDb
     {
-        private static void Sql(string sql)
-        {
-            BLL_GlbFunc.ExecuteNonQuery(sql);
-        }
-
         private static string[] Values(DataTable t, int col = 0)
         {
             return t.Rows.Cast<DataRow>().Select(r => r[col].ToString()).ToArray();

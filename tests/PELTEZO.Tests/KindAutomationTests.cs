@@ -16,11 +16,6 @@ namespace PELTEZO.Tests
 {
     public class KindAutomationTests : TestDb
     {
-        private static void Sql(string sql)
-        {
-            BLL_GlbFunc.ExecuteNonQuery(sql);
-        }
-
         private static object Value(string sql)
         {
             return BLL_GlbFunc.TestGetTable(sql).Rows[0][0];

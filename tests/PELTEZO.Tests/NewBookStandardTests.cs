@@ -18,16 +18,6 @@ namespace PELTEZO.Tests
 {
     public class NewBookStandardTests : TestDb
     {
-        private static void Sql(string sql)
-        {
-            BLL_GlbFunc.ExecuteNonQuery(sql);
-        }
-
-        private static string Rows(string sql)
-        {
-            return string.Join(" | ", BLL_GlbFunc.TestGetTable(sql).Rows.Cast<DataRow>().Select(r => string.Join(",", r.ItemArray)));
-        }
-
         #region 1. automatic standardisation
 
         [Fact]

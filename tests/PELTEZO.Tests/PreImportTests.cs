@@ -43,36 +43,10 @@ namespace PELTEZO.Tests
                 INSERT INTO PreImport_EssentialField VALUES (0, 'ISBN'), (0, 'Price'), (0, 'SaleNum'), (2, 'ISBN'), (2, 'StockNum');");
         }
 
-        private static void Sql(string sql)
-        {
-            BLL_GlbFunc.ExecuteNonQuery(sql);
-        }
-
-        private static string Rows(string sql)
-        {
-            return string.Join(" | ", BLL_GlbFunc.TestGetTable(sql).Rows.Cast<System.Data.DataRow>().Select(r => string.Join(",", r.ItemArray)));
-        }
-
         private string Text(string name, params string[] lines)
         {
             string file = Path.Combine(Dir, name);
             File.WriteAllText(file, string.Join("\r\n", lines) + "\r\n", Gbk);
-            return file;
-        }
-
-        private string Excel(string name, params string[][] rows)
-        {
-            string file = Path.Combine(Dir, name);
-            IWorkbook book = name.EndsWith(".xls") ? (IWorkbook)new HSSFWorkbook() : new XSSFWorkbook();
-            ISheet sheet = book.CreateSheet("Sheet1");
-            for (int r = 0; r < rows.Length; r++)
-            {
-                IRow row = sheet.CreateRow(r);
-                for (int c = 0; c < rows[r].Length; c++)
-                    row.CreateCell(c).SetCellValue(rows[r][c]);
-            }
-            using (FileStream fs = File.Create(file))
-                book.Write(fs);
             return file;
         }
 

@@ -23,16 +23,6 @@ namespace PELTEZO.Tests
             BLL_GlbFunc.SetUserInfo(new MD_User("u1", "张三", "", ""));
         }
 
-        private static void Sql(string sql)
-        {
-            BLL_GlbFunc.ExecuteNonQuery(sql);
-        }
-
-        private static string Rows(string sql)
-        {
-            return string.Join(" | ", BLL_GlbFunc.TestGetTable(sql).Rows.Cast<System.Data.DataRow>().Select(r => string.Join(",", r.ItemArray)));
-        }
-
         private string Csv(string name, params string[] lines)
         {
             string file = Path.Combine(Dir, name);
