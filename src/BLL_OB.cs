@@ -74,7 +74,6 @@ namespace PELTEZO
         {
             d.ExecuteNonQuery(sql);
         }
-
         public virtual T GetModel(T t)
         {
             return d.GetModel(t);
