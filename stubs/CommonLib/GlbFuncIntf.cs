@@ -195,7 +195,7 @@ namespace CommonLib
         /// <summary>Every character is one of the valid ones.</summary>
         public static bool CheckContainAllChar(string valid, char[] chars)
         {
-            return chars.All(ch => valid.IndexOf(ch) >= 0);
+            return StringUtil.CheckContainAllChar(valid, chars);
         }
 
         /// <summary>The text without the characters given.</summary>
@@ -207,7 +207,7 @@ namespace CommonLib
         /// <summary>The text is Latin letters only (not empty).</summary>
         public static bool CheckOnlyLetter(string value)
         {
-            return Regex.IsMatch(value ?? "", "^[A-Za-z]+$");
+            return StringUtil.CheckOnlyLetter(value);
         }
 
         /// <summary>The text is digits only (not empty).</summary>
@@ -219,13 +219,13 @@ namespace CommonLib
         /// <summary>The length of the longest run of digits.</summary>
         public static int GetMaxCountOfContinuousNumber(string value)
         {
-            return Regex.Matches(value ?? "", "[0-9]+").Cast<Match>().Select(m => m.Length).DefaultIfEmpty(0).Max();
+            return StringUtil.GetMaxCountOfContinuousNumber(value);
         }
 
         /// <summary>The circled number ① to ⑳.</summary>
         public static string GetCircleNumber(int number)
         {
-            return ((char)(0x2460 + number - 1)).ToString();
+            return StringUtil.GetCircleNumber(number);
         }
 
         /// <summary>A date and perhaps a time ("2024-01-05 10:30", "2024年1月5日", "20240105") as the int yyyyMMdd; "" stays "" and passes.</summary>
