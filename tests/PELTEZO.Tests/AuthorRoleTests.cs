@@ -1,5 +1,8 @@
 using CommonLib.BookAuthorRoleParser;
+using OBModel;
+using OBModel.BaseInfo;
 using PELTEZO;
+using PELTEZO.BaseInfo;
 using PELTEZO.Common;
 using Xunit;
 
@@ -30,6 +33,20 @@ namespace PELTEZO.Tests
             Assert.Equal("赵六,钱七", roles[AuthorRole.译者]);
             Assert.Equal("孙八", roles[AuthorRole.ARPhotographer]);
             Assert.Equal("", roles[AuthorRole.OtherAuthor]);
+        }
+
+        [Fact]
+        public void RulesKeptThroughTheirClassesSplitACreditAndAPairIsStoredOnce()
+        {
+            var map = new BLL_BaseInfo_AuthorRoleKeywordMap();
+            var pair = new MD_BaseInfo_AuthorRoleKeywordMap { AuthorRoleID = 10, KeywordName = "绘" };
+            Assert.True(map.CanAdd(pair));
+            map.Insert(pair);
+            new BLL_BaseInfo_Country().Insert(new MD_BaseInfo_Country { CountryName = "法国", ChangeToText = "法" });
+
+            Assert.Equal("[法]雨果", new BLL_AuthorRoleStandard().ParseAllRoleValue("(法国)雨果绘")[AuthorRole.Illustrator]);
+            Assert.False(map.CanAdd(new MD_BaseInfo_AuthorRoleKeywordMap { AuthorRoleID = 10, KeywordName = "绘" }));
+            Assert.True(map.CanAdd(new MD_BaseInfo_AuthorRoleKeywordMap { AuthorRoleID = 9, KeywordName = "绘" }));
         }
 
         [Fact]

@@ -12,7 +12,7 @@ namespace PELTEZO.Tests
         public void PlainClassesListInsertUpdateAndDeleteTheirRows()
         {
             Drive(new BLL_BaseInfo_SupplyInfo());
-            Drive(new BaseInfo.BLL_KeywordToReplace());
+            Drive(new BaseInfo.BLL_BaseInfo_EraInfo());
             Drive(new Standard.BLL_StandardBookInfo());
             Drive(new _02DataStandard.WebStoreDataHandle.Tmall.BLL_TMallLog());
             // the link-man class works on the supplier model's table
