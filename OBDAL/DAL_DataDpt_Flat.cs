@@ -4,7 +4,7 @@ using OBModel;
 
 namespace OBDAL
 {
-    /// <summary>The data department's side of the suppliers' tasks (FileCommit_Task, FileCommit_File, FileCommit_NNB).</summary>
+    /// <summary>The data department's side of the suppliers' tasks (FileCommit_Task, FileCommit_File, FileCommit_NNB, PreEnter_Data).</summary>
     public class DAL_DataDpt_Flat : DAL_OB<MD_DataDpt_Flat>
     {
         public override DataTable GetDataTable(MD_DataDpt_Flat md)
@@ -23,8 +23,11 @@ namespace OBDAL
         {
             switch (md.CmdType)
             {
-                case MD_DataDpt_Flat.Del_BySysId: // the task's state
-                    return DAL_GlbVar.ExecuteNonQuery("UPDATE FileCommit_Task SET StatusID = @stateId WHERE sysId = @sysId AND supId = @supId", md);
+                case MD_DataDpt_Flat.Del_BySysId: // the task's state; set back to 100 (删除预入库数据), its pre-entered cells go too
+                    int count = DAL_GlbVar.ExecuteNonQuery("UPDATE FileCommit_Task SET StatusID = @stateId WHERE sysId = @sysId AND supId = @supId", md);
+                    if (count > 0 && md.stateId == 100)
+                        DAL_GlbVar.ExecuteNonQuery("DELETE FROM PreEnter_Data WHERE sysId = @sysId", md);
+                    return count;
             }
             return 0;
         }

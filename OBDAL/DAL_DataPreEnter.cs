@@ -8,7 +8,7 @@ namespace OBDAL
     /// <summary>
     /// Pre-entry of suppliers' book-data files: the settings (replace and delete rules, the OB fields
     /// of Sys_FieldInfo with their lengths, the Excel column rules, recommend levels), the supplier's
-    /// task (PreEnter_Task) and the entered values (PreEnter_Data, one row a cell).
+    /// task (FileCommit_Task) and the entered values (PreEnter_Data, one row a cell).
     /// </summary>
     public class DAL_DataPreEnter : DAL_OB<MD_DataPreEnter>
     {
@@ -35,7 +35,7 @@ namespace OBDAL
                 case 6: // the supplier's recommend levels
                     return DAL_GlbVar.GetDataTable("SELECT RecommendLevelSrc, RecommendLevelID FROM PreEnter_RecommendLevel WHERE SupId = @supId", md);
                 case 11: // the stage of the automatic pre-entry that took the task
-                    return DAL_GlbVar.GetDataTable("SELECT StatusID FROM PreEnter_Task WHERE sysId = @sysId AND StatusID IS NOT NULL", md);
+                    return DAL_GlbVar.GetDataTable("SELECT PreEnterStage AS StatusID FROM FileCommit_Task WHERE sysId = @sysId AND PreEnterStage IS NOT NULL", md);
             }
             return base.GetDataTable(md);
         }
@@ -45,9 +45,9 @@ namespace OBDAL
             switch (md.CmdType)
             {
                 case 9: // the supplier's task is there
-                    return DAL_GlbVar.Scalar("SELECT COUNT(*) FROM PreEnter_Task WHERE sysId = @sysId AND supId = @supId", md);
+                    return DAL_GlbVar.Scalar("SELECT COUNT(*) FROM FileCommit_Task WHERE sysId = @sysId AND supId = @supId", md);
                 case 2: // the task's state and counts, onto the model
-                    DataTable dt = DAL_GlbVar.GetDataTable("SELECT IFNULL(StateID, 0), IFNULL(Breed, 0), IFNULL(FieldNum, 0) FROM PreEnter_Task WHERE sysId = @sysId", md);
+                    DataTable dt = DAL_GlbVar.GetDataTable("SELECT IFNULL(StatusID, 0), IFNULL(Breed, 0), IFNULL(FieldNum, 0) FROM FileCommit_Task WHERE sysId = @sysId", md);
                     DataRow row = dt.Rows.Count == 0 ? null : dt.Rows[0];
                     md.sysIdState = row == null ? 0 : Convert.ToInt32(row[0]);
                     md.breed = row == null ? 0 : Convert.ToInt32(row[1]);
@@ -62,9 +62,9 @@ namespace OBDAL
             switch (md.CmdType)
             {
                 case 3: // the OB fields the task's file carries
-                    return DAL_GlbVar.ExecuteNonQuery("UPDATE PreEnter_Task SET FieldIds = @fieldIds, FieldNum = @fieldNum WHERE sysId = @sysId", md);
+                    return DAL_GlbVar.ExecuteNonQuery("UPDATE FileCommit_Task SET FieldIds = @fieldIds, FieldNum = @fieldNum WHERE sysId = @sysId", md);
                 case 2: // the file's task is pre-entered: its titles counted
-                    return DAL_GlbVar.ExecuteNonQuery(@"UPDATE PreEnter_Task SET StateID = 600, UserID = @userId, EnterTime = datetime('now', 'localtime'),
+                    return DAL_GlbVar.ExecuteNonQuery(@"UPDATE FileCommit_Task SET StatusID = 600, UserID = @userId, EnterTime = datetime('now', 'localtime'),
                         Breed = (SELECT COUNT(*) FROM (SELECT DISTINCT FileName, RowNo FROM PreEnter_Data WHERE sysId = @SysId)) WHERE sysId = @SysId",
                         new { md.fileDetail.SysId, md.userId });
             }

@@ -433,10 +433,12 @@ CREATE TABLE IF NOT EXISTS LoadData_Task (sysId INTEGER PRIMARY KEY, BookDate IN
 CREATE TABLE IF NOT EXISTS LoadData_TaskBook (sysId INT, BookID INT);
 
 -- issue 11: data tasks over FTP
--- suppliers' data tasks (StatusID 20 committed, 100 files downloaded, 600-900 the data department's steps, 999 failed or cancelled;
--- FieldIds the columns of the notice), their files on the server, and their "new books of this week not arrived" notices (WeekDate yyyyWW)
+-- suppliers' data tasks (StatusID 20 committed, 100 files downloaded, 600 pre-entered, 700-900 the data department's steps, 999 failed or
+-- cancelled; FieldIds/FieldNum the OB fields its file carries, Breed the titles pre-entered by UserID at EnterTime, PreEnterStage the stage
+-- (20, 30, 60) of the automatic pre-entry that took it), their files on the server, and their "new books of this week not arrived" notices (WeekDate yyyyWW)
 CREATE TABLE IF NOT EXISTS FileCommit_Task (sysId INTEGER PRIMARY KEY, supId INT, FileNames TEXT, FileExt TEXT, FileNum INT, FileByte INT, FileSize TEXT,
-    StatusID INT, ProphaseRemark TEXT, FieldIds TEXT, CommitTime TEXT, DownUserID TEXT, DownTime TEXT);
+    StatusID INT, ProphaseRemark TEXT, FieldIds TEXT, CommitTime TEXT, DownUserID TEXT, DownTime TEXT, Breed INT, FieldNum INT, UserID TEXT, EnterTime TEXT,
+    PreEnterStage INT);
 CREATE TABLE IF NOT EXISTS FileCommit_File (sysId INT, FileID TEXT, FileExt TEXT);
 CREATE TABLE IF NOT EXISTS FileCommit_NNB (ID INTEGER PRIMARY KEY, supId INT, WeekDate INT, Descr TEXT, IsCancel INT);
 -- bookstore groups (sales rooms: PreImport_SalesRoom, PreImport_DataFilter): the day's plan, submissions (TaskStatusID 20 submitted, 999 failed)
@@ -460,9 +462,7 @@ CREATE TABLE IF NOT EXISTS PreEnter_FieldLen (ID INT PRIMARY KEY, Field_Len INT)
 CREATE TABLE IF NOT EXISTS PreEnter_ExcelColSetting (IsAppend INT, SourceColName TEXT, StandardColName TEXT, StrAppend TEXT);
 CREATE TABLE IF NOT EXISTS PreEnter_ExcelColRemove (SourceColName TEXT);
 CREATE TABLE IF NOT EXISTS PreEnter_RecommendLevel (SupId INT, RecommendLevelSrc TEXT, RecommendLevelID INT);
--- a supplier's data task: StateID 100 reset, 300 files downloaded, 600 pre-entered; StatusID the stage (20, 30, 60) of the automatic pre-entry that took it;
--- Breed the titles entered, FieldIds/FieldNum the OB fields its file carries; the entered values, one row a cell
-CREATE TABLE IF NOT EXISTS PreEnter_Task (sysId INT PRIMARY KEY, supId INT, StateID INT, StatusID INT, Breed INT, FieldNum INT, FieldIds TEXT, UserID TEXT, EnterTime TEXT);
+-- the values a supplier's data task (FileCommit_Task) pre-entered, one row a cell
 CREATE TABLE IF NOT EXISTS PreEnter_Data (sysId INT, FileName TEXT, RowNo INT, FieldName_En TEXT, Value TEXT);
 -- issue 19: book and store business
 -- each book's dealer (书商) from the dealer spreadsheets, and the history of the books' dealers

@@ -14,7 +14,7 @@ namespace PELTEZO.Tests
 {
     public class DataPreEnterTests : TestDb
     {
-        /// <summary>Supplier 3: the OB fields (书名 at most 8 bytes), its rules, its tasks 9 (files downloaded) and 10 (taken by the automatic pre-entry).</summary>
+        /// <summary>Supplier 3: the OB fields (书名 at most 8 bytes) and its rules.</summary>
         public DataPreEnterTests()
         {
             BLL_GlbFunc.SetUserInfo(new MD_User("u1", "录入员", "", ""));
@@ -29,7 +29,6 @@ namespace PELTEZO.Tests
                 INSERT INTO PreEnter_ExcelColSetting (IsAppend, SourceColName, StandardColName, StrAppend) VALUES (0, '题名', '书名', ''),
                     (1, 'Author', '原始作者', ';'), (1, '译者', '原始作者', '');
                 INSERT INTO PreEnter_ExcelColRemove (SourceColName) VALUES ('内部编号');
-                INSERT INTO PreEnter_Task (sysId, supId, StateID, StatusID) VALUES (9, 3, 300, NULL), (10, 3, 300, 20), (11, 3, 600, NULL);
                 INSERT INTO BaseInfo_AuthorRoleKeywordMap (AuthorRoleID, KeywordName) VALUES (1, '著'), (9, '译');");
         }
 
@@ -108,7 +107,6 @@ namespace PELTEZO.Tests
             Assert.Equal(new[] { "备注" }, d.ColsEmpty.Select(h => h.Field_Cn));
             Assert.True(dt.Columns.Contains("著者") && dt.Columns.Contains("AuthorRoleFlag"));
             Assert.Equal(0, d.UnDefineColCount);
-            Assert.Equal("1,2,3,4,5,6,7,8,9,10,12", Rows("SELECT FieldIds FROM PreEnter_Task WHERE sysId = 9"));
         }
 
         [Fact]
@@ -176,17 +174,15 @@ namespace PELTEZO.Tests
         public void ImportSubmitsEachFileSplitsAuthorsAndBacksItUp()
         {
             string ok = Excel("3_20240105_9.xls", R("ISBN", "书名", "定价", "原始作者"), R("9787536692930", "三体", "23", "刘慈欣著;李四译"), R("9787100000001", "书", "10", ""));
-            string auto = Excel("3_20240105_10.xls", R("ISBN", "书名", "定价"), R("9787536692930", "三体", "23"));
             var states = new List<string>();
             var bll = new BLL_DataPreEnter();
             bll.dataEnterState += (f, s) => states.Add(Path.GetFileName(f) + ":" + s);
-            var files = new List<string> { ok, auto };
+            var files = new List<string> { ok };
             bll.LoadFiles(files, null);
 
             Assert.True(bll.ImportData(files, true));
 
-            Assert.Equal(new[] { "3_20240105_9.xls:入库成功", "3_20240105_10.xls:自动预入库的任务不允许人工预入库！" }, states);
-            Assert.Equal("9,600,2,u1 | 10,300,,", Rows("SELECT sysId, StateID, Breed, UserID FROM PreEnter_Task WHERE sysId IN (9, 10)"));
+            Assert.Equal(new[] { "3_20240105_9.xls:入库成功" }, states);
             Assert.Equal("Writer:刘慈欣 | Translator:李四 | AuthorRoleFlag:0",
                 Rows("SELECT FieldName_En || ':' || Value FROM PreEnter_Data WHERE sysId = 9 AND RowNo = 0 AND FieldName_En IN ('Writer', 'Translator', 'AuthorRoleFlag') ORDER BY rowid"));
             Assert.Equal("9787100000001,书,10", Rows("SELECT group_concat(Value) FROM PreEnter_Data WHERE RowNo = 1 AND FieldName_En IN ('isbn', 'title', 'price')"));
@@ -194,23 +190,6 @@ namespace PELTEZO.Tests
             string backup = AppDomain.CurrentDomain.BaseDirectory + @"DataBk\3_20240105_9.xls";
             Assert.True(File.Exists(backup));
             File.Delete(backup);
-            Assert.True(File.Exists(auto));
-        }
-
-        [Fact]
-        public void ATaskMayBeEnteredOnlyWhenItIsThereAndReady()
-        {
-            var bll = new BLL_DataPreEnter();
-            int breed, fieldnum;
-            BLL_GlbFunc.ExecuteNonQuery("UPDATE PreEnter_Task SET Breed = 5, FieldNum = 4 WHERE sysId = 9");
-            Assert.True(bll.GetSysIdState(9, 3, out breed, out fieldnum));
-            Assert.Equal(5, breed);
-            Assert.Equal(4, fieldnum);
-            Assert.False(bll.GetSysIdState(11, 3, out breed, out fieldnum));
-            Assert.False(bll.GetSysIdState(9, 4, out breed, out fieldnum));
-            var task = new MD_DataPreEnter { sysId = 11 };
-            bll.GetSysIdState(task);
-            Assert.Equal(600, task.sysIdState);
         }
     }
 }

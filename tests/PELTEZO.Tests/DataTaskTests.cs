@@ -46,11 +46,12 @@ namespace PELTEZO.Tests
         }
 
         [Fact]
-        public void SupplierCommitsATaskAndTheDataDepartmentDownloadsAndMovesIt()
+        public void SupplierCommitsATaskTheDataDepartmentDownloadsItThePreEntryEntersItAndItMovesOn()
         {
             string folder = FtpFolder();
-            Sql("INSERT INTO Sys_FieldInfo (FieldName_Cn, IsShow, IsOption, FieldStyle, Field_Sort) VALUES ('书名', 1, 1, '0', 2), ('定价', 1, 2, '0', 1)");
-            string xls = Put("a.xls", "xls data"), rar = Put("b.rar", "rar data");
+            Sql(@"INSERT INTO Sys_FieldInfo (ID, FieldName_En, FieldName_Cn, field_type, IsShow, IsOption, FieldStyle, Field_Sort)
+                VALUES (1, 'ISBN', 'ISBN', '0', 1, 1, '0', 3), (2, 'Title', '书名', '0', 1, 1, '0', 2), (3, 'Price', '定价', '2', 1, 2, '0', 1)");
+            string xls = Excel("a.xls", new[] { "ISBN", "书名", "定价" }, new[] { "9787536692930", "三体", "23" }), rar = Put("b.rar", "rar data");
             BLL_FileCommit commit = new BLL_FileCommit();
             Assert.Equal("书名", commit.OBFields.Rows[0]["FieldName_Cn"]);
             MD_FileCommit task = new MD_FileCommit { supId = 7 };
@@ -69,22 +70,39 @@ namespace PELTEZO.Tests
             dpt.localFileFolder = Path.Combine(Dir, "save");
             Directory.CreateDirectory(Path.Combine(Dir, "save"));
             Assert.Equal(2, dpt.DownLoadFile(7, 1, 202401, true));
-            Assert.Equal("xls data", File.ReadAllText(Path.Combine(Dir, "save", "7A_202401_1.xls")));
+            string got = Path.Combine(Dir, "save", "7A_202401_1.xls");
+            Assert.Equal(File.ReadAllBytes(xls), File.ReadAllBytes(got));
             Assert.Equal("rar data", File.ReadAllText(Path.Combine(Dir, "save", "7B_202401_1.rar")));
             Assert.Equal("100 u9", Cell("SELECT StatusID || ' ' || DownUserID FROM FileCommit_Task"));
             Assert.True(dpt.ifSupCount(7, 1));
             Assert.False(dpt.ifSupCount(8, 1));
 
-            // the pre-entry (another job) leaves the task at 600; the department moves it on
-            Sql("UPDATE FileCommit_Task SET StatusID = 600");
+            // the pre-entry finds the task ready, enters the downloaded file and leaves the task at 600 with its columns
+            BLL_DataPreEnter pre = new BLL_DataPreEnter();
+            var states = new List<string>();
+            pre.dataEnterState += (f, state) => states.Add(state);
+            int breed, fieldnum;
+            Assert.True(pre.GetSysIdState(1, 7, out breed, out fieldnum));
+            Assert.False(pre.GetSysIdState(1, 8, out breed, out fieldnum));
+            pre.LoadFiles(new List<string> { got }, null);
+            Assert.True(pre.ImportData(new List<string> { got }, false));
+            Assert.Equal(new[] { "入库成功" }, states);
+            Assert.False(pre.GetSysIdState(1, 7, out breed, out fieldnum));
+            Assert.Equal("1 3", breed + " " + fieldnum);
+            Assert.Equal("600 u9", Cell("SELECT StatusID || ' ' || UserID FROM FileCommit_Task"));
+            commit.GetLastFields(7, false);
+            Assert.Equal("1,2,3", commit.OBLastFieldIds);
+            commit.GetLastFields(1, true);
+            Assert.Equal("1,2,3", commit.OBLastFieldIds);
             foreach (var step in new[] { Tuple.Create(600, "预入库完成", 700), Tuple.Create(700, "数据转入完毕", 800), Tuple.Create(800, "数据处理完毕", 900) })
             {
                 Assert.True(dpt.GetNextStateDesc(step.Item1, step.Item2, "数据"));
                 dpt.ChangeSysState(1, 7, step.Item2, "数据");
                 Assert.Equal(step.Item3.ToString(), Cell("SELECT StatusID FROM FileCommit_Task"));
             }
+            Assert.NotEqual("0", Cell("SELECT COUNT(*) FROM PreEnter_Data WHERE sysId = 1"));
             dpt.ChangeSysState(1, 7, "删除预入库数据", "数据");
-            Assert.Equal("100", Cell("SELECT StatusID FROM FileCommit_Task"));
+            Assert.Equal("100 0", Cell("SELECT StatusID || ' ' || (SELECT COUNT(*) FROM PreEnter_Data) FROM FileCommit_Task"));
         }
 
         [Fact]
@@ -107,7 +125,7 @@ namespace PELTEZO.Tests
             BLL_FileCommit commit = new BLL_FileCommit();
             MD_FileCommit task = new MD_FileCommit { supId = 7 };
             Assert.Contains("未能获取提交数据目录", Assert.Throws<Exception>(() => commit.ExistsCommit(task)).Message);
-            Sql("INSERT INTO Sys_ControlInfo (ControlID, SysID, ControlValue) VALUES (101, 1, '" + Servers.Ftp + "/')");
+            FtpFolder();
 
             commit.ThisWeekNNB(task);
             task.prophaseRemark = "印厂延期";
@@ -118,15 +136,12 @@ namespace PELTEZO.Tests
             commit.ThisWeekNNB_Cancel(task);
             Assert.Equal(0, commit.ExistsCommit(task));
 
-            Sql("INSERT INTO FileCommit_Task (supId, StatusID, FieldIds, CommitTime) VALUES (7, 20, '3,5', datetime('now', 'localtime')), (7, 20, '3,9', datetime('now', 'localtime'))");
+            commit.DataCommit(task, new List<string> { Put("a.rar", "rar data") });
+            commit.DataCommit(task, new List<string> { Put("b.rar", "rar data") });
+            Assert.Equal(2, commit.ExistsCommit(task));
             commit.GetLastFields(7, false);
-            Assert.Equal("3,9", commit.OBLastFieldIds);
-            commit.GetLastFields(1, true);
-            Assert.Equal("3,5", commit.OBLastFieldIds);
-            commit.GetLastFields(8, false);
             Assert.Equal("", commit.OBLastFieldIds);
 
-            task.sysId = 2;
             commit.TaskCancel(task);
             Assert.Equal("20 999", Cell("SELECT group_concat(StatusID, ' ') FROM FileCommit_Task"));
             Assert.Equal(1, commit.ExistsCommit(task));
