@@ -13,7 +13,7 @@ namespace OBModel
     {
         public int supId { get; set; }
         public int sysId { get; set; }
-        /// <summary>The task's state (100 reset, 300 files downloaded, 600 pre-entered …), set by Scalar 2.</summary>
+        /// <summary>The task's StatusID (FileCommit_Task: 20 committed, 100 files downloaded, 600 pre-entered …), set by Scalar 2.</summary>
         public int sysIdState { get; set; }
         /// <summary>The number of titles entered, set by Scalar 2.</summary>
         public int breed { get; set; }
