@@ -221,6 +221,8 @@ namespace OBDAL
 
         public static DataTable GetFileDirFromSys_ControlInfo(int controlid)
         {
+            if (DAL_GlbVar.Connection == null)
+                return null;
             return DAL_GlbVar.GetDataTable("SELECT SysID, ControlValue FROM Sys_ControlInfo WHERE ControlID = @controlid", new { controlid });
         }
 

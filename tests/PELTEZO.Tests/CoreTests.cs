@@ -48,6 +48,8 @@ namespace PELTEZO.Tests
         {
             BLL_GlbFunc.SaveDBCfg(Path.Combine(Dir, "missing"), "OB");
             Assert.False(string.IsNullOrEmpty(BLL_GlbFunc.InitMainDB()));
+            string ds, db;
+            Assert.False(string.IsNullOrEmpty(BLL_GlbFunc.Init(out ds, out db)));
         }
 
         [Fact]
