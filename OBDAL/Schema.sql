@@ -28,7 +28,7 @@ CREATE TABLE IF NOT EXISTS OB_BookInfo (BookID INTEGER PRIMARY KEY, ISBN TEXT, P
     Author TEXT, Translator TEXT, Illustrator TEXT, Author_E TEXT, CountryID INT, AuthorIntroduction TEXT, TranslatorIntroduction TEXT,
     OriAuthor TEXT, ChiefEditor TEXT, Checker TEXT, Dictate TEXT, Photographer TEXT,
     Rewriter TEXT, Tidier TEXT, OtherAuthor TEXT, Country TEXT, CIP TEXT, Pages TEXT, PublishDate TEXT,
-    StatusID INT);
+    StatusID INT, BookBinding TEXT, RecommendLevel TEXT, RecommendLevelID INT, BookSize TEXT, BookSizeID INT, Language TEXT, LanguageID INT, Paper TEXT);
 CREATE TABLE IF NOT EXISTS OB_BookOnSale (BookID INTEGER PRIMARY KEY, ISBN TEXT, Price REAL, CorrectFlag INT);
 CREATE TABLE IF NOT EXISTS OB_BookCoverImage (BookID INT PRIMARY KEY, InputDate TEXT, FileName TEXT, CoverFlag INT, ImageKind INT,
     SupID INT, SrcSysID INT, SrcBookID INT, ServerID INT);

@@ -149,14 +149,15 @@ namespace PELTEZO.Tests
         {
             Sql(@"INSERT INTO Sys_FieldInfo (ID, FieldName_En, FieldName_Cn, field_type, Field_MakeUp, IsShow, FieldStyle, Field_Sort) VALUES
                     (1, 'SeriesTitle', '丛书名', '0', '', 1, '3', 1), (2, 'Pages', '页数', '0', '', 1, '3', 2), (3, 'Country', '国别', '0', '', 1, '3', 3),
-                    (4, 'OriAuthor', '作者', '0', '', 1, '3', 4), (5, 'PublishDate', '出版日期', '0', '', 1, '3', 5), (6, 'Abstract', '摘要', '0', '', 0, '3', 6);
-                INSERT INTO LoadData_NameID VALUES ('COUNTRYID', '美国', 2);
+                    (4, 'OriAuthor', '作者', '0', '', 1, '3', 4), (5, 'PublishDate', '出版日期', '0', '', 1, '3', 5), (6, 'Abstract', '摘要', '0', '', 0, '3', 6),
+                    (7, 'BookBinding', '装帧', '0', '', 1, '3', 7);
+                INSERT INTO LoadData_NameID VALUES ('COUNTRYID', '美国', 2), ('BOOKBINDINGID', '精装', 1);
                 INSERT INTO OB_BookInfo (BookID, Title, SeriesTitle, Pages, Country, CountryID, AuthorRoleFlag) VALUES (1, '三体全集', NULL, NULL, NULL, NULL, 1),
                     (2, '活着', '旧丛书', '100页', '中国', 1, 0);");
         }
 
         private static readonly Dictionary<string, string> Rules = new Dictionary<string, string>
-            { { "丛书名", "补项" }, { "页数", "替换" }, { "国别", "替换" }, { "作者", "补项" }, { "出版日期", "补项" }, { "备注", "替换" } };
+            { { "丛书名", "补项" }, { "页数", "替换" }, { "国别", "替换" }, { "作者", "补项" }, { "出版日期", "补项" }, { "备注", "替换" }, { "装帧", "替换" } };
 
         private static string Load(BLL_LoadDataFromFile bll, string file, List<string> log)
         {
@@ -195,7 +196,7 @@ namespace PELTEZO.Tests
                 conn.Open();
                 new SQLiteCommand("CREATE TABLE 图书 (BookId INT, 页数 TEXT); INSERT INTO 图书 VALUES (2, '300')", conn).ExecuteNonQuery();
             }
-            File.WriteAllText(Path.Combine(Dir, "books.csv"), "BookId,页数,国别\r\n1,400 页,美国\r\n");
+            File.WriteAllText(Path.Combine(Dir, "books.csv"), "BookId,页数,国别,装帧\r\n1,400 页,美国,精装\r\n");
             string[] files = { Path.Combine(Dir, "books.csv"), Excel("books.xlsx", new object[] { "BookId", "页数" }, new object[] { 2.0, "500" }), db };
             string[] pages = { "400页,100页", "400页,500页", "400页,300页" };
             BLL_LoadDataFromFile bll = new BLL_LoadDataFromFile();
@@ -206,6 +207,7 @@ namespace PELTEZO.Tests
                 Assert.Equal(pages[i], Rows("SELECT group_concat(IFNULL(Pages, ''), ',') FROM OB_BookInfo"));
             }
             Assert.Equal("2", Rows("SELECT CountryID FROM OB_BookInfo WHERE BookID = 1"));
+            Assert.Equal("精装,1", Rows("SELECT BookBinding, BookBindingID FROM OB_BookInfo WHERE BookID = 1"));
             Assert.Equal("3", Rows("SELECT COUNT(*) FROM LoadData_Task"));
         }
 
