@@ -325,7 +325,7 @@ CREATE TABLE IF NOT EXISTS UC_TMallQryBookInfo (ID INTEGER PRIMARY KEY);
 -- the image folders: CoverToProcess, CoverToShow, ImageToProcess, ImageToShow, CopyrightToProcess, CopyrightToShow (ftp:// to process, http:// ending in / to show) and WaitToEnterCover
 CREATE TABLE IF NOT EXISTS OB_BookImagePath (PathName TEXT PRIMARY KEY, PathValue TEXT);
 -- gallery images (ImageType 1) and illustrations (2), stored as <ImageID>.jpg in the yyyyMMdd Folder
-CREATE TABLE IF NOT EXISTS OB_BookImage (ImageID INTEGER PRIMARY KEY, BookID INT, ImageType INT, Folder TEXT, ImageFlag INT, ImageKind INT);
+CREATE TABLE IF NOT EXISTS OB_BookImage (ImageID INTEGER PRIMARY KEY AUTOINCREMENT, BookID INT, ImageType INT, Folder TEXT, ImageFlag INT, ImageKind INT);
 CREATE TABLE IF NOT EXISTS OB_BookCopyright (BookID INT PRIMARY KEY, Folder TEXT, ImageName TEXT, ImageFlag INT);
 
 -- issue 7: background tasks
@@ -410,7 +410,7 @@ CREATE TABLE IF NOT EXISTS OB_AuthorInfo (AuthorID INTEGER PRIMARY KEY, AuthorNa
     Nation TEXT, BirthDate TEXT, DeathDate TEXT, Occupation TEXT, School TEXT, Achievement TEXT, Works TEXT, Post TEXT, AuthorIntroduction TEXT,
     ConstellationID INT, Belief TEXT, BloodType TEXT, Gender INT, WorkStyle TEXT, Evaluation TEXT, Link TEXT, PersonChoice TEXT, TrueID INT);
 -- portraits: uploaded as <ImageID><ext> into <AuthorImageToProcess>/<Folder>/, shown as <AuthorImageNormal><Folder>/<ImageID>.jpg (OB_BookImagePath)
-CREATE TABLE IF NOT EXISTS OB_AuthorImage (ImageID INTEGER PRIMARY KEY, AuthorID INT, Folder TEXT);
+CREATE TABLE IF NOT EXISTS OB_AuthorImage (ImageID INTEGER PRIMARY KEY AUTOINCREMENT, AuthorID INT, Folder TEXT);
 -- books' sales by sale date (yyyyMMdd); the runs that extract authors for the same-name analysis, and their authors
 CREATE TABLE IF NOT EXISTS OB_SaleData (BookID INT, SaleDate INT, SaleNum INT, SaleNumList REAL, ID INTEGER PRIMARY KEY, SalesRoomID INT,
     SysDataType INT, SalesRoomBookID TEXT, StockNum INT, IntWeb INT, ErrorID INT);

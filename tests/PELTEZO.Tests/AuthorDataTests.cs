@@ -168,6 +168,8 @@ namespace PELTEZO.Tests
             bll.DeleteImageAll(7);
             Assert.True(System.IO.File.Exists(Ftp("1_10000/" + (id + 1) + ".delete")) && System.IO.File.Exists(Ftp("1_10000/" + (id + 2) + ".delete")));
             Assert.Equal("0", Rows("SELECT COUNT(*) FROM OB_AuthorImage"));
+            bll.UploadImage(7, Path.Combine(Dir, "p.png"));
+            Assert.Equal(id + 3, bll.MD.ImageID);
         }
 
         [Fact]

@@ -144,6 +144,9 @@ namespace PELTEZO.Tests
             Assert.True(File.Exists(Ftp("image", ids[2] + ".delete")) && File.Exists(Ftp("copyright", "5.delete")));
             Assert.Empty(bll.QryBookImages(5, true, true, true, true));
             Assert.True(bll.DeleteCover(5));
+            string err;
+            bll.UploadBookImage(5, MakeImage("n.bmp", 7), 1, BookImageType.MultImage, out err);
+            Assert.Equal(ids[2] + 1, bll.MD.ImageID);
         }
 
         [Fact]
