@@ -44,7 +44,7 @@ namespace OBDAL
             switch (md.CmdType)
             {
                 case 1: // non-null where the table exists
-                    return DAL_GlbVar.Scalar("SELECT 1 FROM sqlite_master WHERE type = 'table' AND name = @TableName", md);
+                    return DAL_GlbVar.Scalar("SELECT 1 FROM sqlite_master WHERE type = 'table' AND name = @TableName COLLATE NOCASE", md);
             }
             return base.Scalar(md);
         }

@@ -99,6 +99,7 @@ namespace PELTEZO.Tests
 
             Assert.Equal("Add_7", main.GetTableNameByCurTaskID());
             Assert.True(main.ExistTable("R7"));
+            Assert.True(main.ExistTable("r7"));
             Assert.Equal(2, Convert.ToInt32(main.GetDataTableRowsCount("品种ID,OneBookIdCount,", "R7").Rows[0][0]));
             main.AlterTableDropColumns(false, false, true, false, "R7");
             Assert.Equal(new[] { "品种ID", "PriceChange" }, Columns("R7"));
