@@ -68,7 +68,11 @@ namespace HttpStandIn
             };
             Routes["/Author/TryParseAuthor/Format"] = (q, body) => JsonConvert.SerializeObject(AuthorParser.FormatAuthorInfo(JsonConvert.DeserializeObject<string>(body)));
             // The kind-prediction models cannot be rebuilt: they answer plainly with the kind the book's own data suggests.
-            Routes["/bookclassify/kindpredicted/book"] = (q, body) => new { code = 0, data = (string)JObject.Parse(body)["建议上架类别"] };
+            Routes["/bookclassify/kindpredicted/book"] = (q, body) =>
+            {
+                string kind = (string)JObject.Parse(body)["建议上架类别"];
+                return new { code = string.IsNullOrEmpty(kind) ? 1 : 0, data = kind };
+            };
             Routes["/KindApi/BookKind/TryKind"] = (q, body) =>
             {
                 string kind = (string)JObject.Parse(body)["KindSale"];

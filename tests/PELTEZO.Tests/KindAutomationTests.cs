@@ -78,6 +78,9 @@ namespace PELTEZO.Tests
             Assert.True(new BLL_ForKindAutomation().TryAutoKindBook(new DrateTor { BookID = 1 }, true));
             Assert.Equal("P1", Value("SELECT Kind FROM OB_BookInfo WHERE BookID = 1"));
             Assert.Equal((int)AutoKindTypeEnum.机器分类, Value("SELECT AutoKindTypeID FROM OB_BookAutoKind WHERE BookID = 1"));
+            Sql("INSERT INTO OB_BookInfo (BookID, Kind) VALUES (3, 'I247')");
+            new BLL_ForKindAutomation().TryAutoKindBook(new DrateTor { BookID = 3 }, true);
+            Assert.Equal("I247", Value("SELECT Kind FROM OB_BookInfo WHERE BookID = 3"));
         }
 
         [Fact]
