@@ -39,8 +39,8 @@ namespace CommonLib
         public void Upload(string localFile, string remoteName)
         {
             FtpWebRequest request = Request(remoteName, WebRequestMethods.Ftp.UploadFile);
-            using (Stream target = request.GetRequestStream())
             using (FileStream source = File.OpenRead(localFile))
+            using (Stream target = request.GetRequestStream())
             {
                 source.CopyTo(target);
             }
