@@ -19,6 +19,8 @@ namespace Example
                 Console.WriteLine("cannot open the database: " + error);
                 return 1;
             }
+            BLL_GlbFunc.InitSystemConfig();
+            BLL_GlbFunc.ClearTempDirectory();
             BLL_GlbFunc.ExecuteNonQuery("INSERT OR IGNORE INTO Sys_Dept VALUES (1, '数据部')");
             BLL_GlbFunc.ExecuteNonQuery("INSERT OR IGNORE INTO Sys_User (User_Id, User_Name, user_pwd, dept_id) VALUES ('u1', 'demo', 'secret', 1)");
             BLL_GlbFunc.ExecuteNonQuery("INSERT OR IGNORE INTO Sys_Menu VALUES (1, '数据导入', 0, 'FrmImport', 1)");
