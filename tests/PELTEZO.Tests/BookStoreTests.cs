@@ -40,7 +40,7 @@ namespace PELTEZO.Tests
             Assert.Equal(7, Convert.ToInt32(Cell("SELECT DealerID FROM OB_BookDealer WHERE BookID = 1")));
             Assert.Equal("张三", Cell("SELECT Writer FROM OB_BookInfo WHERE BookID = 1"));
             Assert.Equal("甲", Cell("SELECT Writer FROM OB_BookInfo WHERE BookID = 2"));
-            Assert.True(new BLL_BookDealerView().ExistBookID(1));
+            Assert.True(new BLL_BookDealerView().ExistBookID(1) && !new BLL_BookDealerView().ExistBookID(6));
 
             BLL_BookDealerHistory history = new BLL_BookDealerHistory();
             int num;

@@ -141,15 +141,6 @@ namespace PELTEZO.Tests
         }
 
         [Fact]
-        public void ExistBookIdFindsOnlyBooksWithADealerRow()
-        {
-            BLL_GlbFunc.ExecuteNonQuery("INSERT INTO BookDealerView (BookID) VALUES (5)");
-            BLL_BookDealerView view = new BLL_BookDealerView();
-            Assert.True(view.ExistBookID(5));
-            Assert.False(view.ExistBookID(6));
-        }
-
-        [Fact]
         public void StandardKindFilterGivesTheRowsOfTheCondition()
         {
             BLL_StandardKindFilter filter = new BLL_StandardKindFilter();
