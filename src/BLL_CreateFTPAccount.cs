@@ -238,11 +238,10 @@ namespace PELTEZO
                 dynamic result = JsonConvert.DeserializeObject(HttpHelper.HttpApi(FtpUrl + "/DeleteT8Account/", json, "post"));
 
                 // The local row is deleted only after the remote delete succeeds. If the local
-                // delete fails, the remote account has already been removed.
+                // delete fails, the remote account has already been removed and the result is false.
                 if (result.Code == 1)
                 {
-                    Delete();
-                    flag = true;
+                    flag = Delete() > 0;
                 }
             }
             catch (Exception exception)
@@ -265,11 +264,16 @@ namespace PELTEZO
             // The folder name is derived from the trimmed values, for example zone "North" and
             // group "Sales" give "North-Sales".
             MD.FtpFolderName = MD.ZoneName + "-" + MD.GroupName;//ftp文件夹的名称
-            // Group names are rejected if they contain path or wildcard characters, because the
-            // group name becomes part of a folder name.
+            // Group and zone names are rejected if they contain path or wildcard characters,
+            // because both become part of a folder name.
             if (StringUtil.CheckContainChar(MD.GroupName, new char[] { '/', '\\', '*', '?', '\"', '|' }) || string.IsNullOrEmpty(MD.GroupName))
             {
                 error = "组名称命名不规范!";
+                return false;
+            }
+            if (StringUtil.CheckContainChar(MD.ZoneName, new char[] { '/', '\\', '*', '?', '\"', '|' }))
+            {
+                error = "地区名称命名不规范!";
                 return false;
             }
             if (string.IsNullOrEmpty(MD.FtpAccount))
@@ -313,14 +317,14 @@ namespace PELTEZO
                 HttpHelper helper = new HttpHelper();
                 // The database row is written only after the remote service reports Code 1; if the
                 // insert then fails, the remote account exists without a local record, and the
-                // return value is still true.
+                // return value is false.
                 dynamic result = JsonUtil.JsonToDynamic((string)helper.HttpPost(GlbFuncIntf.ReadCfgAsString("CreateT8FTPAccountUrl", "http://files.example:8088/Ftp/CreateT8FTPAccount/"), JsonUtil.DynamicToJson(d)));
 
                 if (result.Code == 1)
                 {
                     //写入数据库
-                    WriteT8Data();
-                    return true;
+                    if (WriteT8Data() > 0) return true;
+                    error = "写入传吧数据库失败";
                 }
                 else
                     error = "Ftp账号创建失败!";

@@ -307,6 +307,16 @@ namespace PELTEZO.Tests
         }
 
         [Fact]
+        public void GroupAccountWithAPathInItsZoneNameIsRefused()
+        {
+            string account = "t8" + Guid.NewGuid().ToString("N").Substring(0, 6), error;
+            Assert.False(new BLL_CreateFTPAccount().Create(account, "书城", "../" + account, out error));
+            Assert.Equal("地区名称命名不规范!", error);
+            Assert.False(new BLL_CreateFTPAccount().ExistsFtpAccount(account));
+            Assert.False(Directory.Exists(Path.Combine(Servers.FtpRoot, "..", account + "-书城")));
+        }
+
+        [Fact]
         public void GroupAccountIsCreatedStepByStep()
         {
             string account = "t8" + Guid.NewGuid().ToString("N").Substring(0, 6);
