@@ -43,7 +43,7 @@ namespace PELTEZO
         }
         public override string ToString()
         {
-            return "[" + ServerIp + "][" + InitPath + "][" + SubDir + "][" + LocalDriver + "][" + LoginName + "][" + LoginPwd + "]";
+            return "[" + ServerIp + "][" + InitPath + "][" + SubDir + "][" + LocalDriver + "][" + LoginName + "]";
         }
     }
     #endregion

@@ -213,7 +213,11 @@ namespace PELTEZO.Tests
             Assert.Equal("Z:", param.LocalDriver);
             Assert.True(BLL_GlbFunc.LogoutServer(ref param));
             ServerParamInfo bad = null;
-            Assert.False(BLL_GlbFunc.LoginServer(ref bad, "bad"));
+            CommonLib.LogWrapper log = BLL_GlbVar.GlbLog;
+            BLL_GlbVar.GlbLog = new CommonLib.LogWrapper(Path.Combine(Dir, "log.txt"));
+            try { Assert.False(BLL_GlbFunc.LoginServer(ref bad, "bad")); }
+            finally { BLL_GlbVar.GlbLog = log; }
+            Assert.EndsWith("[nohost][D][][Y:][adm]" + Environment.NewLine, File.ReadAllText(Path.Combine(Dir, "log.txt")));
             ServerParamInfo none = null;
             Assert.Throws<Exception>(() => BLL_GlbFunc.LoginServer(ref none, "none"));
             Assert.False(BLL_GlbFunc.LogoutServer(ref none));
