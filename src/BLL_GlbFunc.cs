@@ -1020,7 +1020,7 @@ namespace PELTEZO
             {
                 foreach (string item in lst1)
                 {
-                    if(!lst2.Contains(item))
+                    if (lst1.Count(x => x == item) != lst2.Count(x => x == item))
                     {
                         result = false;
                         break;
@@ -1052,7 +1052,7 @@ namespace PELTEZO
             {
                 if (JsonUtil.JsonToObject<bool>(BLL_GlbFunc.GetConfigJsonString("RunCrawler")))
                 {
-                    System.Diagnostics.Process.Start(appPath);
+                    System.Diagnostics.Process.Start(appPath)?.Dispose();
 
                 }
             }
@@ -1089,6 +1089,7 @@ namespace PELTEZO
                 p.StartInfo = start;
                 p.StartInfo.UseShellExecute = false;
                 p.Start();
+                p.Dispose();
                 return true;
             }
             catch (Exception e)

@@ -131,7 +131,6 @@ namespace PELTEZO.Common
                 using (FtpHelper ftp = new FtpHelper("ftp://" + serverName + "/" + directory, getFtpUser(ftpType), getFtpPassword(ftpType)))
                 {
                     rslt = ftp.CreateDirectory(newDirectory);
-                    rslt = true;
                 }
             }
             catch
