@@ -265,13 +265,13 @@ namespace PELTEZO
             // group "Sales" give "North-Sales".
             MD.FtpFolderName = MD.ZoneName + "-" + MD.GroupName;//ftp文件夹的名称
             // Group and zone names are rejected if they contain path or wildcard characters,
-            // because both become part of a folder name.
+            // because both become part of a folder name; the zone, which starts it, not a drive colon.
             if (StringUtil.CheckContainChar(MD.GroupName, new char[] { '/', '\\', '*', '?', '\"', '|' }) || string.IsNullOrEmpty(MD.GroupName))
             {
                 error = "组名称命名不规范!";
                 return false;
             }
-            if (StringUtil.CheckContainChar(MD.ZoneName, new char[] { '/', '\\', '*', '?', '\"', '|' }))
+            if (StringUtil.CheckContainChar(MD.ZoneName, new char[] { '/', '\\', '*', '?', '\"', '|', ':' }))
             {
                 error = "地区名称命名不规范!";
                 return false;
