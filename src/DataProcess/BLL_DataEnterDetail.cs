@@ -21,23 +21,25 @@ namespace PELTEZO.DataProcess
         /// Started by the constructor, so every instance owns its own retry thread.
         /// </summary>
         private System.Threading.Thread ThrdRepeatUpLoadImage;
-        private List<RImage> RepeatImages;
+        private static List<RImage> RepeatImages;
         private bool IsTerminated;
 
         public BLL_DataEnterDetail()
             : base()
         {
-            // RepeatImages is assigned inside this thread; AddErrImg and RemoveErrImg depend on
-            // that having happened.
+            // RepeatImages is read once for all instances (static constructor), before any thread.
             ThrdRepeatUpLoadImage = new System.Threading.Thread(RepeatUploadImage);
             ThrdRepeatUpLoadImage.Start();
         }
 
         private void AddErrImg(RImage img)
         {
-            RepeatImages.Add(img);
-            // The whole pending list is serialized after each change so retries survive a restart.
-            PELTEZO.BLL_GlbFunc.Serialize(RepeatImages, m_FileName);
+            lock (RepeatImages)
+            {
+                RepeatImages.Add(img);
+                // The whole pending list is serialized after each change so retries survive a restart.
+                PELTEZO.BLL_GlbFunc.Serialize(RepeatImages, m_FileName);
+            }
         }
 
         private void RemoveErrImg()
@@ -246,9 +248,17 @@ namespace PELTEZO.DataProcess
         }
 
         /// <summary>
-        /// Retry queue file in the application folder, shared by all instances.
+        /// Retry queue file in the application folder, shared by all instances, as is the list it holds.
         /// </summary>
         private static string m_FileName = AppDomain.CurrentDomain.BaseDirectory + "UpLoadErr.ser";
+
+        static BLL_DataEnterDetail()
+        {
+            //读序列化文件
+            if (System.IO.File.Exists(m_FileName))
+                RepeatImages = PELTEZO.BLL_GlbFunc.DeSerialize<List<RImage>>(m_FileName);
+            else RepeatImages = new List<RImage>();
+        }
 
         public void MappingInPicDir()
         {
@@ -257,10 +267,6 @@ namespace PELTEZO.DataProcess
 
         private void RepeatUploadImage()
         {
-            //读序列化文件
-            if (System.IO.File.Exists(m_FileName))
-                RepeatImages = PELTEZO.BLL_GlbFunc.DeSerialize<List<RImage>>(m_FileName);
-            else RepeatImages = new List<RImage>();
             // Polls once a second; Dispose only sets the flag, so the thread stops at its next
             // check.
             while (!IsTerminated)
@@ -270,9 +276,12 @@ namespace PELTEZO.DataProcess
                     try
                     {
                         // A failing head item is retried at the next poll and blocks the items
-                        // after it.
-                        MoveImageToProcess(RepeatImages[0].ImageSrc, RepeatImages[0].ImageTarget);
-                        RemoveErrImg();
+                        // after it. The lock keeps each item to one thread and the list whole.
+                        lock (RepeatImages)
+                        {
+                            MoveImageToProcess(RepeatImages[0].ImageSrc, RepeatImages[0].ImageTarget);
+                            RemoveErrImg();
+                        }
                     }
                     catch { break; }
                     if (IsTerminated) break;

@@ -105,11 +105,14 @@ namespace PELTEZO.Tests
         {
             string staged = MakeImage(OnFtp("wait", "8_1.jpg"), 3);
             byte[] cover = File.ReadAllBytes(staged);
+            string other = MakeImage(OnFtp("wait", "8_2.jpg"), 4);
             string data, pic;
+            using (BLL_DataEnterDetail second = new BLL_DataEnterDetail())
             using (BLL_DataEnterDetail bll = new BLL_DataEnterDetail())
             {
                 bll.InitFiles();
                 File.Move(staged, staged + ".away");
+                File.Move(other, other + ".away");
                 bll.DataEnter(11, 8, 1, out data, out pic);
                 Assert.Equal("入库成功", data);
                 Assert.NotEqual("导入成功", pic);
@@ -117,12 +120,18 @@ namespace PELTEZO.Tests
                 Assert.Equal("1", Rows("SELECT COUNT(*) FROM OB_BookCoverImage WHERE BookID = " + id));
                 Assert.True(File.Exists(ErrFile));
 
+                // another open entry's failed move: both are retried by the entry still open
+                Assert.NotEqual("导入成功", second.ImageEnter(70, "8_2.jpg", 8, 2));
+                bll.Dispose();
+                Thread.Sleep(1500);
                 File.Move(staged + ".away", staged);
+                File.Move(other + ".away", other);
                 string target = OnFtp("Cover", mDay, id + ".jpg");
-                for (int i = 0; i < 100 && File.Exists(staged); i++)
+                for (int i = 0; i < 100 && (File.Exists(staged) || File.Exists(other)); i++)
                     Thread.Sleep(100);
                 Assert.Equal(cover, File.ReadAllBytes(target));
-                Assert.False(File.Exists(staged));
+                Assert.True(File.Exists(OnFtp("Cover", mDay, "70.jpg")));
+                Assert.False(File.Exists(staged) || File.Exists(other));
             }
         }
 
