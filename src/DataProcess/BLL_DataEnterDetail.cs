@@ -179,7 +179,7 @@ namespace PELTEZO.DataProcess
                 string destDir = bll_img.CoverToProcessPath.TrimEnd('/') + "/" + subDir.ToString() + "/";
                 //db
                 Task.sysId = subDir;
-                Task.filename = bookid.ToString() + ".jpg";
+                Task.filename = bookid.ToString() + System.IO.Path.GetExtension(filename);
                 Task.CmdType = OBSystem2014.Core.Entity.CmdType.Insert;
                 Task.supId = 1;
                 Task.isAudit=sysid;

@@ -97,6 +97,12 @@ namespace PELTEZO.Tests
                 bll.DataEnter(99, 7, 4, out data, out pic);
                 Assert.Equal("未找到书目|", data + "|" + pic);
                 Assert.Equal("1", Rows("SELECT COUNT(*) FROM OB_BookCoverImage"));
+
+                // a staged cover that is not a jpg: the record names the file as it is stored
+                MakeImage(OnFtp("wait", "7_6.png"), 5);
+                Assert.Equal("导入成功", bll.ImageEnter(60, "7_6.png", 7, 6));
+                Assert.Equal("60.png", Rows("SELECT FileName FROM OB_BookCoverImage WHERE BookID = 60"));
+                Assert.True(File.Exists(OnFtp("Cover", mDay, "60.png")));
             }
         }
 
