@@ -186,6 +186,12 @@ namespace PELTEZO.Tests
             bll.UpdateMultImageKind(ids[1], BookImageKind.封底);
             Assert.Equal(2, Convert.ToInt32(Rows("SELECT ImageKind FROM OB_BookCoverImage WHERE BookID = 5").Rows[0][0]));
             Assert.Equal("|3|", string.Join("|", Rows("SELECT ImageKind FROM OB_BookImage ORDER BY ImageID").Rows.Cast<DataRow>().Select(r => r[0])));
+
+            // a service that separates the gallery codes by comma and space
+            File.WriteAllText(Path.Combine(Servers.FtpRoot, mRoot, "analyse"), "{\"code\":1,\"message\":\"\",\"data\":\"0, 1, 2, 3, 4\"}");
+            CommonLib.GlbFuncIntf.WriteCfgByString("BookImageAnalyseUrl", Servers.Http.Url + "/" + mRoot + "/analyse");
+            Assert.Equal(new[] { BookImageKind.版权, BookImageKind.封底, BookImageKind.立封, BookImageKind.其它, BookImageKind.平封 },
+                bll.AnalyseImageKind(Enumerable.Repeat(Path.Combine(Dir, "c.bmp"), 5).ToList(), BookImageType.MultImage).ToArray());
         }
 
         [Fact]

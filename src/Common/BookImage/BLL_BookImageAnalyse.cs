@@ -181,19 +181,19 @@ namespace PELTEZO.Common.BookImage
                         {
                             ret[i] = BookImageKind.版权;
                         }
-                        else if (rs[i] == "1")
+                        else if (rs[i].Trim() == "1")
                         {
                             ret[i] = BookImageKind.封底;
                         }
-                        else if (rs[i] == "2")
+                        else if (rs[i].Trim() == "2")
                         {
                             ret[i] = BookImageKind.立封;
                         }
-                        else if (rs[i] == "3")
+                        else if (rs[i].Trim() == "3")
                         {
                             ret[i] = BookImageKind.其它;
                         }
-                        else if (rs[i] == "4")
+                        else if (rs[i].Trim() == "4")
                         {
                             ret[i] = BookImageKind.平封;
                         }
