@@ -230,6 +230,7 @@ namespace PELTEZO.DataProcess
                 try { System.IO.File.Delete(tempFile); }
                 catch { }
             }
+            else throw new Exception("封面文件下载失败：" + srcFile);
         }
         #region  ...属性
         public MD_DataEnterDetail _task
