@@ -108,7 +108,7 @@ namespace PELTEZO.DataProcess
         {
             // Characters invalid in Windows file names become "_" so the text can be used as the
             // export file name.
-            isbntitleprice = StringUtil.ReplaceString(isbntitleprice, new[] { ":", "?", "\"", "<", ">", @"\", "/", "|" }, "_");
+            isbntitleprice = StringUtil.ReplaceString(isbntitleprice, new[] { ":", "?", "*", "\"", "<", ">", @"\", "/", "|" }, "_");
             try
             {
                 string picPathPlus = Path.Combine(dir, isbntitleprice + ".jpg");

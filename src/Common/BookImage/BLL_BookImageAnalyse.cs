@@ -110,19 +110,25 @@ namespace PELTEZO.Common.BookImage
             try
             {
                 string data = "";
-                foreach (var image in images)
+                try
                 {
-                    // All images go into one comma-joined string of Base64 values. Base64 never
-                    // contains a comma, so the service can split on it. Three images give "a,b,c".
-                    data = data + ImageUtil.GetImageBase64String(image) + ",";
+                    foreach (var image in images)
+                    {
+                        // All images go into one comma-joined string of Base64 values. Base64 never
+                        // contains a comma, so the service can split on it. Three images give "a,b,c".
+                        data = data + ImageUtil.GetImageBase64String(image) + ",";
+                    }
+                    data = data.TrimEnd(',');
                 }
-                data = data.TrimEnd(',');
-                // The images are disposed here, after encoding, so callers must not use them after
-                // this call. Images opened with Image.FromFile keep their files locked until
-                // disposed, and BatchAnalyseBookImage moves those files afterwards.
-                foreach (var image in images)
+                finally
                 {
-                    image.Dispose();
+                    // The images are disposed here, after encoding (also when it fails), so callers
+                    // must not use them after this call. Images opened with Image.FromFile keep their
+                    // files locked until disposed, and BatchAnalyseBookImage moves those files afterwards.
+                    foreach (var image in images)
+                    {
+                        image.Dispose();
+                    }
                 }
 
                 dynamic param = new System.Dynamic.ExpandoObject();
@@ -234,9 +240,10 @@ namespace PELTEZO.Common.BookImage
             List<System.Drawing.Image> images = new List<System.Drawing.Image>();
             foreach (var file in imageFiles)
             {
-                // Image.FromFile throws on a missing or unreadable file, and images already opened
-                // in this loop are then not disposed.
-                images.Add(System.Drawing.Image.FromFile(file));
+                // Image.FromFile throws on a missing or unreadable file; images already opened in
+                // this loop are then disposed before the error goes on.
+                try { images.Add(System.Drawing.Image.FromFile(file)); }
+                catch { images.ForEach(i => i.Dispose()); throw; }
             }
             return AnalyseImageKind(images, imageType);
         }
