@@ -97,6 +97,12 @@ namespace PELTEZO.Tests
                 bll.DataEnter(99, 7, 4, out data, out pic);
                 Assert.Equal("未找到书目|", data + "|" + pic);
                 Assert.Equal("1", Rows("SELECT COUNT(*) FROM OB_BookCoverImage"));
+
+                // a staged cover that is not a jpg: the record names the file as it is stored
+                MakeImage(OnFtp("wait", "7_6.png"), 5);
+                Assert.Equal("导入成功", bll.ImageEnter(60, "7_6.png", 7, 6));
+                Assert.Equal("60.png", Rows("SELECT FileName FROM OB_BookCoverImage WHERE BookID = 60"));
+                Assert.True(File.Exists(OnFtp("Cover", mDay, "60.png")));
             }
         }
 
@@ -105,11 +111,14 @@ namespace PELTEZO.Tests
         {
             string staged = MakeImage(OnFtp("wait", "8_1.jpg"), 3);
             byte[] cover = File.ReadAllBytes(staged);
+            string other = MakeImage(OnFtp("wait", "8_2.jpg"), 4);
             string data, pic;
+            using (BLL_DataEnterDetail second = new BLL_DataEnterDetail())
             using (BLL_DataEnterDetail bll = new BLL_DataEnterDetail())
             {
                 bll.InitFiles();
                 File.Move(staged, staged + ".away");
+                File.Move(other, other + ".away");
                 bll.DataEnter(11, 8, 1, out data, out pic);
                 Assert.Equal("入库成功", data);
                 Assert.NotEqual("导入成功", pic);
@@ -117,12 +126,18 @@ namespace PELTEZO.Tests
                 Assert.Equal("1", Rows("SELECT COUNT(*) FROM OB_BookCoverImage WHERE BookID = " + id));
                 Assert.True(File.Exists(ErrFile));
 
+                // another open entry's failed move: both are retried by the entry still open
+                Assert.NotEqual("导入成功", second.ImageEnter(70, "8_2.jpg", 8, 2));
+                bll.Dispose();
+                Thread.Sleep(1500);
                 File.Move(staged + ".away", staged);
+                File.Move(other + ".away", other);
                 string target = OnFtp("Cover", mDay, id + ".jpg");
-                for (int i = 0; i < 100 && File.Exists(staged); i++)
+                for (int i = 0; i < 100 && (File.Exists(staged) || File.Exists(other)); i++)
                     Thread.Sleep(100);
                 Assert.Equal(cover, File.ReadAllBytes(target));
-                Assert.False(File.Exists(staged));
+                Assert.True(File.Exists(OnFtp("Cover", mDay, "70.jpg")));
+                Assert.False(File.Exists(staged) || File.Exists(other));
             }
         }
 
