@@ -132,13 +132,16 @@ namespace PELTEZO.Standard
                 Row firstRow = sheet.Rows[0];
                 for (uint colIndex = 0; colIndex <= firstRow.Cells.MaxCol; colIndex++)
                 {
-                    // Headers are trimmed and upper-cased; a repeated header is added once, which
-                    // shifts later columns off their cells.
-                    if (!_table.Columns.Contains(firstRow.Cells[colIndex].Value.ToString().Trim().ToUpper()))
-                        _table.Columns.Add(new DataColumn(firstRow.Cells[colIndex].Value.ToString().Trim().ToUpper()));
+                    // Headers are trimmed and upper-cased; a blank or repeated header gets an
+                    // unnamed column (ColumnN), so every later column stays on its own cell.
+                    string header = Convert.ToString(firstRow.Cells[colIndex] == null ? null : firstRow.Cells[colIndex].Value).Trim().ToUpper();
+                    _table.Columns.Add(new DataColumn(_table.Columns.Contains(header) ? "" : header));
                 }
                 for (uint rowIndex = 1; rowIndex <= sheet.Rows.MaxRow; rowIndex++)
                 {
+                    // A blank row, which the reader gives as null, is skipped.
+                    if (sheet.Rows[rowIndex] == null)
+                        continue;
                     DataRow row = _table.NewRow();
                     string colname = "";
                     Cell colvalue = null;

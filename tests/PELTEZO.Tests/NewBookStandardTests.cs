@@ -258,6 +258,25 @@ namespace PELTEZO.Tests
                 Rows("SELECT SID, ISBN, Title, BookVersion, Author, Price, PublishDate, CIP, Abstract FROM OBSpiderFileCompare ORDER BY ID"));
         }
 
+        [Fact]
+        public void SpiderFileWithABlankOrRepeatedHeaderAndABlankRowKeepsEachValueInItsColumn()
+        {
+            string xls = Excel("spider2.xls", new object[] { "ISBN", "书名", "isbn", null, "定价" },
+                new object[] { "9787536692930", "三体", "x", "y", "23" }, new object[0], new object[] { "9787020002207", "活着", "x", "y", "20" });
+            DataTable rules = new DataTable(), mapping = new DataTable();
+            rules.Columns.Add("ReplaceField");
+            mapping.Columns.Add("SourceColumn");
+            mapping.Columns.Add("DestinationColumn");
+            foreach (string m in "SID=SID ISBN=ISBN 书名=Title 定价=Price".Split(' '))
+                mapping.Rows.Add(m.Split('='));
+            BLL_SpiderFileCompare bll = new BLL_SpiderFileCompare(rules, mapping, xls, "s-2");
+            ManualResetEventSlim end = new ManualResetEventSlim();
+            bll.OnEndSetPara += (s, a) => end.Set();
+            bll.StartTransform();
+            Assert.True(end.Wait(30000));
+            Assert.Equal("s-2,9787536692930,三体,23 | s-2,9787020002207,活着,20", Rows("SELECT SID, ISBN, Title, Price FROM OBSpiderFileCompare ORDER BY ID"));
+        }
+
         #endregion
     }
 }
