@@ -101,11 +101,13 @@ namespace PELTEZO.Tests
             Sql("INSERT INTO OB_AuthorInfo (AuthorID, AuthorName, CountryID, Works, AuthorIntroduction, Nation) VALUES (1, '张三', 0, '旧作', '短简介', '汉')");
             string file = File("a.csv", "作者信息表", Header,
                 "1,张三丰,Zhang,,中国,,回,,,作家,,,新作,,很长很长的新简介内容,白羊座,,,男,,,,",
-                "2,李四,,,中国,北京,,1950,,,,,,,简介,白羊座,,,男,,,,");
+                "2,李四,,,中国,北京,,1950,,,,,,,简介,白羊座,,,男,,,,",
+                "3,王五,,,,,一二三四五六七八九十十一,,,,,,,,,,,,,,,,");
             BLL_StandardAuthorInfo bll = Importer(file);
             Assert.Empty(bll.ImportValidataNull());
-            Assert.Equal("导入成功,共导入【2】条", bll.ImportAothorData());
-            Assert.Equal("1|张三|Zhang|86|汉|新作|很长很长的新简介内容|1|1;2|李四||0|||简介|0|0",
+            Assert.Equal("导入成功,共导入【3】条", bll.ImportAothorData());
+            // a new author's country, constellation and gender are mapped and its text cut as a known one's
+            Assert.Equal("1|张三|Zhang|86|汉|新作|很长很长的新简介内容|1|1;2|李四||86|||简介|1|1;3|王五||0|一二三四五六七八九十|||0|0",
                 Rows("SELECT AuthorID, AuthorName, Author_E, CountryID, Nation, Works, AuthorIntroduction, ConstellationID, Gender FROM OB_AuthorInfo ORDER BY AuthorID"));
             Assert.Equal("北京|1950|简介", Rows("SELECT BirthPlace, BirthDate, AuthorIntroduction FROM OB_AuthorInfo WHERE AuthorID = 2"));
         }

@@ -177,8 +177,8 @@ namespace PELTEZO._02DataStandard.AuthorDataHandle
                     foreach (DataRow filerow in dtRet.Rows)
                     {
                         // Rows whose author exists in the database are merged with the stored
-                        // data. New authors get 0 in the three lookup columns because those
-                        // columns hold IDs, not the text from the sheet.
+                        // data. A new author is merged with an empty row, so its three lookup
+                        // columns are mapped to IDs and its text is cut as a known one's.
                         string authorid = filerow["作者ID"].ToString();
                         DataTable dtDbData = new DataTable();
                         MD.CmdType = 14;
@@ -190,11 +190,8 @@ namespace PELTEZO._02DataStandard.AuthorDataHandle
                         }
                         else
                         {
-                            // For new authors the lookup columns are set to 0 and nothing is
-                            // truncated, so their other text goes in as it appears in the file.
-                            filerow["国籍"] = 0;
-                            filerow["星座"] = 0;
-                            filerow["性别"] = 0;
+                            dtDbData.Rows.Add(dtDbData.NewRow());
+                            DataAuthorNewContent(filerow, dtDbData);
                         }
                     }
                     // The whole chunk, including the rows changed above, is handed to CmdType 15
