@@ -74,6 +74,21 @@ namespace PELTEZO.Tests
         }
 
         [Fact]
+        public void HeadersWithAnInnerSpaceKeepTheirColumnsInKindTreesAndJdFiles()
+        {
+            BLL_ProjectKindInfo bll = new BLL_ProjectKindInfo();
+            bll.MD.FilePath = Csv("space.csv", "分类 ID,分类名称,上级分类ID,上级 分类名称", "01,文学,,", "0101,小说,01,文学");
+            Assert.Empty(bll.ImportValidataNull());
+            Assert.Equal("导入成功", bll.ImportBookData());
+            Assert.Equal("01,文学,, | 0101,小说,01,文学", Rows("SELECT * FROM ProjectKindInfo ORDER BY KindID"));
+
+            List<string> messages = new List<string>(), errors = new List<string>();
+            JdImport("209901", messages, errors, Csv("jd.csv", JdHead.Replace("ISBN书号", "ISBN 书号"), "102,围城,9787020000005,30,28,S3,店三,7,人民文学出版社,,小说"));
+            Assert.Empty(errors);
+            Assert.Equal("102,9787020000005", Rows("SELECT BookID, Isbn FROM OB_BookImport_JD_209901"));
+        }
+
+        [Fact]
         public void ImportsTheKeywordMapOnceARuleAndRefusesAFileWithoutPriority()
         {
             BLL_ProjectKindMapInfo bll = new BLL_ProjectKindMapInfo();

@@ -61,6 +61,8 @@ namespace PELTEZO._02DataStandard.SubjectKind
                     List<string> fields2 = new List<string>();
                     for (int i = 0; i < dtRet.Columns.Count; i++)
                     {
+                        // Inner spaces are taken out of the names, as the field check does.
+                        dtRet.Columns[i].ColumnName = dtRet.Columns[i].ColumnName.Replace(" ", "");
                         fields2.Add(dtRet.Columns[i].ColumnName.ToLower());
                     }
                     // Columns outside the required list are removed before each chunk is inserted.
@@ -150,7 +152,8 @@ namespace PELTEZO._02DataStandard.SubjectKind
             List<int> nullRow = new List<int>();
             reader.ReadData(0, new HandlerGetDataCallBack(delegate(DataTable dtRet, bool isOver)
             {
-
+                foreach (DataColumn col in dtRet.Columns)
+                    col.ColumnName = col.ColumnName.Replace(" ", "");
 
                 foreach (DataRow dr in dtRet.Rows)
                 {

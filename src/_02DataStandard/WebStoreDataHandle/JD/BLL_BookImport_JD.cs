@@ -111,9 +111,9 @@ namespace PELTEZO._02DataStandard.WebStoreDataHandle.JD
             for (int j = 0; j < td.Columns.Count; j++)
             {
                 dataColumn = td.Columns[j];
-                // Column names are lower-cased and trimmed so the lookups below and the keys in
-                // DicInsertHeadMap match whatever case the sheet used.
-                dataColumn.ColumnName = dataColumn.ColumnName.ToLower().Trim();
+                // Column names are lower-cased and lose their spaces, as in the field check, so the
+                // lookups below and the keys in DicInsertHeadMap match whatever the sheet used.
+                dataColumn.ColumnName = dataColumn.ColumnName.ToLower().Trim().Replace(" ", "");
             }
             try
             {
