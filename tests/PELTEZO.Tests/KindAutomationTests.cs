@@ -167,6 +167,12 @@ namespace PELTEZO.Tests
             Assert.Equal("子级标签已被使用不能删除", msg);
             Assert.False(marks.IsCanDeleteMark(2, out msg, false));
             Assert.True(marks.IsCanDeleteMark(3, out msg, false));
+            // a mark without children is checked itself, with the current mark included too
+            Assert.True(marks.IsCanDeleteMark(3, out msg));
+            string summary, detail;
+            new BLL_BookAuthorMark().Bat_AddMark("3", "5", MarkOf.图书, out summary, out detail);
+            Assert.False(marks.IsCanDeleteMark(3, out msg));
+            Assert.Equal("标签已被使用不能删除", msg);
         }
 
         [Fact]

@@ -47,9 +47,9 @@ namespace PELTEZO._01DataTecDtp.BookBaseInfo.MarkFlat
         }
 
         /// <summary>
-        /// With IsIncludeCurrenetMark true, only the direct children of MarkID are checked for
-        /// references, and MarkID itself is not. With false, only MarkID itself is checked. The
-        /// first failure stops the check and its message is returned in msg.
+        /// With IsIncludeCurrenetMark true, the direct children of MarkID and then MarkID itself
+        /// are checked for references. With false, only MarkID itself is checked. The first
+        /// failure stops the check and its message is returned in msg.
         /// </summary>
         public bool IsCanDeleteMark(int MarkID, out string msg, bool IsIncludeCurrenetMark = true)
         {
@@ -77,6 +77,11 @@ namespace PELTEZO._01DataTecDtp.BookBaseInfo.MarkFlat
                             return false;
                         }
                     }
+                }
+                //当前标签的相关记录
+                if (IsCanDeleteMsg(MarkID, out msg) != true)
+                {
+                    return false;
                 }
             }
             else
