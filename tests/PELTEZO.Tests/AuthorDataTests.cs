@@ -130,6 +130,9 @@ namespace PELTEZO.Tests
             string missing;
             Assert.True(bll.CheckHaveFieldNameRowMsg(Header.Replace("作者ID", "作者 ID").Split(',').ToList(), out missing));
             Assert.Equal("", missing);
+            bll = Importer(File("s.csv", Header.Replace("作者ID", "作者 ID"), "4,丁" + row));
+            Assert.Empty(bll.ImportValidataNull());
+            Assert.Equal("导入成功,共导入【1】条", bll.ImportAothorData());
         }
 
         /// <summary>Authors 12345 and 7; the portrait folders on the tests' FTP server and the HTTP stand-in.</summary>

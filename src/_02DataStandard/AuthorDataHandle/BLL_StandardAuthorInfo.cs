@@ -118,6 +118,8 @@ namespace PELTEZO._02DataStandard.AuthorDataHandle
             var nullRow = new List<int>();
             reader.ReadData(0, (dtRet, isOver) =>
             {
+                foreach (DataColumn col in dtRet.Columns)
+                    col.ColumnName = col.ColumnName.Replace(" ", "");
                 foreach (DataRow dr in dtRet.Rows)
                 {
                     // rowcount starts at 1 and is incremented before the check, so the first data
@@ -174,6 +176,9 @@ namespace PELTEZO._02DataStandard.AuthorDataHandle
                 int RowIndex = 0;
                 reader.ReadData(0, (dtRet, isOver) =>
                 {
+                    // Inner spaces are taken out of the names, as the field check does.
+                    foreach (DataColumn col in dtRet.Columns)
+                        col.ColumnName = col.ColumnName.Replace(" ", "");
                     foreach (DataRow filerow in dtRet.Rows)
                     {
                         // Rows whose author exists in the database are merged with the stored
