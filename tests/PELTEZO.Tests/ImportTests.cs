@@ -144,6 +144,15 @@ namespace PELTEZO.Tests
             Assert.Equal("", Rows("SELECT * FROM CS_SalesRoomGroupLog"));
         }
 
+        [Fact]
+        public void AMissingFileWithNoErrorHandlerSetIsAFailedDownload()
+        {
+            BLL_DataQualityControlGroup bll = GroupTask(ESysDataType.图书, "W", new List<string>(), "G_5_7_001.txt");
+            bll.ShowErrorMsgBox = null;
+            Assert.False(bll.DownloadGroupFile(Path.Combine(Dir, "down")));
+            Assert.Equal("0", Rows("SELECT StatusID FROM CS_SalesRoomGroup"));
+        }
+
         /// <summary>Book fields a file may carry; two books; the id of a country name.</summary>
         private static void Books()
         {

@@ -94,7 +94,8 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.QualityControl
                     // stops after this row.
                     if (!BLL_FtpService.FileExists(ftpFileZip, 2))
                     {
-                        ShowErrorMsgBox("文件不存在!", ftpFileZip);
+                        if (ShowErrorMsgBox != null)
+                            ShowErrorMsgBox("文件不存在!", ftpFileZip);
                         ret = false;
                     }
 
@@ -110,7 +111,8 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.QualityControl
                     }
                     else
                     {
-                        ShowErrorMsgBox("文件下载或解压失败!", localFile);
+                        if (ShowErrorMsgBox != null)
+                            ShowErrorMsgBox("文件下载或解压失败!", localFile);
                         ret = false;
                     }
 
@@ -120,7 +122,8 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.QualityControl
                 }
                 catch (Exception ex)
                 {
-                    ShowErrorMsgBox("文件 " + localFile + " 下载失败!", ex.Message);
+                    if (ShowErrorMsgBox != null)
+                        ShowErrorMsgBox("文件 " + localFile + " 下载失败!", ex.Message);
                     ret = false;
                 }
 
