@@ -125,6 +125,8 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader
             if (this.FieldsOBSet.Count == 0 || this.SalesRoomIDLast !=
                 Convert.ToInt32(this.Engine.Logic.Md.SalesRoomID))
             {
+                // The previous sales room's map is dropped, so SortID stays the column index.
+                this.FieldsOBSet.Clear();
                 if (this.HaveTitle)
                 {
                     CommonLib.StructuredDataFileParser.CORE.IFileReader fileReader =
@@ -168,6 +170,8 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader
                     int id = 0;
                     foreach (DataRow dr in dt.Rows)
                     {
+                        // Configured fields past the file's last column are left unmapped.
+                        if (id >= titles.Count) break;
                         this.FieldsOBSet.Add(new OBFieldSet()
                         { FieldOB = dr["FieldOB"].ToString(), FieldSale = titles[id], SortID = id });
                         id++;

@@ -22,11 +22,11 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader
         /// </summary>
         private void initFieldsSet()
         {
-            // FieldsOBSet is never cleared here, so on a sales room change new entries are
-            // appended after the old ones.
             if (this.FieldsOBSet.Count == 0 || this.SalesRoomIDLast !=
                 Convert.ToInt32(this.Engine.Logic.Md.SalesRoomID))
             {
+                // The previous sales room's map is dropped, so SortID stays the column index.
+                this.FieldsOBSet.Clear();
 
                 if (this.HaveTitle)
                 {
@@ -430,15 +430,18 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader
         private void loopReadLine_Try(delReadLine del)
         {
             bool bret = false;
+            bool passed = false;
             try
             {
-                this.loopReadLine_Split(del);
+                this.loopReadLine_Split(delegate(string line) { passed = true; return del(line); });
                 bret = true;
             }
             catch
             {
-                // Falls back to the character-by-character reader when reading the whole file
-                // fails, for example on out of memory.
+                // Falls back to the character-by-character reader only when reading the whole file
+                // fails, for example on out of memory; an error once lines were passed on is
+                // thrown on, so no line is handled twice.
+                if (passed) throw;
                 GC.Collect();
                 bret = false;
             }
@@ -451,7 +454,7 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader
 
         /// <summary>
         /// Splits only on "\r\n"; files with bare "\n" endings yield one line, and text after the
-        /// final CRLF is never passed on.
+        /// final CRLF is passed on as the last line.
         /// </summary>
         private void loopReadLine_Peek(delReadLine del)
         {
@@ -478,6 +481,9 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader
                         }
                     }
                 }
+                string rest = sline.ToString();
+                if (!string.IsNullOrEmpty(rest.Trim().Replace("\t", "")) && !this.Engine.IsTerminated && del != null)
+                    del(rest);
                 System.GC.Collect();
             }
         }
@@ -524,10 +530,8 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader
         /// <returns>文件的编码类型</returns> 
         public static System.Text.Encoding GetType(string FILE_NAME)
         {
-            FileStream fs = new FileStream(FILE_NAME, FileMode.Open, FileAccess.Read);
-            Encoding r = GetType(fs);
-            fs.Close();
-            return r;
+            using (FileStream fs = new FileStream(FILE_NAME, FileMode.Open, FileAccess.Read))
+                return GetType(fs);
 
         }
 
@@ -549,17 +553,16 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader
             // 0.
             int.TryParse(fs.Length.ToString(), out i);
             byte[] ss = r.ReadBytes(i);
-            // Indexes ss[0..2] directly, so a file shorter than three bytes that is not valid
-            // UTF-8 throws here.
-            if (IsUTF8Bytes(ss) || (ss[0] == 0xEF && ss[1] == 0xBB && ss[2] == 0xBF))
+            // The byte order marks are looked for only where the file is long enough to hold them.
+            if (IsUTF8Bytes(ss) || (ss.Length > 2 && ss[0] == 0xEF && ss[1] == 0xBB && ss[2] == 0xBF))
             {
                 reVal = Encoding.UTF8;
             }
-            else if (ss[0] == 0xFE && ss[1] == 0xFF && ss[2] == 0x00)
+            else if (ss.Length > 1 && ss[0] == 0xFE && ss[1] == 0xFF)
             {
                 reVal = Encoding.BigEndianUnicode;
             }
-            else if (ss[0] == 0xFF && ss[1] == 0xFE && ss[2] == 0x41)
+            else if (ss.Length > 1 && ss[0] == 0xFF && ss[1] == 0xFE)
             {
                 reVal = Encoding.Unicode;
             }

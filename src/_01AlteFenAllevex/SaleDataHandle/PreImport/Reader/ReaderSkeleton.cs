@@ -329,10 +329,12 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader
                 // After a successful re-import the row's entry in the error table is removed.
                 this.DeleteErrorData(errorid);
             }
-            catch
+            catch (Exception ex)
             {
-                // Code 3 makes the caller count this row as failed.
-                this.Engine.Ret.Code = 3;
+                // Code 3 stops the run; the row is counted as failed and the error reported here,
+                // as the caller has already passed its code checks.
+                this.Engine.Logic.FailCount++;
+                this.Engine.Ret.SetMessage(3, "数据写入时出错", ex);
             }
         }
 

@@ -65,17 +65,17 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader
         /// <returns></returns>
         private DataTable GetSqliteDataTable(string fileName,string sql)
         {
-            // The connection is closed only on success; if Open or Fill throws, it is left for the
-            // finalizer.
+            // The connection is closed also where Open or Fill throws.
             DataTable dt = new DataTable();
-            SQLiteConnection con = new SQLiteConnection(ConnectString(fileName));
-            con.Open();
-            SQLiteDataAdapter myCommand = new SQLiteDataAdapter(new SQLiteCommand(con)
-                                                               {
-                                                                   CommandText = sql
-                                                               });
-            myCommand.Fill(dt);
-            con.Close();
+            using (SQLiteConnection con = new SQLiteConnection(ConnectString(fileName)))
+            {
+                con.Open();
+                using (SQLiteDataAdapter myCommand = new SQLiteDataAdapter(new SQLiteCommand(con)
+                                                                   {
+                                                                       CommandText = sql
+                                                                   }))
+                    myCommand.Fill(dt);
+            }
             return dt;
         }
         #endregion
@@ -167,10 +167,10 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader
             //Excel的过滤条件
             ms_sql += GetFitlerSql();
 
-            if (isSumSale)
+            if (isSumSale && groupSql != "")
             {
-                // If grouping is on but every field is a quantity or Other, groupSql is empty and
-                // Substring(1, -1) throws.
+                // If grouping is on but every field is a quantity or Other, there is no group key
+                // and the sums are taken over all rows.
                 ms_sql += " GROUP BY " + groupSql.Substring(1, groupSql.Length - 1);
             }
             return ms_sql;
@@ -401,6 +401,7 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader
             // otherwise the cached mapping is reused.
             if (FieldsOBSet.Count == 0 || SalesRoomIDLast != Convert.ToInt32(Engine.Logic.Md.SalesRoomID))
             {
+                FieldsOBSet.Clear();
                 //获取第一行中所有字段的值
                 List<string> titleValue = CommonLib.StructuredDataFileParser.SELECTOR.ReaderSelector.SelectReader(Engine.Logic.Md.FileName).GetFieldList(0);
 

@@ -16,6 +16,8 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader
         {
             // Reuses the cached field set unless it is empty or the sales room has changed.
             if (FieldsOBSet.Count > 0 && SalesRoomIDLast == Convert.ToInt32(Engine.Logic.Md.SalesRoomID)) return;
+            // The previous sales room's fields are dropped before the new ones are read.
+            FieldsOBSet.Clear();
             DataTable dtFileType = Engine.Paramerter.GetParameter(2); ;
 
             if (dtFileType != null && dtFileType.Rows.Count > 0)
@@ -56,7 +58,7 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader
             else
             {
                 // When no file-type configuration is found, the message is set and FieldsOBSet
-                // stays as it was.
+                // stays empty.
                 Engine.Ret.SetMessage(4, "未找到字段配置！");
             }
         }
@@ -228,18 +230,18 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader
             RowIndex++;
             if (RowIndex == 10)
                 Engine.Logic.FileRecordProcessing(RowCountForData, RowIndex - HeaderLineCount);
-            // In the 2007 path only row 2, the first data row, is checked against the room and
-            // date. Later rows are not checked.
-            if (RowIndex == 2)//工作表，第一行为字段
+            // As in the 2003 path, every data row whose room or sale date differs from the current
+            // ones is skipped.
+            if (RowIndex >= 2)//工作表，第一行为字段
             {
                 //判断每行记录的销售室Excel中第一条记录的销售室和业务类型
                 if (row[1].ToString() != Engine.Logic.Md.SalesRoomID.ToString()) return true;
                 if (row[2].ToString() != Engine.Logic.Md.SaleDate.ToString()) return true;
                 //*****判断结束
             }
-            // This path tests column 1 for blank but takes the ID from column 0, while the 2003
-            // path uses column 0 for both.
-            if (RowIndex > HeaderLineCount && row[1].ToString() != "")
+            // A row is processed only when column 0, read as the error ID, is not blank, as in the
+            // 2003 path.
+            if (RowIndex > HeaderLineCount && row[0].ToString() != "")
             {
                 Engine.Logic.Md.CmdType = OBSystem2014.Core.Common.Public_C.ECmdEditType.Insert;
                 Engine.Logic.Md.intErrorID = GlbFuncIntf.GetIntByObj(row[0].ToString(), 0);

@@ -418,6 +418,7 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader
             // mapping is kept.
             if (FieldsOBSet.Count == 0 || SalesRoomIDLast != Convert.ToInt32(Engine.Logic.Md.SalesRoomID))
             {
+                FieldsOBSet.Clear();
                 //获取第一行中所有字段的值
                 List<string> titleValue = CommonLib.StructuredDataFileParser.SELECTOR.ReaderSelector.SelectReader(Engine.Logic.Md.FileName).GetFieldList(0);
 
