@@ -11,6 +11,7 @@ using OBModel;
 using PELTEZO._01DataTecDtp.SaleDataHandle;
 using PELTEZO._01DataTecDtp.SaleDataHandle.PreImport;
 using PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Core;
+using PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader;
 using Xunit;
 
 namespace PELTEZO.Tests
@@ -24,9 +25,15 @@ namespace PELTEZO.Tests
             public readonly List<string> Messages = new List<string>();
             public string Files = "", LastRecord = "";
             public bool StopAtFirstRecord;
+            public int FailAtRecord;
             public void Message(int salesroomid, string info) { Messages.Add(salesroomid + ":" + info); }
             public void FileProcessing(int salesroomid, int filecount, int fileindex) { Files += string.Format("{0}:{1}/{2} ", salesroomid, fileindex, filecount); }
-            public void FileRecordProcessing(int salesroomid, int rowcount, int rowindex) { LastRecord = string.Format("{0}:{1}/{2}", salesroomid, rowindex, rowcount); BLL_PreImport.IsTerminated |= StopAtFirstRecord; }
+            public void FileRecordProcessing(int salesroomid, int rowcount, int rowindex)
+            {
+                LastRecord = string.Format("{0}:{1}/{2}", salesroomid, rowindex, rowcount);
+                BLL_PreImport.IsTerminated |= StopAtFirstRecord;
+                if (rowindex == FailAtRecord) { FailAtRecord = 0; throw new IOException("进度窗口已关闭"); }
+            }
         }
 
         /// <summary>Sales room 7 of group 12; the group's files have a title row found by its names.</summary>
@@ -230,6 +237,54 @@ namespace PELTEZO.Tests
             Assert.Equal(1, bll.SuccCount);
             Assert.Equal("0", Rows("SELECT COUNT(*) FROM PreImport_Data"));
             Assert.Equal("7,0 | 8,0", Rows("SELECT SalesRoomID, StatusID FROM PreImport_Task ORDER BY SalesRoomID"));
+        }
+
+        [Fact]
+        public void AWeeklyFileWithoutATypeSuffixAndAFileWithoutTitleRowAreRead()
+        {
+            BLL_PreImport bll = Import(ESysDataType.周销数据, Text("12_202401_7_001.txt", "ISBN\t书名\t定价\t销量\t作者", "9787302123453\t三体\t23\t5\t刘慈欣"), new Ui());
+            Assert.Equal(new object[] { false, 1 }, new object[] { bll.Ret.IsError, bll.SuccCount });
+            Sql("UPDATE PreImport_FileSet SET HasTitle = 0");
+            bll = Import(ESysDataType.销售数据, Text("12_202401_7_001_W.csv", "9787020000001,活着,20,2,余华"), new Ui());
+            Assert.Equal(new object[] { false, 1 }, new object[] { bll.Ret.IsError, bll.SuccCount });
+            Assert.Equal("三体,5,刘慈欣,1 | 活着,2,余华,0", Rows("SELECT Title, SaleNum, Author, SysDataType FROM PreImport_Data ORDER BY ID"));
+        }
+
+        [Fact]
+        public void ARefusedRepeatImportKeepsTheErrorRowsOfTheFirst()
+        {
+            string file = Text("12_202401_7_001_W.txt", "ISBN\t书名\t定价\t销量\t作者", "9787302123453\t三体\t23\t5\t", "9787020000001\t\t20\t1\t");
+            Import(ESysDataType.销售数据, file, new Ui());
+            Assert.Equal(3, Import(ESysDataType.销售数据, file, new Ui()).Ret.Code);
+            Assert.Equal("书名为空[3]", Rows("SELECT Remark FROM OB_InputError"));
+        }
+
+        [Fact]
+        public void AnErrorWhileShowingProgressStopsTheRunAndNoLineIsReadTwice()
+        {
+            BLL_PreImport bll = Import(ESysDataType.销售数据, Text("12_202401_7_001_W.txt", "ISBN\t书名\t定价\t销量\t作者",
+                "9787302123453\t三体\t23\t5\t", "9787302123453\t活着\t20\t2\t", "9787302123453\t围城\t20\t1\t"), new Ui { FailAtRecord = 2 });
+            Assert.Equal(new object[] { true, "进度窗口已关闭" }, new object[] { bll.Ret.IsError, bll.Ret.Message });
+            Assert.Equal("三体 | 活着", Rows("SELECT Title FROM PreImport_Data ORDER BY ID"));
+        }
+
+        [Fact]
+        public void AUtf16TextFileIsKnownByItsByteOrderMark()
+        {
+            string file = Path.Combine(Dir, "u.txt");
+            File.WriteAllText(file, "书名\t定价\r\n", Encoding.Unicode);
+            Assert.Equal(Encoding.Unicode, EncodingType.GetType(file));
+        }
+
+        [Fact]
+        public void AnXlsxReImportSkipsEveryRowOfAnotherSalesRoom()
+        {
+            Import(ESysDataType.销售数据, Text("12_202401_7_001_W.txt", "ISBN\t书名\t定价\t销量\t作者", "9787302123453\t\t23\t2\t", "9787020000001\t\t20\t1\t"), new Ui());
+            string[] head = { "ErrorID", "SalesRoomID", "SaleDate", "文件", "原因", "ISBN", "书名", "定价", "销量", "作者", "库存" };
+            new BLL_PreImport().ImportError(202401, 7, Excel("err.xlsx", head, new[] { "1", "7", "202401", "", "", "9787302123453", "三体", "23", "2", "", "" },
+                new[] { "2", "8", "202401", "", "", "9787020000001", "他店", "20", "1", "", "" }), new Ui());
+            Assert.Equal("三体", Rows("SELECT Title FROM PreImport_Data"));
+            Assert.Equal("2", Rows("SELECT ErrorID FROM OB_InputError"));
         }
     }
 }

@@ -270,18 +270,19 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle
                 //预入库之前如果没有对应的站点任务信息，在此生成
                 InitSalesRoomGroupTable();
 
-                //初始化参数
-                initDataSourceParamerter(false);
-
                 //检查站点是否已预入库
                 CheckSalesRoomPreImported();
                 // Each check reports through Ret; any code above 0 ends the import before the
-                // engine runs or data is inserted.
+                // engine runs or data is inserted, and a refused repeat deletes nothing of the
+                // earlier run.
                 if (Ret.Code > 0)
                 {
                     BLL_GlbFunc.WriteLog("CheckSalesRoomPreImported:" + Ret.Message);
                     return;
                 }
+
+                //初始化参数
+                initDataSourceParamerter(false);
 
                 //检查文件名称
                 CheckPreImportFileName(filenames, ';');

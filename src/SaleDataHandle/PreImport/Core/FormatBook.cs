@@ -157,7 +157,7 @@ namespace PELTEZO.SaleDataHandle.PreImport.Core
                 }
             }
 
-            if (colObj != "")
+            if (colObj != "" && colObj != "串行列")
                 if (colObj.Length < 12 || colObj.Substring(3, 1) != "7" || colObj.Substring(3, 3) == "788" || colObj.Substring(3, 3) == "779" || colObj.Substring(3, 2) == "74")
                     colObj = "非书";
 
@@ -212,7 +212,7 @@ namespace PELTEZO.SaleDataHandle.PreImport.Core
                 {
                     if (tval[1] == '9' && tval[2] == '9')
                         this.MD.Price = (Convert.ToDouble(MD.Price.Substring(0, Pos + 3)) + 0.01).ToString();
-                    else if (tval[1] == '0' && tval[2] == '0')
+                    else if (tval[1] == '0' && tval.Substring(2).TrimEnd('0') == "")
                         this.MD.Price = this.MD.Price.Substring(0, Pos + 3);
                     else for (int i = 2; i < tval.Length; i++)
                         {

@@ -108,9 +108,9 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport
             if (mLogic.Md.IsImportErrorData)
                 return true;
             // The third number in the file name must be this store's ID or "0", e.g.
-            // "book_010_090000_201411_12" gives 090000. Files whose names do not match are
+            // "12_202401_7_001_W" or "12_202401_7_001" gives 7. Files whose names do not match are
             // skipped.
-            Regex regex = new Regex(@"\d+_\d{6}_(\d+)_\d{3}_", RegexOptions.Singleline);
+            Regex regex = new Regex(@"\d+_\d{6}_(\d+)_\d{3}", RegexOptions.Singleline);
             Match m = regex.Match(file);
             if (!m.Success)
             {
