@@ -579,6 +579,7 @@ namespace PELTEZO
                 detail.Headers.Clear();
             }
             detail.Dt_ExcelDetail.Columns.Clear();
+            ColIndex.Clear();
             for (uint i = 0, t = ws.Rows[0].Cells.MaxCol + 1; i < t; i++)
             {
                 if (ws.Rows[0].Cells[i].Value == null)
@@ -612,6 +613,7 @@ namespace PELTEZO
                     detail.UnDefineColCount++;
                 }
                 detail.Headers.Add(h);
+                ColIndex.Add(i);
                 // Columns are added in the same order as Headers. loadContent and RemoveSpaceCol
                 // rely on a column index meaning the same thing in both.
                 if (detail.Dt_ExcelDetail.Columns[h.Field_Cn] == null)
@@ -741,7 +743,7 @@ namespace PELTEZO
                 condstr = condstr.Replace("  ", " ");
             }
             //切割
-            string[] retarr = condstr.Replace("(", "").Replace(")", "").Split(" ".ToCharArray());
+            string[] retarr = condstr.Replace("(", "").Replace(")", "").Trim().Split(" ".ToCharArray());
             if (retarr.Length != 3)
                 return false;
             string operate = retarr[1].Trim();
@@ -896,7 +898,7 @@ namespace PELTEZO
                 }
                 if (field_en == "author")//著者或译者 在内部作者信息进行翻译  和 数据管理中的 作者库关联 以便提高作者著录准确性
                 {
-                    getAuthor(value, ref retobj);
+                    return getAuthor(value, ref retobj);
                 }
                 if (field_en == "cip")//CIP-CIP数据
                 {
@@ -991,6 +993,7 @@ namespace PELTEZO
         #region 实现读取并验证Excel
         //实现退回也写入数据
         private DataRow CurrentRow; //正在验证的行
+        private List<uint> ColIndex = new List<uint>(); //每列在表中的列号
         //加载内容
         private void loadContent(Worksheet ws, OBModel.MD_DataPreEnter.FileDetailInfo detail,
             delOnProcessing processing)
@@ -1006,7 +1009,7 @@ namespace PELTEZO
             for (uint row = ws.Rows.MaxRow, rowi = 1; rowi <= row; rowi++)
             {
                 if (ws.Rows[rowi] == null)
-                    break;
+                    continue;
                 DataRow dr = detail.Dt_ExcelDetail.NewRow();
                 CurrentRow = dr;
                 bool isdel = false;//是否 符合删除条件
@@ -1019,7 +1022,7 @@ namespace PELTEZO
                 // as an empty string.
                 for (uint cc = 0; cc < detail.Dt_ExcelDetail.Columns.Count; cc++)
                 {
-                    Cell cell = ws.Rows[rowi].Cells[cc];
+                    Cell cell = ws.Rows[rowi].Cells[ColIndex[(int)cc]];
                     string strValue = "";
                     if (cell != null && cell.Value != null)
                         strValue = cell.Value.ToString().Trim();
@@ -1071,7 +1074,7 @@ namespace PELTEZO
                     }
                     detail.Dt_ExcelDetail.Rows.Add(dr);
                 }
-                // Progress is reported for every sheet row, including dropped ones, using the
+                // Progress is reported for every sheet row there is, including dropped ones, using the
                 // sheet's last row number as the total.
                 if (processing != null)
                     processing(detail.FileName, (int)row, (int)rowi);

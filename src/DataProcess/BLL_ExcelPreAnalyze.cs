@@ -257,8 +257,12 @@ namespace PELTEZO.DataProcess
                 // Rows above HeaderRowIndex are skipped; output row 0 is always the header row.
                 if (rowIndex >= HeaderRowIndex)
                 {
-                    // The first missing row ends reading, so data after a gap is dropped.
-                    if (wks.Rows[rowIndex] == null) break;
+                    // A missing header row ends reading; a missing data row is skipped.
+                    if (wks.Rows[rowIndex] == null)
+                    {
+                        if (rowIndex == HeaderRowIndex) break;
+                        continue;
+                    }
                     //从首行数据确定列数
                     if (rowIndex == HeaderRowIndex) maxCol = wks.Rows[rowIndex].Cells.MaxCol;
 

@@ -151,6 +151,26 @@ namespace PELTEZO.Tests
         }
 
         [Fact]
+        public void BlankRowsBlankHeadersAndJoinedDeleteRulesKeepEachCellInItsColumn()
+        {
+            BLL_GlbFunc.ExecuteNonQuery("INSERT INTO PreEnter_DeleteCondition (SupId, DelCondition) VALUES (5, '([字数] 大于 90) 并且 ([页码] 大于 900)')");
+            string gap = Excel("5_20240105_9.xls", R("ISBN", "书名", "定价", "字数"), R("9787536692930", "三体", "23", "100"), R(),
+                R("9787100000001", "书", "10", "12"));
+            string blank = Excel("3_20240105_9.xls", R("ISBN", "  ", "书名", "定价"), R("9787536692930", "", "三体", "23"));
+
+            var d = Load(gap).filesDetail[gap];
+            var bll = Load(blank);
+            var b = new MD_DataPreEnter.FileDetailInfo(blank);
+            bll.LoadFromExcel(b, null);
+
+            Assert.Equal("三体|书", Cells(d.Dt_ExcelDetail, "书名"));
+            Assert.Equal(0, Assert.Single(d.FilterRows).RowIndex);
+            Assert.Empty(b.ErrRows);
+            Assert.Equal("三体", b.Dt_ExcelDetail.Rows[0]["书名"]);
+            Assert.Equal(23.0, b.Dt_ExcelDetail.Rows[0]["定价"]);
+        }
+
+        [Fact]
         public void PublicValueChecksGiveTheRightValues()
         {
             var bll = new BLL_DataPreEnter();
