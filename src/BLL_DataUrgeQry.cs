@@ -419,11 +419,11 @@ namespace PELTEZO
                 // InsertIntoFileInfo and ZipAndSubmitFile treat 0 as matching every package.
                 DicFileName_SalesRoomID.Add(fn, 0);
 
-                // For weekly data, QryFields is replaced for each file rather than merged, so only
-                // the last file's counts remain. Otherwise only distinct values are collected,
-                // each with a count of 0.
+                // For weekly data, each file's counts are added to QryFields. Otherwise only
+                // distinct values are collected, each with a count of 0.
                 if (MD.SysDataType == ESysDataType.周销数据)
-                    QryFields = r.GetSalesRoomCountList(fn, FieldName);
+                    foreach (KeyValuePair<string, int> qry in r.GetSalesRoomCountList(fn, FieldName))
+                        QryFields[qry.Key] = (QryFields.ContainsKey(qry.Key) ? QryFields[qry.Key] : 0) + qry.Value;
                 else
                 {
                     foreach (string fldName in r.GetSalesRoomList(fn, FieldName))
@@ -465,7 +465,7 @@ namespace PELTEZO
                 {
                     string[] param = GlbFuncIntf.RemoveTheSameStringInArray(dr["SalesRoomParameter"].ToString().Split(','));
                     foreach (string p in param)
-                        if (!string.IsNullOrEmpty(p) && qry.Key == p)
+                        if (!string.IsNullOrEmpty(p.Trim()) && qry.Key == p.Trim())
                             exists = true;
                     if (exists)
                         break;

@@ -206,20 +206,21 @@ namespace PELTEZO.Tests
         {
             Group();
             Sql(@"INSERT INTO PreImport_SalesRoom (SalesRoomID, SalesRoomGroupID, SalesRoomName) VALUES (14, 6, '北店');
-                INSERT INTO PreImport_DataFilter (SalesRoomID, TypeID, FieldName, SalesRoomParameter) VALUES (14, 2, 'shop', 'B');
+                INSERT INTO PreImport_DataFilter (SalesRoomID, TypeID, FieldName, SalesRoomParameter) VALUES (14, 2, 'shop', 'D, B');
                 INSERT INTO DataUrge_Plan (SalesRoomID, SaleDate, SysDataType) VALUES (13, 20240105, 1)");
-            string db = Path.Combine(Dir, "all.db");
-            using (SQLiteConnection conn = new SQLiteConnection("Data Source=" + db))
-            {
-                conn.Open();
-                new SQLiteCommand("CREATE TABLE sales (shop TEXT, ISBN TEXT); INSERT INTO sales VALUES ('A', '1'), ('A', '2'), ('B', '3'), ('C', '4')", conn).ExecuteNonQuery();
-            }
+            string db = Path.Combine(Dir, "all.db"), more = Path.Combine(Dir, "more.db");
+            foreach (string rows in new[] { db + "|('A', '1'), ('A', '2'), ('B', '3'), ('C', '4')", more + "|('A', '5'), ('B', '6'); CREATE INDEX i ON sales (shop)" }) // the index: files of one size are asked about
+                using (SQLiteConnection conn = new SQLiteConnection("Data Source=" + rows.Split('|')[0]))
+                {
+                    conn.Open();
+                    new SQLiteCommand("CREATE TABLE sales (shop TEXT, ISBN TEXT); INSERT INTO sales VALUES " + rows.Split('|')[1], conn).ExecuteNonQuery();
+                }
             List<string> asked = new List<string>(), redundant = null;
             BLL_DataUrgeQry bll = GroupSubmit("6", ESysDataType.周销数据);
             bll.RemoveRedundant = r => redundant = r;
-            // 14 is out of the plan; the user lets it join
-            Assert.True(bll.CheckSalesRoom("20240105", new List<string> { db }, (msg, detail, sure) => { asked.Add(msg); return true; }, false));
-            Assert.Equal(new[] { 2, 1 }, new[] { bll.SalesRoomID_Count[13], bll.SalesRoomID_Count[14] });
+            // 14 is out of the plan; the user lets it join; weekly counts add up over the files
+            Assert.True(bll.CheckSalesRoom("20240105", new List<string> { db, more }, (msg, detail, sure) => { asked.Add(msg); return true; }, false));
+            Assert.Equal(new[] { 3, 2 }, new[] { bll.SalesRoomID_Count[13], bll.SalesRoomID_Count[14] });
             Assert.Equal(new List<string> { "shop=C" }, redundant);
             Assert.Equal(2, asked.Count);
             Assert.Equal("1", Cell("SELECT COUNT(*) FROM DataUrge_Plan WHERE SalesRoomID = 14 AND SaleDate = 20240105 AND SysDataType = 1"));
