@@ -409,10 +409,10 @@ namespace PELTEZO
             {
                 try
                 {
-                    // The task is closed when the limit is reached or at the last row. The
+                    // An open task is closed when the limit is reached or at the last row. The
                     // last-row check relies on the readers numbering rows so the final one equals
                     // rowcount. If that update fails, its error is logged against row 1.
-                    if (Rindex == NewTaskMaxNum || rowindex == rowcount)
+                    if (IsNewTask && (Rindex == NewTaskMaxNum || rowindex == rowcount))
                     {
                         new DAL_LoadDataFromFile().Load2NewTask_U(mLoadDatafromFile.sysId, Rindex, Rindex, 0, 0);
                         Rindex = 0;

@@ -69,7 +69,7 @@ namespace PELTEZO
                     // the header-to-field mapping would be ambiguous.
                     for (int j = 0; j < i; j++)
                     {
-                        if (rowdata[j] != null && (rowdata[j].ToString() == rowdata[i].ToString()))
+                        if (rowdata[j] != null && rowdata[i] != null && (rowdata[j].ToString() == rowdata[i].ToString()))
                         {
                             throw new Exception("有重复的列【" + rowdata[j].ToString() + "】");
                         }

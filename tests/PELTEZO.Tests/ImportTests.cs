@@ -178,12 +178,23 @@ namespace PELTEZO.Tests
                 new object[] { 1.0, "三体", 320.0, "美国", "刘慈欣著", "20240105", "x" },
                 new object[] { 2.0, "新丛书", "200", "日本", "张三著", 45292.0, "y" },
                 new object[] { 99.0, "无此书", "1", "", "", "", "" });
-            Assert.Equal("BookId,丛书名,页数,国别,作者,出版日期,-:3 1=1 2=1 3=2", Load(new BLL_LoadDataFromFile { MD = { supId = 4 } }, file, log));
+            BLL_LoadDataFromFile bll = new BLL_LoadDataFromFile { MD = { supId = 4 } };
+            Assert.Equal("BookId,丛书名,页数,国别,作者,出版日期,-:3 1=1 2=1 3=2", Load(bll, file, log));
             Assert.Equal(new[] { "3未找到BookId值" }, log);
             Assert.Equal("1,,320页,美国,2,刘慈欣著,202401,0 | 2,旧丛书,200页,日本,,张三著,202401,0",
                 Rows("SELECT BookID, SeriesTitle, Pages, Country, CountryID, OriAuthor, PublishDate, AuthorRoleFlag FROM OB_BookInfo ORDER BY BookID"));
             Assert.Equal("4,2,2", Rows("SELECT SupID, BookNum, UpdateNum FROM LoadData_Task"));
             Assert.Equal("1,1 | 1,2", Rows("SELECT sysId, BookID FROM LoadData_TaskBook ORDER BY BookID"));
+
+            // a blank header cell is a column not imported; a run that stores no row leaves the last task as it was
+            HSSFWorkbook book = new HSSFWorkbook();
+            IRow head = book.CreateSheet("s").CreateRow(0), row = book.GetSheetAt(0).CreateRow(1);
+            head.CreateCell(0).SetCellValue("BookId"); head.CreateCell(1); head.CreateCell(2).SetCellValue("页数");
+            row.CreateCell(0).SetCellValue(99.0); row.CreateCell(2).SetCellValue("1");
+            using (FileStream fs = File.Create(file))
+                book.Write(fs);
+            Assert.Equal("BookId,-,页数:1 1=2", Load(bll, file, log));
+            Assert.Equal("4,2,2", Rows("SELECT SupID, BookNum, UpdateNum FROM LoadData_Task"));
         }
 
         [Fact]
