@@ -27,6 +27,7 @@ namespace PELTEZO
 
             // Sales data and on-sale data are kept under different FTP directories.
             string fnPath = MD.SysDataType == ESysDataType.销售数据 ? BLL_GlbVar.Glb_FileDir_Ftp : BLL_GlbVar.Glb_FileDirOnSale_Ftp;
+            bool ok = true;
             foreach (DataRow dr in dt.Rows)
             {
                 // Rows with SalesRoomID "0" are shared files and are downloaded for every package.
@@ -57,12 +58,14 @@ namespace PELTEZO
                             FtpFileName = BLL_GlbVar.Glb_TempFileDir + "\\" + Path.GetFileNameWithoutExtension(zipName);
                             System.IO.File.Copy(FtpFileName, tgtfn, true);
                         }
+                        else ok = false;
                     }
+                    else ok = false;
                     BLL_GlbFunc.ClearTempDirectory();
                 }
             }
-            // Always returns true, even when no file was found or a download failed.
-            return true;
+            // False when a file was found neither plain nor zipped, or its zip failed.
+            return ok;
         }
 
         /// <summary>
