@@ -19,9 +19,8 @@ namespace PELTEZO
         {
             return DAL_DataStatistics.GetOtherDataTable(tn, parms);
         }
-        public override DataTable GetDataTable(MD_DataStatistics obj)
+        public override DataTable GetDataTable(MD_DataStatistics mdt)
         {
-            MD_DataStatistics mdt = ((MD_DataStatistics)obj);
             if (mdt.taskID == 0)//按日期查询
             {
                 if (!mdt.submitTimeChk)
@@ -39,7 +38,7 @@ namespace PELTEZO
                     }
                 }
             }
-            return base.GetDataTable(obj);
+            return base.GetDataTable(mdt);
         }
     }
 }
