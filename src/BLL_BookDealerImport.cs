@@ -45,8 +45,8 @@ namespace PELTEZO
                     {
                         for (uint col = 0; col <= ws.Rows[row].Cells.MaxCol; col++)
                         {
-                            string sf = ExcelWrapper.GetWorksheetRowCellString(ws, row, col);
-                            if (!dictFields.ContainsKey(sf)) dictFields.Add(sf, col);
+                            string fieldName = ExcelWrapper.GetWorksheetRowCellString(ws, row, col);
+                            if (!dictFields.ContainsKey(fieldName)) dictFields.Add(fieldName, col);
                         }
                     }
                     else
