@@ -30,7 +30,7 @@ namespace PELTEZO
         /// </summary>
         public bool BookIDIsRight(string BookID)
         {
-            this.MD.BookID = BookID.ToString();
+            this.MD.BookID = BookID;
             MD.CmdType = 1;
             return Scalar() != null;
         }

@@ -31,9 +31,9 @@ namespace PELTEZO
 
 				// With a special date the check is whether any matching cover rows exist;
 				// otherwise it checks that two counts are equal.
-				int iRet = Convert.ToInt32(this.GetDataTable().Rows[0]["Cnt"]);
+				int coverRowCount = Convert.ToInt32(this.GetDataTable().Rows[0]["Cnt"]);
 				
-				if (iRet == 0)
+				if (coverRowCount == 0)
 				{
 					return false;
 				}
@@ -42,11 +42,11 @@ namespace PELTEZO
 			{
 				MD.CmdType = 2;
 
-				string iRet = this.GetDataTable().Rows[0]["Cnt"].ToString();
+				string saleDateCount = this.GetDataTable().Rows[0]["Cnt"].ToString();
 
 				MD.CmdType = 3;
 
-				if (this.GetDataTable().Rows[0]["Cnt"].ToString() != iRet)
+				if (this.GetDataTable().Rows[0]["Cnt"].ToString() != saleDateCount)
 				{
 					return false;
 				}

@@ -32,15 +32,15 @@ namespace PELTEZO
 
 			MD.CmdType = 2;
 
-			string iRet1 = this.GetDataTable().Rows[0]["Cnt"].ToString();
+			string expectedMarkCount = this.GetDataTable().Rows[0]["Cnt"].ToString();
 
 			MD.CmdType = 3;
 
-			string iRet2 = this.GetDataTable().Rows[0]["Cnt"].ToString();
+			string presentMarkCount = this.GetDataTable().Rows[0]["Cnt"].ToString();
 
 			// The result is true when the two counts differ, meaning some expected mark field is
 			// absent.
-			if (iRet1 != iRet2)
+			if (expectedMarkCount != presentMarkCount)
 			{
 				return true;
 			}

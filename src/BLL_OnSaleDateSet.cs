@@ -13,10 +13,10 @@ namespace PELTEZO
         /// <summary>
         /// CmdType is not set here, so the query runs with whatever CmdType was last left on MD.
         /// </summary>
-        public DataTable GetOnSaleDateInfo(string strMonth, int strWeek)
+        public DataTable GetOnSaleDateInfo(string strMonth, int week)
         {
             MD.Month = strMonth;
-            MD.Week = strWeek;
+            MD.Week = week;
             return GetDataTable();
         }
 
@@ -84,14 +84,14 @@ namespace PELTEZO
             else
             {
                 MD.CmdType = 5;
-                object obj = Scalar();
-                if (obj != null)
+                object monthDateValue = Scalar();
+                if (monthDateValue != null)
                 {
-                    int v = Convert.ToInt32(obj);
-                    if (v > saledate)
+                    int monthDate = Convert.ToInt32(monthDateValue);
+                    if (monthDate > saledate)
                     {
-                        MD.SaleDateBegin = v;
-                        MD.SaleDateEnd = v;
+                        MD.SaleDateBegin = monthDate;
+                        MD.SaleDateEnd = monthDate;
                         MD.CmdType = 3;
                         if (Scalar() != null)
                         {
