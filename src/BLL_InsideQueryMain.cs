@@ -34,13 +34,13 @@ namespace PELTEZO
 		/// <summary>
 		/// 获取去重行数
 		/// </summary>
-		/// <param name="strCol1">要去重的字段</param>
+		/// <param name="strCols">要去重的字段</param>
 		/// <param name="strFromTableName">表名</param>
 		/// <returns></returns>
-		public DataTable GetDataTableRowsCount(string strCol1, string strFromTableName)
+		public DataTable GetDataTableRowsCount(string strCols, string strFromTableName)
 		{
 			// Column lists arrive with a trailing comma, e.g. "A,B," becomes "A,B".
-			MD.strCol = strCol1.TrimEnd(',');
+			MD.strCol = strCols.TrimEnd(',');
 			MD.TableName = strFromTableName;
 
 			MD.CmdType = 3;
@@ -174,7 +174,7 @@ namespace PELTEZO
 			string strIntoTableName, bool blRowSum)
 		{
 			string strColSql = "";
-			string str;
+			string restFields;
 			string strCols = strCol.TrimEnd(',');
 			string strRows = strRow.TrimEnd(',');
 			
@@ -189,55 +189,55 @@ namespace PELTEZO
 				string strValue = dt.Rows[i][strCols].ToString();
 				string strLiteral = strValue.Replace("'", "''");
 				string strAlias = EscapeIdent(strValue);
-                str = strSum;
+                restFields = strSum;
                 // Walks a comma list of fields; the part after the last comma is handled by the
                 // check below, so a trailing comma adds nothing.
-                for (; str.IndexOf(",") > -1; str = str.Substring(str.IndexOf(",") + 1, str.Length - (str.IndexOf(",") + 1)))
+                for (; restFields.IndexOf(",") > -1; restFields = restFields.Substring(restFields.IndexOf(",") + 1, restFields.Length - (restFields.IndexOf(",") + 1)))
 				{
-					string strTemp = EscapeIdent(str.Substring(0, str.IndexOf(",")));
+					string field = EscapeIdent(restFields.Substring(0, restFields.IndexOf(",")));
 					// Values are compared as quoted literals, so single quotes are doubled.
-					strColSql = strColSql + ",SUM(CASE [" + strColsId + "] WHEN '" + strLiteral + "' THEN [" + strTemp + "] ELSE 0 END) AS [" + strAlias + "|" + strTemp + "]";
+					strColSql = strColSql + ",SUM(CASE [" + strColsId + "] WHEN '" + strLiteral + "' THEN [" + field + "] ELSE 0 END) AS [" + strAlias + "|" + field + "]";
 				}
-				if (!string.IsNullOrEmpty(str))
+				if (!string.IsNullOrEmpty(restFields))
 				{
-					strColSql = strColSql + ",SUM(CASE [" + strColsId + "] WHEN '" + strLiteral + "' THEN [" + EscapeIdent(str) + "] ELSE 0 END) AS [" + strAlias + "|" + EscapeIdent(str) + "]";
+					strColSql = strColSql + ",SUM(CASE [" + strColsId + "] WHEN '" + strLiteral + "' THEN [" + EscapeIdent(restFields) + "] ELSE 0 END) AS [" + strAlias + "|" + EscapeIdent(restFields) + "]";
 				}
-				str = strCount;
-                for (; str.IndexOf(",") > -1; str = str.Substring(str.IndexOf(",") + 1, str.Length - (str.IndexOf(",") + 1)))
+				restFields = strCount;
+                for (; restFields.IndexOf(",") > -1; restFields = restFields.Substring(restFields.IndexOf(",") + 1, restFields.Length - (restFields.IndexOf(",") + 1)))
 				{
-					string strTemp = EscapeIdent(str.Substring(0, str.IndexOf(",")));
-					strColSql = strColSql + ",COUNT(DISTINCT CASE [" + strColsId + "] WHEN '" + strLiteral +  "' THEN [" + strTemp + "] END) AS [" + strAlias + "|" + strTemp + "]";
+					string field = EscapeIdent(restFields.Substring(0, restFields.IndexOf(",")));
+					strColSql = strColSql + ",COUNT(DISTINCT CASE [" + strColsId + "] WHEN '" + strLiteral +  "' THEN [" + field + "] END) AS [" + strAlias + "|" + field + "]";
 				}
-				if (!string.IsNullOrEmpty(str))
+				if (!string.IsNullOrEmpty(restFields))
 				{
-					strColSql = strColSql + ",COUNT(DISTINCT CASE [" + strColsId + "] WHEN '" + strLiteral + "' THEN [" + EscapeIdent(str) + "] END) AS [" + strAlias + "|" + EscapeIdent(str) + "]";
+					strColSql = strColSql + ",COUNT(DISTINCT CASE [" + strColsId + "] WHEN '" + strLiteral + "' THEN [" + EscapeIdent(restFields) + "] END) AS [" + strAlias + "|" + EscapeIdent(restFields) + "]";
 				}
 			}
 
 			string strRowSql = "";
 			if (blRowSum)
 			{
-				str = strSum;
-                for (; str.IndexOf(",") > -1; str = str.Substring(str.IndexOf(",") + 1, str.Length - (str.IndexOf(",") + 1)))
+				restFields = strSum;
+                for (; restFields.IndexOf(",") > -1; restFields = restFields.Substring(restFields.IndexOf(",") + 1, restFields.Length - (restFields.IndexOf(",") + 1)))
 				{
-					string strTemp = EscapeIdent(str.Substring(0, str.IndexOf(",")));
+					string field = EscapeIdent(restFields.Substring(0, restFields.IndexOf(",")));
 					// Total aliases differ between the comma-loop items ("合计|求和_x") and the last
 					// item ("求和_x"); callers that read these names depend on both forms.
-					strRowSql = strRowSql + ",SUM([" + strTemp + "]) AS [合计|求和_" + strTemp + "]";
+					strRowSql = strRowSql + ",SUM([" + field + "]) AS [合计|求和_" + field + "]";
 				}
-				if (!string.IsNullOrEmpty(str))
+				if (!string.IsNullOrEmpty(restFields))
 				{
-					strRowSql = strRowSql + ",SUM([" + EscapeIdent(str) + "]) AS [求和_" + EscapeIdent(str) + "]";
+					strRowSql = strRowSql + ",SUM([" + EscapeIdent(restFields) + "]) AS [求和_" + EscapeIdent(restFields) + "]";
 				}
-				str = strCount;
-                for (; str.IndexOf(",") > -1; str = str.Substring(str.IndexOf(",") + 1, str.Length - (str.IndexOf(",") + 1)))
+				restFields = strCount;
+                for (; restFields.IndexOf(",") > -1; restFields = restFields.Substring(restFields.IndexOf(",") + 1, restFields.Length - (restFields.IndexOf(",") + 1)))
 				{
-					string strTemp = EscapeIdent(str.Substring(0, str.IndexOf(",")));
-					strRowSql = strRowSql + ",COUNT(DISTINCT [" + strTemp + "]) AS [合计|计数_" + strTemp + "]";
+					string field = EscapeIdent(restFields.Substring(0, restFields.IndexOf(",")));
+					strRowSql = strRowSql + ",COUNT(DISTINCT [" + field + "]) AS [合计|计数_" + field + "]";
 				}
-				if (!string.IsNullOrEmpty(str))
+				if (!string.IsNullOrEmpty(restFields))
 				{
-					strRowSql = strRowSql + ",COUNT(DISTINCT [" + EscapeIdent(str) + "]) AS [计数_" + EscapeIdent(str) + "]";
+					strRowSql = strRowSql + ",COUNT(DISTINCT [" + EscapeIdent(restFields) + "]) AS [计数_" + EscapeIdent(restFields) + "]";
 				}
 			}
 			// Grouping by the row fields gives one output row per row-key combination.

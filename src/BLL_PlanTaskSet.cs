@@ -29,23 +29,23 @@ namespace PELTEZO
         public int InsDelaySalesRoomPlan(string saledate, string salesRoomInfo)
         {
             MD.saleDate = saledate;
-            string[] sr = salesRoomInfo.Split(',');
-            string srs = "";
-            for (int i = 0; i < sr.Count(); i++)
+            string[] rooms = salesRoomInfo.Split(',');
+            string roomIds = "";
+            for (int i = 0; i < rooms.Count(); i++)
             {
                 // Entries such as "12_name" keep only the part before the first underscore. An
                 // entry that starts with '_' has IndexOf 0 and is kept whole.
-                if (sr[i].IndexOf('_') > 0)
+                if (rooms[i].IndexOf('_') > 0)
                 {
-                    srs += sr[i].Substring(0, sr[i].IndexOf('_')) + ",";
+                    roomIds += rooms[i].Substring(0, rooms[i].IndexOf('_')) + ",";
                 }
                 else
                 {
-                    srs += sr[i] + ",";
+                    roomIds += rooms[i] + ",";
                 }
             }
             // Example: "12_A,15,7_B" becomes "12,15,7".
-            MD.delaySalesRoomID = srs.TrimEnd(new char[] { ',' });
+            MD.delaySalesRoomID = roomIds.TrimEnd(new char[] { ',' });
             MD.CmdType = 3;
             return Insert();
         }

@@ -86,21 +86,21 @@ namespace PELTEZO.BookQry
                     Enumerator.Reset();
                     while (Enumerator.MoveNext())
                     {
-                        // An entry without '!' makes list[1] throw.
-                        string[] list = Enumerator.Current.ToString().Split('!');
-                        if (column.ColumnName.Equals(list[1]))
+                        // An entry without '!' makes modeAndColumn[1] throw.
+                        string[] modeAndColumn = Enumerator.Current.ToString().Split('!');
+                        if (column.ColumnName.Equals(modeAndColumn[1]))
                         {
                             // Sized to hold the text in one chunk: Mono copies the native result back
                             // wrongly into a StringBuilder of several chunks.
-                            StringBuilder temp = new StringBuilder(row[column].ToString().Length);
+                            StringBuilder cellText = new StringBuilder(row[column].ToString().Length);
                             // A DBNull value appends as an empty string, so that cell becomes "".
-                            temp.Append(row[column]);
-                            if (list[0].Equals("1"))
-                                ReplaceInValidChar(temp, false, Convert.ToChar(1));
-                            else if (list[0].Equals("2"))
-                                ReplaceInValidChar(temp, true, Convert.ToChar(1));
-                            row[column] = temp.ToString().Replace(Convert.ToChar(1).ToString(), "<<<---->>>");
-                            temp = null;
+                            cellText.Append(row[column]);
+                            if (modeAndColumn[0].Equals("1"))
+                                ReplaceInValidChar(cellText, false, Convert.ToChar(1));
+                            else if (modeAndColumn[0].Equals("2"))
+                                ReplaceInValidChar(cellText, true, Convert.ToChar(1));
+                            row[column] = cellText.ToString().Replace(Convert.ToChar(1).ToString(), "<<<---->>>");
+                            cellText = null;
                         }
                     }
                 }
