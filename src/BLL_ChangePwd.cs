@@ -10,7 +10,6 @@ namespace PELTEZO
         /// </summary>
         public override int UpDate(MD_ChangePwd t)
         {
-            MD_ChangePwd md = t;
             if (t.oldPwd != BLL_GlbFunc.UserInfo.userPwd)
             {
                 BLL_GlbFunc.SetError("旧密码错误！");
@@ -19,8 +18,7 @@ namespace PELTEZO
             {
                 BLL_GlbFunc.SetError("新密码与确认密码不一致！");
             }
-            // base.UpDate is reached on every path, whatever SetError did above.
-            return base.UpDate(md);
+            return base.UpDate(t);
         }
     }
 }

@@ -71,30 +71,30 @@ namespace PELTEZO
 
         public static bool CheckCredentialValid(string serverip)
         {
-            IntPtr zero = IntPtr.Zero;
-            bool flag = false;
+            IntPtr credential = IntPtr.Zero;
+            bool valid = false;
             if (serverip == "")
             {
                 return false;
             }
             try
             {
-                flag = CommonApi.Net.CredentialsManager.WReadCred(serverip, CRED_TYPE.CRED_TYPE_DOMAIN_PASSWORD, 1, out zero);
+                valid = CommonApi.Net.CredentialsManager.WReadCred(serverip, CRED_TYPE.CRED_TYPE_DOMAIN_PASSWORD, 1, out credential);
             }
             catch
             {
-                flag = false;
+                valid = false;
             }
-            if (flag)
+            if (valid)
             {
                 try
                 {
                     Directory.GetDirectories("\\\\" + serverip);
-                    return flag;
+                    return valid;
                 }
                 catch
                 {
-                    flag = false;
+                    valid = false;
                     try
                     {
                         CommonApi.Net.CredentialsManager.DeleteCred(serverip, CRED_TYPE.CRED_TYPE_DOMAIN_PASSWORD, 1);
@@ -102,10 +102,10 @@ namespace PELTEZO
                     catch
                     {
                     }
-                    return flag;
+                    return valid;
                 }
             }
-            return flag;
+            return valid;
         }
 
         private static string Connstr(string datasource, string userid, string pwd, string database)
@@ -155,26 +155,26 @@ namespace PELTEZO
 
         public static string GetBookDate(string dtstr)
         {
-            DateTime time = Convert.ToDateTime(dtstr);
-            DateTime time2 = new DateTime(time.Year, 1, 1);
-            int dayOfYear = time.DayOfYear;
-            int num2 = (int)time2.DayOfWeek;
+            DateTime date = Convert.ToDateTime(dtstr);
+            DateTime newYearsDay = new DateTime(date.Year, 1, 1);
+            int dayOfYear = date.DayOfYear;
+            int num2 = (int)newYearsDay.DayOfWeek;
             num2 = (num2 == 0) ? 7 : num2;
-            DateTime time3;
-            DateTime time4;
-            getCurrYearFirstWeek(time.Year, out time3, out time4);
-            if ((time >= time3) && (time <= time4))
+            DateTime firstWeekStart;
+            DateTime firstWeekEnd;
+            getCurrYearFirstWeek(date.Year, out firstWeekStart, out firstWeekEnd);
+            if ((date >= firstWeekStart) && (date <= firstWeekEnd))
             {
-                return (time.Year.ToString() + "01");
+                return (date.Year.ToString() + "01");
             }
-            getCurrYearFirstWeek(time.Year + 1, out time3, out time4);
-            if ((time >= time3) && (time <= time4))
+            getCurrYearFirstWeek(date.Year + 1, out firstWeekStart, out firstWeekEnd);
+            if ((date >= firstWeekStart) && (date <= firstWeekEnd))
             {
-                return ((time.Year + 1).ToString() + "01");
+                return ((date.Year + 1).ToString() + "01");
             }
             num2 = (num2 == 1) ? 7 : (7 - (num2 - 1));
-            int num3 = ((dayOfYear - num2) - 1) / 7;
-            return (time.Year.ToString() + (num3 + 2).ToString("D2"));
+            int weeksAfterFirst = ((dayOfYear - num2) - 1) / 7;
+            return (date.Year.ToString() + (weeksAfterFirst + 2).ToString("D2"));
         }
 
         public static string Chr(byte asciicode)
@@ -189,30 +189,30 @@ namespace PELTEZO
 
         private static string[] getCondition(int len)
         {
-            string[] strArray = new string[len];
+            string[] conditions = new string[len];
             for (int i = 0; i < len; i++)
             {
-                strArray[i] = "";
+                conditions[i] = "";
             }
-            return strArray;
+            return conditions;
         }
 
         private static void getCurrYearFirstWeek(int year, out DateTime fofweek, out DateTime lofweek)
         {
-            DateTime time = new DateTime(year, 1, 1);
-            int num = (int)time.DayOfWeek;
-            if (num == 0)
+            DateTime newYearsDay = new DateTime(year, 1, 1);
+            int weekDay = (int)newYearsDay.DayOfWeek;
+            if (weekDay == 0)
             {
-                num = 7;
+                weekDay = 7;
             }
-            if (num == 1)
+            if (weekDay == 1)
             {
-                fofweek = time;
+                fofweek = newYearsDay;
                 lofweek = fofweek.AddDays(6.0);
             }
             else
             {
-                fofweek = time.AddDays((double)-(num - 1));
+                fofweek = newYearsDay.AddDays(-(weekDay - 1));
                 lofweek = fofweek.AddDays(6.0);
             }
         }
@@ -274,9 +274,9 @@ namespace PELTEZO
             IfPubKey = Convert.ToBoolean(Convert.ToInt32(CommonLib.GlbFuncIntf.ReadCfgAsObj("IfPubKey")));
             datasource = CommonLib.GlbFuncIntf.ReadCfgAsString("DataSource");
             dbname = DAL_GlbVar.MainDbName;
-            string str = DAL_GlbFunc.InitDBs(datasource);
+            string error = DAL_GlbFunc.InitDBs(datasource);
             InitSystemConfig();  // 必须设置在InitDB之后，与Ftp送修配置有关
-            return str;
+            return error;
         }
 
         public static string InitMainDB()
@@ -512,12 +512,12 @@ namespace PELTEZO
             }
             if (CommonApi.Net.NetApi.NetAddConntection(param.RemoteDir, param.LocalDriver, param.LoginName, param.LoginPwd) != 0)
             {
-                uint num = CommonApi.Net.NetApi.NetAddConntection(param.RemoteDir, param.LocalDriver, param.LoginName, param.LoginPwd);
-                if (num != 0)
+                uint errorCode = CommonApi.Net.NetApi.NetAddConntection(param.RemoteDir, param.LocalDriver, param.LoginName, param.LoginPwd);
+                if (errorCode != 0)
                 {
-                    BLL_GlbVar.LogInfo("[" + num.ToString() + "]" + param.ToString());
+                    BLL_GlbVar.LogInfo("[" + errorCode.ToString() + "]" + param.ToString());
                 }
-                return ((num == 0) || (num == 0x4c3));
+                return ((errorCode == 0) || (errorCode == 0x4c3));
             }
             return true;
         }
@@ -555,21 +555,21 @@ namespace PELTEZO
             string filter = getFilter(ftype, splitchr);
             filter = string.Format(@"\b{0}{1}\b", filter, string.IsNullOrEmpty(ext) ? "" : ("(" + ext + ")"));
             Dictionary<string, string> dictionary = new Dictionary<string, string>();
-            foreach (string str2 in Directory.GetFiles(dir))
+            foreach (string file in Directory.GetFiles(dir))
             {
                 try
                 {
                     if (ftype == SFType.AllFile)
                     {
-                        dictionary.Add(Path.GetFileNameWithoutExtension(str2), Path.GetExtension(str2));
+                        dictionary.Add(Path.GetFileNameWithoutExtension(file), Path.GetExtension(file));
                     }
                     else
                     {
-                        string input = Path.GetFileName(str2);
+                        string input = Path.GetFileName(file);
                         Match mth = Regex.Match(input, filter, RegexOptions.IgnoreCase);
                         if (mth != null && mth.Value == input)
                         {
-                            dictionary.Add(Path.GetFileNameWithoutExtension(str2), Path.GetExtension(str2));
+                            dictionary.Add(Path.GetFileNameWithoutExtension(file), Path.GetExtension(file));
                         }
                     }
                     continue;
@@ -591,19 +591,19 @@ namespace PELTEZO
             string filter = getFilter(ftype, splitchr);
             filter = string.Format(@"\b{0}{1}\b", filter, string.IsNullOrEmpty(ext) ? "" : ("(" + ext + ")"));
             List<string> list = new List<string>();
-            foreach (string str2 in Directory.GetFiles(dir))
+            foreach (string file in Directory.GetFiles(dir))
             {
                 if (ftype == SFType.AllFile)
                 {
-                    list.Add(str2);
+                    list.Add(file);
                 }
                 else
                 {
-                    string input = Path.GetFileName(str2);
+                    string input = Path.GetFileName(file);
                     Match match = Regex.Match(input, filter, RegexOptions.IgnoreCase);
                     if (((match != null) && (match.Value == input)))
                     {
-                        list.Add(str2);
+                        list.Add(file);
                     }
                 }
             }
