@@ -73,7 +73,7 @@ namespace PELTEZO
 
         private bool CreateFolder()
         {
-            bool flag = false;
+            bool success = false;
             try
             {
                 string json = JsonConvert.SerializeObject(this.MD);
@@ -81,16 +81,16 @@ namespace PELTEZO
                 dynamic result = JsonConvert.DeserializeObject(HttpHelper.HttpApi(FtpUrl + "/CreateFolder/", json, "post"));
 
                 if (result.Code == 1)
-                    flag = true;
+                    success = true;
                 else
-                    flag = false;
+                    success = false;
             }
             catch
             {
-                flag = false;
+                success = false;
             }
 
-            return flag;
+            return success;
         }
 
         /// <summary>
@@ -100,7 +100,7 @@ namespace PELTEZO
         /// <returns></returns>
         private bool IsHadUser(MD_CreateFTPAccount fTPAccount)
         {
-            bool flag = false;
+            bool exists = false;
             // The helper is created before the file is read and disposed afterwards, so the config
             // path can be reached with the folder credentials.
             using (var directory = new DirectoryHelper(ServUPath, FtpFolderUserName, FtpFolderUserPass))
@@ -111,10 +111,10 @@ namespace PELTEZO
                     // A user is treated as present when its section has a non-empty HomeDir value.
                     // A missing file means not present.
                     string homeDir = IniHelper.ReadIniData(string.Format("USER={0}|1", fTPAccount.FtpAccount), "HomeDir", null, path);
-                    flag = !string.IsNullOrEmpty(homeDir);
+                    exists = !string.IsNullOrEmpty(homeDir);
                 }
             }
-            return flag;
+            return exists;
         }
 
         /// <summary>
@@ -123,19 +123,19 @@ namespace PELTEZO
         /// <returns></returns>
         private bool WriteIniInfo()
         {
-            bool flag = false;
+            bool success = false;
             try
             {
                 string json = JsonConvert.SerializeObject(this.MD);
                 dynamic result = JsonConvert.DeserializeObject(HttpHelper.HttpApi(FtpUrl + "/WriteIniInfo/", json, "post"));
 
-                if (result.Code == 1) { flag = true; }
+                if (result.Code == 1) { success = true; }
             }
             catch
             {
-                flag = false;
+                success = false;
             }
-            return flag;
+            return success;
         }
 
         /// <summary>
@@ -156,7 +156,7 @@ namespace PELTEZO
         /// <returns></returns>
         public string ReadSingleSection(MD_CreateFTPAccount fTPAccount)
         {
-            string str = "";
+            string entries = "";
             List<string> list = new List<string>();
             using (var directory = new DirectoryHelper(ServUPath, FtpFolderUserName, FtpFolderUserPass))
             {
@@ -165,14 +165,14 @@ namespace PELTEZO
                 {
                     list = IniHelper.ReadSingleSection("Domain1", path);
                 }
-                foreach (string str2 in list)
+                foreach (string entry in list)
                 {
                     // Every entry is followed by a comma, including the last one, and an empty
                     // section gives an empty string.
-                    str = str + str2 + ",";
+                    entries = entries + entry + ",";
                 }
             }
-            return str;
+            return entries;
         }
 
         /// <summary>
@@ -181,7 +181,7 @@ namespace PELTEZO
         /// <returns></returns>
         public string GetNextUserNum()
         {
-            string str = "";
+            string nextNum = "";
             List<string> list = new List<string>();
             using (var directory = new DirectoryHelper(ServUPath, FtpFolderUserName, FtpFolderUserPass))
             {
@@ -191,27 +191,27 @@ namespace PELTEZO
                     list = IniHelper.ReadSingleSection("Domain1", path);
                 }
                 string strUser = "User";
-                int num = 0;
-                foreach (string str2 in list)
+                int maxNum = 0;
+                foreach (string key in list)
                 {
                     // Contains matches "User" anywhere in the key, but the key must still parse
                     // once it is removed.
-                    if (str2.Contains(strUser))
+                    if (key.Contains(strUser))
                     {
-                        int num2;
+                        int userNum;
                         // Only keys whose text after removing "User" parses as an integer count;
                         // for example, keys User3 and User10 give 11. If the file is missing or
                         // has no such keys, the result is "1".
-                        if (!int.TryParse(str2.Replace(strUser, ""), out num2)) { continue; }
-                        if (num2 > num)
+                        if (!int.TryParse(key.Replace(strUser, ""), out userNum)) { continue; }
+                        if (userNum > maxNum)
                         {
-                            num = num2;
+                            maxNum = userNum;
                         }
                     }
                 }
-                str = ((num + 1)).ToString();
+                nextNum = ((maxNum + 1)).ToString();
             }
-            return str;
+            return nextNum;
         }
 
         /// <summary>
@@ -231,7 +231,7 @@ namespace PELTEZO
         public bool DeleteT8Account(out string strErr)
         {
             strErr = "";
-            bool flag = false;
+            bool success = false;
             try
             {
                 string json = JsonConvert.SerializeObject(this.MD);
@@ -241,16 +241,16 @@ namespace PELTEZO
                 // delete fails, the remote account has already been removed and the result is false.
                 if (result.Code == 1)
                 {
-                    flag = Delete() > 0;
+                    success = Delete() > 0;
                 }
             }
             catch (Exception exception)
             {
-                flag = false;
+                success = false;
                 // The full exception text, including the stack trace, is returned to the caller.
                 strErr = exception.ToString();
             }
-            return flag;
+            return success;
         }
 
         public bool Create(string ftpAccount, string groupName, string zoneName, out string error)
@@ -305,12 +305,12 @@ namespace PELTEZO
             var dt = GetDataTable();//通过加密字符串获取明文密码
             MD.EncryptPassword = RijndaelCrypt.Encrypt(dt.Rows[0]["Plaintext"].ToString());
 
-            dynamic d = new System.Dynamic.ExpandoObject();
-            d.ZoneName = MD.ZoneName;
-            d.GroupName = MD.GroupName;
-            d.FtpAccount = MD.FtpAccount;
-            d.FtpPassword = dt.Rows[0]["Plaintext"].ToString();
-            d.FtpFolderName = MD.FtpFolderName;
+            dynamic request = new System.Dynamic.ExpandoObject();
+            request.ZoneName = MD.ZoneName;
+            request.GroupName = MD.GroupName;
+            request.FtpAccount = MD.FtpAccount;
+            request.FtpPassword = dt.Rows[0]["Plaintext"].ToString();
+            request.FtpFolderName = MD.FtpFolderName;
 
             try
             {
@@ -318,7 +318,7 @@ namespace PELTEZO
                 // The database row is written only after the remote service reports Code 1; if the
                 // insert then fails, the remote account exists without a local record, and the
                 // return value is false.
-                dynamic result = JsonUtil.JsonToDynamic((string)helper.HttpPost(GlbFuncIntf.ReadCfgAsString("CreateT8FTPAccountUrl", "http://files.example:8088/Ftp/CreateT8FTPAccount/"), JsonUtil.DynamicToJson(d)));
+                dynamic result = JsonUtil.JsonToDynamic((string)helper.HttpPost(GlbFuncIntf.ReadCfgAsString("CreateT8FTPAccountUrl", "http://files.example:8088/Ftp/CreateT8FTPAccount/"), JsonUtil.DynamicToJson(request)));
 
                 if (result.Code == 1)
                 {

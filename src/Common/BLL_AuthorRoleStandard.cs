@@ -27,42 +27,42 @@ namespace PELTEZO.Common
             MD.CmdType = DataSetCmdType.DataSetToEntity;
             // The seven tables are read by position. The stored query must return them in the
             // order listed below, or keywords land in the wrong maps.
-            DataSet errset = GetDataSet(MD);
+            DataSet roleTables = GetDataSet(MD);
             parser = new BookAuthorRoleParser();
             //1责任角色标准 2责任角色标准准备词关键字 3人名副词 4中国的国名 5古代朝代 6转换关键词 7书名中应该忽略责任者关键词
-            foreach (DataRow dt in errset.Tables[0].Rows)
+            foreach (DataRow dr in roleTables.Tables[0].Rows)
             {
                 // This is an unboxing cast. It only succeeds when the column value is a boxed int
                 // or an AuthorRole, so a column of another numeric type throws
                 // InvalidCastException.
-                parser.AddRoleMap1((AuthorRole)dt["AuthorRoleID"], dt["KeywordName"].ToString().Trim());
+                parser.AddRoleMap1((AuthorRole)dr["AuthorRoleID"], dr["KeywordName"].ToString().Trim());
             }
 
-            foreach (DataRow dt in errset.Tables[1].Rows)
+            foreach (DataRow dr in roleTables.Tables[1].Rows)
             {
-                parser.AddRoleMap2((AuthorRole)dt["AuthorRoleID"], dt["KeywordName"].ToString().Trim());
+                parser.AddRoleMap2((AuthorRole)dr["AuthorRoleID"], dr["KeywordName"].ToString().Trim());
             }
-            foreach (DataRow dt in errset.Tables[2].Rows)
+            foreach (DataRow dr in roleTables.Tables[2].Rows)
             {
-                parser.AddAuthorKeyword(dt["KeywordName"].ToString().Trim());
+                parser.AddAuthorKeyword(dr["KeywordName"].ToString().Trim());
             }
-            foreach (DataRow dr in errset.Tables[3].Rows)
+            foreach (DataRow dr in roleTables.Tables[3].Rows)
             {
                 parser.AddCountryItem(dr["CountryName"].ToString(), dr["ChangeToText"].ToString());
             }
-            foreach (DataRow dt in errset.Tables[4].Rows)
+            foreach (DataRow dr in roleTables.Tables[4].Rows)
             {
-                parser.AddDynastyItem(dt["Dynasty"].ToString(), dt["ChangeToText"].ToString());
+                parser.AddDynastyItem(dr["Dynasty"].ToString(), dr["ChangeToText"].ToString());
             }
-            foreach (DataRow dt in errset.Tables[5].Rows)
+            foreach (DataRow dr in roleTables.Tables[5].Rows)
             {
-                parser.AddToReplaceString(dt["ToReplace"].ToString(), dt["Replacement"].ToString());
+                parser.AddToReplaceString(dr["ToReplace"].ToString(), dr["Replacement"].ToString());
             }
 
             //书名中应该忽略责任者关键词
-            foreach (DataRow dt in errset.Tables[6].Rows)
+            foreach (DataRow dr in roleTables.Tables[6].Rows)
             {
-                parser.AddBookTitleRoleMap(Convert.ToInt32(dt["RoleID"]), dt["ContainKeyword"].ToString(), dt["ExcludeKeyword"].ToString());
+                parser.AddBookTitleRoleMap(Convert.ToInt32(dr["RoleID"]), dr["ContainKeyword"].ToString(), dr["ExcludeKeyword"].ToString());
             }
         }
 
