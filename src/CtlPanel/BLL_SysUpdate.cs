@@ -151,17 +151,17 @@ namespace PELTEZO.CtlPanel
                 loginfo(String.Format("查找到[{0}]个文件需要更新",upfiles.Count));
 
                 bool bIsTestSys = GlbFuncIntf.IsTestSystem;
-                foreach (string str in upfiles)
+                foreach (string fileName in upfiles)
                 {
-                    if (!IsPlainFileName(str)) continue;
+                    if (!IsPlainFileName(fileName)) continue;
 
                     BLL_FtpService.DownloadFile(
                                      url_ftp.TrimEnd('/') +
-                                     "/" + str, tmpdir + str);
+                                     "/" + fileName, tmpdir + fileName);
 
 
-                    RemoveFileReadOnly(new FileInfo(tmpdir + str));
-                    loginfo(string.Format("下载文件[{0}]成功", str));
+                    RemoveFileReadOnly(new FileInfo(tmpdir + fileName));
+                    loginfo(string.Format("下载文件[{0}]成功", fileName));
 
                 }
 
@@ -169,17 +169,17 @@ namespace PELTEZO.CtlPanel
 
                 loginfo("准备更新文件...");
 
-                FileInfo[] ff = new DirectoryInfo(tmpdir).GetFiles();
+                FileInfo[] tmpFiles = new DirectoryInfo(tmpdir).GetFiles();
 
                 notify(40);
 
-                int j = 0;
-                #region
+                int updatedCount = 0;
+                #region 替换文件
                 //先处理替换
-                for (int i = 0; i < ff.Length; i++)
+                for (int i = 0; i < tmpFiles.Length; i++)
                 {
                     
-                    string targetname = AppDomain.CurrentDomain.BaseDirectory + ff[i].Name;
+                    string targetname = AppDomain.CurrentDomain.BaseDirectory + tmpFiles[i].Name;
                     if (File.Exists(targetname))
                     {
                         #region 处理备份文件
@@ -190,23 +190,23 @@ namespace PELTEZO.CtlPanel
                             File.Delete(bakname);
                         }
 
-                        FileInfo _finfo = new FileInfo(targetname);
-                        RemoveFileReadOnly(_finfo);
-                        _finfo.MoveTo(bakname);
+                        FileInfo targetFile = new FileInfo(targetname);
+                        RemoveFileReadOnly(targetFile);
+                        targetFile.MoveTo(bakname);
                         #endregion
                     }
-                    ff[i].CopyTo(targetname);
-                    ff[i].Delete();
-                    loginfo(string.Format("更新文件[{0}]成功", ff[i].Name));
-                    j++;
+                    tmpFiles[i].CopyTo(targetname);
+                    tmpFiles[i].Delete();
+                    loginfo(string.Format("更新文件[{0}]成功", tmpFiles[i].Name));
+                    updatedCount++;
                     if (notify != null)
                     {
-                        notify(40 + j);
+                        notify(40 + updatedCount);
                     }
                 }
 
                 
-                if (j == ff.Length)
+                if (updatedCount == tmpFiles.Length)
                 {
                     WriteLocalCfgVersion(verNum);
                     GlbFuncIntf.WriteLocalCfgByString("Upgraded", "1");

@@ -108,22 +108,22 @@ namespace PELTEZO.DataEnter
 
             Insert(MD);
 
-            int IdCount = 0;
-            int ReCount = 0;
+            int bookCount = 0;
+            int taskBookCount = 0;
 
             foreach (int BookID in BookIDs)
             {
-                IdCount++;
-                ReCount++;
+                bookCount++;
+                taskBookCount++;
 
                 MD.BookID = BookID;
                 MD.CmdType = (int)MD_Cmd.InsertInto;
 
                 Insert(MD);
 
-                if (ReCount >= TaskCapacity && IdCount < BookIDs.Count) //生成下一个任务
+                if (taskBookCount >= TaskCapacity && bookCount < BookIDs.Count) //生成下一个任务
                 {
-                    ReCount = 0;
+                    taskBookCount = 0;
                     MD.CmdType = (int)MD_Cmd.Insert;
                     Insert(MD);
                 }

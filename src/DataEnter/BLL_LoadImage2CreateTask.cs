@@ -49,18 +49,18 @@ namespace PELTEZO.DataEnter
         public int InsertTaskDetail(string dirsrc,string filename,string splitchar,bool iscover,int isbnpriceOrbookid)
         {
 
-            var strings = Path.GetFileNameWithoutExtension(filename).Split(new[] { splitchar }, StringSplitOptions.RemoveEmptyEntries);
+            var parts = Path.GetFileNameWithoutExtension(filename).Split(new[] { splitchar }, StringSplitOptions.RemoveEmptyEntries);
 
             //Image_ISBN_Price_BookID
             if (isbnpriceOrbookid == 1)
             {
-                Task.ISBN = strings[strings.Length - 2];
-                Task.Price = Convert.ToDouble(strings[strings.Length - 1]);
+                Task.ISBN = parts[parts.Length - 2];
+                Task.Price = Convert.ToDouble(parts[parts.Length - 1]);
                 Task.SBookID = -1;
             }
             else if (isbnpriceOrbookid == 2)
             {
-                Task.SBookID = Convert.ToInt32(strings[strings.Length - 1]);
+                Task.SBookID = Convert.ToInt32(parts[parts.Length - 1]);
                 Task.ISBN = String.Empty;
                 Task.Price = -1;
             }

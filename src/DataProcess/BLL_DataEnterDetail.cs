@@ -102,8 +102,8 @@ namespace PELTEZO.DataProcess
             // Covers are looked up only after a successful entry, by the name "{sysid}_{serno}".
             if (dataret == "入库成功")
             {
-                string picfilemflis = sysid.ToString() + "_" + serno.ToString();
-                string sourceFile = findFile(picfilemflis);
+                string picFileName = sysid.ToString() + "_" + serno.ToString();
+                string sourceFile = findFile(picFileName);
                 if (String.IsNullOrEmpty(sourceFile))
                     return;
 

@@ -210,9 +210,9 @@ namespace PELTEZO.DataProcess
             if (!string.IsNullOrEmpty(fieldnameExcludeSEFlag))
             {               
                 bool isNeedRemove = false;
-                List<string> lries = new List<string>();
-                lries.Add("英文"); lries.Add("原文"); lries.Add("千字");
-                foreach (string s in lries)
+                List<string> keptTags = new List<string>();
+                keptTags.Add("英文"); keptTags.Add("原文"); keptTags.Add("千字");
+                foreach (string s in keptTags)
                 {
                     if (fieldname.Replace(" ", "").IndexOf("(" + s + ")") > -1)
                     { isNeedRemove = true; break; }
@@ -550,15 +550,15 @@ namespace PELTEZO.DataProcess
         /// Must run before renaming so that unwanted or empty columns do not take part in matching,
         /// and again after merging to drop emptied duplicates.
         /// </summary>
-        private bool RemoveInvalidCols(ref NPOI.SS.UserModel.ISheet emxSheet)
+        private bool RemoveInvalidCols(ref NPOI.SS.UserModel.ISheet sheet)
         {
             int startCol = 0;
             while (true)
             {
-                int invalidCol = GetInvalidColIndex(ref emxSheet, startCol);
+                int invalidCol = GetInvalidColIndex(ref sheet, startCol);
                 if (invalidCol < 0) break;
 
-                RemoveInvalidCol(ref emxSheet, invalidCol);
+                RemoveInvalidCol(ref sheet, invalidCol);
                 // The search restarts at the same index because the following column has just
                 // shifted into it.
                 startCol = invalidCol;
@@ -661,7 +661,7 @@ namespace PELTEZO.DataProcess
         {
             if (cell == null) return "";
             // Full-width parentheses become ASCII so header matching treats them alike.
-            return ((string)cell.ToString()).Replace("（", "(").Replace("）", ")");
+            return cell.ToString().Replace("（", "(").Replace("）", ")");
 
         }
 

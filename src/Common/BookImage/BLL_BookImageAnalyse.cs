@@ -52,8 +52,7 @@ namespace PELTEZO.Common.BookImage
                 return BookImageKind.未知;
             }
             var image = new HttpHelper().DownloadImage(coverUrl);
-            var ret = AnalyseImageKind(image, BookImageType.Cover);
-            return ret;
+            return AnalyseImageKind(image, BookImageType.Cover);
         }
 
         /// <summary>
@@ -285,9 +284,9 @@ namespace PELTEZO.Common.BookImage
         public void BatchAnalyseBookImage(string dir, BookImageType bookImageType, Action<int, int> action, Action<string,string> result)
         {
             List<string> files = new List<string>();
-            DirectoryInfo Group = new DirectoryInfo(dir);
+            DirectoryInfo dirInfo = new DirectoryInfo(dir);
             //筛选图片格式文件
-            FileInfo[] fileInfo = Group.GetFiles();
+            FileInfo[] fileInfo = dirInfo.GetFiles();
             string extension;
             foreach (FileInfo NextFile in fileInfo)  //遍历文件
             {
