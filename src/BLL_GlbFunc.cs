@@ -197,7 +197,7 @@ namespace PELTEZO
             return conditions;
         }
 
-        private static void getCurrYearFirstWeek(int year, out DateTime fofweek, out DateTime lofweek)
+        private static void getCurrYearFirstWeek(int year, out DateTime weekStart, out DateTime weekEnd)
         {
             DateTime newYearsDay = new DateTime(year, 1, 1);
             int weekDay = (int)newYearsDay.DayOfWeek;
@@ -207,13 +207,13 @@ namespace PELTEZO
             }
             if (weekDay == 1)
             {
-                fofweek = newYearsDay;
-                lofweek = fofweek.AddDays(6.0);
+                weekStart = newYearsDay;
+                weekEnd = weekStart.AddDays(6.0);
             }
             else
             {
-                fofweek = newYearsDay.AddDays(-(weekDay - 1));
-                lofweek = fofweek.AddDays(6.0);
+                weekStart = newYearsDay.AddDays(-(weekDay - 1));
+                weekEnd = weekStart.AddDays(6.0);
             }
         }
 
@@ -638,8 +638,7 @@ namespace PELTEZO
         /// <param name="header"></param>
         public static void SaveGridHeaderConfig(GridHeaderInfo header, int dbType)
         {
-            string controlid = UserInfo.userID;
-            DAL_GlbFunc.SaveGridHeaderConfig(header, controlid, dbType);
+            DAL_GlbFunc.SaveGridHeaderConfig(header, UserInfo.userID, dbType);
 
         }
         /// <summary>
@@ -648,10 +647,10 @@ namespace PELTEZO
         /// <returns></returns>
         public static GridHeaderInfo LoadGridHeaderConfig(string gridname, int dbType)
         {
-            string controlid = UserInfo.userID;
+            string userId = UserInfo.userID;
             try
             {
-                DataTable table = DAL_GlbFunc.LoadGridHeaderConfig(gridname, controlid, dbType);
+                DataTable table = DAL_GlbFunc.LoadGridHeaderConfig(gridname, userId, dbType);
                 GridHeaderInfo info = new GridHeaderInfo();
                 foreach (DataRow row in table.Rows)
                 {

@@ -27,10 +27,10 @@ namespace PELTEZO.CtlPanel
         {
             get
             {
-                string upgradedir_Ftp = GlbFuncIntf.ReadCfgAsString("UpgradeDir_x86_Ftp", "ftp://192.168.0.8/01-SystemUpgrade/01-App/01-新OB升级_x86/");
+                string upgradedir_Ftp = GlbFuncIntf.ReadCfgAsString(BLL_GlbVar.UpgradeDir_x86_Ftp, "ftp://192.168.0.8/01-SystemUpgrade/01-App/01-新OB升级_x86/");
                 if (GlbFuncIntf.ReadCfgAsString("AnyCpu", "0") == "1")
                 {
-                    upgradedir_Ftp = GlbFuncIntf.ReadCfgAsString("UpgradeDir_AnyCpu_Ftp", "ftp://192.168.0.8/01-SystemUpgrade/01-App/02-新OB升级_AnyCpu/");
+                    upgradedir_Ftp = GlbFuncIntf.ReadCfgAsString(BLL_GlbVar.UpgradeDir_AnyCpu_Ftp, "ftp://192.168.0.8/01-SystemUpgrade/01-App/02-新OB升级_AnyCpu/");
                 }
 
                 return upgradedir_Ftp;
