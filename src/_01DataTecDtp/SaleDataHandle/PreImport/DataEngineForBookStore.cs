@@ -87,7 +87,7 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport
         }
 
 
-        #region UTs
+        #region 处理步骤
         private void Init()
         {
 
@@ -248,7 +248,7 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport
         }
         #endregion
 
-        #region IPreImportEngine 属性
+        #region IDataEngine 属性
         public IDataSourceParameter Paramerter
         {
             get { return mLogic.Parameter; }

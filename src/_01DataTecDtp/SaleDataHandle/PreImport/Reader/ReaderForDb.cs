@@ -80,7 +80,7 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader
         }
         #endregion
 
-        #region *****
+        #region 生成查询与读取字段
 
         /// <summary>
         /// 判断文件格式为且是数字型或字符串型
@@ -352,7 +352,7 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader
                     cmd.CommandText = getJetSql;
                     using (SQLiteDataReader reader = cmd.ExecuteReader())
                     {
-                        #region **********
+                        #region 逐行读取
                         RowIndex = 0;
                         // Checking IsTerminated lets a cancel stop reading between rows; the rows
                         // already read stay buffered.

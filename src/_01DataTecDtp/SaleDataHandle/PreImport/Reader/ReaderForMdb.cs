@@ -82,7 +82,7 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader
         }
         
 
-        #region 的
+        #region 生成查询与读取字段
 
         /// <summary>
         /// 判断文件格式为且是数字型或字符串型
@@ -372,7 +372,7 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader
                     cmd.CommandText = getJetSql;
                     using (OleDbDataReader reader = cmd.ExecuteReader())
                     {
-                        #region **********
+                        #region 逐行读取
                         RowIndex = 0;
                         // Cancel is checked before each row, and the buffered rows are still
                         // flushed below.

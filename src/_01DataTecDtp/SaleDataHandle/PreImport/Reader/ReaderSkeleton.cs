@@ -12,7 +12,7 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader
     //导入读取器框架
     public abstract class ReaderSkeleton : IDataSourceReder
     {
-        #region c
+        #region 字段配置
         protected List<OBFieldSet> FieldsOBSet = new List<OBFieldSet>();
         
         protected List<string> FieldsValue = new List<string>();
@@ -21,7 +21,7 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader
         #endregion
 
 
-        #region v
+        #region 运行状态
 
         protected int SalesRoomIDLast; //上一次的sales，为处理专柜不同情况
 
