@@ -250,35 +250,35 @@ namespace PELTEZO.SaleDataHandle.PreImport.Core
                 string Publish = MD.Publish.Trim();
                 string isbnPublishPrefix = "";
 
-                bool or = true;
+                bool lookUpPublisher = true;
                 foreach (string prefix in PublishISBNMapPrefixS)
                 {
                     if (MD.ISBN12.Length >= prefix.Length + 3 && MD.ISBN12.Substring(3, prefix.Length) == prefix)
                     {
-                        or = false;
+                        lookUpPublisher = false;
                         break;
                     }
                 }
 
-                if (or && MD.ISBN12.Length == 12 && MD.ISBN12[3] == '7')
+                if (lookUpPublisher && MD.ISBN12.Length == 12 && MD.ISBN12[3] == '7')
                 {
                     // The publisher-code length depends on the digit after 7: 0 gives 3 digits,
                     // 1-3 give 4, 5-6 give 5, and 8 gives 6. Digits 4, 7 and 9 get no lookup.
-                    int Code1 = MD.ISBN12[4].ToString().ToInt32();
+                    int publisherFirstDigit = MD.ISBN12[4].ToString().ToInt32();
 
-                    if (Code1 == 0)
+                    if (publisherFirstDigit == 0)
                         isbnPublishPrefix = MD.ISBN12.Substring(3, 3);
-                    else if (Code1 >= 1 && Code1 <= 3)
+                    else if (publisherFirstDigit >= 1 && publisherFirstDigit <= 3)
                         isbnPublishPrefix = MD.ISBN12.Substring(3, 4);
-                    else if (Code1 >= 5 && Code1 <= 6)
+                    else if (publisherFirstDigit >= 5 && publisherFirstDigit <= 6)
                         isbnPublishPrefix = MD.ISBN12.Substring(3, 5);
-                    else if (Code1 == 8)
+                    else if (publisherFirstDigit == 8)
                         isbnPublishPrefix = MD.ISBN12.Substring(3, 6);
 
                     if (isbnPublishPrefix != "")
                     {
-                        DataRow[] dt = Engine.Paramerter.FindPublishISBN(isbnPublishPrefix);
-                        if (dt != null && dt.Length > 0)
+                        DataRow[] rows = Engine.Paramerter.FindPublishISBN(isbnPublishPrefix);
+                        if (rows != null && rows.Length > 0)
                         {
                             // When the prefix is known, the publisher is replaced by the ISBN
                             // prefix itself.

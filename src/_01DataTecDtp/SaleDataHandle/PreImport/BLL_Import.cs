@@ -78,7 +78,7 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport
 
             BLL_GlbVar.GlbLog.LogInfo("条目数：" + rowcount);
 
-            int i = 0, j = 0, k = 0;
+            int i = 0, errorCount = 0, newCount = 0;
             int AuthorCount = 0;
 
             progress(0, 0, 0, 0);
@@ -137,9 +137,9 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport
 
                     if (MD.IsLastRow)
                     {
-                        // This reports k and j before the last row is counted; the report further
+                        // This reports newCount and errorCount before the last row is counted; the report further
                         // down sends the final figures.
-                        progress(i, rowcount, k, j);
+                        progress(i, rowcount, newCount, errorCount);
                     }
 
                     AnalyseAuthor(MD.Author, MD.Title);
@@ -148,16 +148,16 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport
                     UpDate(MD);
                     AuthorCount += MD.AuthorCount;
 
-                    int intRe = System.Convert.ToInt32(MD.ReturnValue);
-                    // ReturnValue -1 counts into j and 1 counts into k; any other value is counted
+                    int returnValue = System.Convert.ToInt32(MD.ReturnValue);
+                    // ReturnValue -1 counts into errorCount and 1 counts into newCount; any other value is counted
                     // in neither.
-                    if (intRe == -1)
+                    if (returnValue == -1)
                     {
-                        j += 1;
+                        errorCount += 1;
                     }
-                    else if (intRe == 1)
+                    else if (returnValue == 1)
                     {
-                        k += 1;
+                        newCount += 1;
                     }
 
                     // Logs and reports every 1000 rows and once at the end, e.g. 2500 rows report
@@ -165,7 +165,7 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport
                     if (i % 1000 == 0 || i == rowcount)
                     {
                         BLL_GlbVar.GlbLog.LogInfo(string.Format("转入进度[{0}/{1}]", i, rowcount));
-                        progress(i, rowcount, k, j);
+                        progress(i, rowcount, newCount, errorCount);
                     }
                 }
                 catch (System.Exception ex)

@@ -224,7 +224,7 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport
                     List<string> fields = File_Fields[file];
 
                     //检测出新的不识别的字段名称    
-                    bool flag = false;
+                    bool hasNewField = false;
                     foreach (string s in fields)
                     {
                         //跳过无标题列(column0,column1...)
@@ -236,9 +236,9 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport
                         MD.CmdType = 7;
                         // CmdType 7 records each file field name; a positive result means the name
                         // was new, and the file is rejected after all of its names are recorded.
-                        flag = Insert(MD) > 0 || flag;
+                        hasNewField = Insert(MD) > 0 || hasNewField;
                     }
-                    if (flag)
+                    if (hasNewField)
                     {
                         checkError.ErrorType = PreCheckErrorType.配置信息异常;
                         checkError.ErrorMessage += "发现新的不识别的字段";
@@ -272,8 +272,8 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport
                 List<string> fields = File_Fields[file];
                 if (HasTitle)
                 {
-                    string ex = Path.GetExtension(file).ToLower();
-                    if (ex.EndsWith("txt") || ex.EndsWith("xls") || ex.EndsWith("xlsx") || ex.EndsWith("csv"))
+                    string extension = Path.GetExtension(file).ToLower();
+                    if (extension.EndsWith("txt") || extension.EndsWith("xls") || extension.EndsWith("xlsx") || extension.EndsWith("csv"))
                     {
                         bool titleExist = false;
                         foreach (string s in fields)
@@ -294,7 +294,7 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport
                         }
                     }
 
-                    int num = 0;
+                    int essentialCount = 0;
                     foreach (string s in fields)
                     {
                         // Single quotes are doubled so the field name works as a DataTable.Select
@@ -302,12 +302,12 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport
                         DataRow[] result = DsConfig.Tables[2].Select("FieldName_File='" + s.Replace("'", "''") + "' AND IsEssentail=1");
                         if (result.Length != 0)
                         {
-                            num++;
+                            essentialCount++;
                         }
                     }
                     // Every file field that maps to an essential config entry is counted, e.g. 5
                     // required fields need 5 or more matches.
-                    if (num >= DsConfig.Tables[0].Rows.Count)
+                    if (essentialCount >= DsConfig.Tables[0].Rows.Count)
                     {
                         continue;
                     }
@@ -343,8 +343,8 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport
 
             foreach (string fn in fileList)
             {
-                string ex = Path.GetExtension(fn).ToLower();
-                if (ex.EndsWith("xls"))
+                string extension = Path.GetExtension(fn).ToLower();
+                if (extension.EndsWith("xls"))
                 {
                     IFileReader reader = ReaderSelector.SelectReader(fn);
                     int rownum = reader.GetTableRowCount(0);

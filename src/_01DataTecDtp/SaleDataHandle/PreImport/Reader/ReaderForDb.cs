@@ -70,11 +70,11 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader
             using (SQLiteConnection con = new SQLiteConnection(ConnectString(fileName)))
             {
                 con.Open();
-                using (SQLiteDataAdapter myCommand = new SQLiteDataAdapter(new SQLiteCommand(con)
+                using (SQLiteDataAdapter adapter = new SQLiteDataAdapter(new SQLiteCommand(con)
                                                                    {
                                                                        CommandText = sql
                                                                    }))
-                    myCommand.Fill(dt);
+                    adapter.Fill(dt);
             }
             return dt;
         }
@@ -89,7 +89,7 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader
         /// <param name="tablename"></param>
         /// <param name="numeric"></param>
         /// <returns></returns>
-        private string GetJetSQL(bool isSumSale, string tablename, bool numeric)
+        private string GetSelectSQL(bool isSumSale, string tablename, bool numeric)
         {
             // The select list is built with a leading comma on every item, and the first character
             // is cut off afterwards.
@@ -338,18 +338,18 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader
                 }
             }
 
-            using (SQLiteConnection oleConn = new SQLiteConnection(ConnectString(filename)))
+            using (SQLiteConnection conn = new SQLiteConnection(ConnectString(filename)))
             {
-                oleConn.Open();
-                using (SQLiteCommand cmd = oleConn.CreateCommand())
+                conn.Open();
+                using (SQLiteCommand cmd = conn.CreateCommand())
                 {
-                    string getJetSql = GetJetSQL(Engine.Logic.Md.IsSumSale, tablename, numeric);//20130510 记录总条数
+                    string selectSql = GetSelectSQL(Engine.Logic.Md.IsSumSale, tablename, numeric);//20130510 记录总条数
                     // The row count runs the same query wrapped in a subquery, so it includes the
                     // filter and the grouping used for the rows.
-                    cmd.CommandText = "SELECT COUNT(*) FROM (" + getJetSql + ")";
+                    cmd.CommandText = "SELECT COUNT(*) FROM (" + selectSql + ")";
                     RowCount = GlbFuncIntf.GetIntByObj(cmd.ExecuteScalar(), 0);//0为默认值
 
-                    cmd.CommandText = getJetSql;
+                    cmd.CommandText = selectSql;
                     using (SQLiteDataReader reader = cmd.ExecuteReader())
                     {
                         #region 逐行读取
@@ -370,7 +370,7 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader
                         #endregion
                     }
                 }
-                oleConn.Close();
+                conn.Close();
             }
         }
 

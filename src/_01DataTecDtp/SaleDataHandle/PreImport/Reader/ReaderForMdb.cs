@@ -273,10 +273,10 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader
                     // DISTINCT runs on the raw values; values that become equal after Trim still
                     // both appear in the list.
                     cmd.CommandText = string.Format("select distinct {0} from {1}", QuoteName(fieldname), QuoteName(tablename));
-                    OleDbDataAdapter myCommand = new OleDbDataAdapter();
-                    myCommand.SelectCommand = cmd;
+                    OleDbDataAdapter adapter = new OleDbDataAdapter();
+                    adapter.SelectCommand = cmd;
                     DataTable dt = new DataTable();
-                    myCommand.Fill(dt);
+                    adapter.Fill(dt);
                     foreach (DataRow dr in dt.Rows)
                     {
                         result.Add(dr[0] == System.DBNull.Value ? "" : dr[0].ToString().Trim());
@@ -302,10 +302,10 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader
                 using (OleDbCommand cmd = oleConn.CreateCommand())
                 {
                     cmd.CommandText = string.Format("select {0} AS Item,count(*) AS Cnt from {1} group by {0}", QuoteName(fieldname), QuoteName(tablename));
-                    OleDbDataAdapter myCommand = new OleDbDataAdapter();
-                    myCommand.SelectCommand = cmd;
+                    OleDbDataAdapter adapter = new OleDbDataAdapter();
+                    adapter.SelectCommand = cmd;
                     DataTable dt = new DataTable();
-                    myCommand.Fill(dt);
+                    adapter.Fill(dt);
                     foreach (DataRow dr in dt.Rows)
                     {
                         // A null and an empty value both count under "".
@@ -343,10 +343,10 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader
                     // "top 1" is used to read the column types; the table's columns still come
                     // back even when it has no rows.
                     cmd.CommandText = "select top 1 * from " + QuoteName(tablename);
-                    OleDbDataAdapter myCommand = new OleDbDataAdapter();
-                    myCommand.SelectCommand = cmd;
+                    OleDbDataAdapter adapter = new OleDbDataAdapter();
+                    adapter.SelectCommand = cmd;
                     DataTable dtTemp = new DataTable();
-                    myCommand.Fill(dtTemp);
+                    adapter.Fill(dtTemp);
                     foreach (var item in FieldsOBSet)
                     {
                         if (item.FieldOB == "SaleNum" || item.FieldOB == "SaleNumList" || item.FieldOB == "SaleNumFact" || item.FieldOB == "StockNum")

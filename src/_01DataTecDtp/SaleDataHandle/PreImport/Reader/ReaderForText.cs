@@ -172,7 +172,7 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader
         /// <summary>
         /// Counts "\r\n" pairs; for "a\r\nb\r\nc" the result is 2.
         /// </summary>
-        int Count1310(string source)
+        int CountCrLf(string source)
         {
             int result = 0;
             string tmp = source;
@@ -221,17 +221,17 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader
                 myline = myline.Replace("\",\"", "\"\r\n\"");
                 // Each looser replacement is tried only while the split would still give fewer
                 // fields than configured: n fields need n - 1 separators.
-                if (this.Count1310(myline) < this.FieldsOBSet.Count - 1)
+                if (this.CountCrLf(myline) < this.FieldsOBSet.Count - 1)
                 {
                     myline = myline.Replace(",\"", "\r\n\"");
                 }
 
-                if (this.Count1310(myline) < this.FieldsOBSet.Count - 1)
+                if (this.CountCrLf(myline) < this.FieldsOBSet.Count - 1)
                 {
                     myline = myline.Replace("\",", "\"\r\n");
                 }
 
-                if (this.Count1310(myline) < this.FieldsOBSet.Count - 1)
+                if (this.CountCrLf(myline) < this.FieldsOBSet.Count - 1)
                 {
                     myline = myline.Replace(",", "\r\n");
                 }
@@ -277,13 +277,13 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader
                     return "TITLE" == item.FieldOB.ToUpper();
                 });
 
-                string value1 = this.FieldsValue[ofs.SortID];
-                int x = value1.LastIndexOf('?');
-                // x > 0 leaves a title that starts with '?' unsplit.
-                if (x > 0)
+                string title = this.FieldsValue[ofs.SortID];
+                int cutAt = title.LastIndexOf('?');
+                // cutAt > 0 leaves a title that starts with '?' unsplit.
+                if (cutAt > 0)
                 {
-                    this.FieldsValue[ofs.SortID] = value1.Substring(0, x);
-                    this.FieldsValue.Insert(ofs.SortID + 1, value1.Substring(x + 1, value1.Length - x - 1));
+                    this.FieldsValue[ofs.SortID] = title.Substring(0, cutAt);
+                    this.FieldsValue.Insert(ofs.SortID + 1, title.Substring(cutAt + 1, title.Length - cutAt - 1));
                 }
             }
         }
@@ -429,12 +429,12 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader
         //创建IO读取流
         private void loopReadLine_Try(delReadLine del)
         {
-            bool bret = false;
+            bool splitDone = false;
             bool passed = false;
             try
             {
                 this.loopReadLine_Split(delegate(string line) { passed = true; return del(line); });
-                bret = true;
+                splitDone = true;
             }
             catch
             {
@@ -443,10 +443,10 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader
                 // thrown on, so no line is handled twice.
                 if (passed) throw;
                 GC.Collect();
-                bret = false;
+                splitDone = false;
             }
 
-            if (!bret)
+            if (!splitDone)
             {
                 this.loopReadLine_Peek(del);
             }
@@ -552,17 +552,17 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader
             // Reads the whole file; on a file over int.MaxValue bytes TryParse fails and i stays
             // 0.
             int.TryParse(fs.Length.ToString(), out i);
-            byte[] ss = r.ReadBytes(i);
+            byte[] bytes = r.ReadBytes(i);
             // The byte order marks are looked for only where the file is long enough to hold them.
-            if (IsUTF8Bytes(ss) || (ss.Length > 2 && ss[0] == 0xEF && ss[1] == 0xBB && ss[2] == 0xBF))
+            if (IsUTF8Bytes(bytes) || (bytes.Length > 2 && bytes[0] == 0xEF && bytes[1] == 0xBB && bytes[2] == 0xBF))
             {
                 reVal = Encoding.UTF8;
             }
-            else if (ss.Length > 1 && ss[0] == 0xFE && ss[1] == 0xFF)
+            else if (bytes.Length > 1 && bytes[0] == 0xFE && bytes[1] == 0xFF)
             {
                 reVal = Encoding.BigEndianUnicode;
             }
-            else if (ss.Length > 1 && ss[0] == 0xFF && ss[1] == 0xFE)
+            else if (bytes.Length > 1 && bytes[0] == 0xFF && bytes[1] == 0xFE)
             {
                 reVal = Encoding.Unicode;
             }

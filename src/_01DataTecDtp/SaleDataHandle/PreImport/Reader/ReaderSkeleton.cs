@@ -192,20 +192,20 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader
         /// <summary>
         /// 判断无效的ISBN数据
         /// </summary>
-        /// <param name="t"></param>
+        /// <param name="md"></param>
         /// <returns></returns>
-        private bool CheckInvalidData(OBModel._01DataTecDtp.SaleDataHandle.MD_PreImport t)
+        private bool CheckInvalidData(OBModel._01DataTecDtp.SaleDataHandle.MD_PreImport md)
         {
             // Returns true when a delete condition matches; a match also writes the row to the
             // discard table and sets Ret.Code 1.
             bool isInvalid = false;
 
-            if (t.DeleteCondition == null)
+            if (md.DeleteCondition == null)
             {
                 return isInvalid;
             }
 
-            foreach (DataRow dr in t.DeleteCondition.Rows)
+            foreach (DataRow dr in md.DeleteCondition.Rows)
             {
                 string filedname = dr["FieldName"].ToString();
                 string conValue = dr["Value"].ToString();
@@ -215,7 +215,7 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader
 
                 if (filedname == "书名")
                 {
-                    data = t.Title;
+                    data = md.Title;
                 }
                 else if (filedname == "ISBN")
                 {
@@ -223,7 +223,7 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader
                     // prefix; an ISBN12 shorter than that throws.
                     int index = conValue.Length;
                     if (index >9) index = 9;
-                    data = t.ISBN12.Substring(3, index);
+                    data = md.ISBN12.Substring(3, index);
                 }
 
                 if (opt == "前包含")
