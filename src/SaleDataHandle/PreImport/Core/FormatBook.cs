@@ -183,7 +183,7 @@ namespace PELTEZO.SaleDataHandle.PreImport.Core
             string colObj = MD.Price.Replace(",", "").Replace(" ", "").TrimEnd("_");
 
             // Prices below 0.01, including unparseable text, count as empty.
-            if (ExtensionMethod.ToDecimal(colObj) < (decimal)0.01)
+            if (ExtensionMethod.ToDecimal(colObj) < 0.01m)
                 colObj = "";
 
             this.MD.Price = colObj;
@@ -232,7 +232,7 @@ namespace PELTEZO.SaleDataHandle.PreImport.Core
             {
                 if (this.MD.Price != "" && this.MD.SaleNum != "")
                 {
-                    MD.SaleNumList = ((decimal)this.MD.SaleNum.ToInt32() * this.MD.Price.ToDecimal()).ToString("F2");
+                    MD.SaleNumList = (this.MD.SaleNum.ToInt32() * this.MD.Price.ToDecimal()).ToString("F2");
                 }
                 else
                     this.MD.SaleNumList = "";                
@@ -344,8 +344,7 @@ namespace PELTEZO.SaleDataHandle.PreImport.Core
             // A zero or unparseable amount is stored as "".
             if (MD.SaleNumFact.ToDecimal() != 0)
             {
-                var saleNumFactStr = Convert.ToDouble(MD.SaleNumFact).ToString("F2");
-                MD.SaleNumFact = saleNumFactStr;
+                MD.SaleNumFact = Convert.ToDouble(MD.SaleNumFact).ToString("F2");
             }
             else
             {

@@ -51,8 +51,7 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader
             DataTable table = GetSqliteDataTable(fileName, "PRAGMA table_info(" + QuoteName(tableName) + ")");
             foreach (DataRow dr in table.Rows)
             {
-                string column=dr["name"].ToString();//字段名
-                ret.Add(column);
+                ret.Add(dr["name"].ToString());//字段名
             }
             return ret;
         }

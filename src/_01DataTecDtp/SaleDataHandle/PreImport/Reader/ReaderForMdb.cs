@@ -73,8 +73,7 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader
             DataRow[] columnDetails = table.Select("1=1", "ORDINAL_POSITION ASC");
             foreach (DataRow dr in columnDetails)
             {
-                string column = dr["COLUMN_NAME"].ToString();
-                ret.Add(column);
+                ret.Add(dr["COLUMN_NAME"].ToString());
 
             }
             conn.Close();

@@ -12,13 +12,11 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader
         #region 导入关联的基类
         public override List<string> GetTableFields(string fileName)
         {
-            List<string> fields = new List<string>();
             CommonLib.StructuredDataFileParser.CORE.IFileReader fileReader =
                 CommonLib.StructuredDataFileParser.SELECTOR.ReaderSelector.SelectReader(fileName);
             fileReader.CheckFieldValid =
                 new CommonLib.StructuredDataFileParser.CORE.HandlerCheckFieldValid(BLL_GlbFunc.CheckHaveFieldNameRow);
-            fields = fileReader.GetFieldList(0);
-            return fields;
+            return fileReader.GetFieldList(0);
         }
         #endregion
 
