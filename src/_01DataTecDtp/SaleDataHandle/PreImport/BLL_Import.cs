@@ -213,19 +213,19 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport
         /// </summary>
         private void AnalyseAuthor(string Author, string Title)
         {
-            Dictionary<AuthorRole, string> list = bll_Ar.ParseAllRoleValue(Author, Title);
-            MD.OriAuthor = list[AuthorRole.原始责任者];
-            MD.Writer = list[AuthorRole.作者];
-            MD.BookEditor = list[AuthorRole.编者];
-            MD.Translator = list[AuthorRole.译者];
-            MD.Illustrator = list[AuthorRole.绘图];
-            MD.ChiefEditor = list[AuthorRole.主编];
-            MD.Checker = list[AuthorRole.校对];
-            MD.Dictate = list[AuthorRole.口述];
-            MD.Photographer = list[AuthorRole.摄影];
-            MD.Rewriter = list[AuthorRole.改编];
-            MD.Tidier = list[AuthorRole.整理];
-            MD.OtherAuthor = list[AuthorRole.其他];
+            Dictionary<AuthorRole, string> roles = bll_Ar.ParseAllRoleValue(Author, Title);
+            MD.OriAuthor = roles[AuthorRole.原始责任者];
+            MD.Writer = roles[AuthorRole.作者];
+            MD.BookEditor = roles[AuthorRole.编者];
+            MD.Translator = roles[AuthorRole.译者];
+            MD.Illustrator = roles[AuthorRole.绘图];
+            MD.ChiefEditor = roles[AuthorRole.主编];
+            MD.Checker = roles[AuthorRole.校对];
+            MD.Dictate = roles[AuthorRole.口述];
+            MD.Photographer = roles[AuthorRole.摄影];
+            MD.Rewriter = roles[AuthorRole.改编];
+            MD.Tidier = roles[AuthorRole.整理];
+            MD.OtherAuthor = roles[AuthorRole.其他];
             // When Country is empty, the first bracketed text of Writer fills it, e.g. "[X] Name"
             // gives "X"; Country is left as it was when there are no brackets.
             if (string.IsNullOrEmpty(MD.Country)
