@@ -51,8 +51,7 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader
             DataTable table = GetSqliteDataTable(fileName, "PRAGMA table_info(" + QuoteName(tableName) + ")");
             foreach (DataRow dr in table.Rows)
             {
-                string column=dr["name"].ToString();//字段名
-                ret.Add(column);
+                ret.Add(dr["name"].ToString());//字段名
             }
             return ret;
         }
@@ -70,17 +69,17 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader
             using (SQLiteConnection con = new SQLiteConnection(ConnectString(fileName)))
             {
                 con.Open();
-                using (SQLiteDataAdapter myCommand = new SQLiteDataAdapter(new SQLiteCommand(con)
+                using (SQLiteDataAdapter adapter = new SQLiteDataAdapter(new SQLiteCommand(con)
                                                                    {
                                                                        CommandText = sql
                                                                    }))
-                    myCommand.Fill(dt);
+                    adapter.Fill(dt);
             }
             return dt;
         }
         #endregion
 
-        #region *****
+        #region 生成查询与读取字段
 
         /// <summary>
         /// 判断文件格式为且是数字型或字符串型
@@ -89,7 +88,7 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader
         /// <param name="tablename"></param>
         /// <param name="numeric"></param>
         /// <returns></returns>
-        private string GetJetSQL(bool isSumSale, string tablename, bool numeric)
+        private string GetSelectSQL(bool isSumSale, string tablename, bool numeric)
         {
             // The select list is built with a leading comma on every item, and the first character
             // is cut off afterwards.
@@ -338,21 +337,21 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader
                 }
             }
 
-            using (SQLiteConnection oleConn = new SQLiteConnection(ConnectString(filename)))
+            using (SQLiteConnection conn = new SQLiteConnection(ConnectString(filename)))
             {
-                oleConn.Open();
-                using (SQLiteCommand cmd = oleConn.CreateCommand())
+                conn.Open();
+                using (SQLiteCommand cmd = conn.CreateCommand())
                 {
-                    string getJetSql = GetJetSQL(Engine.Logic.Md.IsSumSale, tablename, numeric);//20130510 记录总条数
+                    string selectSql = GetSelectSQL(Engine.Logic.Md.IsSumSale, tablename, numeric);//20130510 记录总条数
                     // The row count runs the same query wrapped in a subquery, so it includes the
                     // filter and the grouping used for the rows.
-                    cmd.CommandText = "SELECT COUNT(*) FROM (" + getJetSql + ")";
+                    cmd.CommandText = "SELECT COUNT(*) FROM (" + selectSql + ")";
                     RowCount = GlbFuncIntf.GetIntByObj(cmd.ExecuteScalar(), 0);//0为默认值
 
-                    cmd.CommandText = getJetSql;
+                    cmd.CommandText = selectSql;
                     using (SQLiteDataReader reader = cmd.ExecuteReader())
                     {
-                        #region **********
+                        #region 逐行读取
                         RowIndex = 0;
                         // Checking IsTerminated lets a cancel stop reading between rows; the rows
                         // already read stay buffered.
@@ -370,7 +369,7 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport.Reader
                         #endregion
                     }
                 }
-                oleConn.Close();
+                conn.Close();
             }
         }
 
