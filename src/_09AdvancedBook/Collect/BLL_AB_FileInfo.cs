@@ -65,13 +65,13 @@ namespace PELTEZO._09AdvancedBook.Collect
                 // Paths are joined with commas, for example "a.xls,b.xls".
                 task.FileNames = (string.IsNullOrEmpty(task.FileNames)) ? FullFile
                     :
-                    task.FileNames = task.FileNames + "," + FullFile;
+                    task.FileNames + "," + FullFile;
 
 
                 // Extensions are appended with no separator, for example ".xls.csv".
                 task.FileExt = (string.IsNullOrEmpty(task.FileExt)) ? Path.GetExtension(FullFile)
                     :
-                    task.FileExt = task.FileExt + Path.GetExtension(FullFile);
+                    task.FileExt + Path.GetExtension(FullFile);
 
 
                 task.FileNum += 1;
@@ -94,31 +94,31 @@ namespace PELTEZO._09AdvancedBook.Collect
 
             // With one file the server name has no suffix; with several, files get "_A", "_B" and
             // so on, counting up from 65.
-            byte chtp = 64;
+            byte letterCode = 64;
 
             if (task.FileNum > 1)
             {
-                chtp = 65;
+                letterCode = 65;
             }
 
-            string ChrType = "";
+            string letterSuffix = "";
 
             iter.Reset();
             while (iter.MoveNext())
             {
                 string FullFile = iter.Current.ToString();
 
-                if (chtp == 64)
-                    ChrType = "";
+                if (letterCode == 64)
+                    letterSuffix = "";
                 else
-                    ChrType = "_" + BLL_GlbFunc.Chr(chtp);
+                    letterSuffix = "_" + BLL_GlbFunc.Chr(letterCode);
 
 
 
                 string FileExt = Path.GetExtension(FullFile).Replace(".", "");
 
                 // For example task 120, second file, ext "xls" gives "120_B.xls".
-                string SysFilePath = string.Format("{0}{1}.{2}", task.sysId, ChrType, FileExt);
+                string SysFilePath = string.Format("{0}{1}.{2}", task.sysId, letterSuffix, FileExt);
 
 
 
@@ -146,7 +146,7 @@ namespace PELTEZO._09AdvancedBook.Collect
                 if (File.Exists(ServerFileFolder + SysFilePath + ".zip") || File.Exists(ServerFileFolder + SysFilePath))
                 {
                     task.FileExt = FileExt;
-                    task.FileId = ChrType.Replace("_", "");
+                    task.FileId = letterSuffix.Replace("_", "");
                     task.CmdType = 2;
                     Insert(task);
                 }
@@ -163,7 +163,7 @@ namespace PELTEZO._09AdvancedBook.Collect
                 }
 
 
-                chtp++;
+                letterCode++;
             }
 
 
@@ -193,7 +193,7 @@ namespace PELTEZO._09AdvancedBook.Collect
 
             string tFileName = "";
 
-            string s = "";
+            string fileId = "";
 
             // The temp folder is cleared first because the unzipped files land there under their
             // server names.
@@ -202,9 +202,9 @@ namespace PELTEZO._09AdvancedBook.Collect
 
             foreach (DataRow datarow in dt.Rows)
             {
-                 s = datarow["FileID"].ToString().Trim();
+                 fileId = datarow["FileID"].ToString().Trim();
 
-                if (s == "")
+                if (fileId == "")
                 {
                     // A blank FileID is a single-file task: server "120.xls" becomes local
                     // "supid_bookdate_120.xls".
@@ -214,11 +214,11 @@ namespace PELTEZO._09AdvancedBook.Collect
                 }
                 else
                 {
-                    sFileName = string.Format("{0}_{1}.{2}", sysid, s, datarow["FileExt"]);
+                    sFileName = string.Format("{0}_{1}.{2}", sysid, fileId, datarow["FileExt"]);
 
                     // A lettered file keeps its letter right after supid, for example
                     // "7B_20150101_120.xls".
-                    tFileName = string.Format("{0}{1}_{2}_{3}.{4}", supid, s, bookdate, sysid, datarow["FileExt"]);
+                    tFileName = string.Format("{0}{1}_{2}_{3}.{4}", supid, fileId, bookdate, sysid, datarow["FileExt"]);
                 }
 
                 // The zipped form is tried first, and the plain server file is used only when
