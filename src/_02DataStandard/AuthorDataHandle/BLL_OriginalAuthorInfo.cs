@@ -49,17 +49,17 @@ namespace PELTEZO._02DataStandard.AuthorDataHandle
             // added during the run.
             int cntTop = System.Convert.ToInt32(Scalar(MD));
 
-            int iShowPercent = 0;
+            int processed = 0;
             MD.MaxBookID = 0;
             MD.CmdType = 1;
-            DataTable aa = GetDataTable(MD);
-            while (aa.Rows.Count > 0)
+            DataTable books = GetDataTable(MD);
+            while (books.Rows.Count > 0)
             {
                 MD.BookIDs = "";
-                foreach (DataRow row in aa.Rows)
+                foreach (DataRow row in books.Rows)
                 {
-                    iShowPercent++;
-                    fun(cntTop, iShowPercent, 1000);
+                    processed++;
+                    fun(cntTop, processed, 1000);
 
                     MD.BookID = System.Convert.ToInt32(row["BookID"]);
                     // Builds a comma-terminated ID list, e.g. "12,15,", for the batch copy below.
@@ -71,9 +71,9 @@ namespace PELTEZO._02DataStandard.AuthorDataHandle
 
                     // MaxBookID must reach the highest ID in the batch, or the next query returns
                     // the same rows and the loop never ends.
-                    if (MD.MaxBookID < System.Convert.ToInt32(MD.BookID))
+                    if (MD.MaxBookID < MD.BookID)
                     {
-                        MD.MaxBookID = System.Convert.ToInt32(MD.BookID);
+                        MD.MaxBookID = MD.BookID;
                     }
                 }
                 // CopyToDB true switches the same insert command to a batch copy; FormatAuthor
@@ -83,8 +83,8 @@ namespace PELTEZO._02DataStandard.AuthorDataHandle
                 Insert(MD);
 
                 MD.CmdType = 1;
-                aa = GetDataTable(MD);
-                if (aa == null)
+                books = GetDataTable(MD);
+                if (books == null)
                 {
                     break;
                 }
@@ -195,20 +195,20 @@ namespace PELTEZO._02DataStandard.AuthorDataHandle
                 return;
             }
 
-            bool bVctrl = true;
+            bool leaveUnwritten = true;
             if (strKey.IndexOf("(") > -1 || strKey.IndexOf(")") > -1)
             {
                 if (strKey.StartsWith("("))
                 {
                     if (strKey.IndexOf(")") > 0)
                     {
-                        string tmp = strKey.Substring(1, strKey.IndexOf(")") - 1);
+                        string bracketText = strKey.Substring(1, strKey.IndexOf(")") - 1);
                         // Keeps the bracket content when it is long enough to be a name, e.g.
                         // "(John Smith)Jr" keeps "John Smith", otherwise takes the text after the
                         // bracket, e.g. "(美)Smith" gives "Smith".
-                        if ((StringUtil.CheckContainLetter(tmp) && tmp.Length > 3) || tmp.Length >= 5)
+                        if ((StringUtil.CheckContainLetter(bracketText) && bracketText.Length > 3) || bracketText.Length >= 5)
                         {
-                            MD.NewValue = tmp;
+                            MD.NewValue = bracketText;
                         }
                         else
                         {
@@ -219,37 +219,37 @@ namespace PELTEZO._02DataStandard.AuthorDataHandle
                     {
                         MD.NewValue = strKey.Substring(1);
                     }
-                    bVctrl = false;
+                    leaveUnwritten = false;
                 }
                 else if (strKey.IndexOf("(") > 0 && strKey.IndexOf(")") < 0)
                 {
                     MD.NewValue = strKey.Substring(0, strKey.IndexOf("("));
-                    bVctrl = false;
+                    leaveUnwritten = false;
                 }
                 else if (strKey.EndsWith(")"))
                 {
                     if (strKey.IndexOf("(") < 0)
                     {
                         MD.NewValue = strKey.TrimEnd(')');
-                        bVctrl = false;
+                        leaveUnwritten = false;
                     }
                     else
                     {
                         // A matched pair ending the value is left unwritten.
-                        bVctrl = true;
+                        leaveUnwritten = true;
                     }
                 }
                 else if (strKey.IndexOf("(") < 0 && strKey.IndexOf(")") > 0)
                 {
                     MD.NewValue = strKey.Substring(strKey.IndexOf(")") + 1);
-                    bVctrl = false;
+                    leaveUnwritten = false;
                 }
                 else
                 {
-                    bVctrl = true;
+                    leaveUnwritten = true;
                 }
 
-                if (!bVctrl)
+                if (!leaveUnwritten)
                 {
                     // Trims commas left over from cutting at a bracket.
                     MD.NewValue = MD.NewValue.Trim(',');
@@ -275,7 +275,7 @@ namespace PELTEZO._02DataStandard.AuthorDataHandle
             MD.CmdType = 2;
             int cntTop = System.Convert.ToInt32(Scalar(MD));
 
-            int iShowPercent = 0;
+            int processed = 0;
             MD.MaxBookID = 0;
             MD.CmdType = 1;
             MD.OB_BookInfo_AuthorInfo = GetDataTable(MD);
@@ -287,8 +287,8 @@ namespace PELTEZO._02DataStandard.AuthorDataHandle
 
                 foreach (DataRow row in MD.OB_BookInfo_AuthorInfo.Rows)
                 {
-                    iShowPercent++;
-                    fun(cntTop, iShowPercent, 1000);
+                    processed++;
+                    fun(cntTop, processed, 1000);
 
                     MD.BookID = System.Convert.ToInt32(row["BookID"]);
 
@@ -315,9 +315,9 @@ namespace PELTEZO._02DataStandard.AuthorDataHandle
                     AnalyzeAuthor();
 
                     // Must advance past this batch or the next query repeats it.
-                    if (MD.MaxBookID < System.Convert.ToInt32(MD.BookID))
+                    if (MD.MaxBookID < MD.BookID)
                     {
-                        MD.MaxBookID = System.Convert.ToInt32(MD.BookID);
+                        MD.MaxBookID = MD.BookID;
                     }
                 }
                 MD.CopyToDB = true;
@@ -359,8 +359,8 @@ namespace PELTEZO._02DataStandard.AuthorDataHandle
             }
 
             MD.SortID = 0;
-            List<string> aa = SplitAuthor(oldAuthor);
-            foreach (string strAuthor in aa)
+            List<string> names = SplitAuthor(oldAuthor);
+            foreach (string strAuthor in names)
             {
                 // Blank pieces are skipped without consuming a SortID, so SortID has no gaps.
                 if (!String.IsNullOrEmpty(strAuthor.Trim()))
@@ -407,7 +407,7 @@ namespace PELTEZO._02DataStandard.AuthorDataHandle
         /// <returns></returns>
         private List<string> SplitAuthor(string author)
         {
-            List<string> aa = new List<string>();
+            List<string> names = new List<string>();
             // Full-width commas are unified and runs of commas and spaces collapse, e.g. "A，，B"
             // gives "A,B".
             author = author.Replace('，', ',').Replace("\0", "");
@@ -431,23 +431,23 @@ namespace PELTEZO._02DataStandard.AuthorDataHandle
                     {
                         if (i < sArray.Length - 1 && (sArray[i + 1].ToUpper().IndexOf("LTD.") >= 0 || sArray[i + 1].ToUpper().IndexOf("JR.") >= 0 || sArray[i + 1].ToUpper().IndexOf("SR.") >= 0))  //姓名中有逗号，比如 xxx, Jr.
                         {
-                            aa.Add(sArray[i].Trim() + "," + sArray[i + 1].Trim());
+                            names.Add(sArray[i].Trim() + "," + sArray[i + 1].Trim());
                             // Skips the suffix piece just merged, e.g. "Smith, Jr." stays one
                             // name.
                             i++;
                         }
                         else
                         {
-                            aa.Add(sArray[i].Trim());
+                            names.Add(sArray[i].Trim());
                         }
                     }
                 }
             }
             else
             {
-                aa.Add(author);
+                names.Add(author);
             }
-            return aa;
+            return names;
         }
 
         /// <summary>
