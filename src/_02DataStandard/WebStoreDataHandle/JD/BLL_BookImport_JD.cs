@@ -184,10 +184,10 @@ namespace PELTEZO._02DataStandard.WebStoreDataHandle.JD
                     if (!DBNull.Value.Equals(td.Rows[i]["销量"]) && td.Rows[i]["销量"].ToString().Contains("万"))
                     {
                         string ResultStr = td.Rows[i]["销量"].ToString().Replace("万", "").Trim();
-                        int I = 0;
-                        if (int.TryParse(ResultStr, out I))
+                        int tenThousands = 0;
+                        if (int.TryParse(ResultStr, out tenThousands))
                         {
-                            td.Rows[i]["销量"] = I * 10000;
+                            td.Rows[i]["销量"] = tenThousands * 10000;
                         }
                     }
                     _value = td.Rows[i]["二级分类"].ToString().Trim();
@@ -243,7 +243,7 @@ namespace PELTEZO._02DataStandard.WebStoreDataHandle.JD
             DataTable dtPeriodTmp = new DataTable();
             dtPeriodTmp.Columns.Add(new DataColumn("Period_ID", typeof(string)));
             dtPeriodTmp.Columns.Add(new DataColumn("Period_Name", typeof(string)));
-            String str = string.Empty;
+            String period = string.Empty;
             DataRow Tdr = dtPeriodTmp.NewRow();
             Tdr["Period_ID"] = "-1";
             Tdr["Period_Name"] = "---请选择期数---";
@@ -253,10 +253,10 @@ namespace PELTEZO._02DataStandard.WebStoreDataHandle.JD
             DateTime PeriodYearDate = DateTime.Now.AddMonths(1);
             for (int i = 0; i < 12; i++)
             {
-                str = PeriodYearDate.ToString("yyyyMM");
+                period = PeriodYearDate.ToString("yyyyMM");
                 DataRow dr = dtPeriodTmp.NewRow();
-                dr["Period_ID"] = str;
-                dr["Period_Name"] = str;
+                dr["Period_ID"] = period;
+                dr["Period_Name"] = period;
                 dtPeriodTmp.Rows.Add(dr);
                 PeriodYearDate = PeriodYearDate.AddMonths(-1);
             }
@@ -264,10 +264,10 @@ namespace PELTEZO._02DataStandard.WebStoreDataHandle.JD
             PeriodYearDate = new DateTime(3017, 12, 1);
             for (int i = 0; i < 12; i++)
             {
-                str = PeriodYearDate.ToString("yyyyMM");
+                period = PeriodYearDate.ToString("yyyyMM");
                 DataRow dr = dtPeriodTmp.NewRow();
-                dr["Period_ID"] = str;
-                dr["Period_Name"] = str;
+                dr["Period_ID"] = period;
+                dr["Period_Name"] = period;
                 dtPeriodTmp.Rows.Add(dr);
                 PeriodYearDate = PeriodYearDate.AddMonths(-1);
             }
@@ -281,7 +281,7 @@ namespace PELTEZO._02DataStandard.WebStoreDataHandle.JD
         /// <returns></returns>
         public bool CheckHaveFieldNameRow(List<string> fields)
         {
-            bool flag = false;
+            bool found = false;
             // Passes when any one listed name is found, so the reader can pick out the header row;
             // the full check is done by CheckHaveFieldNameRowMsg.
             foreach (var fld in "商品编号,商品名称,isbn书号,定价,售价,商家编号,商家名称,销量,出版社,链接,二级分类".ToLower().Split(',').ToList())
@@ -294,11 +294,11 @@ namespace PELTEZO._02DataStandard.WebStoreDataHandle.JD
                         return true;
                 }))
                 {
-                    flag = true;
+                    found = true;
                     break;
                 }
             }
-            return flag;
+            return found;
         }
         /// <summary>
         /// 验证字段：所有字段都存在才通过
@@ -342,7 +342,7 @@ namespace PELTEZO._02DataStandard.WebStoreDataHandle.JD
                 {
                     try
                     {
-                        MD.IsDeleteData = i == 1 ? true : false;
+                        MD.IsDeleteData = i == 1;
                         MD.CurrentFileNum = i;
                         ImportData(MD);
                     }
@@ -360,10 +360,10 @@ namespace PELTEZO._02DataStandard.WebStoreDataHandle.JD
                 MD.Operator = BLL_GlbFunc.UserInfo.userName;
                 DateTime _startTime = DateTime.Now;
                 // CurrentFileNum starts at 1, so the file path index is one less than the number.
-                IFileReader ExcelFilePath = ReaderSelector.SelectReader(MD.FilePath[MD.CurrentFileNum - 1]);
-                ExcelFilePath.CheckFieldValid = this.CheckHaveFieldNameRow;
+                IFileReader reader = ReaderSelector.SelectReader(MD.FilePath[MD.CurrentFileNum - 1]);
+                reader.CheckFieldValid = this.CheckHaveFieldNameRow;
                 TaskCallBack("第" + MD.CurrentFileNum + "个文件正在校验字段信息……");
-                List<string> FieldList = ExcelFilePath.GetFieldList(0);
+                List<string> FieldList = reader.GetFieldList(0);
                 string missingFields = "";
                 if (!(CheckHaveFieldNameRowMsg(FieldList, out missingFields)))
                 {
@@ -378,7 +378,7 @@ namespace PELTEZO._02DataStandard.WebStoreDataHandle.JD
                 Delete(MD);
                 int RowIndex = 0;
                 String msg = string.Empty;
-                ExcelFilePath.ReadData(0, (dtRet, isOver) =>
+                reader.ReadData(0, (dtRet, isOver) =>
                 {
                     
                     int tmpRet = 0;
