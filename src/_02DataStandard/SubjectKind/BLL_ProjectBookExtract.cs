@@ -28,25 +28,25 @@ namespace PELTEZO._02DataStandard.SubjectKind
             // The list starts with "0" so that every ID can be appended with a leading comma.
             // Example: "0,12,15".
             MD.BookIDs = "0";
-            int tmpcnt = 0;
+            int batchCount = 0;
             int cur = 0;
             int max = MD.Buffer.Rows.Count;
             foreach (DataRow dr in MD.Buffer.Rows)
             {
-                tmpcnt++;
+                batchCount++;
                 cur++;
                 MD.BookIDs += "," + dr["BookID"].ToString();
-                if (tmpcnt >= 1000)
+                if (batchCount >= 1000)
                 {
                     fun(cur, max, "正在提取书目信息");
                     MD.CmdType = 2;
                     Insert(MD);
                     MD.BookIDs = "0";
-                    tmpcnt = 0;
+                    batchCount = 0;
                 }
             }
             // Flushes the last batch of fewer than 1000 IDs.
-            if (tmpcnt > 0)
+            if (batchCount > 0)
             {
                 MD.CmdType = 2;
                 Insert(MD);

@@ -124,13 +124,13 @@ namespace PELTEZO._02DataStandard.SubjectKind
 
         private string getCellFormattedValue(Net.SourceForge.Koogra.Excel.Row row, uint cellIndex)
         {
-            string ss = "";
-            if (row == null) return ss;
+            string value = "";
+            if (row == null) return value;
             // A missing column or cell yields an empty string.
-            if (row.Cells.MaxCol < cellIndex) return ss;
-            if (row.Cells[cellIndex] == null) return ss;
-            ss = row.Cells[cellIndex].FormattedValue();
-            return ss;
+            if (row.Cells.MaxCol < cellIndex) return value;
+            if (row.Cells[cellIndex] == null) return value;
+            value = row.Cells[cellIndex].FormattedValue();
+            return value;
         }
 
         private bool ReadRow2007(int rowindex, DataRow row)

@@ -58,15 +58,15 @@ namespace PELTEZO._02DataStandard.SubjectKind
                 reader.ReadData(0, new HandlerGetDataCallBack(delegate(DataTable dtRet, bool isOver)
                 {
                     MD.CmdType = 4;
-                    List<string> fields2 = new List<string>();
+                    List<string> columnNames = new List<string>();
                     for (int i = 0; i < dtRet.Columns.Count; i++)
                     {
                         // Inner spaces are taken out of the names, as the field check does.
                         dtRet.Columns[i].ColumnName = dtRet.Columns[i].ColumnName.Replace(" ", "");
-                        fields2.Add(dtRet.Columns[i].ColumnName.ToLower());
+                        columnNames.Add(dtRet.Columns[i].ColumnName.ToLower());
                     }
                     // Columns outside the required list are removed before each chunk is inserted.
-                    List<string> colList = fields2.Except(Flds).ToList();
+                    List<string> colList = columnNames.Except(Flds).ToList();
                     foreach (string col in colList)
                     {
                         dtRet.Columns.Remove(col);

@@ -19,9 +19,9 @@ namespace PELTEZO._02DataStandard.SubjectKind
             string msg = string.Empty;
             try
             {
-                var FilePath = CommonLib.StructuredDataFileParser.SELECTOR.ReaderSelector.SelectReader(MD.FilePath);
-                FilePath.CheckFieldValid = this.CheckHaveFieldNameRow;
-                List<string> FieldList = FilePath.GetFieldList(0).Where(o => !o.ToLower().Contains("column")).ToList();
+                var reader = CommonLib.StructuredDataFileParser.SELECTOR.ReaderSelector.SelectReader(MD.FilePath);
+                reader.CheckFieldValid = this.CheckHaveFieldNameRow;
+                List<string> FieldList = reader.GetFieldList(0).Where(o => !o.ToLower().Contains("column")).ToList();
                 string missingFields = "";
                 // Every name in Flds must be present, after lower-casing and removing spaces, or
                 // the import stops here and nothing is inserted.
@@ -30,7 +30,7 @@ namespace PELTEZO._02DataStandard.SubjectKind
                 int RowIndex = 0;
                 // Called once per batch read from sheet 0; isOver marks the last batch, and only
                 // then is the success message set.
-                FilePath.ReadData(0, (dtRet, isOver) =>
+                reader.ReadData(0, (dtRet, isOver) =>
                 {
                     MD.CmdType = EnumCmdType.Insert;
                     List<string> fieldlist = new List<string>();
@@ -106,7 +106,7 @@ namespace PELTEZO._02DataStandard.SubjectKind
         /// <returns></returns>
         public bool CheckHaveFieldNameRow(List<string> fields)
         {
-            bool flag = false;
+            bool found = false;
             // Passes as soon as any one expected name appears, which lets the reader accept a row
             // as a header row before the full check runs.
             foreach (var fld in "分类ID,分类,关键词,包含类型,优先级".ToLower().Split(',').ToList())
@@ -119,11 +119,11 @@ namespace PELTEZO._02DataStandard.SubjectKind
                         return true;
                 }))
                 {
-                    flag = true;
+                    found = true;
                     break;
                 }
             }
-            return flag;
+            return found;
         }
 
         /// <summary>
