@@ -111,7 +111,7 @@ namespace PELTEZO._02DataStandard.AuthorDataHandle
             // of the key author columns.
             reader.CheckFieldValid = new HandlerCheckFieldValid(CheckHaveFieldNameRow);
 
-            var ff = reader.GetFieldList(0);
+            var fields = reader.GetFieldList(0);
 
             int RowIndex = 0;
             int rowcount = 1;
@@ -159,17 +159,17 @@ namespace PELTEZO._02DataStandard.AuthorDataHandle
 
                 // Columns whose names contain "column" are dropped before the column count is
                 // compared. These are treated as unnamed filler columns from the reader.
-                var ff = reader.GetFieldList(0).ToList().Where(o => !o.ToLower().Contains("column")).Select(o => o).ToList();
+                var fields = reader.GetFieldList(0).ToList().Where(o => !o.ToLower().Contains("column")).Select(o => o).ToList();
 
                 // Only an excess of columns is rejected here. Missing columns are caught by the
                 // next check.
-                if (ff.Count > Flds.Count)
+                if (fields.Count > Flds.Count)
                 {
                     return msg = "请删除表格中多余的列,";
                 }
 
                 string missingFields="";
-                if (!CheckHaveFieldNameRowMsg(ff,out missingFields))
+                if (!CheckHaveFieldNameRowMsg(fields,out missingFields))
                 {
                     return msg = "缺少字段：" + missingFields + "，请检查!";
                 }
@@ -556,12 +556,12 @@ namespace PELTEZO._02DataStandard.AuthorDataHandle
                     string authorimage = Path.GetFileName(file);
                     // The author ID is the part of the file name before the first dot and the
                     // first underscore. For example, "123_2.jpg" gives "123".
-                    string aImage = authorimage.Split('.')[0].Split('_')[0];
-                    int aimage = -1;
-                    if (int.TryParse(aImage.Trim(), out aimage))
+                    string idText = authorimage.Split('.')[0].Split('_')[0];
+                    int authorID = -1;
+                    if (int.TryParse(idText.Trim(), out authorID))
                     {
                         BLL_AuthorImage bll_author = new BLL_AuthorImage();
-                        MD.AuthorID = aimage.ToString();
+                        MD.AuthorID = authorID.ToString();
                         MD.CmdType = 14;
                         DataTable dt = GetDataTable(MD);
                         if (dt.Rows.Count > 0)
@@ -570,7 +570,7 @@ namespace PELTEZO._02DataStandard.AuthorDataHandle
                             {
                                 // A portrait is uploaded only when the author has no image yet.
                                 // Skipped authors still count as successes in the message.
-                                if (Convert.ToInt32(dt.Rows[0]["ImageCount"]) == 0 && !bll_author.UploadImage(aimage, file))
+                                if (Convert.ToInt32(dt.Rows[0]["ImageCount"]) == 0 && !bll_author.UploadImage(authorID, file))
                                 {
                                     errorInfo.Add(authorimage, " 上传失败.");
                                 }

@@ -59,12 +59,12 @@ namespace PELTEZO._02DataStandard.AuthorDataHandle.SameAuthorName
                 }
             }
             string postData = JsonUtil.ObjectToJson(author);
-            string result = "";
+            string responseText = "";
             ApiAnalyseResult Result = new ApiAnalyseResult();
             try
             {
-                result = new HttpHelper().HttpPost(GlbFuncIntf.ReadCfgAsString("SameAuthorAnalyseUrl", "http://203.0.113.10:1036/author/analyse"), postData);
-                Result = JsonUtil.JsonToObject<ApiAnalyseResult>(result);
+                responseText = new HttpHelper().HttpPost(GlbFuncIntf.ReadCfgAsString("SameAuthorAnalyseUrl", "http://203.0.113.10:1036/author/analyse"), postData);
+                Result = JsonUtil.JsonToObject<ApiAnalyseResult>(responseText);
                 // A code of 0 from the service means failure. Any other code is read as success.
                 if (Result.code == 0)
                 {
@@ -76,7 +76,7 @@ namespace PELTEZO._02DataStandard.AuthorDataHandle.SameAuthorName
             {
                 // Covers both a failed post and a body that is not valid JSON. The raw reply,
                 // possibly empty, becomes the message.
-                errMsg = "error:" + result;
+                errMsg = "error:" + responseText;
                 return false;
             }
             // Keys holds only what was sent, so Missing lists the sent pairs the service left out.

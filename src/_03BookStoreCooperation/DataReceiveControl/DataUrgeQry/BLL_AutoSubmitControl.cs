@@ -83,10 +83,10 @@ namespace PELTEZO._03BookStoreCooperation.DataReceiveControl.DataUrgeQry
             // Returns true when command 8 yields a value other than "0", and false when it yields
             // null or "0".
             md.CmdType = 8;
-            object obj = d.Scalar(md);
-            if (obj != null)
+            object stopFlag = d.Scalar(md);
+            if (stopFlag != null)
             {
-                if (obj.ToString() != "0")
+                if (stopFlag.ToString() != "0")
                 {
                     return true;
                 }
@@ -104,10 +104,10 @@ namespace PELTEZO._03BookStoreCooperation.DataReceiveControl.DataUrgeQry
         {
             // Uses the same rule as StopCheckScanData, with command 9.
             md.CmdType = 9;
-            object obj = d.Scalar(md);
-            if (obj != null)
+            object stopCount = d.Scalar(md);
+            if (stopCount != null)
             {
-                if (obj.ToString() != "0")
+                if (stopCount.ToString() != "0")
                 {
                     return true;
                 }
