@@ -1,6 +1,6 @@
-using OBModel._01AlteFenAllevex.ParamsSetting;
+using OBModel._01DataTecDtp.ParamsSetting;
 
-namespace OBDAL._01AlteFenAllevex.ParamsSetting
+namespace OBDAL._01DataTecDtp.ParamsSetting
 {
     public class DAL_PreDeleteCondition : DAL_OB<MD_PreDeleteCondition>
     {

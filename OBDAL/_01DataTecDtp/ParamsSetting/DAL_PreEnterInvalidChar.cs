@@ -1,6 +1,6 @@
-using OBModel._01AlteFenAllevex.ParamsSetting;
+using OBModel._01DataTecDtp.ParamsSetting;
 
-namespace OBDAL._01AlteFenAllevex.ParamsSetting
+namespace OBDAL._01DataTecDtp.ParamsSetting
 {
     public class DAL_PreEnterInvalidChar : DAL_OB<MD_PreEnterInvalidChar>
     {

@@ -1,8 +1,8 @@
 using System.Data;
 using System.Text.RegularExpressions;
-using OBModel._01SolteRix.SaleDataHandle;
+using OBModel._01DataTecDtp.SaleDataHandle;
 
-namespace OBDAL._01SolteRix.SaleDataHandle
+namespace OBDAL._01DataTecDtp.SaleDataHandle
 {
     /// <summary>
     /// The transfer of a sales room's staged rows (PreImport_Data) of a sale date into the main data:

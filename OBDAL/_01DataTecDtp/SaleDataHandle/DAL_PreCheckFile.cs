@@ -1,7 +1,7 @@
 using System.Data;
-using OBModel._01SolteRix.SaleDataHandle;
+using OBModel._01DataTecDtp.SaleDataHandle;
 
-namespace OBDAL._01SolteRix.SaleDataHandle
+namespace OBDAL._01DataTecDtp.SaleDataHandle
 {
     /// <summary>The settings a group's files are checked against before pre-import.</summary>
     public class DAL_PreCheckFile : DAL_OB<MD_PreCheckFile>

@@ -1,4 +1,4 @@
-namespace OBModel._01AlteFenAllevex.ParamsSetting
+namespace OBModel._01DataTecDtp.ParamsSetting
 {
     public class MD_PreDeleteCondition : MD_OB
     {

@@ -1,6 +1,6 @@
 using System;
 
-namespace OBModel._01SolteRix.SaleDataHandle
+namespace OBModel._01DataTecDtp.SaleDataHandle
 {
     /// <summary>
     /// The transfer of one sales room's staged rows of a sale date into the main data: the row being

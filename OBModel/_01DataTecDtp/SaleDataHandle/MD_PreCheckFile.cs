@@ -1,4 +1,4 @@
-namespace OBModel._01SolteRix.SaleDataHandle
+namespace OBModel._01DataTecDtp.SaleDataHandle
 {
     /// <summary>The check of a group's files before pre-import.</summary>
     public class MD_PreCheckFile : MD_OB

@@ -1,4 +1,4 @@
-namespace OBModel._01SolteRix.SaleDataHandle
+namespace OBModel._01DataTecDtp.SaleDataHandle
 {
     public class MD_UC_PreFieldSet : MD_OB
     {

@@ -1,5 +1,5 @@
-using OBModel._01AlteFenAllevex.ParamsSetting;
-using OBDAL._01AlteFenAllevex.ParamsSetting;
+using OBModel._01DataTecDtp.ParamsSetting;
+using OBDAL._01DataTecDtp.ParamsSetting;
 
 namespace PELTEZO._01DataTecDtp.ParamsSetting
 {

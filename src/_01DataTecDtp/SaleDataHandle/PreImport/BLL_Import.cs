@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using OBSystem2014.Core.Entity;
 using System;
 using System.Text.RegularExpressions;
-using OBModel._01SolteRix.SaleDataHandle;
+using OBModel._01DataTecDtp.SaleDataHandle;
 
 namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport
 {
@@ -14,7 +14,7 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport
     /// Moves one store's staged rows for one sale date into the main store, one row per update with
     /// CmdType 9, then writes totals and the task status.
     /// </summary>
-    public class BLL_Import : BLL_OB<MD_Import, OBDAL._01SolteRix.SaleDataHandle.DAL_Import>
+    public class BLL_Import : BLL_OB<MD_Import, OBDAL._01DataTecDtp.SaleDataHandle.DAL_Import>
     {
         private BLL_AuthorRoleStandard bll_Ar = null;
 

@@ -5,9 +5,9 @@ using System.IO;
 using CommonLib.StructuredDataFileParser.CORE;
 using CommonLib.StructuredDataFileParser.SELECTOR;
 using OBSystem2014.Core.Entity;
-using OBDAL._01SolteRix.SaleDataHandle;
+using OBDAL._01DataTecDtp.SaleDataHandle;
 using OBModel;
-using OBModel._01SolteRix.SaleDataHandle;
+using OBModel._01DataTecDtp.SaleDataHandle;
 
 namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport
 {
@@ -27,7 +27,7 @@ namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport
         public string ErrorMessage { get; set; }
     }
 
-    public class BLL_PreCheckFile : BLL_OB<OBModel._01SolteRix.SaleDataHandle.MD_PreCheckFile, DAL_PreCheckFile>
+    public class BLL_PreCheckFile : BLL_OB<OBModel._01DataTecDtp.SaleDataHandle.MD_PreCheckFile, DAL_PreCheckFile>
     {
         Dictionary<string, List<string>> File_Fields = new Dictionary<string, List<string>>();
 

@@ -6,7 +6,7 @@ using System.IO;
 using System.Text.RegularExpressions;
 using System.Data;
 using CommonLib.StructuredDataFileParser.CORE;
-using OBModel._01SolteRix.SaleDataHandle;
+using OBModel._01DataTecDtp.SaleDataHandle;
 
 namespace PELTEZO._01DataTecDtp.SaleDataHandle.PreImport
 {
