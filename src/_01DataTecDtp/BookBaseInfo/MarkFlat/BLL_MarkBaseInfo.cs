@@ -27,7 +27,6 @@ namespace PELTEZO._01DataTecDtp.BookBaseInfo.MarkFlat
             }
             else if (MD.SupMarkID > 0)
             {
-                List<int> items = new List<int>();
                 // Fetches all marks and scans them for the parent row, comparing IDs as strings.
                 this.MD.CmdType = (int)XX_CmdType.QUERYALL;
                 DataTable dtSup = dal.GetDataTable(this.MD);
@@ -37,8 +36,7 @@ namespace PELTEZO._01DataTecDtp.BookBaseInfo.MarkFlat
                     {
                         if (r["MarkID"].ToString() == this.MD.SupMarkID.ToString())
                         {
-                            int def = (Convert.ToInt32(r["Levels"].ToString()) + 1);
-                            return def;
+                            return Convert.ToInt32(r["Levels"].ToString()) + 1;
                         }
                     }
                 }
@@ -87,7 +85,7 @@ namespace PELTEZO._01DataTecDtp.BookBaseInfo.MarkFlat
             else
             {
                 //判断是否存在相关表记录
-                if (IsCanDeleteMsg(Convert.ToInt32(MarkID), out msg) != true)
+                if (IsCanDeleteMsg(MarkID, out msg) != true)
                 {
                     return false;
                 }
@@ -104,10 +102,10 @@ namespace PELTEZO._01DataTecDtp.BookBaseInfo.MarkFlat
         private bool IsCanDeleteMsg(int markID, out string msg)
         {
             this.MD.CmdType = (int)XX_CmdType.CHECKREF;
-            this.MD.MarkID = Convert.ToInt32(markID);
+            this.MD.MarkID = markID;
             // Any non-null scalar from the reference check counts as the mark being in use.
-            object isckecksuc = Scalar();
-            if (isckecksuc != null && isckecksuc != DBNull.Value)
+            object reference = Scalar();
+            if (reference != null && reference != DBNull.Value)
             {
                 msg = "标签已被使用不能删除";
                 return false;

@@ -52,13 +52,13 @@ namespace PELTEZO._01DataTecDtp.BookBaseInfo.PublishBrand
         /// </summary>
         private void CheckData(ref DataTable dtSrc)
         {
-            System.Collections.Generic.List<string> listRepetePrice = new System.Collections.Generic.List<string>();
-            System.Collections.Generic.List<string> listReperNox = new System.Collections.Generic.List<string>();
+            System.Collections.Generic.List<string> listBadPrice = new System.Collections.Generic.List<string>();
+            System.Collections.Generic.List<string> listMissingBrand = new System.Collections.Generic.List<string>();
             MD_PublishBrand md = new MD_PublishBrand();
             md.CmdType = (int)XX_CmdType.QUERY;
             // Loads the whole brand table once so each row's brand lookup is an in-memory Select
             // rather than a query.
-            DataTable bd = this.GetDataTable(md);
+            DataTable dtBrand = this.GetDataTable(md);
 
             dtSrc.Columns.Add("BrandID", typeof(int));
             dtSrc.Columns.Add("CheckID", typeof(int));
@@ -68,23 +68,23 @@ namespace PELTEZO._01DataTecDtp.BookBaseInfo.PublishBrand
                 if (string.IsNullOrEmpty(rw["ISBN"].ToString().Trim()) == false)
                 {
                     rw["BrandID"] = 0;
-                    rw["CheckID"] = 0;
+                    rw["CheckID"] = (int)PublishBrandImportCheckEnum.尚未检验;
                     if (BookCommonProcess.formatPrice(rw["定价"].ToString().Trim()) == decimal.Zero)
                     {
                         // Collects each distinct unparsable price text once; a zero price counts
                         // as unparsable too.
-                        if (listRepetePrice.Contains(rw["定价"].ToString().Trim()) == false) { listRepetePrice.Add(rw["定价"].ToString().Trim()); }
-                        rw["CheckID"] = 1;//价格分析不成功
+                        if (listBadPrice.Contains(rw["定价"].ToString().Trim()) == false) { listBadPrice.Add(rw["定价"].ToString().Trim()); }
+                        rw["CheckID"] = (int)PublishBrandImportCheckEnum.定价异常;//价格分析不成功
                     }
                     else
                     {
                         // Single quotes are doubled because the brand name is embedded in a
                         // DataTable filter literal. With duplicate names, the first match wins.
-                        DataRow[] rws = bd.Select("BrandName='" + rw["出版品牌名称"].ToString().Trim().Replace("'", "''") + "'");
+                        DataRow[] rws = dtBrand.Select("BrandName='" + rw["出版品牌名称"].ToString().Trim().Replace("'", "''") + "'");
                         if (rws.Length < 1)
                         {
-                            if (listReperNox.Contains(rw["出版品牌名称"].ToString().Trim()) == false) { listReperNox.Add(rw["出版品牌名称"].ToString().Trim()); }
-                            rw["CheckID"] = 2;//表中不存在该出版品牌
+                            if (listMissingBrand.Contains(rw["出版品牌名称"].ToString().Trim()) == false) { listMissingBrand.Add(rw["出版品牌名称"].ToString().Trim()); }
+                            rw["CheckID"] = (int)PublishBrandImportCheckEnum.出版品牌名称不存在;//表中不存在该出版品牌
                         }
                         else
                         {
@@ -156,19 +156,19 @@ namespace PELTEZO._01DataTecDtp.BookBaseInfo.PublishBrand
                         thistrueprice = BookCommonProcess.formatPrice(rw["定价"].ToString().Trim());
                         this.MD.Price = thistrueprice.ToString();
                         this.MD.CmdType = (int)XX_CmdType.QUERYONE;
-                        DataTable gd = this.GetDataTable();
-                        if (gd.Rows.Count < 1)
+                        DataTable dtBook = this.GetDataTable();
+                        if (dtBook.Rows.Count < 1)
                         {
                             brw["CheckID"] = (int)PublishBrandImportCheckEnum.表中不存在该ISBN号;
                         }
                         else
                         {
-                            brw["DBTitle"] = gd.Rows[0]["Title"].ToString();
-                            brw["DBBrandID"] = gd.Rows[0]["BrandID"].ToString();
-                            brw["DBBrandName"] = gd.Rows[0]["BrandName"].ToString();
+                            brw["DBTitle"] = dtBook.Rows[0]["Title"].ToString();
+                            brw["DBBrandID"] = dtBook.Rows[0]["BrandID"].ToString();
+                            brw["DBBrandName"] = dtBook.Rows[0]["BrandName"].ToString();
                             // A stored BrandID of 0 or less means the book has no brand yet, so
                             // the row keeps its importable code.
-                            if (Convert.ToInt32(gd.Rows[0]["BrandID"]) > 0)
+                            if (Convert.ToInt32(dtBook.Rows[0]["BrandID"]) > 0)
                             {
                                 if (Convert.ToInt32(brw["BrandID"]) == Convert.ToInt32(brw["DBBrandID"]))
                                 {
