@@ -21,35 +21,35 @@ namespace PELTEZO._01DataTecDtp.BookBaseInfo.KindAutomation
         /// </summary>
         public bool TryAutoKindBook(DrateTor book, bool updateKind)
         {
-            AutoKindResult result = new AutoKindResult();
+            AutoKindResult serviceResult = new AutoKindResult();
             // If GetBookDetail returns null, the service call simply returns false.
-            bool Success = BLL_Service.TryAutoKindBook(BLL_Service.GetBookDetail(book), out result);
-            if (Success)
+            bool serviceSuccess = BLL_Service.TryAutoKindBook(BLL_Service.GetBookDetail(book), out serviceResult);
+            if (serviceSuccess)
             {
                 if (updateKind)
                 {
                     MD.BookID = book.BookID;
-                    MD.Kind = result.Kind2;
+                    MD.Kind = serviceResult.Kind2;
                     MD.CmdType = 22;
                     UpDate(MD);
                 }
             }
 
-            bool success2 = false;
-            AutoKindResult result2 = new AutoKindResult();
-            success2 = TryAutoKindBook(book, updateKind, out result2);
-            if (!success2 || result2.AutoKindTypeID == Convert.ToInt32(AutoKindTypeEnum.半自动))
+            bool ruleSuccess = false;
+            AutoKindResult ruleResult = new AutoKindResult();
+            ruleSuccess = TryAutoKindBook(book, updateKind, out ruleResult);
+            if (!ruleSuccess || ruleResult.AutoKindTypeID == Convert.ToInt32(AutoKindTypeEnum.半自动))
             {
-                if (Success)
+                if (serviceSuccess)
                 {
-                    result2 = result;
+                    ruleResult = serviceResult;
                     if (updateKind)
-                        UpdateAutoKindResult(book.BookID, result2);
-                    success2 = true;
+                        UpdateAutoKindResult(book.BookID, ruleResult);
+                    ruleSuccess = true;
                 }
             }
 
-            return success2;
+            return ruleSuccess;
         }
 
         /// <summary>
@@ -75,13 +75,13 @@ namespace PELTEZO._01DataTecDtp.BookBaseInfo.KindAutomation
             if (!CheckCondition(book, mDicCondition2, parentKinds, false, out formulas2))
                 return false;
             // formulas2 is assumed to be non-empty whenever CheckCondition returns true.
-            AutoKindFormula formula3 = formulas2[0];
+            AutoKindFormula subFormula = formulas2[0];
 
-            result.Kind1 = formula3.ParentKind;
+            result.Kind1 = subFormula.ParentKind;
             result.FormulaID1 = 0;
-            result.Kind2 = formula3.Kind;
-            result.FormulaID2 = formula3.FormulaID;
-            result.AutoKindTypeID = formula3.SortID == 1 ? Convert.ToInt32(AutoKindTypeEnum.全自动) : Convert.ToInt32(AutoKindTypeEnum.半自动);
+            result.Kind2 = subFormula.Kind;
+            result.FormulaID2 = subFormula.FormulaID;
+            result.AutoKindTypeID = subFormula.SortID == 1 ? Convert.ToInt32(AutoKindTypeEnum.全自动) : Convert.ToInt32(AutoKindTypeEnum.半自动);
 
             if (updateKind)
                 UpdateAutoKindResult(book.BookID, result);

@@ -102,26 +102,26 @@ namespace PELTEZO._01DataTecDtp.BookBaseInfo.KindAutomation
                 if (!CheckCondition(book, mDicCondition2, parentKinds, true, out formulas2))
                 {
                     //查不到后数位公式，用"000"表示
-                    AutoKindResult result3 = new AutoKindResult();
-                    result3.Kind1 = formula.Kind;
+                    AutoKindResult markResult = new AutoKindResult();
+                    markResult.Kind1 = formula.Kind;
                     // With no second-level formula, the mark becomes the parent kind plus "000",
                     // and both formula IDs are set to the first-level formula's ID. For example,
                     // parent "TP3" gives "TP3000".
-                    result3.Kind2 = formula.Kind + "000";
-                    result3.FormulaID1 = formula.FormulaID;
-                    result3.FormulaID2 = formula.FormulaID;
-                    result.Add(result3);
+                    markResult.Kind2 = formula.Kind + "000";
+                    markResult.FormulaID1 = formula.FormulaID;
+                    markResult.FormulaID2 = formula.FormulaID;
+                    result.Add(markResult);
                     continue;
                 }
 
                 foreach (AutoKindFormula formula2 in formulas2)
                 {
-                    AutoKindResult result3 = new AutoKindResult();
-                    result3.Kind1 = formula2.ParentKind;
-                    result3.Kind2 = formula2.Kind;
-                    result3.FormulaID1 = 0;
-                    result3.FormulaID2 = formula2.FormulaID;
-                    result.Add(result3);
+                    AutoKindResult markResult = new AutoKindResult();
+                    markResult.Kind1 = formula2.ParentKind;
+                    markResult.Kind2 = formula2.Kind;
+                    markResult.FormulaID1 = 0;
+                    markResult.FormulaID2 = formula2.FormulaID;
+                    result.Add(markResult);
                 }
             }
 
@@ -143,16 +143,16 @@ namespace PELTEZO._01DataTecDtp.BookBaseInfo.KindAutomation
             DataTable table = GetDataTable(MD);
             if (IsKindChanged && table.Rows.Count > 0)
             {
-                List<string> List1 = new List<string>();
-                List<string> List2 = new List<string>();
+                List<string> newCodes = new List<string>();
+                List<string> storedCodes = new List<string>();
                 foreach (AutoKindResult R in Result)
-                    List1.Add(R.Kind2);
+                    newCodes.Add(R.Kind2);
                 foreach (DataRow dr in table.Rows)
-                    List2.Add(dr["MarkCode"].ToString());
+                    storedCodes.Add(dr["MarkCode"].ToString());
 
-                if (!BLL_GlbFunc.CompareTwoListString(List1, List2))
+                if (!BLL_GlbFunc.CompareTwoListString(newCodes, storedCodes))
                 {
-                    MD.MarkCodes = List1;
+                    MD.MarkCodes = newCodes;
                     MD.CmdType = 20;
                     Insert(MD);
                 }

@@ -291,92 +291,92 @@ namespace PELTEZO._01DataTecDtp.BookBaseInfo.KindAutomation
                 return false;
             }
 
-            string logic = exMatch.Groups[1].Value;
+            string field = exMatch.Groups[1].Value;
             string relation = exMatch.Groups[2].Value;
             // Only the value list is trimmed. Field and relation codes must match exactly,
             // including spaces.
             string match = exMatch.Groups[3].Value.Trim();
 
-            if (logic == "S&T" || logic == "T&S")  //1
+            if (field == "S&T" || field == "T&S")  //1
             {
                 return CheckSingleCondition(relation, book.Title, match) && CheckSingleCondition(relation, book.SeriesTitle, match);
             }
-            else if (logic == "S|T" || logic == "T|S")  //2
+            else if (field == "S|T" || field == "T|S")  //2
             {
                 return CheckSingleCondition(relation, book.Title, match) || CheckSingleCondition(relation, book.SeriesTitle, match);
             }
-            else if (logic == "C")  //3
+            else if (field == "C")  //3
             {
                 return CheckSingleCondition(relation, book.CIP, match);
             }
-            else if (logic == "T")  //4
+            else if (field == "T")  //4
             {
                 return CheckSingleCondition(relation, book.Title, match);
             }
-            else if (logic == "S")  //5
+            else if (field == "S")  //5
             {
                 return CheckSingleCondition(relation, book.SeriesTitle, match);
             }
-            else if (logic == "A")  //6
+            else if (field == "A")  //6
             {
                 return CheckSingleCondition(relation, book.Author, match);
             }
-            else if (logic == "K")  //7
+            else if (field == "K")  //7
             {
                 return CheckSingleCondition(relation, book.KindSale, match);
             }
-            else if (logic == "P")  //8
+            else if (field == "P")  //8
             {
                 // Price is a double and is compared through ToString. It works best with ≥ and ≤.
                 return CheckSingleCondition(relation, book.Price, match);
             }
-            else if (logic == "OBK")  //9
+            else if (field == "OBK")  //9
             {
                 return CheckSingleCondition(relation, book.Kind, match);
             }
-            else if (logic == "RG")
+            else if (field == "RG")
             {
                 return CheckSingleCondition(relation, book.ReaderGroup, match);
             }
 
-            else if (logic == "L")
+            else if (field == "L")
             {
                 return CheckSingleCondition(relation, book.Language, match);
             }
-            else if (logic == "TH")
+            else if (field == "TH")
             {
                 return CheckSingleCondition(relation, book.ThemeWord, match);
             }
-            else if (logic == "AUI")
+            else if (field == "AUI")
             {
                 return CheckSingleCondition(relation, book.AuthorIntroduction, match);
             }
-            else if (logic == "ABS")
+            else if (field == "ABS")
             {
                 return CheckSingleCondition(relation, book.Abstract, match);
             }
-            else if (logic == "REC")
+            else if (field == "REC")
             {
                 return CheckSingleCondition(relation, book.Recommendation, match);
             }
-            else if (logic == "CHA")
+            else if (field == "CHA")
             {
                 return CheckSingleCondition(relation, book.Chapter, match);
             }
-            else if (logic == "JDK")
+            else if (field == "JDK")
             {
                 return CheckSingleCondition(relation, book.JDKind, match);
             }
-            else if (logic == "DDK")
+            else if (field == "DDK")
             {
                 return CheckSingleCondition(relation, book.DDKind, match);
             }
-            else if (logic == "PID")
+            else if (field == "PID")
             {
                 return CheckSingleCondition(relation, book.PublishID, match);
             }
 
-            else if (logic == "SRC")
+            else if (field == "SRC")
             {
                 return CheckSingleCondition(relation, book.InputSource, match);//书目来源
             }
@@ -386,7 +386,7 @@ namespace PELTEZO._01DataTecDtp.BookBaseInfo.KindAutomation
         /// <summary>
         /// 基于规则检索一列是否有数据符合
         /// </summary>
-        /// <param name="logic"></param>
+        /// <param name="field"></param>
         /// <param name="value"></param>
         /// <param name="match"></param>
         /// <returns></returns>
