@@ -147,7 +147,7 @@ namespace PELTEZO.Standard
                     Cell colvalue = null;
                     for (uint index = 0; index < _table.Columns.Count; index++)
                     {
-                        colname = _table.Columns[(int)index].ColumnName.ToString().ToUpper();
+                        colname = _table.Columns[(int)index].ColumnName.ToUpper();
                         if (colname.Equals("SID"))
                         {
                             row[(int)index] = _sid.ToString();
@@ -320,8 +320,7 @@ namespace PELTEZO.Standard
 
         private string RemoveHtmlString(string src)
         {
-            string result = StringUtil.ClearHtmlString(src);
-            return result;
+            return StringUtil.ClearHtmlString(src);
         }
 
         /// <summary>

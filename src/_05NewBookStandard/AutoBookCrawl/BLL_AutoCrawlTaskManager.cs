@@ -32,13 +32,13 @@ namespace PELTEZO._05NewBookStandard.AutoBookCrawl
             MD.CrawlerID = CrawlerIDs;
             MD.CmdType = 5;
             DataTable dt = GetDataTable();
-            int cur1 = dt.Rows.Count;
-            int cur2 = 0;
+            int total = dt.Rows.Count;
+            int done = 0;
             // ImageCnt is reset on every export, so it only ever counts books of this run.
             ImageCnt = 0;
             foreach (DataRow dr in dt.Rows)
             {
-                cur2 += 1;
+                done += 1;
                 string img = Path.Combine(dir, dr["BookID"].ToString() + ".jpg");
                 string fn = Path.Combine(tgtDir, dr["CrawlerName"].ToString() + "_" + dr["BookID"].ToString() + ".jpg");
                 // The .jpg file is tried first and the .png only when no jpg exists. The target
@@ -63,7 +63,7 @@ namespace PELTEZO._05NewBookStandard.AutoBookCrawl
                     ImageCnt += 1;
 
                 if (fun != null)
-                    fun(cur1, cur2, ImageCnt);
+                    fun(total, done, ImageCnt);
             }
         }
 
@@ -84,14 +84,14 @@ namespace PELTEZO._05NewBookStandard.AutoBookCrawl
             MD.CrawlerID = CrawlerIDs;
             MD.CmdType = 12;
             DataTable dt = GetDataTable();
-            int cur1 = dt.Rows.Count;
-            int cur2 = 0;
+            int total = dt.Rows.Count;
+            int done = 0;
             ImageCnt = 0;
             foreach (DataRow dr in dt.Rows)
             {
-                cur2 += 1;
-                DirectoryInfo d = new DirectoryInfo(dir);
-                FileInfo[] imgs = d.GetFiles(dr["BookID"].ToString() + "_*");
+                done += 1;
+                DirectoryInfo srcDir = new DirectoryInfo(dir);
+                FileInfo[] imgs = srcDir.GetFiles(dr["BookID"].ToString() + "_*");
                 int cnt = 0;
                 foreach (FileInfo f in imgs)
                 {
@@ -109,7 +109,7 @@ namespace PELTEZO._05NewBookStandard.AutoBookCrawl
                     ImageCnt += 1;
 
                 if (fun != null)
-                    fun(cur1, cur2, ImageCnt);
+                    fun(total, done, ImageCnt);
             }
         }
 
@@ -130,14 +130,14 @@ namespace PELTEZO._05NewBookStandard.AutoBookCrawl
             MD.CrawlerID = CrawlerIDs;
             MD.CmdType = 13;
             DataTable dt = GetDataTable();
-            int cur1 = dt.Rows.Count;
-            int cur2 = 0;
+            int total = dt.Rows.Count;
+            int done = 0;
             ImageCnt = 0;
             foreach (DataRow dr in dt.Rows)
             {
-                cur2 += 1;
-                DirectoryInfo d = new DirectoryInfo(dir);
-                FileInfo[] imgs = d.GetFiles(dr["BookID"].ToString() + "_*");
+                done += 1;
+                DirectoryInfo srcDir = new DirectoryInfo(dir);
+                FileInfo[] imgs = srcDir.GetFiles(dr["BookID"].ToString() + "_*");
                 int cnt = 0;
                 foreach (FileInfo f in imgs)
                 {
@@ -151,7 +151,7 @@ namespace PELTEZO._05NewBookStandard.AutoBookCrawl
                     ImageCnt += 1;
 
                 if (fun != null)
-                    fun(cur1, cur2, ImageCnt);
+                    fun(total, done, ImageCnt);
             }
         }
 

@@ -617,10 +617,10 @@ namespace PELTEZO._05NewBookStandard.NewBookAudit
                 #region 开本问题
                 string BookSizeID = GetDataRowValue(dr, "BookSizeID");
 
-                string[] lowInfoKind = "1,2,3,4,5,6,7,8,65,66,67,68,69,70,71,72,128,129,130,131,132,133,134,135,60,124,187".Split(',');
+                string[] lowInfoBookSize = "1,2,3,4,5,6,7,8,65,66,67,68,69,70,71,72,128,129,130,131,132,133,134,135,60,124,187".Split(',');
                 // BookSizeIDs in this list record question 117 unless the kind is exempt in table
                 // 2.
-                if (lowInfoKind.Contains(BookSizeID) && !CheckKindInTable(Kind, ds.Tables[2]))
+                if (lowInfoBookSize.Contains(BookSizeID) && !CheckKindInTable(Kind, ds.Tables[2]))
                 {
                     dr["RowQuestion"] = dr["RowQuestion"] + GetQuestionInfo(117, true);
                 }
@@ -763,7 +763,7 @@ namespace PELTEZO._05NewBookStandard.NewBookAudit
         {
             // Single quotes are doubled so the kind can be embedded in the filter expression. A
             // null kind matches as "".
-            return dtKind.Select("Kind='" + (Kind ?? "").Replace("'", "''") + "'").Length > 0 ? true : false;
+            return dtKind.Select("Kind='" + (Kind ?? "").Replace("'", "''") + "'").Length > 0;
         }
 
         #region 作者检查

@@ -29,33 +29,33 @@ namespace PELTEZO._05NewBookStandard.StandardOnline
             // starts at 0.
             MD.CmdType = 9;
 
-            int fu1 = 0;
+            int readCount = 0;
 
             while (true)
             {
                 DataTable dt = GetDataTable();
-                fu1 += dt.Rows.Count;
+                readCount += dt.Rows.Count;
 
                 // The total is raised if more rows arrive than were counted, so progress never
                 // goes over 100%.
-                if (fu1 > bookcount)
-                    bookcount = fu1;
+                if (readCount > bookcount)
+                    bookcount = readCount;
 
-                fun((int)fu1, (int)bookcount);
+                fun(readCount, bookcount);
 
 
                 BLL_StdTaskProcess autoprocess = new BLL_StdTaskProcess();
 
-                DataTable dt2 = autoprocess.AutoStandard(dt);
+                DataTable dtStandard = autoprocess.AutoStandard(dt);
 
                
 
-                if (dt2.Rows.Count > 0)
+                if (dtStandard.Rows.Count > 0)
                 {
-                    d.InsertToAutoStandardInfo(dt2);
+                    d.InsertToAutoStandardInfo(dtStandard);
                 }
 
-                dt2.Dispose();
+                dtStandard.Dispose();
 
                 
 
