@@ -52,8 +52,8 @@ namespace PELTEZO._01DataTecDtp.BookBaseInfo.PublishBrand
         /// </summary>
         private void CheckData(ref DataTable dtSrc)
         {
-            System.Collections.Generic.List<string> listBadPrice = new System.Collections.Generic.List<string>();
-            System.Collections.Generic.List<string> listMissingBrand = new System.Collections.Generic.List<string>();
+            List<string> listBadPrice = new List<string>();
+            List<string> listMissingBrand = new List<string>();
             MD_PublishBrand md = new MD_PublishBrand();
             md.CmdType = (int)XX_CmdType.QUERY;
             // Loads the whole brand table once so each row's brand lookup is an in-memory Select
