@@ -755,15 +755,15 @@ namespace PELTEZO
             // Empty and "0" values never trigger deletion.
             if (value == "" || value=="0")//如果为空 也清除
                 return false;
-            DataRow[] rows = Ds_Cfg.Tables[(int)BLL_DataPreEnter.Tn_DeleteCondition]
+            DataRow[] rows = Ds_Cfg.Tables[BLL_DataPreEnter.Tn_DeleteCondition]
                 .Select(string.Format("(SupId = -1 or SupId = {0} )", supid));
             bool retbool = false;
             foreach (DataRow dr in rows)
             {
-                string value2Ary = dr["DelCondition"].ToString();
+                string delCondition = dr["DelCondition"].ToString();
                 // The rule text is split on "并且", and the row is flagged as soon as any single
                 // part matches this column.
-                foreach (string cond in value2Ary.Split(new string[] { "并且" },
+                foreach (string cond in delCondition.Split(new string[] { "并且" },
                     StringSplitOptions.None))
                 {
                     retbool = retbool || compareCondition(header, value, cond);
@@ -780,7 +780,7 @@ namespace PELTEZO
         {
             // Rules are sorted by SupId descending, so supplier rules run before the global (-1)
             // ones. Each rule then works on the output of the rules before it.
-            DataRow[] retdrs = (Ds_Cfg.Tables[(int)BLL_DataPreEnter.Tn_StringReplace])
+            DataRow[] retdrs = (Ds_Cfg.Tables[BLL_DataPreEnter.Tn_StringReplace])
                 .Select(string.Format("fieldname_cn = '{0}' and (SupId = -1 or SupId = {1})", 
                     colname_cn, supid), "SupId Desc");
             foreach(DataRow dr in retdrs)
@@ -876,7 +876,7 @@ namespace PELTEZO
                 if (field_en == "serno")
                 {
                     int intval = 0;
-                    if (CommonLib.GlbFuncIntf.GetIntByString(value.ToString(), ref intval))
+                    if (CommonLib.GlbFuncIntf.GetIntByString(value, ref intval))
                     {
                         retobj = intval;
                         return true;
@@ -1006,7 +1006,7 @@ namespace PELTEZO
             object value;
             bool isnull = false;
             //验证数据
-            for (uint row = ws.Rows.MaxRow, rowi = 1; rowi <= row; rowi++)
+            for (uint maxRow = ws.Rows.MaxRow, rowi = 1; rowi <= maxRow; rowi++)
             {
                 if (ws.Rows[rowi] == null)
                     continue;
@@ -1077,7 +1077,7 @@ namespace PELTEZO
                 // Progress is reported for every sheet row there is, including dropped ones, using the
                 // sheet's last row number as the total.
                 if (processing != null)
-                    processing(detail.FileName, (int)row, (int)rowi);
+                    processing(detail.FileName, (int)maxRow, (int)rowi);
             }
 
         }
@@ -1201,7 +1201,7 @@ namespace PELTEZO
                     book = new Workbook(detail.FileName);
                 //加载表头
                 loadHeader(book.Sheets[0],
-                    this.Ds_Cfg.Tables[(int)BLL_DataPreEnter.Tn_OBField], detail);
+                    this.Ds_Cfg.Tables[BLL_DataPreEnter.Tn_OBField], detail);
                 // When any header is unmapped, only the headers are loaded, so the user sees the
                 // mapping problem without row results.
                 if (detail.UnDefineColCount == 0)
@@ -1246,9 +1246,9 @@ namespace PELTEZO
                 string field_cn = hInfo.Field_Cn == null ? null : hInfo.Field_Cn.Replace("'", "''");
                 // Only headers found in configuration table 2 are counted. Their IDs are joined
                 // with commas, for example "3,7,12".
-                if (this.Ds_Cfg.Tables[2].Select(string.Format("FieldName_Cn='{0}'", field_cn)).Length != 0)
+                if (this.Ds_Cfg.Tables[Tn_OBField].Select(string.Format("FieldName_Cn='{0}'", field_cn)).Length != 0)
                 {
-                    fieldIds += this.Ds_Cfg.Tables[2].Select(string.Format("FieldName_Cn='{0}'", field_cn))[0]["ID"].ToString() + ",";
+                    fieldIds += this.Ds_Cfg.Tables[Tn_OBField].Select(string.Format("FieldName_Cn='{0}'", field_cn))[0]["ID"].ToString() + ",";
                     fieldNum++;
                 }
             }
