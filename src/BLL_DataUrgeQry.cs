@@ -46,7 +46,7 @@ namespace PELTEZO
                     recCount += GetRecordCountInFileName(FileName[i]);
                     // A repeated path in FileName throws here, because the dictionary key must be
                     // unique.
-                    DicFileName_SalesRoomID.Add(FileName[i].ToString(), Convert.ToInt32(MD.SalesRoomID));
+                    DicFileName_SalesRoomID.Add(FileName[i], Convert.ToInt32(MD.SalesRoomID));
                 }
                 SalesRoomID_Count.Add(Convert.ToInt32(MD.SalesRoomID), recCount);
                 MD.SalesRoomIDs.Add(Convert.ToInt32(MD.SalesRoomID));
@@ -82,8 +82,8 @@ namespace PELTEZO
                     // length is kept in dicFile.
                     if (dicFile.ContainsKey(fo.Length))
                     {
-                        string msg1 = item.Key + "\r\n" + dicFile[fo.Length];
-                        if (check("以下文件大小完全一致，是否继续？", msg1, true))
+                        string sameSizeFiles = item.Key + "\r\n" + dicFile[fo.Length];
+                        if (check("以下文件大小完全一致，是否继续？", sameSizeFiles, true))
                             continue;
                         else
                             return false;
@@ -110,7 +110,7 @@ namespace PELTEZO
                 // prompt.
                 if (delaySalesRoomIDs.Count > 0 && MD.SysDataType == ESysDataType.周销数据)
                 {
-                    List<int> tmp = new List<int>();
+                    List<int> refusedIDs = new List<int>();
                     foreach (int srID in delaySalesRoomIDs)
                     {
                         if (!mCanSubmitWeekOnSaleData(SaleDate, srID))
@@ -120,12 +120,12 @@ namespace PELTEZO
                             if (SalesRoomID_Count.ContainsKey(srID))
                                 SalesRoomID_Count.Remove(srID);
 
-                            tmp.Add(srID);
+                            refusedIDs.Add(srID);
                         }
                     }
                     // Removal happens in a second loop because the first loop enumerates
                     // delaySalesRoomIDs and cannot modify it.
-                    foreach (int srID in tmp)
+                    foreach (int srID in refusedIDs)
                         delaySalesRoomIDs.Remove(srID);
                 }
 
@@ -192,7 +192,7 @@ namespace PELTEZO
                 MD.IsGroupSubmit = true;
                 if (!string.IsNullOrEmpty(strDelaySalesRoomName))
                 {
-                    msg = string.Format("以下数据包已经提交过，不能重复提交！");
+                    msg = "以下数据包已经提交过，不能重复提交！";
                     check(msg, strDelaySalesRoomName, false);
                     return false;
                 }
@@ -594,7 +594,7 @@ namespace PELTEZO
             foreach (int salesRoomID in MD.SalesRoomIDs)
             {
                 long filesize = 0;
-                int num = 0;
+                int fileNum = 0;
                 MD.FileName = "";
 
                 bool isExistFile = false;
@@ -604,9 +604,9 @@ namespace PELTEZO
                     if (fn.Value == salesRoomID || fn.Value == 0)
                     {
                         isExistFile = true;
-                        num++;
+                        fileNum++;
                         MD.FileName += fn.Key + ";";
-                        FileInfo fi = new FileInfo(fn.Key.ToString());
+                        FileInfo fi = new FileInfo(fn.Key);
                         filesize += fi.Length;
                         MD.FileExt = fi.Extension.Replace(".", "");
                     }
@@ -615,7 +615,7 @@ namespace PELTEZO
                 {
                     MD.SalesRoomID = salesRoomID.ToString();
                     MD.FileByte = filesize.ToString();
-                    MD.FileNum = num.ToString();
+                    MD.FileNum = fileNum.ToString();
                     // Example: 3,145,728 bytes gives "3.0000(MB)".
                     MD.FileSize = string.Format("{0:N4}", (Convert.ToDouble(filesize) / 1024 / 1024)) + "(MB)";
                     if (SalesRoomID_Remark != null && SalesRoomID_Remark.ContainsKey(salesRoomID))
@@ -666,9 +666,9 @@ namespace PELTEZO
             {
                 int intSalesRoomID = 0;
 
-                if (DicFileName_SalesRoomID.TryGetValue(FileNames[i].ToString(), out intSalesRoomID))
+                if (DicFileName_SalesRoomID.TryGetValue(FileNames[i], out intSalesRoomID))
                 {
-                    #region MyRegion
+                    #region 压缩上传文件并记录
                     //有效则继续进行压缩并上传文件
                     if (intSalesRoomID <= 0 || MD.SalesRoomIDs.Contains(intSalesRoomID))
                     {
@@ -952,8 +952,7 @@ namespace PELTEZO
 
             MD.SaleDate = saleDate;
             MD.CmdType = 7;
-            bln = (Scalar() != null);
-            return bln;
+            return Scalar() != null;
         }
 
         /// <summary>
