@@ -24,7 +24,7 @@ namespace PELTEZO
         /// </summary>
         private bool IsNewTask;//是否是新的任务
         private ILoadDataIntf mIntf;
-        private DataTable dt;//额外支持的列名
+        private DataTable dtValueID;//额外支持的列名
         private DataTable mFields;//基本的列名
         private BLL_AuthorRoleStandard bll_Author;//提取实例
         private List<string> Field2AddId = new List<string>();
@@ -71,7 +71,7 @@ namespace PELTEZO
             Field2AddId.Add("LANGUAGE");
             Field2AddId.Add("PAPER");
             // Lookup table matched by typename and name_C in ProcessRowData.
-            dt = new DAL_LoadDataFromFile().getValueFromID();
+            dtValueID = new DAL_LoadDataFromFile().getValueFromID();
 
         }
 
@@ -236,7 +236,7 @@ namespace PELTEZO
                 {
                     // Headers are searched by Chinese name. The added BookId field uses the same
                     // text for both names.
-                    if (Headers[j].mFieldName_Cn.ToString().ToUpper() == "BOOKID")
+                    if (Headers[j].mFieldName_Cn.ToUpper() == "BOOKID")
                     {
                         //先获得BookID，并检查是否存在
                         mLoadDatafromFile.bookId = GlbFuncIntf.GetIntByObj(rowdata[Headers[j].mFieldIndex], 0);
@@ -271,7 +271,7 @@ namespace PELTEZO
                 //加载其他的列
                 for (int j = 0; j < Headers.Count; j++)
                 {
-                    if (Headers[j].mFieldName_Cn.ToString().ToUpper() == "BOOKID") continue;
+                    if (Headers[j].mFieldName_Cn.ToUpper() == "BOOKID") continue;
                     // Only columns chosen in SetHeader are written. BookId was already handled
                     // above.
                     if (!Headers[j].IsSelect) continue;
@@ -284,16 +284,16 @@ namespace PELTEZO
                         Headers[j].mFieldValue = BLL_GlbFunc.SpecialStringReplace(Headers[j].mFieldValue.ToString());
                         Headers[j].mFieldValue = BLL_GlbFunc.DeleteInvalidLinefeed(Headers[j].mFieldValue.ToString(), Headers[j].mFieldName_Cn.ToLower() == "catalogue");
                         //小于等于20为空
-                        if (Headers[j].mFieldName_En.ToString().ToUpper() == "CATALOGUE"
-                                || Headers[j].mFieldName_En.ToString().ToUpper() == "RECOMMENDATION"
-                                || Headers[j].mFieldName_En.ToString().ToUpper() == "AUTHORINTRODUCTION")
+                        if (Headers[j].mFieldName_En.ToUpper() == "CATALOGUE"
+                                || Headers[j].mFieldName_En.ToUpper() == "RECOMMENDATION"
+                                || Headers[j].mFieldName_En.ToUpper() == "AUTHORINTRODUCTION")
                         {
                             if (Headers[j].mFieldValue.ToString().Trim().Length <= 20)
                             {
                                 Headers[j].mFieldValue = "";
                             }
                         }
-                        if (Headers[j].mFieldName_En.ToString().ToUpper() == "ABSTRACT")
+                        if (Headers[j].mFieldName_En.ToUpper() == "ABSTRACT")
                         {
                             if (Headers[j].mFieldValue.ToString().Trim().Length <= 30)
                             {
@@ -302,7 +302,7 @@ namespace PELTEZO
                         }
 
                         //小于等于100为空
-                        if (Headers[j].mFieldName_En.ToString().ToUpper() == "CHAPTER")
+                        if (Headers[j].mFieldName_En.ToUpper() == "CHAPTER")
                         {
                             if (Headers[j].mFieldValue.ToString().Trim().Length <= 100)
                             {
@@ -310,7 +310,7 @@ namespace PELTEZO
                             }
                         }
                         //包含图书标题信息，进行特殊处理。
-                        if (Headers[j].mFieldName_En.ToString().ToUpper() == "SERIESTITLE")
+                        if (Headers[j].mFieldName_En.ToUpper() == "SERIESTITLE")
                         {
                             // A series title found inside the book title, after symbols are
                             // removed from both, is dropped as redundant.
@@ -321,7 +321,7 @@ namespace PELTEZO
                             }
                         }
                         //格式化页数
-                        if (Headers[j].mFieldName_En.ToString().ToUpper() == "PAGES")
+                        if (Headers[j].mFieldName_En.ToUpper() == "PAGES")
                         {
                             //1.纯数字，转换成数字+页
                             //2.加入书名后进行格式化处理，如果有误发回数据库进行处理。
@@ -332,14 +332,14 @@ namespace PELTEZO
                     }
 
                     //角色特殊处理
-                    if (Headers[j].mFieldName_En.ToString().ToUpper() == "ORIAUTHOR" && Headers[j].mFieldValue != null)
+                    if (Headers[j].mFieldName_En.ToUpper() == "ORIAUTHOR" && Headers[j].mFieldValue != null)
                     {
                         bll_Author.ParseAllRoleValue(Headers[j].mFieldValue.ToString(), "");
                         mLoadDatafromFile.NewRoleFlag = bll_Author.ContainRoleKeyWord ? 1 : 0;
                     }
 
                     //日期格式特殊处理
-                    if (Headers[j].mFieldName_En.ToString().ToUpper() == "PUBLISHDATE"
+                    if (Headers[j].mFieldName_En.ToUpper() == "PUBLISHDATE"
                         && Headers[j].mFieldValue != null
                         && Headers[j].mFieldValue.ToString().Trim() != "")
                     {
@@ -360,8 +360,8 @@ namespace PELTEZO
                         md_hd.Add(hdd);
 
                         //根据中文名查找id，没找到值为null
-                        DataRow[] drs = dt.Select("typename = '"
-                            + Headers[j].mFieldName_En.ToString().ToUpper()
+                        DataRow[] drs = dtValueID.Select("typename = '"
+                            + Headers[j].mFieldName_En.ToUpper()
                             + "' and name_C = '" + Headers[j].mFieldValue.ToString().Trim().Replace("'", "''") + "'");
                         if (drs.Length == 0)
                         {
@@ -389,13 +389,13 @@ namespace PELTEZO
                 }
 
                 //更新行
-                int flag = UpDate(mLoadDatafromFile);
+                int updateResult = UpDate(mLoadDatafromFile);
 
-                if (flag == 1)
+                if (updateResult == 1)
                 {
                     Rindex++;
                 }
-                EvtRowIndex(rowindex, flag);
+                EvtRowIndex(rowindex, updateResult);
             }
             catch (Exception ex)
             {
