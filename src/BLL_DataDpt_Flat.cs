@@ -172,9 +172,9 @@ namespace PELTEZO
 
 
             //本地文件名
-            string OrgFileName = "";
+            string LocalFileName = "";
             //服务器文件名
-            string RemoteFileName = "";
+            string ServerFileName = "";
             string FileId = "";
             // The temp folder is cleared first, so old unzipped files cannot be copied by mistake.
             BLL_GlbFunc.ClearTempDirectory();
@@ -186,34 +186,34 @@ namespace PELTEZO
                 // "9.xls" on the server and "3_202_9.xls" locally.
                 if (FileId == "")
                 {
-                    OrgFileName = string.Format("{0}.{1}", sysid, row["FileExt"]);
-                    RemoteFileName = string.Format("{0}_{1}_{2}.{3}", supid, bookdate, sysid, row["FileExt"]);
+                    ServerFileName = string.Format("{0}.{1}", sysid, row["FileExt"]);
+                    LocalFileName = string.Format("{0}_{1}_{2}.{3}", supid, bookdate, sysid, row["FileExt"]);
                 }
                 else
                 {
-                    OrgFileName = string.Format("{0}_{1}.{2}", sysid, FileId, row["FileExt"]);
-                    RemoteFileName = string.Format("{0}{1}_{2}_{3}.{4}", supid, FileId, bookdate, sysid, row["FileExt"]);
+                    ServerFileName = string.Format("{0}_{1}.{2}", sysid, FileId, row["FileExt"]);
+                    LocalFileName = string.Format("{0}{1}_{2}_{3}.{4}", supid, FileId, bookdate, sysid, row["FileExt"]);
                 }
 
                 //优先下载压缩文件，如果不存在再下载原文件，可以减少下载文件的次数
-                if (DownLoadZipFile(ServerFileFolder.TrimEnd(new char[] { '/' }) + "/" + OrgFileName + ".zip"))
+                if (DownLoadZipFile(ServerFileFolder.TrimEnd(new char[] { '/' }) + "/" + ServerFileName + ".zip"))
                 {
                     // The unzipped file is written to the temp folder under its server name, then
                     // copied to the local name. An existing file is overwritten.
-                    File.Copy(BLL_GlbVar.Glb_TempFileDir + @"\" + OrgFileName, LocalFileFolder + RemoteFileName, true);
+                    File.Copy(BLL_GlbVar.Glb_TempFileDir + @"\" + ServerFileName, LocalFileFolder + LocalFileName, true);
                 }
                 else
                 {
                     PELTEZO.Common.BLL_FtpService.DownloadFile(
-                    ServerFileFolder.TrimEnd(new char[] { '/' }) + "/" + OrgFileName,
-                    LocalFileFolder + RemoteFileName, 1);
+                    ServerFileFolder.TrimEnd(new char[] { '/' }) + "/" + ServerFileName,
+                    LocalFileFolder + LocalFileName, 1);
                 }
 
                 // Both download paths are checked by whether the file exists, and any missing file
                 // stops the whole download.
-                if (!File.Exists(LocalFileFolder + RemoteFileName))
+                if (!File.Exists(LocalFileFolder + LocalFileName))
                 {
-                    throw new Exception("下载文件[" + Path.GetFileName(RemoteFileName) + "]失败");
+                    throw new Exception("下载文件[" + Path.GetFileName(LocalFileName) + "]失败");
                 }
             }
 
