@@ -46,12 +46,12 @@ namespace PELTEZO
         public int ExistsCommit(MD_FileCommit task)
         {
             task.CmdType = 1;
-            object obj = this.Scalar(task);
-            if (obj == null || obj.ToString() == "")
+            object copyPath = this.Scalar(task);
+            if (copyPath == null || copyPath.ToString() == "")
             {
                 throw new Exception("未能获取提交数据目录!请与IT相关人员联系！");
             }
-            this.PathCopy = obj.ToString();
+            this.PathCopy = copyPath.ToString();
             task.CmdType = 2;
             return Convert.ToInt32(this.Scalar(task));
         }
@@ -140,8 +140,8 @@ namespace PELTEZO
                 }
 
                 task.fileByte += new FileInfo(filename).Length;
-                task.fileNames = !String.IsNullOrEmpty(task.fileNames) ? (task.fileNames = task.fileNames + "," + filename) : filename;
-                task.fileExt = !String.IsNullOrEmpty(task.fileExt) ? (task.fileExt = task.fileExt + Path.GetExtension(filename)) : Path.GetExtension(filename);
+                task.fileNames = !String.IsNullOrEmpty(task.fileNames) ? (task.fileNames + "," + filename) : filename;
+                task.fileExt = !String.IsNullOrEmpty(task.fileExt) ? (task.fileExt + Path.GetExtension(filename)) : Path.GetExtension(filename);
                 task.fileNum += 1;
             }
 
