@@ -260,10 +260,10 @@ namespace PELTEZO
 
             MD.CmdType = 4;
             MD.SaleDate = SaleDate;
-            blnOn = Scalar() == null ? false : true;
+            blnOn = Scalar() != null;
             MD.CmdType = 5;
             MD.SalesRoomID = SalesRomID.ToString();
-            blnUnOn = Scalar() == null ? false : true;
+            blnUnOn = Scalar() != null;
 
             if (!blnOn & !blnUnOn)
                 return false;
