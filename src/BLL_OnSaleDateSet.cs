@@ -45,7 +45,7 @@ namespace PELTEZO
             MD.SaleDateBegin = saleDateBegin;
             MD.SaleDateEnd = saleDateEnd;
             MD.CmdType = 3;
-            return Scalar() != null ? true : false;
+            return Scalar() != null;
 
         }
 

@@ -15,7 +15,7 @@ namespace PELTEZO.BaseInfo
         /// </summary>
         public bool CanAdd(MD_BaseInfo_BookSizeMap t)
         {
-            return Scalar(t) == null ? true : false;
+            return Scalar(t) == null;
         }
     }
 }

@@ -16,7 +16,7 @@ namespace PELTEZO.BaseInfo
         /// </summary>
         public bool CanAdd(MD_BaseInfo_PaperMap t)
         {
-            return Scalar(t) == null ? true : false;
+            return Scalar(t) == null;
         }
     }
 }
